@@ -1,0 +1,993 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using rfid.api;
+using System.Net.Sockets;
+using Zebra.NGE.API;
+using System.Xml.Serialization;
+
+internal partial class ReaderController
+{   
+    /// <summary>
+    /// Validates a full antenna radio configuration against the reader capabilities; checks stop at
+    /// the first failure, so the result names only the first bad field.
+    /// </summary>
+    internal RFIDResults ValidateRadioConfig(ushort d, AntennaConfig e)
+    {
+        RFIDResults result = RFIDResults.RFID_API_SUCCESS;
+        result = ValidateAntenna(d);
+        // Capabilities are refreshed before any index is checked against their arrays, so the
+        // checks below use the current values.
+        PushCapabilities();
+        if (0 == result)
+        {
+            if (e.receiveSensitivityIndex < 0 || e.receiveSensitivityIndex >= globalData.Capabilities.ReceiveSensitivityValues.Length)
+                result = RFIDResults.RFID_API_PARAM_OUT_OF_RANGE;
+        }
+        if (0 == result)
+        {
+            if (e.transmitPowerIndex < 0 || e.transmitPowerIndex >= globalData.Capabilities.TransmitPowerLevelValues.Length)
+                result = RFIDResults.RFID_API_PARAM_OUT_OF_RANGE;
+        }
+        if (0 == result)
+        {
+            if (globalData.Capabilities.IsHoppingEnabled)
+            {
+                // With hopping on, transmitFrequencyIndex must match a HopTableID, not an array
+                // position. The result starts as out of range and becomes success only when an
+                // entry matches; an empty hop table always fails.
+                result = RFIDResults.RFID_API_PARAM_OUT_OF_RANGE;
+                for (UInt32 ii = 0; ii < globalData.Capabilities.FrequencyHopInfo.Length; ii++)
+                {
+                    if (e.transmitFrequencyIndex == globalData.Capabilities.FrequencyHopInfo[(int)ii].HopTableID)
+                    {
+                        result = RFIDResults.RFID_API_SUCCESS;
+                        break;
+                    }
+                }
+                if (RFIDResults.RFID_API_PARAM_OUT_OF_RANGE == result)
+                {
+                    return result;
+                }
+               
+            }
+            else
+            {
+                // With fixed frequency the index is 1-based: valid values run from 1 to
+                // FixedFreqValues.Length, so with 4 fixed frequencies, 1 to 4 pass and 0 or 5
+                // fail.
+                if (e.transmitFrequencyIndex < 1 || e.transmitFrequencyIndex > globalData.Capabilities.FixedFreqValues.Length)
+                {
+                    result = RFIDResults.RFID_API_PARAM_OUT_OF_RANGE;
+                }
+                else
+                {
+                    result = RFIDResults.RFID_API_SUCCESS;
+                }
+            }
+        }
+        if (0 == result)
+        {
+            // Only the first RF mode table is consulted; rfModeTableIndex must be below its
+            // length.
+            if (e.rfModeTableIndex >= ((RFModeTable)globalData.Capabilities.RFModes[0]).Length)
+            {
+                result = RFIDResults.RFID_API_PARAM_OUT_OF_RANGE;
+            }
+        }     
+        if (0 == result)
+        {
+            RFModeTable rfMode = (RFModeTable)globalData.Capabilities.RFModes[0];
+            // When a mode has a single tari value (maximum equals minimum), a nonzero tari must
+            // equal it exactly, or this is a parameter error rather than out of range.
+            if (rfMode[(int)e.rfModeTableIndex].maximumTariValue == rfMode[(int)e.rfModeTableIndex].minimumTariValue && e.tari != 0 && e.tari != rfMode[(int)e.rfModeTableIndex].maximumTariValue)
+            {
+                result = RFIDResults.RFID_API_PARAM_ERROR;
+            }
+            else if (e.tari == 0 || e.tari >= rfMode[(int)e.rfModeTableIndex].maximumTariValue ||
+                e.tari <= rfMode[(int)e.rfModeTableIndex].minimumTariValue) 
+            {
+                result = RFIDResults.RFID_API_SUCCESS;
+            }
+            else
+            {
+                result = RFIDResults.RFID_API_PARAM_OUT_OF_RANGE;
+            }
+        }
+        return result;
+    }
+    /// <summary>
+    /// Reads the receive sensitivity, transmit power and transmit frequency indexes for one antenna
+    /// into e, i and n. The refs are left untouched when validation or the lookup fails.
+    /// </summary>
+    internal RFIDResults GetRadioSettings(ushort d, ref ushort e, ref ushort i, ref ushort n)
+    {
+        RFIDResults u = RFIDResults.RFID_API_SUCCESS;
+
+        u = ValidateAntenna(d);
+                
+        // The config is created before the check, so the lookup always has a target even though it
+        // runs only on success.
+        AntennaConfig x = new AntennaConfig();
+        if (0 == u)
+        {
+            u = globalData.GetAntennaConfig(d, ref x);
+        }
+        if (0 == u)
+        {
+            e = x.receiveSensitivityIndex;
+            i = x.transmitPowerIndex;
+            n = x.transmitFrequencyIndex;
+        }        
+        return u;
+    }
+    /// <summary>
+    /// Stores singulation control for an antenna. Antenna 0 skips antenna validation, so the value
+    /// is passed to globalData unchecked.
+    /// </summary>
+    internal RFIDResults ApplySingulation(ushort d, Antennas.SingulationControl e)
+    {
+        RFIDResults result = RFIDResults.RFID_API_SUCCESS;
+
+        // The AB flip state and the SL_ALL flag both depend on the same capability, and this check
+        // runs before antenna validation, so an unsupported flag wins over a bad antenna.
+        if (e.Action.InventoryState == INVENTORY_STATE.INVENTORY_STATE_AB_FLIP || e.Action.SLFlag == SL_FLAG.SL_ALL)
+        {
+            if (!globalData.Capabilities.IsSLAllInventoryFlagSupported)
+            {              
+                result = RFIDResults.RFID_READER_FUNCTION_UNSUPPORTED;
+                return result;
+            }
+        }
+        if (d != 0)
+        {
+            result = ValidateAntenna(d);
+        }
+
+        if (0 == result)
+        {
+            bool sa = globalData.Capabilities.IsSAProfileSelectionSupported;
+            // State-aware actions are rejected as a parameter error when the reader lacks
+            // state-aware profile selection.
+            if (e.Action.PerformStateAwareSingulationAction && !sa)
+            {
+                result = RFIDResults.RFID_API_PARAM_ERROR;
+            }
+            if (0 == result)
+            {
+                result = globalData.SetAntennaSingulation(d, e);
+            }
+        }
+
+        return result;
+    }
+    /// <summary>
+    /// Reads singulation for one antenna; e is filled only when the antenna is valid.
+    /// </summary>
+    internal RFIDResults GetSingulationControl(ushort d, ref Antennas.SingulationControl e)
+    {
+        RFIDResults result = RFIDResults.RFID_API_SUCCESS;
+        result = ValidateAntenna(d);
+
+        if (0 == result)
+        {
+            result = globalData.GetAntennaSingulation(d, ref e);
+        }
+        return result;
+    }
+    /// <summary>
+    /// Adds a pre-filter after basic checks. A null pattern is allowed only when the pattern bit
+    /// count is zero.
+    /// </summary>
+    internal RFIDResults ApplyPreFilter(ushort d, ref PreFilters.PreFilter e)
+    {
+        RFIDResults result = RFIDResults.RFID_API_SUCCESS;
+        if (e == null)
+        {
+            result = RFIDResults.RFID_API_PARAM_ERROR;
+            logger.Error("Error Code:" + result.ToString("f") + "PreFilter is NULL");
+        }
+        else if (e.TagPatternBitCount != 0 && e.TagPattern == null)
+        {
+            result = RFIDResults.RFID_API_PARAM_ERROR;
+            logger.Error("Error Code:" + result.ToString("f") + "TagPattern is NULL");
+        }
+        else if (e.FilterIndex < 0)
+        {
+            result = RFIDResults.RFID_API_PARAM_ERROR;
+            logger.Error("Error Code:" + result.ToString("f") + "FilterIndex is NULL");
+        }
+        else
+        {
+            result = globalData.AddPreFilter(d, e);
+            return result;
+        }
+
+        return result;
+    }
+    /// <summary>
+    /// Deletes the pre-filter at index e for antenna d; no validation happens here.
+    /// </summary>
+    internal RFIDResults SetAntennaParameter(ushort d, uint e)
+    {
+        return globalData.DeletePreFilter(d, e);
+    }
+    /// <summary>
+    /// Sets the enable flag on a 1-based GPI port. The port must be in range and also present in
+    /// the listener list.
+    /// </summary>
+    internal RFIDResults EnableGpiPort(UInt32 d, byte e)
+    {
+        UInt32 portNumber = d;
+        RFIDResults result = RFIDResults.RFID_API_SUCCESS;
+        if (portNumber <= 0 || portNumber > globalData.Capabilities.GPIPorts)
+        {
+            result = RFIDResults.RFID_API_PARAM_OUT_OF_RANGE;
+            logger.Error("Error Code:" + result.ToString("f") + " port " + portNumber + "  is out of range [1-" + globalData.Capabilities.GPIPorts + "]");
+        }
+        if (RFIDResults.RFID_API_SUCCESS == result)
+        {
+            try
+            {
+                if (globalData.EventListeners != null && globalData.EventListeners.Count > 0)
+                {
+                    GpiPort gpiPort = globalData.EventListeners.FirstOrDefault(i => i.PortNumber == portNumber);
+                    if (gpiPort != null)
+                    {
+                        gpiPort.State = Convert.ToBoolean(e);
+                        // Enabling or disabling resets the cached GPI state to unknown; the real
+                        // level is read later from hardware.
+                        gpiPort.GpiState = Zebra.NGE.API.PORT_STATE.GPI_PORT_STATE_UNKNOWN;
+                    }
+                    else
+                    {
+                        result = RFIDResults.RFID_API_PARAM_OUT_OF_RANGE;
+                        logger.Error("Error Code:" + result.ToString("f") + "portNumber " + portNumber + "is not available in GPIPorts list");
+                    }
+                }
+                else
+                {
+                    // An empty or absent listener list fails as a config error, not as out of
+                    // range.
+                    result = RFIDResults.RFID_CONFIG_SET_FAILED;
+                    logger.Error("Error Code:" + result.ToString("f") + " GPIPorts list is not populate");
+                }
+            }
+            catch (Exception)
+            {
+                result = RFIDResults.RFID_CONFIG_SET_FAILED;
+                logger.Error("Error Code:" + result.ToString("f") + " Failed to Enable GPI Pin" + portNumber);
+            }
+        }
+        return result;
+    }
+    /// <summary>
+    /// Returns the enable flag and the hardware level of a listed GPI port. When the listener list
+    /// is null or empty, success is returned and both refs stay unchanged. The result of
+    /// ReadGpioPin is not propagated.
+    /// </summary>
+    internal RFIDResults GetGpiPortState(UInt32 d, ref byte e, ref GPI_PORT_STATE i)
+    {
+        UInt32 portNumber = d;
+        RFIDResults result = RFIDResults.RFID_API_SUCCESS;
+       
+        if (globalData.EventListeners != null && globalData.EventListeners.Count > 0)
+        {
+            GpiPort gpiPort = globalData.EventListeners.FirstOrDefault(n => n.PortNumber == portNumber);
+            if (gpiPort != null)
+            {
+                e = Convert.ToByte(gpiPort.State ? 1 : 0);
+                ReadGpioPin((int)portNumber, ref i);
+            }
+            else
+            {
+                result = RFIDResults.RFID_API_PARAM_OUT_OF_RANGE;
+                logger.Error("Error Code:" + result.ToString("f") + "portNumber " + portNumber + "is not available in GPIPorts list");
+            }
+        }
+        return result;
+    }
+    /// <summary>
+    /// Reads the shared GPIO register and tests the 1-based pin bit: pin 1 is bit 0, so pin 3 tests
+    /// the mask 0x04.
+    /// </summary>
+    private RFIDResults ReadGpioPin(int d, ref GPI_PORT_STATE e)
+    {
+        RFIDResults result = RFIDResults.RFID_API_SUCCESS;
+        try
+        {
+            GpioReadWrite gpioReadWrite = new GpioReadWrite();
+            ngeApi.Params.GpioReadWrite.Get(gpioReadWrite);
+            if ((byte)((gpioReadWrite.GpioRdWrt & (1 << (d - 1)))) > 0)
+            {
+                e = GPI_PORT_STATE.GPI_PORT_STATE_HIGH;
+            }
+            else
+            {
+                e = GPI_PORT_STATE.GPI_PORT_STATE_LOW;
+            }
+        }
+        catch (Zebra.NGE.API.OperationFailureException ex)
+        {
+            result = MapConnectionStatus(ex.Result);
+            logger.Error("Faild to get GPO status. Error: " + ex.Result.ToString("f"));
+        }
+        catch (Exception ex)
+        {
+            result = RFIDResults.RFID_API_PARAM_ERROR;
+            logger.Error("Faild to get GPO status." + ex.Message);
+        }
+        return result;
+    }
+    /// <summary>
+    /// GPO ports are 1-based, and their pins sit two above GPI pin numbers, so GPO 1 reads pin 3
+    /// (mask 0x04). A failed read leaves gpoState unknown, and e reports 0.
+    /// </summary>
+    internal RFIDResults GetGpoPortState(UInt32 d, ref byte e)
+    {
+        RFIDResults result = RFIDResults.RFID_API_SUCCESS;
+        if (d <= 0 || d > globalData.Capabilities.NumGPOPorts)
+        {
+            result = RFIDResults.RFID_API_PARAM_OUT_OF_RANGE;
+            logger.Error("port: " + d + " is out of range [1-" + globalData.Capabilities.NumGPOPorts + "]");
+        }
+        if (RFIDResults.RFID_API_SUCCESS == result)
+        {
+            GPI_PORT_STATE gpoState = GPI_PORT_STATE.GPI_PORT_STATE_UNKNOWN;
+            result = ReadGpioPin((int)(d + 2), ref gpoState);
+            if (gpoState == GPI_PORT_STATE.GPI_PORT_STATE_HIGH)
+            {
+                e = 1;
+            }
+            else
+            {
+                e = 0;
+            }
+        }
+        return result;
+    }
+    /// <summary>
+    /// Writes a GPO level. The port is checked while still 1-based, then shifted by two onto its
+    /// GPIO pin before direction and value are written.
+    /// </summary>
+    internal RFIDResults SetGpoPortState(int d, byte e)
+    {
+        RFIDResults result = RFIDResults.RFID_API_SUCCESS;
+        if (d <= 0 || d > globalData.Capabilities.NumGPOPorts)
+        {
+            result = RFIDResults.RFID_API_PARAM_OUT_OF_RANGE;
+            logger.Error("port: " + d + " is out of range [1-" + globalData.Capabilities.NumGPOPorts + "]");
+        }
+        // The shift happens even when the range check failed, but only the success path uses d
+        // afterwards.
+        d = d + 2;
+        if (RFIDResults.RFID_API_SUCCESS == result)
+        {
+            result = SetGpioDirection(d);
+            if (RFIDResults.RFID_API_SUCCESS == result)
+            {
+                byte gpo_mask = 0;
+                // The value goes in at bit (pin-1), and a write-enable bit at (pin+3). For GPO 1,
+                // pin 3 with e=1 gives 0x04 | 0x40 = 0x44. The byte casts drop any bit above 7, so
+                // pins above 4 lose their enable bit.
+                gpo_mask |= (byte)(e << (d - 1));
+                gpo_mask |= (byte)(1 << (d + 3));
+                GpioReadWrite serialMac = new GpioReadWrite();
+                try
+                {
+                    serialMac.GpioRdWrt = gpo_mask;
+                    ngeApi.Params.GpioRead.Set(serialMac);
+                }
+                catch (Zebra.NGE.API.OperationFailureException exc)
+                {
+                    result = MapConnectionStatus(exc.Result);
+                    logger.Error("Faild to get GPO status. Error: " + exc.Result.ToString("f"));
+                }
+                catch (Exception exc)
+                {
+                    result = RFIDResults.RFID_API_PARAM_ERROR;
+                    logger.Error("Faild to Set GPO status. " + result.ToString("f") + exc.Message);
+                }
+            }
+        }
+        return result;
+    }
+    /// <summary>
+    /// Marks a GPIO pin as output by setting bit (pin+3) in the direction mask, so pin 3 gives
+    /// 0x40. Only this pin's bit is set in the value sent.
+    /// </summary>
+    private RFIDResults SetGpioDirection(int d)
+    {
+        RFIDResults result = RFIDResults.RFID_API_SUCCESS;
+        GpioDir gpioDir = new GpioDir();
+        byte gpo_mask = 0;
+        try
+        {
+            gpo_mask = 0;
+            gpo_mask |= (byte)(1 << (d + 3));
+            gpioDir.gpioDir = gpo_mask;
+            ngeApi.Commands.NGE_setParam(53249, gpioDir.gpioDir);
+
+        }
+        catch (Zebra.NGE.API.OperationFailureException exc)
+        {
+            result = MapConnectionStatus(exc.Result);
+            logger.Error("Faild to get GPO status. Error: " + exc.Result.ToString("f"));
+        }
+        catch (Exception exc)
+        {
+            result = RFIDResults.RFID_API_PARAM_ERROR;
+            logger.Error("Faild to Set  GPIO Direction. " + result.ToString("f") + exc.Message);
+        }
+        return result;
+    }
+    /// <summary>
+    /// Maps the library port state onto the API enum; values outside the three cases fall back to
+    /// high.
+    /// </summary>
+    private GPI_PORT_STATE ConvertPortState(PORT_STATE d)
+    {
+        GPI_PORT_STATE result = GPI_PORT_STATE.GPI_PORT_STATE_HIGH;
+        switch (d)
+        {
+            case PORT_STATE.GPI_PORT_STATE_HIGH:
+                result = GPI_PORT_STATE.GPI_PORT_STATE_HIGH;
+                break;
+            case PORT_STATE.GPI_PORT_STATE_LOW:
+                result = GPI_PORT_STATE.GPI_PORT_STATE_LOW;
+                break;
+            case PORT_STATE.GPI_PORT_STATE_UNKNOWN:
+                result = GPI_PORT_STATE.GPI_PORT_STATE_UNKNOWN;
+                break;
+        }
+        return result;
+    }
+    /// <summary>
+    /// Copies the stored tag storage settings into d and always reports success.
+    /// </summary>
+    internal RFIDResults GetTagStorageSettings(ref rfid.api.TagStorageSettings d)
+    {
+        RFIDResults result = 0;
+        globalData.GetTagStorageSettings(ref d);
+        return result;
+    }
+    /// <summary>
+    /// Rejects null, non-positive counts and an odd memory bank size, in that order, and reports
+    /// only the first failure. Valid settings are stored locally and the tag count is pushed to the
+    /// reader.
+    /// </summary>
+    internal RFIDResults SetTagStorageSettings(rfid.api.TagStorageSettings d)
+    {
+        RFIDResults result = RFIDResults.RFID_API_SUCCESS;
+
+        if (d == null)
+        {
+            result = RFIDResults.RFID_API_PARAM_ERROR;
+            logger.Error("Error Code:" + result.ToString("f") + " TagStorageSettings is a null");
+        }
+        else if (d.MaxTagCount <= 0)
+        {
+            result = RFIDResults.RFID_API_PARAM_ERROR;
+            logger.Error("Error Code:" + result.ToString("f") + " Max Tag count should be > 0");
+        }
+        else if (d.MaxSizeMemoryBank <= 0)
+        {
+            result = RFIDResults.RFID_API_PARAM_ERROR;
+            logger.Error("Error Code:" + result.ToString("f") + " Max size of the memory bank should be > 0");
+        }
+        else if (d.MaxSizeMemoryBank % 2 != 0)
+        {
+            result = RFIDResults.RFID_API_PARAM_ERROR;
+            logger.Error("Error Code:" + result.ToString("f") + " Max size of the memory bank expected in multiples of 2");
+        }
+        else if (d.MaxTagIDLength <= 0)
+        {
+            result = RFIDResults.RFID_API_PARAM_ERROR;
+            logger.Error("Error Code:" + result.ToString("f") + " Max size of the EPC bank should be > 0");
+        }
+        else
+        {
+            globalData.SetTagStorageSettings(d);
+            ngeApi.SetTagStorageSettings(d.MaxTagCount);
+        }
+        return result;
+    }
+    /// <summary>
+    /// Reports the current duty cycle as an index into DutyCycleValues. When the reader's
+    /// percentage is not in the list, IndexOf gives -1, which the ushort cast turns into 65535.
+    /// </summary>
+    internal RFIDResults GetDutyCycle(out ushort d)
+    {
+        RFIDResults result = RFIDResults.RFID_API_SUCCESS;
+        d = 0;
+        DutyCycle dutyCycle = new DutyCycle();
+        if (globalData.Capabilities.DutyCycleValues == null || globalData.Capabilities.DutyCycleValues.Length == 0)
+        {
+            result = RFIDResults.RFID_READER_FUNCTION_UNSUPPORTED;
+        }
+        else if (d < 0 || d > globalData.Capabilities.DutyCycleValues.Length)
+        {
+            result = RFIDResults.RFID_API_PARAM_ERROR;
+        }
+
+        if (RFIDResults.RFID_API_SUCCESS == result)
+        {
+            try
+            {
+                ngeApi.Params.DutyCycle.Get(dutyCycle);
+                d = (ushort)globalData.Capabilities.DutyCycleValues.ToList().IndexOf((ushort)dutyCycle.Percentage);
+            }
+            catch (Zebra.NGE.API.OperationFailureException e)
+            {
+                result = MapConnectionStatus(e.Result);
+                string error = "Faild to get duty cycle. Error: " + e.Result.ToString("f");
+                logger.Error(error);
+            }
+            catch (Zebra.NGE.API.InvalidUsageException e)
+            {
+                result = MapConnectionStatus(e.Result);
+                string error = "Faild to get duty cycle. Error: " + e.Result.ToString("f");
+                logger.Error(error);
+            }
+        }
+        return result;
+    }
+    /// <summary>
+    /// d is an index into DutyCycleValues, not a percentage; the value found there is sent to the
+    /// reader truncated to a byte.
+    /// </summary>
+    internal RFIDResults SetDutyCycle(ushort d)
+    {
+        RFIDResults result = RFIDResults.RFID_API_SUCCESS;
+        if (globalData.Capabilities.DutyCycleValues == null || globalData.Capabilities.DutyCycleValues.Length == 0)
+        {
+            result = RFIDResults.RFID_READER_FUNCTION_UNSUPPORTED;
+        }
+        else if (d < 0 || d >= globalData.Capabilities.DutyCycleValues.Length)
+        {
+            result = RFIDResults.RFID_API_PARAM_ERROR;
+        }
+
+        if (RFIDResults.RFID_API_SUCCESS == result)
+        {
+            ushort ix = globalData.Capabilities.DutyCycleValues[d];
+            try
+            {
+                byte dutyCycle = (byte)ix;
+                ngeApi.Params.DutyCycle.Set(dutyCycle);
+            }
+            catch (Zebra.NGE.API.OperationFailureException e)
+            {
+                result = MapConnectionStatus(e.Result);
+                string error = "Faild to set duty cycle. Error: " + e.Result.ToString("f");
+                logger.Error(error);
+            }
+            catch (Zebra.NGE.API.InvalidUsageException e)
+            {
+                result = MapConnectionStatus(e.Result);
+                string error = "Faild to set duty cycle. Error: " + e.Result.ToString("f");
+                logger.Error(error);
+            }
+        }
+        return result;
+    }
+    /// <summary>
+    /// Starts a firmware update in the background and returns at once; progress arrives through the
+    /// update callbacks. The expected-disconnect flag is set first so the reboot is not treated as
+    /// a lost connection.
+    /// </summary>
+    public RFIDResults UpdateSoftware(SoftwareUpdateInfo softwareUpdateInfo)
+    {
+        RFIDResults result = RFIDResults.RFID_API_SUCCESS;
+        ngeApi.DisconnectExpected = true;
+        // A fresh status object clears progress and any error left from a previous update.
+        globalData.statusUpdate = new UpdateStatus();
+        Task downloadtask = new Task(() =>
+        {
+            ngeApi.Commands.NGE_fwUpdateDatFile(softwareUpdateInfo.HostName);
+        });
+
+        downloadtask.Start();
+        return result;
+    }
+    /// <summary>
+    /// Copies the progress into the caller's object. A finished update whose status contains
+    /// "Error:" is thrown as an exception with that prefix removed, instead of being returned as a
+    /// code.
+    /// </summary>
+    public RFIDResults GetUpdateStatus(UpdateStatus updateStatus)
+    {
+        updateStatus.percentComplete = globalData.statusUpdate.percentComplete;
+        updateStatus.status = globalData.statusUpdate.status;
+        if (globalData.statusUpdate.percentComplete == 100 && updateStatus.status.IndexOf("Error:") > -1)
+        {
+             throw new rfid.api.OperationFailureException(updateStatus.status.Replace("Error:",""), RFIDResults.RFID_RM_NO_UPDATION_IN_PROGRESS, false);
+        }
+
+        return RFIDResults.RFID_API_SUCCESS;
+    }
+    /// <summary>
+    /// The progress value is truncated to a whole percent.
+    /// </summary>
+    private void OnUpdateProgress(object d, double e)
+    {
+        globalData.statusUpdate.percentComplete = (uint)e;
+    }
+    /// <summary>
+    /// Completion code 0 means success and 19 means the image is already current. Both reconnect.
+    /// Any other code marks the connection lost. Every path ends at 100 percent, which
+    /// GetUpdateStatus relies on to surface errors.
+    /// </summary>
+    private void OnUpdateCompleted(object d, byte e)
+    {
+        // The counter is reset so ReconnectReader gets its full retry budget.
+        lastEventIndex = 0;       
+        if (e == 0)
+        {
+            ReconnectReader();
+            Zebra.NGE.API.ReleaseVersion rv = new Zebra.NGE.API.ReleaseVersion();
+            try
+            {
+                Zebra.NGE.API.PixieModelInfo pmi = new Zebra.NGE.API.PixieModelInfo();
+                // Failing to read the model info after reconnecting is ignored; the status then
+                // keeps the last message from the device.
+                ngeApi.Commands.NGE_getParam(15, pmi);
+
+                if (globalData != null && globalData.Capabilities != null)
+                {
+                    firmwareRevision = pmi.RevStr;
+                    globalData.Capabilities.firmwareVersion = pmi.RevStr;
+                }
+                globalData.statusUpdate.status = "Firmware Update Successful, Device rebooted successfully";
+            }
+            catch (Zebra.NGE.API.OperationFailureException)
+            {
+                
+            }
+
+        }
+        else if (e == 19)
+        {
+            ReconnectReader();
+            // The "Error:" prefix makes GetUpdateStatus throw, even though the device rebooted.
+            globalData.statusUpdate.status = "Error: Firmware image already up-to-date, Device rebooted successfully";
+        }
+        else
+        {
+            ConnectionState = RfidConnectionState.CONNECTION_LOST;
+        }
+        globalData.statusUpdate.percentComplete = 100;
+        ngeApi.DisconnectExpected = false;
+    }
+    /// <summary>
+    /// Tries to reconnect up to four times through recursion; the counter goes up before each
+    /// attempt, and the final failure is swallowed.
+    /// </summary>
+    private void ReconnectReader()
+    {
+        try
+        {
+            lastEventIndex++;
+            ngeApi.TryReconnect(baudRate);
+        }
+        catch
+        {
+            if (lastEventIndex <= 3)
+            {
+                ReconnectReader();
+            }
+        }
+    }
+    private void OnUpdateMessage(object d, string e)
+    {
+        globalData.statusUpdate.status = e;
+    }
+    /// <summary>
+    /// Reads each statistic separately, so one failure does not stop the rest. Parameter ids are
+    /// base plus antennaID. Only connection-type failures change the result, and the last such
+    /// failure wins. The same value object is reused, so a failed read still copies over whatever
+    /// value is left from before.
+    /// </summary>
+    public RFIDResults GetReaderStats(ushort antennaID, ref ReaderStatistics readerStats)
+    {
+        RFIDResults result = RFIDResults.RFID_API_SUCCESS;
+        readerStats = new ReaderStatistics();
+        ValueObject refObject = new ValueObject();
+        try
+        {
+            ngeApi.Commands.NGE_getParam((ushort)(49168 + antennaID), refObject);
+            readerStats.identifySuccessCount = refObject.Uint32Value;
+        }
+        catch (Zebra.NGE.API.OperationFailureException exc)
+        {
+            result = MapConnectionStatus(exc.Result);
+            logger.Error("Faild to GetReaderStats IdentifiedSuccessCount: " + exc.Result.ToString("f"));
+        }
+        catch (Exception exc)
+        {
+            logger.Error("Faild to GetReaderStats IdentifiedSuccessCount: " + exc.Message);
+        }
+        try
+        {
+            ngeApi.Commands.NGE_getParam((ushort)(49184 + antennaID), refObject);
+            readerStats.rTagReadCount = refObject.Uint32Value;
+        }
+        catch (Zebra.NGE.API.OperationFailureException exc)
+        {
+            result = MapConnectionStatus(exc.Result);
+            logger.Error("Faild to GetReaderStats BIN_PARAM_STAT_READ_COUNT_SUCCESS: " + exc.Result.ToString("f"));
+        }
+        catch (Exception exc)
+        {
+            logger.Error("Faild to GetReaderStats BIN_PARAM_STAT_READ_COUNT_SUCCESS: " + exc.Message);
+        }
+        try
+        {
+            ngeApi.Commands.NGE_getParam((ushort)(49200 + antennaID), refObject);
+            readerStats.NoOfRTagReadFail = refObject.Uint32Value;
+
+        }
+        catch (Zebra.NGE.API.OperationFailureException exc)
+        {
+            result = MapConnectionStatus(exc.Result);
+            logger.Error("Faild to GetReaderStats BIN_PARAM_STAT_READ_COUNT_FAIL: " + exc.Result.ToString("f"));
+        }
+        catch (Exception exc)
+        {
+            logger.Error("Faild to GetReaderStats BIN_PARAM_STAT_READ_COUNT_FAIL: " + exc.Message);
+        }
+        try
+        {
+            ngeApi.Commands.NGE_getParam((ushort)(49216 + antennaID), refObject);
+            readerStats.WTagWriteCount = refObject.Uint32Value;
+
+        }
+        catch (Zebra.NGE.API.OperationFailureException exc)
+        {
+            result = MapConnectionStatus(exc.Result);
+            logger.Error("Faild to GetReaderStats BIN_PARAM_STAT_WRITE_COUNT_SUCCESS: " + exc.Result.ToString("f"));
+        }
+        catch (Exception exc)
+        {
+            logger.Error("Faild to GetReaderStats BIN_PARAM_STAT_WRITE_COUNT_SUCCESS: " + exc.Message);
+        }
+        try
+        {
+            ngeApi.Commands.NGE_getParam((ushort)(49232 + antennaID), refObject);
+            readerStats.NoOfWTagWriteFail = refObject.Uint32Value;
+
+        }
+        catch (Zebra.NGE.API.OperationFailureException exc)
+        {
+            result = MapConnectionStatus(exc.Result);
+            logger.Error("Faild to GetReaderStats BIN_PARAM_STAT_WRITE_COUNT_FAIL: " + exc.Result.ToString("f"));
+        }
+        catch (Exception exc)
+        {
+            logger.Error("Faild to GetReaderStats BIN_PARAM_STAT_WRITE_COUNT_FAIL: " + exc.Message);
+        }
+        try
+        {
+            ngeApi.Commands.NGE_getParam((ushort)(49248 + antennaID), refObject);
+            readerStats.intLockSuccessCount = refObject.Uint32Value;
+
+        }
+        catch (Zebra.NGE.API.OperationFailureException exc)
+        {
+            result = MapConnectionStatus(exc.Result);
+            logger.Error("Faild to GetReaderStats BIN_PARAM_STAT_LOCK_COUNT_SUCCESS: " + exc.Result.ToString("f"));
+        }
+        catch (Exception exc)
+        {
+            logger.Error("Faild to GetReaderStats BIN_PARAM_STAT_LOCK_COUNT_SUCCESS: " + exc.Message);
+        }
+        try
+        {
+            ngeApi.Commands.NGE_getParam((ushort)(49264 + antennaID), refObject);
+            readerStats.intLockFailCount = refObject.Uint32Value;
+
+        }
+        catch (Zebra.NGE.API.OperationFailureException exc)
+        {
+            result = MapConnectionStatus(exc.Result);
+            logger.Error("Faild to GetReaderStats BIN_PARAM_STAT_LOCK_COUNT_FAIL: " + exc.Result.ToString("f"));
+        }
+        catch (Exception exc)
+        {
+            logger.Error("Faild to GetReaderStats BIN_PARAM_STAT_LOCK_COUNT_FAIL: " + exc.Message);
+        }
+        try
+        {
+            ngeApi.Commands.NGE_getParam((ushort)(49280 + antennaID), refObject);
+            readerStats.forwardPwrHiCount = refObject.Uint32Value;
+
+        }
+        catch (Zebra.NGE.API.OperationFailureException exc)
+        {
+            result = MapConnectionStatus(exc.Result);
+            logger.Error("Faild to GetReaderStats BIN_PARAM_STAT_FWD_PWR_HI_COUNT: " + exc.Result.ToString("f"));
+        }
+        catch (Exception exc)
+        {
+            logger.Error("Faild to GetReaderStats BIN_PARAM_STAT_FWD_PWR_HI_COUNT: " + exc.Message);
+        }
+        try
+        {
+            ngeApi.Commands.NGE_getParam((ushort)(49296 + antennaID), refObject);
+            readerStats.forwardPwrLowCount = refObject.Uint32Value;
+
+        }
+        catch (Zebra.NGE.API.OperationFailureException exc)
+        {
+            result = MapConnectionStatus(exc.Result);
+            logger.Error("Faild to GetReaderStats BIN_PARAM_STAT_FWD_PWR_LO_COUNT: " + exc.Result.ToString("f"));
+        }
+        catch (Exception exc)
+        {
+            logger.Error("Faild to GetReaderStats BIN_PARAM_STAT_FWD_PWR_LO_COUNT: " + exc.Message);
+        }
+        try
+        {
+            // These four ids use bases one apart, so adding antennaID makes their ranges overlap;
+            // for example antenna 1 on this read asks for the same id as antenna 0 on the next.
+            ngeApi.Commands.NGE_getParam((ushort)(51201 + antennaID), refObject);
+            readerStats.antennaTempHiCount = refObject.Uint32Value;
+
+        }
+        catch (Zebra.NGE.API.OperationFailureException exc)
+        {
+            result = MapConnectionStatus(exc.Result);
+            logger.Error("Faild to GetReaderStats BIN_PARAM_STAT_PA_TEMP_HI_COUNT: " + exc.Result.ToString("f"));
+        }
+        catch (Exception exc)
+        {
+            logger.Error("Faild to GetReaderStats BIN_PARAM_STAT_PA_TEMP_HI_COUNT: " + exc.Message);
+        }
+        try
+        {
+            ngeApi.Commands.NGE_getParam((ushort)(51202 + antennaID), refObject);
+            readerStats.antennaTempHighShutdownCount = refObject.Uint32Value;
+
+        }
+        catch (Zebra.NGE.API.OperationFailureException exc)
+        {
+            result = MapConnectionStatus(exc.Result);
+            logger.Error("Faild to GetReaderStats BIN_PARAM_STAT_PA_TEMP_CRIT_COUNT: " + exc.Result.ToString("f"));
+        }
+        catch (Exception exc)
+        {
+            logger.Error("Faild to GetReaderStats BIN_PARAM_STAT_PA_TEMP_CRIT_COUNT: " + exc.Message);
+        }
+        try
+        {
+            ngeApi.Commands.NGE_getParam((ushort)(51203 + antennaID), refObject);
+            readerStats.warningCount = refObject.Uint32Value;
+
+        }
+        catch (Zebra.NGE.API.OperationFailureException exc)
+        {
+            result = MapConnectionStatus(exc.Result);
+            logger.Error("Faild to GetReaderStats BIN_PARAM_STAT_DATABASE_WARN_COUNT: " + exc.Result.ToString("f"));
+        }
+        catch (Exception exc)
+        {
+            logger.Error("Faild to GetReaderStats BIN_PARAM_STAT_DATABASE_WARN_COUNT: " + exc.Message);
+        }
+        try
+        {
+            ngeApi.Commands.NGE_getParam((ushort)(51204 + antennaID), refObject);
+            readerStats.errorCount = refObject.Uint32Value;
+
+        }
+        catch (Zebra.NGE.API.OperationFailureException exc)
+        {
+            result = MapConnectionStatus(exc.Result);
+            logger.Error("Faild to GetReaderStats BIN_PARAM_STAT_DATABASE_ERR_COUNT: " + exc.Result.ToString("f"));
+        }
+        catch (Exception exc)
+        {
+            logger.Error("Faild to GetReaderStats BIN_PARAM_STAT_DATABASE_ERR_COUNT: " + exc.Message);
+        }
+        return result;
+    }
+    /// <summary>
+    /// Clears reader statistics with a single set. Non-library exceptions are logged but still
+    /// return success.
+    /// </summary>
+    public RFIDResults ClearReaderStats()
+    {
+        RFIDResults result = RFIDResults.RFID_API_SUCCESS;
+        try
+        {
+            ngeApi.Commands.NGE_setParam(49152, 0);
+             
+        }
+        catch (Zebra.NGE.API.OperationFailureException exc)
+        {
+            result = MapConnectionStatus(exc.Result);
+            logger.Error("Faild to ClearReaderStats : " + exc.Result.ToString("f"));
+        }
+        catch (Exception exc)
+        {
+            logger.Error("Faild to ClearReaderStats: " + exc.Message);
+        }
+        return result;
+    }
+
+    /// <summary>
+    /// Probes each serial port by opening the library on it and reading the firmware version; only
+    /// ports that answer are listed. The probe connections are not closed here.
+    /// </summary>
+    public static RFIDResults RFID_GetAvailableCOMPorts(ref List<string> comPorts, int baudrate)
+    {
+        RFIDResults rs = RFIDResults.RFID_API_SUCCESS;
+        bool isComport = false;
+        comPorts = new List<string>();
+        string[] ports = Zebra.NGE.API.SerialPort.GetAvailableCOMPorts();
+        if (ports != null && ports.Length > 0)
+        {
+            foreach (string item in ports)
+            {
+                try
+                {
+                    Zebra.NGE.API.NGEApi nge = new Zebra.NGE.API.NGEApi(item, baudrate);
+                    nge.GetFirmwareVersion();
+                    comPorts.Add(item);
+                    isComport = true;
+                }
+                catch
+                {
+                    logger.Error("RFID_GetAvailableCOMPorts Faild:" + DateTime.Now.ToString("MM/dd/yyyy hh:mm:ss.fff tt"));
+                }
+            }
+        }
+        // Success only needs one responding port; an empty or null port list gives the no-port
+        // result.
+        if (isComport)
+        {
+            rs = RFIDResults.RFID_API_SUCCESS;
+        }
+        else
+        {
+            rs = RFIDResults.RFID_NO_COM_PORT_AVAILABLE;
+        }
+        logger.Error("RFID_GetAvailableCOMPorts ends:" + DateTime.Now.ToString("MM/dd/yyyy hh:mm:ss.fff tt"));
+        return rs;
+    }
+    /// <summary>
+    /// Sets board-specific sizes. For this board type, majorFeatureCode comes from the port list
+    /// built from the antenna count, with a single antenna when the query fails. The FX9600 types
+    /// only set the port count, and other types leave all fields unchanged.
+    /// </summary>
+    private void InitializeRadioBoard(NGEAPIAdapter.RADIO_BOARD_TYPE d)
+    {
+        switch (d)
+        {
+            case NGEAPIAdapter.RADIO_BOARD_TYPE.RADIO_BOARD_TYPE_PIXIE:
+                try
+                {
+                    Zebra.NGE.API.PixieModelInfo pmi = new Zebra.NGE.API.PixieModelInfo();
+                    ngeApi.Commands.NGE_getParam(17, pmi);                    
+                    majorFeatureCode = (UInt16)BuildPortList(pmi.NumOfAntennas);                    
+                }
+                catch
+                {                    
+                    majorFeatureCode = (UInt16)BuildPortList(1);
+                }
+                dataWidth = 2;
+                addressWidth = 2;
+                memoryBankSize = 8;
+                rxPortCount = 32;
+                break;
+            case NGEAPIAdapter.RADIO_BOARD_TYPE.RADIO_BOARD_TYPE_FX9600_PORT_4:
+                majorFeatureCode = 4;
+                break;
+            case NGEAPIAdapter.RADIO_BOARD_TYPE.RADIO_BOARD_TYPE_FX9600_PORT_8:
+                majorFeatureCode = 8;
+                break;
+            default:
+                break;
+        }
+    }
+}

@@ -1,0 +1,1005 @@
+using rfid.api;
+using rfid.api.TagAccess;
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using Zebra.NGE.API;
+
+internal partial class ReaderController
+{
+    private int BuildPortList(uint portConfig)
+    {
+        int portCount = 0;
+        switch (portConfig)
+        {
+            case 1u:
+                {
+                    globalData.AntennaIdMap = new ushort[1];
+                    globalData.AntennaIdMap[0] = 1;
+                    portCount = 1;
+                    break;
+                }
+            case 2u:
+                {
+                    globalData.AntennaIdMap = new ushort[2];
+                    globalData.AntennaIdMap[0] = 1;
+                    globalData.AntennaIdMap[1] = 2;
+                    portCount = 2;
+                    break;
+                }
+            case 3u:
+                {
+                    globalData.AntennaIdMap = new ushort[2];
+                    globalData.AntennaIdMap[0] = 1;
+                    globalData.AntennaIdMap[1] = 4;
+                    portCount = 2;
+                    break;
+                }
+            case 4u:
+                {
+                    globalData.AntennaIdMap = new ushort[4];
+                    globalData.AntennaIdMap[0] = 1;
+                    globalData.AntennaIdMap[1] = 2;
+                    globalData.AntennaIdMap[2] = 3;
+                    globalData.AntennaIdMap[3] = 4;
+                    portCount = 4;
+                    break;
+                }
+        }
+        return portCount;
+    }
+
+    private uint GetHardwareId()
+    {
+        return Convert.ToUInt32(NGEAPIAdapter.HardwareId.HARDWARE_ID_PIXIE);
+    }
+
+    /// <summary>
+    /// The hardware id picks the model name, board type and power range. Ids 6 and 5 get a range of
+    /// 1000 to 3000 with default 3000; id 13 gets 1000 to 2700 with default 2400. Any other id gets
+    /// no power range set here.
+    /// </summary>
+    private void DetectRadioBoard()
+    {
+        hardwareId = GetHardwareId();
+        switch (hardwareId)
+        {
+            case 6:
+                modelName = "96004";
+                radioBoardType = NGEAPIAdapter.RADIO_BOARD_TYPE.RADIO_BOARD_TYPE_FX9600_PORT_4;
+                SetPowerRange(1000, 3000, 10, 3000);
+                break;
+            case 5:
+                modelName = "96008";
+                radioBoardType = NGEAPIAdapter.RADIO_BOARD_TYPE.RADIO_BOARD_TYPE_FX9600_PORT_8;
+                SetPowerRange(1000, 3000, 10, 3000);
+                break;
+            case 13:
+                // Id 13 reads the model name with parameter 14. If that query throws, the name
+                // falls back to "RE40" and detection goes on.
+                try
+                {
+                    PixieModelInfo pixieModelInfo = new PixieModelInfo();
+                    ngeApi.Commands.NGE_getParam(14, pixieModelInfo);
+                    modelName = pixieModelInfo.ModelName;
+                }
+                catch
+                {
+                    modelName = "RE40";
+                }
+                radioBoardType = NGEAPIAdapter.RADIO_BOARD_TYPE.RADIO_BOARD_TYPE_PIXIE;
+                // This board is initialized before its power range is set, so the range is applied
+                // to a board that has already been prepared.
+                InitializeRadioBoard(radioBoardType);
+                SetPowerRange(1000, 2700, 10, 2400);
+                break;
+            default:
+                modelName = "Not Known";
+                radioBoardType = NGEAPIAdapter.RADIO_BOARD_TYPE.RADIO_BOARD_TYPE_UNKNOWN;
+                break;
+        }
+    }
+
+    /// <summary>
+    /// This builds the list later reported as transmitPowerLevelValues. Entries run from 1000
+    /// upward in steps of 10 and stop at the active region's maxRFPower times 10, or after 256
+    /// entries. For example, maxRFPower 300 gives 1000, 1010, ... 3000, which is 201 entries.
+    /// </summary>
+    private void BuildFrequencyTable()
+    {
+        int i = 0;
+        int frequency = 0;
+        ushort count = 0;
+        ushort baseFrequency = (ushort)(GetBaseFrequencyOffset() * 10);
+        ushort maxFrequency = (ushort)(GetMaxRfPower() * 10);
+        ushort step = 10;
+        // This assignment replaces the offset computed above, so the list always starts at 1000.
+        baseFrequency = 1000;
+        for (i = 0; i <= 255; i++)
+        {
+            // The short cast limits each value to the Int16 range before it is compared with the
+            // maximum.
+            frequency = (short)(baseFrequency + i * step);
+            if (frequency > maxFrequency)
+            {
+                break;
+            }
+            channelFrequencies.Add(frequency);
+            count = (ushort)(count + 1);
+        }
+        // BuildCapabilityTables copies exactly this many entries from channelFrequencies.
+        frequencyCount = count;
+    }
+
+    private ushort GetBaseFrequencyOffset()
+    {
+        return 0;
+    }
+
+    private ushort GetMaxRfPower()
+    {
+        // This throws if no regulatory entry matches, because FirstOrDefault on a class sequence
+        // yields null.
+        return RegionConfig.RegulatoryConfiguration.FirstOrDefault(IsActiveRegulatoryCode).maxRFPower;
+    }
+
+    /// <summary>
+    /// The range is snapped to whole steps above the minimum. With 1000, 2700, 10, 2400: stepCount
+    /// = 170, so the max stays 2700; powerSteps = 140, so the default stays 2400. A max of 2705
+    /// would become 2700.
+    /// </summary>
+    private void SetPowerRange(short minimum, short maximum, short step, short defaultValue)
+    {
+        minPower = minimum;
+        maxPower = maximum;
+        minFrequency = step;
+        defaultPower = defaultValue;
+        powerSteps = 0;
+        if (defaultPower == 0 && defaultPower > maxPower)
+        {
+            defaultPower = maxPower;
+        }
+        // A step of zero or less skips snapping, and powerSteps stays 0.
+        if (minFrequency > 0)
+        {
+            short stepCount = Convert.ToInt16((maxPower - minPower) / minFrequency);
+            maxPower = Convert.ToInt16((int)minPower + (int)stepCount * (int)minFrequency);
+            powerSteps = Convert.ToInt16((defaultPower - minPower) / minFrequency);
+            defaultPower = Convert.ToInt16((int)minPower + (int)powerSteps * (int)minFrequency);
+        }
+    }
+
+    /// <summary>
+    /// Each region index selects a link profile table, an event timeout and an inventory round
+    /// count. Only indices 12 and 18 choose the Japan tables, and index 4 plus the listed set
+    /// choose ETSI. Every other index, including 0, gets the FCC Part 15 table.
+    /// </summary>
+    private void SelectLinkProfiles(ushort regionIndex)
+    {
+        if (regionIndex != 2 && regionIndex != 6 && regionIndex != 24 && regionIndex != 25 && regionIndex != 28 && regionIndex != 31)
+        {
+            if (regionIndex != 4)
+            {
+                if (regionIndex == 12 || regionIndex == 18)
+                {
+                    eventTimeoutMs = Convert.ToInt32(REG_REGION_DOMAIN.REG_REGION_ETSI_302_208_STD);
+                    // boardType is fixed at 6 here, so the Japan branch always takes the 9600
+                    // table.
+                    ushort boardType = Convert.ToUInt16(6u);
+                    if (6 == boardType || 5 == boardType)
+                    {
+                        antennaConfigs = LinkProfileTables.ngeLinkProfileData_Japan_9600;
+                        linkProfileCount = LinkProfileTables.ngeLinkProfileData_Japan_9600.Length;
+                        inventoryRounds = 11;
+                    }
+                    else
+                    {
+                        antennaConfigs = LinkProfileTables.ngeLinkProfileData_Japan_7500;
+                        linkProfileCount = LinkProfileTables.ngeLinkProfileData_Japan_7500.Length;
+                        inventoryRounds = 5;
+                    }
+                }
+                else
+                {
+                    eventTimeoutMs = 1;
+                    antennaConfigs = LinkProfileTables.ngeLinkProfileData_FCC_Part_15;
+                    linkProfileCount = LinkProfileTables.ngeLinkProfileData_FCC_Part_15.Length;
+                    inventoryRounds = 23;
+                }
+                return;
+            }
+            eventTimeoutMs = Convert.ToInt32(REG_REGION_DOMAIN.REG_REGION_US_FCC_Part_15_STD);
+            antennaConfigs = LinkProfileTables.ngeLinkProfileData_ETSI_302_208;
+            linkProfileCount = LinkProfileTables.ngeLinkProfileData_ETSI_302_208.Length;
+            inventoryRounds = 21;
+            return;
+        }
+        eventTimeoutMs = Convert.ToInt32(REG_REGION_DOMAIN.REG_REGION_ETSI_302_208_STD);
+        antennaConfigs = LinkProfileTables.ngeLinkProfileData_ETSI_302_208;
+        linkProfileCount = LinkProfileTables.ngeLinkProfileData_ETSI_302_208.Length;
+        inventoryRounds = 21;
+    }
+
+    /// <summary>
+    /// This turns the selected link profile table into RadioLinkSettings and sets the capability
+    /// flags that PushCapabilities reports. lastStatusCode ends up equal to
+    /// pendingOperations.Count, and BuildCapabilityTables relies on that.
+    /// </summary>
+    private void BuildRadioModes()
+    {
+        try
+        {
+            lastStatusCode = 0u;
+            pendingOperations = new List<RadioLinkSettings>();
+            uint index = 0u;
+            uint profileIndex = 0u;
+            isFilterEnabled = true;
+            isTagReportEnabled = true;
+            isAntennaConnected = true;
+            isGpiEnabled = true;
+            isSelectEnabled = false;
+            isAccessInProgress = true;
+            isBufferFull = false;
+            isLogEnabled = false;
+            isAutoReconnect = false;
+            isTriggerActive = false;
+            isTemperatureAlarm = true;
+            isDisconnectNotified = true;
+            isStopRequested = false;
+            isHoppingSet = false;
+            isEventPending = true;
+            isSingulationSet = false;
+            isAccessEnabled = true;
+            isTagStorageSet = true;
+            isBrandCheckRunning = false;
+            isPowerSaveOn = true;
+            isRadioReady = false;
+            RadioLinkSettings preferredSettings = null;
+            // index and profileIndex advance together, so both point at the same table row.
+            for (index = 0u; index < linkProfileCount; index += 1)
+            {
+                // Only rows whose radioLPStartId is 202, 808 or 908 are kept. Other rows are
+                // skipped, but they still use up an index.
+                if (antennaConfigs[(int)profileIndex].radioLPStartId == 202 || antennaConfigs[(int)profileIndex].radioLPStartId == 808 || antennaConfigs[(int)profileIndex].radioLPStartId == 908)
+                {
+                    RadioLinkSettings linkSettings = new RadioLinkSettings();
+                    if (index == 0)
+                    {
+                        linkSettings.linkFrequency = 1u;
+                    }
+                    else
+                    {
+                        // The mode identifier is the 1-based position in the full table, not in
+                        // the filtered list. For example, a kept row at index 3 gets identifier 4.
+                        // Both branches yield index + 1.
+                        linkSettings.linkFrequency = (uint)((ulong)index + 1uL);
+                    }
+                    linkSettings.encoding = Convert.ToByte(antennaConfigs[(int)profileIndex].DRValue);
+                    linkSettings.minDwell = antennaConfigs[(int)profileIndex].BDRValue;
+                    linkSettings.session = Convert.ToByte(antennaConfigs[(int)profileIndex].MValue);
+                    linkSettings.searchMode = Convert.ToByte(antennaConfigs[(int)profileIndex].forwardLinkModulation);
+                    linkSettings.maxDwell = antennaConfigs[(int)profileIndex].PIEValue;
+                    linkSettings.threshold = antennaConfigs[(int)profileIndex].minTari;
+                    linkSettings.gain = antennaConfigs[(int)profileIndex].maxTari;
+                    linkSettings.timeout = antennaConfigs[(int)profileIndex].stepTari;
+                    linkSettings.dividerRatio = Convert.ToByte(antennaConfigs[(int)profileIndex].spectralMaskIndicator);
+                    linkSettings.pilotTone = 1;
+                    pendingOperations.Add(linkSettings);
+                    // If several rows have 808, the last one wins.
+                    if (antennaConfigs[(int)profileIndex].radioLPStartId == 808)
+                    {
+                        preferredSettings = linkSettings;
+                    }
+                    lastStatusCode += 1u;
+                }
+                profileIndex += 1u;
+            }
+            // The 808 entry is inserted again at the front, so it appears twice: first, and again
+            // at its own place. The count is bumped to match.
+            if (pendingOperations.Count > 0 && preferredSettings != null)
+            {
+                pendingOperations.Insert(0, preferredSettings);
+                lastStatusCode += 1u;
+            }
+        }
+        catch (Exception)
+        {
+        }
+        // This runs even if building the profiles threw, because the catch block is empty. The
+        // frequency list is therefore always rebuilt.
+        BuildFrequencyTable();
+    }
+
+    public void adjustLinkProfileTari(RadioLinkProfile pLinkProfile)
+    {
+    }
+
+    /// <summary>
+    /// The firmware revision comes from parameter 15 first. If that fails, it is built from the
+    /// release version as major.minor.build.flag. If both fail, an OperationFailureException is
+    /// thrown and the serial number and region config are not loaded.
+    /// </summary>
+    private void LoadReaderInfo()
+    {
+        try
+        {
+            PixieModelInfo pixieModelInfo = new PixieModelInfo();
+            ngeApi.Commands.NGE_getParam(15, pixieModelInfo);
+            firmwareRevision = pixieModelInfo.RevStr;
+        }
+        catch
+        {
+            try
+            {
+                ReleaseVersion releaseVersion = new ReleaseVersion();
+                ngeApi.Params.ReleaseVersion.Get(releaseVersion);
+                firmwareRevision = releaseVersion.major + "." + releaseVersion.minor + "." + releaseVersion.build + "." + releaseVersion.flag;
+            }
+            catch
+            {
+                throw new rfid.api.OperationFailureException("Failed to get Release Version", rfid.api.RFIDResults.RFID_API_PARAM_ERROR, false);
+            }
+        }
+        hostSettings = new IdentificationRequest();
+        hostSettings.identificationType = NGEAPIAdapter.EIdentificationTypeT.IdType_EPC;
+        try
+        {
+            PixieModelInfo pixieModelInfo2 = new PixieModelInfo();
+            ngeApi.Commands.NGE_getParam(19, pixieModelInfo2);
+            hostSettings.identificationValue = pixieModelInfo2.SerialNumber;
+        }
+        catch
+        {
+            // A serial number that cannot be read becomes an empty identification value instead of
+            // an error.
+            hostSettings.identificationValue = "";
+        }
+        isLogEnabled = false;
+        isAutoReconnect = false;
+        channelTable.antennaIds = new List<ushort>();
+        // This fills 17 values, 20, 25, ... 100, which BuildCapabilityTables later reports as
+        // dutyCycleValues.
+        for (int j = 20; j <= 100; j += 5)
+        {
+            channelTable.antennaIds.Add((ushort)j);
+        }
+        LoadRegionConfig();
+    }
+
+    /// <summary>
+    /// Reads the active region and decides between a hopping table and a fixed frequency list. It
+    /// also resets activeRegionIndex to 0, so the SelectLinkProfiles call that follows in
+    /// InitializeReader receives 0.
+    /// </summary>
+    private void LoadRegionConfig()
+    {
+        RFID_GetActiveRegionInfo();
+        activeRegionIndex = 0;
+        // Both lookups throw if no entry matches, because FirstOrDefault then returns null.
+        REGULATORY_CONFIG_DATA regulatoryConfig = RegionConfig.RegulatoryConfiguration.FirstOrDefault(IsActiveRegulatoryConfig);
+        countryCode = (ushort)RegionConfig.RegionConfiguration.FirstOrDefault(IsActiveCommStandard).countryCode;
+        switch (regulatoryConfig.regulatoryDomain)
+        {
+            case REG_REGION_DOMAIN.REG_REGION_US_FCC_Part_15_STD:
+                communicationStandard = COMMUNICATION_STANDARD.US_FCC_PART_15;
+                break;
+            case REG_REGION_DOMAIN.REG_REGION_ETSI_302_208_STD:
+                communicationStandard = COMMUNICATION_STANDARD.ETSI_302_208;
+                break;
+            case REG_REGION_DOMAIN.REG_REGION_JAPAN:
+                communicationStandard = COMMUNICATION_STANDARD.JAPAN_ARIB_STD_T89;
+                break;
+            default:
+                communicationStandard = COMMUNICATION_STANDARD.UNSPECIFIED;
+                break;
+        }
+        accessSpecId = regulatoryConfig.noOfChannels;
+        isDeviceReady = globalData.ActiveRegionInfo.IsHoppingOn;
+        if (!regulatoryConfig.hop_channel_Configurable)
+        {
+            activeFrequencies = new List<uint>();
+            for (int i = 0; i < regulatoryConfig.channelFreqList.Length; i++)
+            {
+                activeFrequencies.Add(regulatoryConfig.channelFreqList[i]);
+            }
+        }
+        else
+        {
+            activeFrequencies = new List<uint>();
+            // The entries in bqr are 1-based channel numbers, so item - 1 indexes channelFreqList.
+            // A value of 0 or one past the list length throws.
+            foreach (int item in globalData.ActiveRegionInfo.bqr)
+            {
+                activeFrequencies.Add(regulatoryConfig.channelFreqList[item - 1]);
+            }
+        }
+        defaultPower = (short)regulatoryConfig.defaultRFPower;
+        defaultPowerLevel = (ushort)defaultPower;
+        // The table is rebuilt after the region is known because its upper bound depends on the
+        // region's maxRFPower.
+        BuildFrequencyTable();
+        // When hopping is on, only filterState is filled and frequencyTable is left as it was;
+        // when it is off, only frequencyTable is filled. BuildCapabilityTables reports whichever
+        // of the two is set.
+        if (isDeviceReady)
+        {
+            filterState.numTables = 1;
+            filterState.pFreqTables = new List<HopTableEntry2>();
+            for (int j = 0; j < filterState.numTables; j++)
+            {
+                HopTableEntry2 hopTable = new HopTableEntry2();
+                hopTable.hopTableID = 1;
+                hopTable.numFreq = (ushort)accessSpecId;
+                hopTable.FreqList = new List<uint>();
+                // The hop table holds the same list object as activeFrequencies, not a copy, so
+                // later changes to one show in the other.
+                hopTable.FreqList = activeFrequencies;
+                filterState.pFreqTables.Add(hopTable);
+            }
+        }
+        else
+        {
+            frequencyTable = new FrequencyList();
+            frequencyTable.numFreq = 1;
+            frequencyTable.pFreqList = new List<uint>();
+            frequencyTable.pFreqList = activeFrequencies;
+        }
+    }
+
+    public RFIDResults RFID_GetRadioPowerState(bool powerState)
+    {
+        RFIDResults result = RFIDResults.RFID_API_SUCCESS;
+        if (globalData.Capabilities.isRadioPowerControlSupported)
+        {
+            result = RFIDResults.RFID_READER_FUNCTION_UNSUPPORTED;
+        }
+        else
+        {
+            result = RFIDResults.RFID_READER_FUNCTION_UNSUPPORTED;
+        }
+        return result;
+    }
+
+    public RFIDResults SetRadioPowerState(bool powerState)
+    {
+        RFIDResults result = RFIDResults.RFID_API_SUCCESS;
+        if (globalData.Capabilities.isRadioPowerControlSupported)
+        {
+            result = RFIDResults.RFID_READER_FUNCTION_UNSUPPORTED;
+        }
+        else
+        {
+            result = RFIDResults.RFID_READER_FUNCTION_UNSUPPORTED;
+        }
+        return result;
+    }
+
+    /// <summary>
+    /// The order matters. The board must be detected first, the region loaded before link profiles
+    /// are chosen, and the profiles built last because they also rebuild the frequency list.
+    /// </summary>
+    private void InitializeReader()
+    {
+        DetectRadioBoard();
+        LoadReaderInfo();
+        SelectLinkProfiles(activeRegionIndex);
+        BuildRadioModes();
+    }
+
+    /// <summary>
+    /// This copies the state gathered by InitializeReader into the capabilities object, creating it
+    /// if needed, and then fills the tables. Each flag set in BuildRadioModes maps one-to-one onto
+    /// the capability named on the same line.
+    /// </summary>
+    private RFIDResults PushCapabilities()
+    {
+        if (globalData.Capabilities == null)
+        {
+            globalData.Capabilities = new ReaderCapabilities();
+        }
+        globalData.Capabilities.firmwareVersion = firmwareRevision;
+        globalData.Capabilities.modelName = modelName;
+        globalData.Capabilities.numAntennaSupported = majorFeatureCode;
+        globalData.Capabilities.numGpiPorts = dataWidth;
+        globalData.Capabilities.numGpoPorts = addressWidth;
+        globalData.Capabilities.isUtcClockSupported = isFilterEnabled;
+        globalData.Capabilities.isBlockEraseSupported = isTagReportEnabled;
+        globalData.Capabilities.isBlockWriteSupported = isAntennaConnected;
+        globalData.Capabilities.isTagInventoryStateAwareSingulationSupported = isGpiEnabled;
+        globalData.Capabilities.isRssiFilterSupported = isTemperatureAlarm;
+        globalData.Capabilities.isTagEventReportingSupported = isTriggerActive;
+        globalData.Capabilities.isBlockPermalockSupported = isAccessInProgress;
+        globalData.Capabilities.isRecommissionSupported = isSelectEnabled;
+        globalData.Capabilities.isWriteUmiSupported = isBufferFull;
+        globalData.Capabilities.isRadioPowerControlSupported = isLogEnabled;
+        globalData.Capabilities.isRadioTransmitDelaySupported = isAutoReconnect;
+        globalData.Capabilities.isNxpCommandSupported = isDisconnectNotified;
+        globalData.Capabilities.isFujitsuCommandSupported = isHoppingSet;
+        globalData.Capabilities.isTagLocationingSupported = isStopRequested;
+        globalData.Capabilities.isImpinjCommandSupported = isEventPending;
+        globalData.Capabilities.isSledBatteryStatusSupported = isSingulationSet;
+        globalData.Capabilities.isPeriodicTagReportsSupported = isAccessEnabled;
+        globalData.Capabilities.isTagPhaseReportingSupported = isTagStorageSet;
+        globalData.Capabilities.isZoneSupported = isBrandCheckRunning;
+        globalData.Capabilities.isAntennaRfConfigSupported = isPowerSaveOn;
+        globalData.Capabilities.isTagMovingStationarySupported = isRadioReady;
+        globalData.Capabilities.ReaderID.ams = (READER_ID_TYPE)hostSettings.identificationType;
+        globalData.Capabilities.ReaderID.amr = hostSettings.identificationValue;
+        globalData.Capabilities.maxNumOperationsInAccessSequence = memoryBankSize;
+        globalData.Capabilities.maxNumPreFilters = rxPortCount;
+        globalData.Capabilities.countryCode = countryCode;
+        globalData.Capabilities.isHoppingEnabled = isDeviceReady;
+        globalData.Capabilities.communicationStandard = communicationStandard;
+        BuildCapabilityTables();
+        return RFIDResults.RFID_API_SUCCESS;
+    }
+
+    /// <summary>
+    /// Reports power levels, a single RF mode table, fixed or hopping frequencies, and duty cycle
+    /// values. Duty cycle values and hop tables are filled only when they are still empty, so a
+    /// repeated call keeps the earlier values.
+    /// </summary>
+    private RFIDResults BuildCapabilityTables()
+    {
+        RFIDResults result = RFIDResults.RFID_API_SUCCESS;
+        uint profileCount = 0u;
+        uint tableCount = 1u;
+        if (frequencyCount > 0)
+        {
+            globalData.Capabilities.transmitPowerLevelValues = new int[frequencyCount];
+            int i = 0;
+            for (i = 0; i < frequencyCount; i++)
+            {
+                globalData.Capabilities.transmitPowerLevelValues[i] = channelFrequencies[i];
+            }
+        }
+        globalData.Capabilities.RFModes.amt.Clear();
+        if (tableCount > 0)
+        {
+            for (int j = 0; j < tableCount; j++)
+            {
+                // profileCount comes from lastStatusCode, which equals pendingOperations.Count
+                // after BuildRadioModes.
+                profileCount = lastStatusCode;
+                RFModeTable modeTable = new RFModeTable();
+                if (profileCount == 0)
+                {
+                    modeTable.entries = null;
+                }
+                modeTable.protocolId = 1;
+                for (int k = 0; k < profileCount; k++)
+                {
+                    RFModeTableEntry modeEntry = new RFModeTableEntry();
+                    modeEntry.modeIdentifier = pendingOperations[k].linkFrequency;
+                    // The session, encoding and searchMode fields hold the table's M, DR and
+                    // forward link modulation values as copied in BuildRadioModes. Any value
+                    // outside the listed cases leaves the entry at its default.
+                    switch (pendingOperations[k].session)
+                    {
+                        case 0:
+                            modeEntry.modulation = MODULATION.MV_FM0;
+                            break;
+                        case 1:
+                            modeEntry.modulation = MODULATION.MV_2;
+                            break;
+                        case 2:
+                            modeEntry.modulation = MODULATION.MV_4;
+                            break;
+                        case 3:
+                            modeEntry.modulation = MODULATION.MV_8;
+                            break;
+                    }
+                    switch (pendingOperations[k].encoding)
+                    {
+                        case 0:
+                            modeEntry.divideRatio = DIVIDE_RATIO.DR_8;
+                            break;
+                        case 1:
+                            modeEntry.divideRatio = DIVIDE_RATIO.DR_64_3;
+                            break;
+                    }
+                    switch (pendingOperations[k].searchMode)
+                    {
+                        case 0:
+                            modeEntry.forwardLinkModulation = FORWARD_LINK_MODULATION.FORWARD_LINK_MODULATION_PR_ASK;
+                            break;
+                        case 1:
+                            modeEntry.forwardLinkModulation = FORWARD_LINK_MODULATION.FORWARD_LINK_MODULATION_SSB_ASK;
+                            break;
+                        case 2:
+                            modeEntry.forwardLinkModulation = FORWARD_LINK_MODULATION.FORWARD_LINK_MODULATION_DSB_ASK;
+                            break;
+                    }
+                    modeEntry.pieValue = pendingOperations[k].maxDwell;
+                    modeEntry.minTariValue = pendingOperations[k].threshold;
+                    modeEntry.maxTariValue = pendingOperations[k].gain;
+                    modeEntry.stepTariValue = pendingOperations[k].timeout;
+                    modeEntry.bdrValue = pendingOperations[k].minDwell;
+                    modeEntry.epcHagtcConformance = Convert.ToBoolean(pendingOperations[k].pilotTone);
+                    modeEntry.spectralMaskIndicator = (SPECTRAL_MASK_INDICATOR)pendingOperations[k].dividerRatio;
+                    modeTable.entries.Add(modeEntry);
+                }
+                globalData.Capabilities.RFModes.amt.Add(modeTable);
+            }
+        }
+        if (frequencyTable != null && frequencyTable.numFreq > 0)
+        {
+            globalData.Capabilities.fixedFreqValues = new int[frequencyTable.numFreq];
+            // The array is replaced by the converted list, so its length follows pFreqList and not
+            // numFreq.
+            globalData.Capabilities.fixedFreqValues = frequencyTable.pFreqList.ConvertAll((uint x) => (int)x).ToArray();
+        }
+        globalData.Capabilities.receiveSensitivityValues = new int[1];
+        globalData.Capabilities.receiveSensitivityValues[0] = 0;
+        globalData.Capabilities.FrequencyHopInfo.ani.Clear();
+        if (filterState != null && filterState.numTables > 0)
+        {
+            uint numTables = filterState.numTables;
+            globalData.Capabilities.isHoppingEnabled = isDeviceReady;
+            // Hop tables are added only when hopping is on and no hop info is present yet.
+            if (isDeviceReady && globalData.Capabilities.FrequencyHopInfo.Length == 0 && numTables > 0)
+            {
+                for (int l = 0; l < numTables; l++)
+                {
+                    FrequencyHopTable frequencyHopTable = new FrequencyHopTable();
+                    frequencyHopTable.hopTableId = filterState.pFreqTables[l].hopTableID;
+                    if (filterState.pFreqTables[l].numFreq > 0)
+                    {
+                        frequencyHopTable.hopFrequencies = filterState.pFreqTables[l].FreqList.ConvertAll((uint x) => (int)x).ToArray();
+                    }
+                    globalData.Capabilities.FrequencyHopInfo.ani.Add(frequencyHopTable);
+                }
+            }
+        }
+        if (globalData.Capabilities.dutyCycleValues == null || globalData.Capabilities.dutyCycleValues.Length == 0)
+        {
+            ushort numAntennaSupported = channelTable.zoneId;
+            globalData.Capabilities.dutyCycleValues = new ushort[numAntennaSupported];
+            // The array is replaced by antennaIds, so its length is the list count and not zoneId.
+            globalData.Capabilities.dutyCycleValues = channelTable.antennaIds.ToArray();
+        }
+        return result;
+    }
+
+    /// <summary>
+    /// Starts a read that waits up to 10 seconds for the given tag, and fills tagData only when the
+    /// ID matches and the access succeeded. tagID is hex text, so its length must be even; an empty
+    /// or null tagID skips that check.
+    /// </summary>
+    public RFIDResults ReadWait(string tagID, ReadAccessParams readAccessParams, AntennaInfo antennaInfo, TriggerInfo triggerInfo, ref TagData tagData)
+    {
+        logger.Error("ReadWait: Started", null, null);
+        RFIDResults result = RFIDResults.RFID_API_SUCCESS;
+        // Access and inventory cannot run at the same time on this reader.
+        if (ngeApi.IsInventoryOperation)
+        {
+            logger.Error("Faild to start ReadWait Operation. Inventory is in progress.", null, null);
+            return RFIDResults.RFID_INVENTORY_IN_PROGRESS;
+        }
+        if (!string.IsNullOrEmpty(tagID) && tagID.Length % 2 != 0)
+        {
+            result = RFIDResults.RFID_API_PARAM_ERROR;
+            throw new InvalidUsageException("ReadWait - tagID is Invalid", ResourceStrings.GetString("ERROR_PARAMETER_LENGTH_INVALID"));
+        }
+        if (readAccessParams == null)
+        {
+            result = RFIDResults.RFID_API_PARAM_ERROR;
+            throw new InvalidUsageException("ReadWait - readAccessParams", ResourceStrings.GetString("ERROR_PARAMETER_NULL"));
+        }
+        globalData.accessOperationParams.m_ReadAccessParams = new ReadAccessParams();
+        globalData.accessOperationParams.m_ReadAccessParams = readAccessParams;
+        bool hasPassword = false;
+        uint tagFilter = 1u;
+        uint selectOperation = 0u;
+        ushort inventoryTarget = 0;
+        int operationIndex = 0;
+        // Each set bit enables one access operation, in order. Bit 0 is the password operation
+        // when a password is given, and the read follows it.
+        BitArray operationMask = new BitArray(64);
+        tagFilter = SetTagIdCriteria(tagID);
+        if (readAccessParams.AccessPassword != 0)
+        {
+            result = ConfigureAccessPasswordParams(readAccessParams.AccessPassword, 1);
+            if (result != RFIDResults.RFID_API_SUCCESS)
+            {
+                logger.Error("ReadWait: Faild to ConfigureAccessPasswordParams :" + result.ToString("f"), null, null);
+                return result;
+            }
+            operationMask[operationIndex] = true;
+            operationIndex++;
+            hasPassword = true;
+        }
+        result = ConfigureReadAccess(readAccessParams, hasPassword, tagFilter, 1);
+        if (result != RFIDResults.RFID_API_SUCCESS)
+        {
+            logger.Error("ReadWait: Faild to ConfigureReadAccessParams :" + result.ToString("f"), null, null);
+            return result;
+        }
+        operationMask[operationIndex] = true;
+        operationIndex++;
+        if (antennaInfo != null)
+        {
+            ushort[] antennaID = antennaInfo.AntennaID;
+            foreach (ushort antennaId in antennaID)
+            {
+                inventoryTarget = ConfigureInventoryTargetA(antennaId);
+                selectOperation = ConfigureSelectOperation(tagID);
+                SetDefaultAntennaOlio(antennaId, inventoryTarget, selectOperation, BitArrayToUInt64(operationMask));
+            }
+        }
+        else
+        {
+            for (ushort antenna = 1; antenna <= globalData.Capabilities.NumAntennaSupported; antenna++)
+            {
+                inventoryTarget = ConfigureInventoryTargetA(antenna);
+                selectOperation = ConfigureSelectOperation(tagID);
+                SetDefaultAntennaOlio(antenna, inventoryTarget, selectOperation, BitArrayToUInt64(operationMask));
+            }
+        }
+        ConfigureTagPackets();
+        // Any triggerInfo the caller passes is replaced. The read stops after one tag observation
+        // or at the timeout.
+        triggerInfo = new TriggerInfo();
+        triggerInfo.StopTrigger = new StopTrigger();
+        triggerInfo.StopTrigger.Type = STOP_TRIGGER_TYPE.STOP_TRIGGER_TYPE_TAG_OBSERVATION_WITH_TIMEOUT;
+        triggerInfo.StopTrigger.TagObservation.N = 1;
+        if (triggerInfo != null && triggerInfo.StopTrigger != null)
+        {
+            SetStopCondition(triggerInfo.StopTrigger);
+        }
+        // These fields tell the tag event handler how to decode the read result. They must be set
+        // before the start trigger fires.
+        ngeApi.IsAccessOperation = true;
+        ngeApi.AccessOperationType = 1;
+        ngeApi.SelectedMemoryBankAccessOperation = (int)readAccessParams.MemoryBank;
+        ngeApi.MemoryBankOffSet = readAccessParams.ByteOffset;
+        result = SetStartTrigger(triggerInfo);
+        if (result != RFIDResults.RFID_API_SUCCESS)
+        {
+            ngeApi.IsAccessOperation = false;
+        }
+        TagData foundTag = null;
+        // The wait runs even if starting failed; in that case it ends with
+        // RFID_ACCESS_TAG_NOT_FOUND after the timeout.
+        result = WaitForTag(tagID, ref foundTag);
+        if (result == RFIDResults.RFID_API_SUCCESS)
+        {
+            if (foundTag != null && tagID == foundTag.TagID && foundTag.opStatus == ACCESS_OPERATION_STATUS.ACCESS_SUCCESS)
+            {
+                tagData = foundTag;
+                tagData.tagId = foundTag.TagID;
+                tagData.antennaId = foundTag.AntennaID;
+                tagData.crc = foundTag.CRC;
+                tagData.channelIndex = foundTag.ChannelIndex;
+                tagData.memoryBank = readAccessParams.MemoryBank;
+                tagData.opCode = foundTag.OpCode;
+                tagData.opStatus = foundTag.opStatus;
+                tagData.memoryBankData = foundTag.MemoryBankData;
+            }
+            else
+            {
+                result = MapAccessStatus(foundTag.opStatus);
+            }
+        }
+        return result;
+    }
+
+    /// <summary>
+    /// Maps a tag access status to an API result. Any status not listed here becomes a non-specific
+    /// tag error.
+    /// </summary>
+    private RFIDResults MapAccessStatus(ACCESS_OPERATION_STATUS status)
+    {
+        RFIDResults result = RFIDResults.RFID_API_SUCCESS;
+        switch (status)
+        {
+            case ACCESS_OPERATION_STATUS.ACCESS_TAG_NON_SPECIFIC_ERROR:
+                result = RFIDResults.RFID_ACCESS_TAG_NON_SPECIFIC_ERROR;
+                break;
+            case ACCESS_OPERATION_STATUS.ACCESS_READER_NON_SPECIFIC_ERROR:
+                result = RFIDResults.RFID_ACCESS_READER_NON_SPECIFIC_ERROR;
+                break;
+            case ACCESS_OPERATION_STATUS.ACCESS_NO_RESPONSE_FROM_TAG:
+                result = RFIDResults.RFID_ACCESS_NO_RESPONSE_FROM_TAG;
+                break;
+            case ACCESS_OPERATION_STATUS.ACCESS_INSUFFIFICENT_POWER:
+                result = RFIDResults.RFID_ACCESS_INSUFFIFICENT_POWER;
+                break;
+            case ACCESS_OPERATION_STATUS.ACCESS_TAG_MEMORY_OVERRUN_ERROR:
+                result = RFIDResults.RFID_ACCESS_TAG_MEMORY_OVERRUN_ERROR;
+                break;
+            case ACCESS_OPERATION_STATUS.ACCESS_TAG_MEMORY_LOCKED_ERROR:
+                result = RFIDResults.RFID_ACCESS_TAG_MEMORY_LOCKED_ERROR;
+                break;
+            case ACCESS_OPERATION_STATUS.ACCESS_ZERO_KILL_PASSWORD_ERROR:
+                result = RFIDResults.RFID_ACCESS_ZERO_KILL_PASSWORD_ERROR;
+                break;
+            case ACCESS_OPERATION_STATUS.TAG_ACCESS_RAGULATORY_TIMEOUT_ERROR:
+                result = RFIDResults.RFID_TAG_ACCESS_RAGULATORY_TIMEOUT_ERROR;
+                break;
+            default:
+                result = RFIDResults.RFID_ACCESS_TAG_NON_SPECIFIC_ERROR;
+                break;
+        }
+        return result;
+    }
+
+    public RFIDResults RFID_GetLastAccessResult(ref uint pSuccessCount, ref uint pFailureCount)
+    {
+        pSuccessCount = (uint)ngeApi.SuccessCount;
+        pFailureCount = (uint)ngeApi.FailureCount;
+        return RFIDResults.RFID_API_SUCCESS;
+    }
+
+    /// <summary>
+    /// Starts a read and returns without waiting. Results come later through RFID_GetReadTags and
+    /// RFID_GetLastAccessResult. The stop trigger is forced to one attempt with a timeout.
+    /// </summary>
+    public RFIDResults Read(ReadAccessParams readAccessParams, AccessFilter accessFilter, AntennaInfo antennaInfo, TriggerInfo triggerInfo, ref TagData tagData)
+    {
+        RFIDResults result = RFIDResults.RFID_API_SUCCESS;
+        if (ngeApi.IsInventoryOperation)
+        {
+            logger.Error("Faild to start Access Operation. Inventory is in progress.", null, null);
+            return RFIDResults.RFID_INVENTORY_IN_PROGRESS;
+        }
+        if (readAccessParams == null)
+        {
+            result = RFIDResults.RFID_API_PARAM_ERROR;
+            throw new InvalidUsageException("ReadWait - readAccessParams", ResourceStrings.GetString("ERROR_PARAMETER_NULL"));
+        }
+        globalData.accessOperationParams.m_ReadAccessParams = new ReadAccessParams();
+        globalData.accessOperationParams.m_ReadAccessParams = readAccessParams;
+        bool hasPassword = false;
+        uint accessFilterCount = 1u;
+        uint selectOperation = 0u;
+        ushort inventoryTarget = 1;
+        int operationIndex = 0;
+        BitArray operationMask = new BitArray(64);
+        accessFilterCount = ConfigureAccessFilter(accessFilter);
+        if (readAccessParams.AccessPassword != 0)
+        {
+            result = ConfigureAccessPasswordParams(readAccessParams.AccessPassword, 1);
+            if (result != RFIDResults.RFID_API_SUCCESS)
+            {
+                logger.Error("ReadWait: Faild to ConfigureAccessPasswordParams :" + result.ToString("f"), null, null);
+                return result;
+            }
+            operationMask[operationIndex] = true;
+            operationIndex++;
+            hasPassword = true;
+        }
+        result = ConfigureReadAccess(readAccessParams, hasPassword, accessFilterCount, 0);
+        if (result != RFIDResults.RFID_API_SUCCESS)
+        {
+            logger.Error("ReadWait: Faild to ConfigureReadAccessParams :" + result.ToString("f"), null, null);
+            return result;
+        }
+        operationMask[operationIndex] = true;
+        operationIndex++;
+        if (antennaInfo != null)
+        {
+            ushort[] antennaID = antennaInfo.AntennaID;
+            foreach (ushort antennaId in antennaID)
+            {
+                inventoryTarget = ConfigureInventoryTargetA(antennaId);
+                SetDefaultAntennaOlio(antennaId, inventoryTarget, selectOperation, BitArrayToUInt64(operationMask));
+            }
+        }
+        else
+        {
+            for (ushort antenna = 1; antenna <= globalData.Capabilities.NumAntennaSupported; antenna++)
+            {
+                inventoryTarget = ConfigureInventoryTargetA(antenna);
+                SetDefaultAntennaOlio(antenna, inventoryTarget, selectOperation, BitArrayToUInt64(operationMask));
+            }
+        }
+        ConfigureTagPackets();
+        triggerInfo = new TriggerInfo();
+        triggerInfo.StopTrigger = new StopTrigger();
+        triggerInfo.StopTrigger.Type = STOP_TRIGGER_TYPE.STOP_TRIGGER_TYPE_N_ATTEMPTS_WITH_TIMEOUT;
+        triggerInfo.StopTrigger.NumAttempts.N = 1;
+        if (triggerInfo != null && triggerInfo.StopTrigger != null)
+        {
+            SetStopCondition(triggerInfo.StopTrigger);
+        }
+        ngeApi.IsAccessOperation = true;
+        ngeApi.AccessOperationType = 1;
+        ngeApi.SelectedMemoryBankAccessOperation = (int)readAccessParams.MemoryBank;
+        ngeApi.MemoryBankOffSet = readAccessParams.ByteOffset;
+        result = SetStartTrigger(triggerInfo);
+        if (result != RFIDResults.RFID_API_SUCCESS)
+        {
+            ngeApi.IsAccessOperation = false;
+        }
+        return result;
+    }
+
+    private RFIDResults SetSelectFilter(uint filterIndex, SelectOPs selectOps)
+    {
+        RFIDResults result = RFIDResults.RFID_API_SUCCESS;
+        try
+        {
+            ngeApi.Params.SelectOPs.Set(filterIndex, selectOps);
+        }
+        catch (Zebra.NGE.API.OperationFailureException ex)
+        {
+            result = MapConnectionStatus(ex.Result);
+            logger.Error("Faild to set Filter index " + filterIndex + ". Error: " + ex.Result.ToString("f"), null, null);
+        }
+        catch (Exception ex2)
+        {
+            result = RFIDResults.RFID_API_PARAM_ERROR;
+            logger.Error("Faild to set Filter index " + filterIndex + ". Error: " + ex2.Message, null, null);
+        }
+        return result;
+    }
+
+    /// <summary>
+    /// Enables the tag event packets that the access read path needs, then sets parameter 9. The
+    /// first failure in the try block stops the remaining settings.
+    /// </summary>
+    private RFIDResults ConfigureTagPackets()
+    {
+        RFIDResults result = RFIDResults.RFID_API_SUCCESS;
+        try
+        {
+            ngeApi.Params.PacketTypeEnable.Set(1, 780);
+            ngeApi.Params.PacketTypeEnable.Set(1, 776);
+            ngeApi.Params.PacketTypeEnable.Set(1, 902);
+            ngeApi.Params.PacketTypeEnable.Set(1, 901);
+            ngeApi.Params.PacketTypeEnable.Set(1, 903);
+            ngeApi.Params.PacketTypeEnable.Set(1, 657);
+            ngeApi.Params.PacketTypeEnable.Set(1, 5);
+            uint val = 42609u;
+            ngeApi.Commands.NGE_setParam(9, val);
+        }
+        catch (Zebra.NGE.API.OperationFailureException ex)
+        {
+            result = MapConnectionStatus(ex.Result);
+            logger.Error("Faild to set custom tag filed: " + ex.Result.ToString("f"), null, null);
+        }
+        catch (Exception ex2)
+        {
+            ngeApi.Params.PacketTypeEnable.Set(1, 8);
+            logger.Error("Faild to set custom tag filed: " + ex2.Message, null, null);
+        }
+        return result;
+    }
+
+    /// <summary>
+    /// Polls for up to 10 seconds for a first tag whose ID equals tagId. It then spins until the
+    /// access flag clears or the same deadline passes, and sleeps 200 ms before returning. A tag
+    /// with a different ID ends the polling loop at once, because tags is then no longer null.
+    /// </summary>
+    private RFIDResults WaitForTag(string tagId, ref TagData tagData)
+    {
+        RFIDResults result = RFIDResults.RFID_API_SUCCESS;
+        TagData[] tags = null;
+        int timeoutMs = 10000;
+        DateTime startTime = DateTime.Now;
+        bool found = false;
+        while (tags == null)
+        {
+            tags = RFID_GetReadTags(1u, false);
+            if (tags != null && tags.Any() && tags[0].TagID == tagId)
+            {
+                tagData = tags[0];
+                found = true;
+                break;
+            }
+            if (DateTime.Now >= startTime.AddMilliseconds(timeoutMs))
+            {
+                break;
+            }
+        }
+        while (ngeApi.IsAccessOperation && DateTime.Now < startTime.AddMilliseconds(timeoutMs))
+        {
+        }
+        result = ((!found) ? RFIDResults.RFID_ACCESS_TAG_NOT_FOUND : RFIDResults.RFID_API_SUCCESS);
+        Thread.Sleep(200);
+        return result;
+    }
+}

@@ -1,0 +1,900 @@
+using Zebra.NGE.API;
+using rfid.api;
+using rfid.api.Events;
+using rfid.api.PreFilters;
+using rfid.api.Antennas;
+using System;
+using System.Threading;
+using System.Collections.Generic;
+using System.Linq;
+using System.Collections.Concurrent;
+
+internal partial class ReaderController
+{
+    #region Variables
+
+    private NGEApi ngeApi;
+    private RfidGlobalData globalData = new RfidGlobalData();
+
+    private const int bufferSize = 260;
+
+    private ushort majorFeatureCode;
+    private ushort dataWidth;
+    private ushort addressWidth;
+    private ushort memoryBankSize;
+    private ushort rxPortCount;
+    private uint hardwareId;
+
+    private string firmwareRevision = bufferSize.ToString();
+    private string modelName = bufferSize.ToString();
+
+    private bool isFilterEnabled;
+    private bool isTagReportEnabled;
+    private bool isAntennaConnected;
+    private bool isGpiEnabled;
+    private bool isSelectEnabled;
+    private bool isAccessInProgress;
+    private bool isBufferFull;
+    private bool isLogEnabled;
+    private bool isAutoReconnect;
+    private bool isTriggerActive;
+    private bool isTemperatureAlarm;
+    private bool isDisconnectNotified;
+    private bool isStopRequested;
+    private bool isHoppingSet;
+    private bool isEventPending;
+    private bool isSingulationSet;
+    private bool isAccessEnabled;
+    private bool isTagStorageSet;
+    private bool isBrandCheckRunning;
+    private bool isPowerSaveOn;
+    private bool isRadioReady;
+    private rfid.api.NGEAPIAdapter.RADIO_BOARD_TYPE radioBoardType;
+    private IdentificationRequest hostSettings;
+    private bool isDeviceReady;
+    private ushort countryCode;
+    private COMMUNICATION_STANDARD communicationStandard;
+    private FrequencyTableSet filterState;
+    private FrequencyList frequencyTable;
+    private AntennaSelection channelTable;
+    private ChannelList antennaSet;
+
+    private const int defaultRetryLimit = 50;
+    private const int maxFilterCount = 16;
+    private const int maxTagCount = 256;
+    private const int defaultSessionId = 1;
+
+    private uint lastStatusCode;
+    private List<RadioLinkSettings> pendingOperations = new List<RadioLinkSettings>();
+    private ushort frequencyCount;
+    private List<int> channelFrequencies = new List<int>();
+
+    private short minPower;
+    private short maxPower;
+    private short minFrequency;
+    private short defaultPower;
+    private short powerSteps;
+    private rfid.api.NGEAPIAdapter.CONNECTION_STATE connectionState;
+
+    private ConcurrentQueue<ReaderEvent> eventQueue = new ConcurrentQueue<ReaderEvent>();
+    private int eventTimeoutMs;
+    private RadioLinkProfile[] antennaConfigs;
+    private int linkProfileCount;
+    private int inventoryRounds;
+    private List<uint> activeFrequencies = new List<uint>();
+    private uint accessSpecId;
+    private ushort activeRegionIndex;
+    private ushort defaultPowerLevel;
+    private Zebra.NGE.API.AccessOperations accessOperations;
+    private int baudRate;
+    private const int defaultAntennaId = 0;
+    private List<EventSetting> eventRegistrations = new List<EventSetting>();
+    private const int maxConnectRetries = 5;
+    private const int maxAccessDataLength = 96;
+    private const int bitArraySize = 32;
+    private const int maxPasswordWords = 16;
+    private const int eventLogSize = 21;
+    private READER_TYPE readerType;
+    private bool isReaderOpen;
+    private RfidConnectionState connectionState2;
+    internal bool isStarted;
+    public ReaderEvent Events;
+    private const int retryDelayMs = 4;
+    private const int defaultMode = 0;
+    private bool isEventsPaused;
+    private readonly object eventLock = new object();
+    private const int antennaPortCount = 3;
+    private const int defaultAntennaCount = 1;
+    private bool isAutoReadEnabled = true;
+    private int readerEventCount;
+    private int lastEventIndex;
+    private const int maxParallelOps = 2;
+    private const int maxAccessRetries = 2;
+    private const int eventQueueLimit = 50;
+
+    /// <summary>
+    /// Connection state as seen by callers. It is updated to lost when RFID_GetNGEEvent sees a
+    /// disconnection.
+    /// </summary>
+    internal RfidConnectionState ConnectionState {get {
+            return connectionState2;
+        }
+        set { connectionState2 = value; }
+    }
+    #endregion
+
+    #region init
+
+    /// <summary>
+    /// Network (FX) reader. Both constructors give the same default state, except that logging and
+    /// auto-reconnect start off here and on for the serial reader. majorFeatureCode starts at 2 in
+    /// both.
+    /// </summary>
+    public ReaderController(string host, int port, int timeOut = 500)
+    {
+        readerType = READER_TYPE.FX;
+        globalData = new RfidGlobalData();
+        ngeApi = new NGEApi(host, port, timeOut);
+        Events = new ReaderEvent();
+        accessOperations = new Zebra.NGE.API.AccessOperations();
+        hardwareId = 0;
+
+        majorFeatureCode = 2;
+        dataWidth = 0;
+        addressWidth = 0;
+        memoryBankSize = 0;
+        rxPortCount = 0;
+
+        modelName = "";
+        firmwareRevision = "";
+
+        #region inventory related params
+
+        isFilterEnabled = false;
+        isTagReportEnabled = false;
+        isAntennaConnected = false;
+        isGpiEnabled = false;
+        isSelectEnabled = false;
+        isAccessInProgress = false;
+        isBufferFull = false;
+        isLogEnabled = false;
+        isAutoReconnect = false;
+        isTriggerActive = false;
+        isTemperatureAlarm = false;
+        isDisconnectNotified = false;
+        isStopRequested = false;
+        isHoppingSet = false;
+        isEventPending = false;
+        isSingulationSet = false;
+        isAccessEnabled = false;
+        isTagStorageSet = false;
+        isBrandCheckRunning = false;
+        isPowerSaveOn = false;
+        isRadioReady = false;
+
+        hostSettings = new IdentificationRequest();
+        filterState = new FrequencyTableSet();
+        isDeviceReady = false;
+        countryCode = 0;
+        communicationStandard = COMMUNICATION_STANDARD.UNSPECIFIED;
+        channelTable = new AntennaSelection();
+        antennaSet = new ChannelList();
+
+        minPower = 0;
+        maxPower = 0;
+        minFrequency = 0;
+        defaultPower = 0;
+        powerSteps = 0;
+        connectionState = rfid.api.NGEAPIAdapter.CONNECTION_STATE.CONNECTION_IDLE;
+        ConnectionState = rfid.api.RfidConnectionState.CONNECTION_IDLE;
+        activeRegionIndex = 0;
+        defaultPowerLevel = 0;
+        #endregion
+    }
+
+
+    /// <summary>
+    /// Serial (RE) reader. baudRate is kept because it is also passed to NGEApi.
+    /// </summary>
+    public ReaderController(string comport, int baudRate)
+    {
+        readerType = READER_TYPE.RE;
+        this.baudRate = baudRate;
+        globalData = new RfidGlobalData();
+        Events = new ReaderEvent();
+        ngeApi = new NGEApi(comport, baudRate);
+
+        accessOperations = new Zebra.NGE.API.AccessOperations();
+
+        hardwareId = 0;
+
+        majorFeatureCode = 2;
+        dataWidth = 0;
+        addressWidth = 0;
+        memoryBankSize = 0;
+        rxPortCount = 0;
+
+        modelName = "";
+        firmwareRevision = "";
+
+        #region Inventory related params
+
+        isFilterEnabled = false;
+        isTagReportEnabled = false;
+        isAntennaConnected = false;
+        isGpiEnabled = false;
+        isSelectEnabled = false;
+        isAccessInProgress = false;
+        isBufferFull = false;
+        isLogEnabled = true;
+        isAutoReconnect = true;
+        isTriggerActive = false;
+        isTemperatureAlarm = false;
+        isDisconnectNotified = false;
+        isStopRequested = false;
+        isHoppingSet = false;
+        isEventPending = false;
+        isSingulationSet = false;
+        isAccessEnabled = false;
+        isTagStorageSet = false;
+        isBrandCheckRunning = false;
+        isPowerSaveOn = false;
+        isRadioReady = false;
+
+        hostSettings = new IdentificationRequest();
+        filterState = new FrequencyTableSet();
+        isDeviceReady = false;
+        countryCode = 0;
+        communicationStandard = COMMUNICATION_STANDARD.UNSPECIFIED;
+        channelTable = new AntennaSelection();
+        antennaSet = new ChannelList();
+
+        minPower = 0;
+        maxPower = 0;
+        minFrequency = 0;
+        defaultPower = 0;
+        powerSteps = 0;
+
+        connectionState = rfid.api.NGEAPIAdapter.CONNECTION_STATE.CONNECTION_IDLE;
+        ConnectionState = rfid.api.RfidConnectionState.CONNECTION_IDLE;
+        activeRegionIndex = 0;
+        defaultPowerLevel = 0;
+
+        #endregion
+    }
+
+    /// <summary>
+    /// Resets Global object
+    /// </summary>
+    /// <returns>Returns reset status</returns>
+    private RFIDResults ResetGlobalData()
+    {
+        logger.Info("Start RFID_ResetGlobalDataTable: ");
+        RFIDResults result = RFIDResults.RFID_API_SUCCESS;
+        try
+        {
+            // Every per-antenna collection is replaced rather than cleared, so any caller holding
+            // the old list keeps the old contents. The loop below fills them in antenna order, so
+            // index 0 belongs to antenna 1.
+            globalData.PreFilterSets = new List<SortedDictionary<UInt32, rfid.api.PreFilters.PreFilter>>();
+            globalData.FilterActions = new List<FILTER_ACTION>();
+            globalData.AntennaEventTypes = new SortedDictionary<ushort, Zebra.NGE.API.ANTENNA_EVENT_TYPE>();
+            globalData.AntennaSingulationStates = new List<AntennaSingulationState>();
+            globalData.EventListeners = new List<GpiPort>();
+            globalData.Trigger = new TriggerInfo();
+
+            // One GPI port entry per unit of dataWidth, numbered from 1 and starting in the high
+            // state. dataWidth is 0 after either constructor, so this loop adds nothing unless the
+            // value has been set elsewhere first.
+            for (int i = 1; i <= dataWidth; i++)
+            {
+                globalData.EventListeners.Add(new GpiPort(i, true, Zebra.NGE.API.PORT_STATE.GPI_PORT_STATE_HIGH));
+            }
+
+
+            // Antennas are numbered from 1 to MaxAntennaCount inclusive. AntennaEventTypes is
+            // keyed by that number, so running this loop twice on the same dictionary would throw
+            // on a duplicate key. That is why the dictionary is recreated above. With a
+            // MaxAntennaCount of 0 every per-antenna list stays empty.
+            for (ushort isx = 1; isx <= globalData.Capabilities.MaxAntennaCount; isx++)
+            {
+
+                globalData.FilterActions.Add(FILTER_ACTION.FILTER_ACTION_DEFAULT);
+                globalData.AntennaEventTypes.Add(isx, Zebra.NGE.API.ANTENNA_EVENT_TYPE.ANTENNA_CONNECTED);
+                globalData.PreFilterSets.Add(new SortedDictionary<uint, rfid.api.PreFilters.PreFilter>());
+                globalData.AntennaSingulationStates.Add(new AntennaSingulationState());
+
+                SingulationControl singulationControl = new SingulationControl();
+
+                singulationControl.Session = SESSION.SESSION_S0;
+                singulationControl.TagPopulation = 100;
+                singulationControl.TagTransitTime = 0;
+                singulationControl.Action.PerformStateAwareSingulationAction = false;
+                singulationControl.Action.InventoryState = INVENTORY_STATE.INVENTORY_STATE_AB_FLIP;
+                singulationControl.Action.SLFlag = SL_FLAG.SL_ALL;
+
+                globalData.SetAntennaSingulation(isx, singulationControl);
+
+                Config config = new Config();
+                config.ReceiveSensitivityIndex = 0;
+                config.TransmitFrequencyIndex = 1;
+                config.TransmitPowerIndex = 270;
+
+                AntennaConfig antennaConfiguration;
+                antennaConfiguration = new AntennaConfig();
+
+                AntennaStopTrigger antennaStopTrigger;
+                antennaStopTrigger = new AntennaStopTrigger();
+
+                // With several antennas, each one dwells for a time of 100 ms before the next is
+                // used. With a single antenna, the stop trigger is one attempt instead.
+                if (globalData.Capabilities.MaxAntennaCount > 1)
+                {
+                    antennaStopTrigger.stopTriggerType = ANTENNA_STOP_TRIGGER_TYPE.ANTENNA_STOP_TRIGGER_TYPE_DURATION_MILLISECS;
+                    antennaStopTrigger.stopTriggerValue = 100;
+                }
+                else
+                {
+                    antennaStopTrigger.stopTriggerType = ANTENNA_STOP_TRIGGER_TYPE.ANTENNA_STOP_TRIGGER_TYPE_N_ATTEMPTS;
+                    antennaStopTrigger.stopTriggerValue = 1;
+                }
+
+                antennaConfiguration.antennaStopTrigger = antennaStopTrigger;
+                antennaConfiguration.receivePort = 1;
+                antennaConfiguration.transmitPort = 1;
+                antennaConfiguration.receiveSensitivityIndex = 0;
+                antennaConfiguration.rfModeTableIndex = 0;
+                antennaConfiguration.tari = 0;
+                antennaConfiguration.transmitFrequencyIndex = 1;
+
+                RFID_SetAntennaConfiguration(isx, antennaConfiguration);
+
+                if (globalData.Capabilities.IsHoppingEnabled)
+                {
+                    // HopTables[0] is read but not used further. It still throws if the hop table
+                    // list is empty, and the catch below then ends the whole reset early.
+                    FrequencyHopTable frequencyHopTable = (FrequencyHopTable)globalData.Capabilities.FrequencyHopInfo.HopTables[0];
+                    // The last index of TxPower and RxSensitivity is passed, so every antenna
+                    // starts at the top table entry. For example, a TxPower table of 300 entries
+                    // gives index 299. An empty table would give -1 cast to ushort, which is
+                    // 65535.
+                    RFIDResults res = RFID_SetAntennaConfig(isx, (ushort)(globalData.Capabilities.TxPower.Length - 1), (ushort)(globalData.Capabilities.RxSensitivity.Length - 1), 1);
+                }
+                else
+                {
+                    // Without hopping, the frequency index passed is the count of fixed
+                    // frequencies. For example, 4 fixed values give index 4. With hopping, the
+                    // index passed is always 1.
+                    RFIDResults res = RFID_SetAntennaConfig(isx, (ushort)(globalData.Capabilities.TxPower.Length - 1), (ushort)(globalData.Capabilities.RxSensitivity.Length - 1), (ushort)globalData.Capabilities.FixedFreqValues.Length);
+                }
+            }
+
+            TagStorageSettings tagStorageSettings = new TagStorageSettings();
+            // Antenna ID is cleared from the stored tag fields, so reports stored under these
+            // settings leave it out.
+            tagStorageSettings.TagFields &= ~TAG_FIELD.TAG_FIELD_ANTENNA_ID;
+            globalData.SetTagStorageSettings(tagStorageSettings);
+
+            // The reader is reset to its defaults only after the in-memory tables are rebuilt, so
+            // the local table and the device start from defaults together;
+            // ResetConfigToFactoryDefaults then issues the same reset a second time.
+            ngeApi.ResetToDefault();
+        }
+        catch (Exception exception)
+        {
+            logger.Error("RFID_ResetGlobalDataTable: " + exception.Message);
+        }
+        return result;
+    }
+
+    /// <summary>
+    /// Reset the configuration of reader in case of error connecting with the reader.
+    /// </summary>
+    /// <returns>Returns the status of operation.</returns>
+    public RFIDResults ResetConfigToFactoryDefaults()
+    {
+        RFIDResults result = RFIDResults.RFID_API_SUCCESS;
+        logger.Info("Start ResetConfigToFactoryDefaults");
+
+        try
+        {
+            // Set the values in global object to default
+            ResetGlobalData();
+            // Reset to factory defaults
+            ngeApi.ResetToDefault();
+        }
+        catch (Exception exception)
+        {
+            result = RFIDResults.RFID_COMM_OPEN_ERROR;
+             logger.Error("RFID_ResetGlobalDataTable: " + exception.Message);
+        }
+
+        logger.Info("End ResetConfigToFactoryDefaults");
+        return result;
+    }
+
+    /// <summary>
+    /// Polls once for a device event. A disconnection is always returned and moves both connection
+    /// states to lost or close-notified, whether or not anyone registered for it. Any other event
+    /// is returned only when a registration for that type is enabled; otherwise it is dropped.
+    /// Every path that returns NO_EVENT_SET sleeps 1 ms, so a caller polling in a loop does not
+    /// spin the CPU.
+    /// </summary>
+    public NGE_EVENT_TYPE RFID_GetNGEEvent()
+    {
+        if (ngeApi != null)
+        {
+            NGE_EVENT_TYPE result = ngeApi.GetNGEEvent();
+            if (result != NGE_EVENT_TYPE.NO_EVENT_SET)
+            {
+                if (result == NGE_EVENT_TYPE.DISCONNECTION_EVENT)
+                {
+                    connectionState = rfid.api.NGEAPIAdapter.CONNECTION_STATE.CONNECTION_CLOSE_NOTIFIED;
+                    ConnectionState = rfid.api.RfidConnectionState.CONNECTION_LOST;
+                    return result;
+                }
+
+                // Only the first matching registration is considered. Register never adds a second
+                // entry for the same type, so there is at most one.
+                EventSetting _event = eventRegistrations.FirstOrDefault(e => e.EventType == result && e.IsEnabled);
+                if (_event != null)
+                {
+                    return result;
+                }
+
+                Thread.Sleep(1);
+                return NGE_EVENT_TYPE.NO_EVENT_SET;
+            }
+            else
+            {
+                Thread.Sleep(1);
+                return NGE_EVENT_TYPE.NO_EVENT_SET;
+            }
+        }
+        else
+        {
+            Thread.Sleep(1);
+            return NGE_EVENT_TYPE.NO_EVENT_SET;
+        }
+    }
+
+    /// <summary>
+    /// True when at least one registration is enabled. Entries that were deregistered stay in the
+    /// list with IsEnabled false, so a non-empty list alone is not enough.
+    /// </summary>
+    public bool RFID_IsAnyEventExists()
+    {
+        bool result = false;
+        if (eventRegistrations != null && eventRegistrations.Count > 0)
+        {
+            EventSetting _event = eventRegistrations.FirstOrDefault(e => e.IsEnabled);
+            if (_event != null)
+            {
+                result = true;
+            }
+        }
+        return result;
+    }
+
+    /// <summary>
+    /// Compares local wall-clock time. The elapsed milliseconds are truncated to int before the
+    /// comparison, and the timeout is reached only when that value is strictly greater than
+    /// maxTime.
+    /// </summary>
+    private bool IsTimedOut(DateTime dateTime, int maxTime)
+    {
+        if ((int)(DateTime.Now - dateTime).TotalMilliseconds > maxTime)
+            return true;
+
+        return false;
+    }
+
+    /// <summary>
+    /// EventData must be the rfid.api event object matching eventType. The cast throws
+    /// InvalidCastException otherwise, since the cast is not guarded. The object is filled in
+    /// place. When the reader has nothing queued, RFID_NO_REPORTED_EVENTS is returned and the
+    /// object is left untouched.
+    /// </summary>
+    public RFIDResults RFID_GetEventData(NGE_EVENT_TYPE eventType, object EventData)
+    {
+        RFIDResults result = RFIDResults.RFID_API_SUCCESS;
+        switch (eventType)
+        {
+            case NGE_EVENT_TYPE.GPI_EVENT:
+            // All three event kinds share one lock. Fetching from the API and copying into the
+            // caller's object therefore never interleave across threads.
+            lock (eventLock)
+                {
+                    rfid.api.Events.GPIEventData gpiEvent = (rfid.api.Events.GPIEventData)EventData;
+                    global::Zebra.NGE.API.GPIEventData gpiEvent1 = ngeApi.GetgpiEventData();
+                    if (gpiEvent1 == null)
+                    {
+                        result = RFIDResults.RFID_NO_REPORTED_EVENTS;
+                        logger.Error("No GPI event reported from Reader");
+                    }
+                    else
+                    {
+                        gpiEvent.SetData(gpiEvent1.PortNumber, gpiEvent1.GPIEvent);
+                    }
+                }
+
+                break;
+            case NGE_EVENT_TYPE.ANTENNA_EVENT:
+            lock (eventLock)
+                {
+                    rfid.api.Events.AntennaEventData antennaEvent = (rfid.api.Events.AntennaEventData)EventData;
+                    global::Zebra.NGE.API.AntennaEventData antennaEvent1 = ngeApi.GetAntennaEventData();
+                    if (antennaEvent1 == null)
+                    {
+                        result = RFIDResults.RFID_NO_REPORTED_EVENTS;
+                        logger.Error("No Antenna event reported from Reader");
+                    }
+                    else
+                    {
+                        antennaEvent.SetData(antennaEvent1.AntennaID, ConvertAntennaEventType(antennaEvent1.AntennaEvent));
+                    }
+                }
+
+                break;
+            case NGE_EVENT_TYPE.TEMPERATURE_ALARM_EVENT:
+            lock (eventLock)
+                {
+                    rfid.api.Events.TemperatureAlarmData temperatuerAlarmEvent = (rfid.api.Events.TemperatureAlarmData)EventData;
+                    global::Zebra.NGE.API.TemperatureAlarmData temperatuerAlarmEvent1 = ngeApi.GetTemperatureAlarmData();
+                    if (temperatuerAlarmEvent1 == null)
+                    {
+                        result = RFIDResults.RFID_NO_REPORTED_EVENTS;
+                        logger.Error("No Temperature event reported from Reader");
+                    }
+                    else
+                    {
+                        // Alarm level and source are converted by a numeric cast between the two
+                        // APIs' enums. This relies on both enums having the same underlying
+                        // values.
+                        temperatuerAlarmEvent.SetAlarmLevel((ALARM_LEVEL)temperatuerAlarmEvent1.AlarmLevel);
+                        temperatuerAlarmEvent.SetSourceName((TEMPERATURE_SOURCE)temperatuerAlarmEvent1.SourceName);
+                        temperatuerAlarmEvent.SetCurrentTemperature(temperatuerAlarmEvent1.CurrentTemperature);
+                    }
+                }
+
+                break;
+            default:
+                result = RFIDResults.RFID_API_PARAM_ERROR;
+                logger.Error("Invalid Event");
+                break;
+        }
+
+        return result;
+    }
+
+    /// <summary>
+    /// Any value other than connected falls back to disconnected.
+    /// </summary>
+    private rfid.api.ANTENNA_EVENT_TYPE ConvertAntennaEventType(Zebra.NGE.API.ANTENNA_EVENT_TYPE ant)
+    {
+        rfid.api.ANTENNA_EVENT_TYPE result = rfid.api.ANTENNA_EVENT_TYPE.ANTENNA_DISCONNECTED;
+
+        if (ant == global::Zebra.NGE.API.ANTENNA_EVENT_TYPE.ANTENNA_DISCONNECTED)
+            result = rfid.api.ANTENNA_EVENT_TYPE.ANTENNA_DISCONNECTED;
+        else if (ant == global::Zebra.NGE.API.ANTENNA_EVENT_TYPE.ANTENNA_CONNECTED)
+            result = rfid.api.ANTENNA_EVENT_TYPE.ANTENNA_CONNECTED;
+
+        return result;
+    }
+
+    /// <summary>
+    /// Disabling only flips IsEnabled on an existing entry; nothing is removed from the list. An
+    /// unknown or never-registered type is a no-op, and success is always returned.
+    /// </summary>
+    public RFIDResults DeregisterEventNotification(RFID_EVENT_TYPE m_eEventType)
+    {
+        RFIDResults result = RFIDResults.RFID_API_SUCCESS;
+
+        switch (m_eEventType)
+        {
+            case RFID_EVENT_TYPE.TAG_READ_EVENT:
+                EventSetting tag_read = eventRegistrations.FirstOrDefault(e => e.EventType == NGE_EVENT_TYPE.TAG_READ_EVENT);
+                if(tag_read != null)
+                {
+                    tag_read.IsEnabled = false;
+                }
+
+                break;
+            case RFID_EVENT_TYPE.INVENTORY_START_EVENT:
+                EventSetting invStart = eventRegistrations.FirstOrDefault(e => e.EventType == NGE_EVENT_TYPE.INVENTORY_START_EVENT);
+                if(invStart != null)
+                {
+                    invStart.IsEnabled = false;
+                }     
+                break;
+            case RFID_EVENT_TYPE.INVENTORY_STOP_EVENT:
+                EventSetting invStop = eventRegistrations.FirstOrDefault(e => e.EventType == NGE_EVENT_TYPE.INVENTORY_STOP_EVENT);
+                if(invStop != null)
+                {
+                    invStop.IsEnabled = false;
+                }
+                break;
+            case RFID_EVENT_TYPE.GPI_EVENT:
+                EventSetting gpi = eventRegistrations.FirstOrDefault(e => e.EventType == NGE_EVENT_TYPE.GPI_EVENT);
+                if(gpi != null)
+                {
+                    gpi.IsEnabled = false;
+                }
+
+                break;
+            case RFID_EVENT_TYPE.ANTENNA_EVENT:
+                EventSetting antenna = eventRegistrations.FirstOrDefault(e => e.EventType == NGE_EVENT_TYPE.ANTENNA_EVENT);
+                if(antenna != null)
+                {
+                    antenna.IsEnabled = false;
+                }
+
+                break;
+            case RFID_EVENT_TYPE.ACCESS_START_EVENT:
+                EventSetting accessStart = eventRegistrations.FirstOrDefault(e => e.EventType == NGE_EVENT_TYPE.ACCESS_START_EVENT);
+                if(accessStart != null)
+                {
+                    accessStart.IsEnabled = false;
+                }
+                
+                break;
+            case RFID_EVENT_TYPE.ACCESS_STOP_EVENT:
+                EventSetting accessStop = eventRegistrations.FirstOrDefault(e => e.EventType == NGE_EVENT_TYPE.ACCESS_STOP_EVENT);
+                if(accessStop != null)
+                {
+                    accessStop.IsEnabled = false;
+                }
+                break;
+            case RFID_EVENT_TYPE.BUFFER_FULL_WARNING_EVENT:
+                EventSetting buffFullWarning = eventRegistrations.FirstOrDefault(e => e.EventType == NGE_EVENT_TYPE.BUFFER_FULL_WARNING_EVENT);
+                if(buffFullWarning != null && buffFullWarning.IsEnabled)
+                {
+                    buffFullWarning.IsEnabled = false;
+                }
+                break;
+            case RFID_EVENT_TYPE.BUFFER_FULL_EVENT:
+                EventSetting buffFull = eventRegistrations.FirstOrDefault(e => e.EventType == NGE_EVENT_TYPE.BUFFER_FULL_EVENT);
+                if(buffFull != null && buffFull.IsEnabled)
+                {
+                    buffFull.IsEnabled = false;
+                }
+                
+                break;
+            case RFID_EVENT_TYPE.TEMPERATURE_ALARM_EVENT:
+                
+                    EventSetting tempEvent = eventRegistrations.FirstOrDefault(e => e.EventType == NGE_EVENT_TYPE.TEMPERATURE_ALARM_EVENT);
+                    if (tempEvent != null && tempEvent.IsEnabled)
+                    {
+                        tempEvent.IsEnabled = false;
+                    }
+                
+                break;
+            case RFID_EVENT_TYPE.DISCONNECTION_EVENT:
+                EventSetting disconnEvent = eventRegistrations.FirstOrDefault(e => e.EventType == NGE_EVENT_TYPE.DISCONNECTION_EVENT);
+                if (disconnEvent != null && disconnEvent.IsEnabled)
+                {
+                    disconnEvent.IsEnabled = false;
+                }
+                break;
+        }
+
+        return result;
+    }
+
+    /// <summary>
+    /// The first six event types are added to the list on first registration. The buffer-full
+    /// warning, buffer-full, temperature and disconnection types can only be re-enabled: if no
+    /// entry exists yet, the call does nothing and still returns success. A disconnection is
+    /// reported by RFID_GetNGEEvent regardless of this setting.
+    /// </summary>
+    public RFIDResults RegisterEventNotification(RFID_EVENT_TYPE m_eEventType)
+    {
+        RFIDResults result = RFIDResults.RFID_API_SUCCESS;
+
+        switch (m_eEventType)
+        {
+            case RFID_EVENT_TYPE.TAG_READ_EVENT:
+
+                EventSetting tagReadEvent = eventRegistrations.FirstOrDefault(e => e.EventType == NGE_EVENT_TYPE.TAG_READ_EVENT);
+                if(tagReadEvent != null)
+                {
+                    tagReadEvent.IsEnabled = true;
+                }
+                else
+                {
+                    eventRegistrations.Add(new EventSetting() { EventType = NGE_EVENT_TYPE.TAG_READ_EVENT, IsEnabled = true });
+                }
+                
+                break;
+            case RFID_EVENT_TYPE.INVENTORY_START_EVENT:
+                EventSetting invStart = eventRegistrations.FirstOrDefault(e => e.EventType == NGE_EVENT_TYPE.INVENTORY_START_EVENT);
+                if(invStart != null)
+                {
+                    invStart.IsEnabled = true;
+                }
+                else
+                {
+                    eventRegistrations.Add(new EventSetting() { EventType = NGE_EVENT_TYPE.INVENTORY_START_EVENT, IsEnabled = true });
+                }
+
+                break;
+            case RFID_EVENT_TYPE.INVENTORY_STOP_EVENT:
+                EventSetting invStop = eventRegistrations.FirstOrDefault(e => e.EventType == NGE_EVENT_TYPE.INVENTORY_STOP_EVENT);
+                if(invStop != null)
+                {
+                    invStop.IsEnabled = true;
+                }
+                else
+                {
+                    eventRegistrations.Add(new EventSetting() { EventType = NGE_EVENT_TYPE.INVENTORY_STOP_EVENT, IsEnabled = true });
+                }
+                break;
+            case RFID_EVENT_TYPE.GPI_EVENT:
+                EventSetting gpi= eventRegistrations.FirstOrDefault(e => e.EventType == NGE_EVENT_TYPE.GPI_EVENT);
+                if(gpi != null)
+                {
+                    gpi.IsEnabled = true;
+                }
+                else
+                {
+                    eventRegistrations.Add(new EventSetting() { EventType = NGE_EVENT_TYPE.GPI_EVENT, IsEnabled = true });
+                }
+                break;
+            case RFID_EVENT_TYPE.ANTENNA_EVENT:
+                EventSetting ant= eventRegistrations.FirstOrDefault(e => e.EventType == NGE_EVENT_TYPE.ANTENNA_EVENT);
+                if(ant != null)
+                {
+                    ant.IsEnabled = true;
+                }
+                else
+                {
+                    eventRegistrations.Add(new EventSetting() { EventType = NGE_EVENT_TYPE.ANTENNA_EVENT, IsEnabled = true });
+                }
+                break;
+            case RFID_EVENT_TYPE.ACCESS_START_EVENT:
+                EventSetting accessStart = eventRegistrations.FirstOrDefault(e => e.EventType == NGE_EVENT_TYPE.ACCESS_START_EVENT);
+                if(accessStart != null)
+                {
+                    accessStart.IsEnabled = true;
+
+                }
+                else
+                {
+                    eventRegistrations.Add(new EventSetting() { EventType = NGE_EVENT_TYPE.ACCESS_START_EVENT, IsEnabled = true });
+                }
+                break;
+            case RFID_EVENT_TYPE.ACCESS_STOP_EVENT:
+
+                EventSetting accessStop = eventRegistrations.FirstOrDefault(e => e.EventType == NGE_EVENT_TYPE.ACCESS_STOP_EVENT);
+                if(accessStop != null)
+                {
+                    accessStop.IsEnabled = true;
+                }
+                else
+                {
+                    eventRegistrations.Add(new EventSetting() { EventType = NGE_EVENT_TYPE.ACCESS_STOP_EVENT, IsEnabled = true });
+                }
+                break;
+            case RFID_EVENT_TYPE.BUFFER_FULL_WARNING_EVENT:
+                EventSetting buffFullWarning = eventRegistrations.FirstOrDefault(e => e.EventType == NGE_EVENT_TYPE.BUFFER_FULL_WARNING_EVENT);
+                if(buffFullWarning != null)
+                {
+                    buffFullWarning.IsEnabled = true;
+                }
+                break;
+            case RFID_EVENT_TYPE.BUFFER_FULL_EVENT:
+                EventSetting buffFull= eventRegistrations.FirstOrDefault(e => e.EventType == NGE_EVENT_TYPE.BUFFER_FULL_EVENT);
+                if(buffFull != null)
+                {
+                    buffFull.IsEnabled = true;
+                }
+                
+                break;
+            case RFID_EVENT_TYPE.TEMPERATURE_ALARM_EVENT:
+                    EventSetting temp = eventRegistrations.FirstOrDefault(e => e.EventType == NGE_EVENT_TYPE.TEMPERATURE_ALARM_EVENT);
+                    if (temp != null)
+                    {
+                        temp.IsEnabled = true;
+                    }
+                    
+                break;
+            case RFID_EVENT_TYPE.DISCONNECTION_EVENT:
+                EventSetting disconn = eventRegistrations.FirstOrDefault(e => e.EventType == NGE_EVENT_TYPE.DISCONNECTION_EVENT);
+                if (disconn != null)
+                {
+                    disconn.IsEnabled = true;
+                }
+                break;
+        }
+        
+        return result;
+    }
+
+
+    /// <summary>
+    /// IsReady is set before the filter is sent. A failure to set the filter returns that failure
+    /// code with IsReady still true. Only an exception clears it.
+    /// </summary>
+    public RFIDResults RFID_PerformNXPBrandCheck(PostFilter postFilter, AntennaInfo antennaInfo, TriggerInfo triggerInfo, ushort brandID)
+    {
+        RFIDResults result = RFIDResults.RFID_API_SUCCESS;
+        try
+        {
+            globalData.IsReady = true;
+            // Existing select operations are cleared first, so the brand-ID select is the one in
+            // effect for this inventory.
+            ResetSelectOps();
+
+            // Setup the Inventory in the reader.
+            result = SetBrandIdFilter(brandID);
+
+            if (result == RFIDResults.RFID_API_SUCCESS)
+            {
+                // brandID is passed on to PerformInventory as well as to the filter, so both use
+                // the same ID.
+                result = PerformInventory(postFilter, triggerInfo, antennaInfo, brandID);
+                return result;
+            }
+        }
+        catch (Exception exception)
+        {
+            globalData.IsReady = false;
+            logger.Error("RFID_PerformNXPBrandCheck Failed to start inventory : " + exception.Message);
+            result = RFIDResults.RFID_API_PARAM_ERROR;
+            return result;
+        }
+
+        return result;
+    }
+
+    /// <summary>
+    /// Sends the brand-ID select as parameter 257. A failure reported by the reader is mapped
+    /// through MapConnectionStatus; any other exception becomes a parameter error. Nothing is
+    /// thrown to the caller.
+    /// </summary>
+    private RFIDResults SetBrandIdFilter(ushort brandID)
+    {
+        RFIDResults result = RFIDResults.RFID_API_SUCCESS;
+
+        try
+        {
+            Zebra.NGE.API.SelectNxpBrandIds select = new Zebra.NGE.API.SelectNxpBrandIds();
+            // The Enable value 3 and the parameter number 257 are sent to the reader exactly as
+            // written.
+            select.Enable = (byte)3; // enable filter
+            select.BrandID = (UInt16)brandID; // using same unique ID as selected in the inventory criteria
+
+            // set the NXP Brand ID filter 
+            ngeApi.Commands.NGE_setParam(257, select);
+
+        }
+        catch (Zebra.NGE.API.OperationFailureException ex)
+        {
+            result = MapConnectionStatus(ex.Result);
+            logger.Error("Faild to set BrandID Filter : " + ex.Result.ToString("f"));
+        }
+        catch (Exception ex)
+        {
+            result = RFIDResults.RFID_API_PARAM_ERROR;
+            logger.Error("Faild to set BrandID Filter.: " + ex.Message);
+        }
+        return result;
+    }
+
+    /// <summary>
+    /// Stops the inventory, then clears the selects, so the brand filter does not carry over into a
+    /// later inventory. The return value of RFID_StopInventory is ignored, and this method always
+    /// reports success.
+    /// </summary>
+    public RFIDResults RFID_StopNXPBrandCheck()
+    {
+        RFIDResults result = RFIDResults.RFID_API_SUCCESS;
+        RFID_StopInventory();
+        ResetSelectOps();
+        globalData.IsReady = false;
+
+        return result;
+    }
+
+    #endregion
+}

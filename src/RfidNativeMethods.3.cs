@@ -1,0 +1,644 @@
+using System;
+using System.Runtime.InteropServices;
+using System.Runtime.CompilerServices;
+using System.Collections.Generic;
+using System.Text;
+using rfid.api;
+
+internal partial class RfidNativeMethods
+{
+	/// <summary>
+	/// Runs one tag access operation, or a queued access sequence, against a reader. It marshals
+	/// the target tag, filter, antenna and trigger data into unmanaged memory, calls the matching
+	/// native function, copies result data back for single-tag reads, and frees the shared blocks.
+	/// It returns the native result code, or RFID_API_PARAM_ERROR for an unknown operation code.
+	/// </summary>
+	internal static RFIDResults ExecuteAccess([In] IntPtr readerHandle, string tagId, ref AccessOperationParams accessParams, AccessFilter accessFilter, AntennaInfo antennaInfo, [In] TriggerInfo triggerInfo, ref TagData tagData, [Out] [In] IntPtr tagDataPtr, [In] bool tagDataOption, [In] IntPtr reserved)
+	{
+		RFIDResults result = RFIDResults.RFID_API_SUCCESS;
+		IntPtr lpAccessFilter = IntPtr.Zero;
+		IntPtr lpAntennaInfo = IntPtr.Zero;
+		IntPtr lpTargetTag = IntPtr.Zero;
+		IntPtr lpTriggerInfo = IntPtr.Zero;
+		TagFilterSpec accessFilterStruct = default(TagFilterSpec);
+		AntennaList antennaInfoStruct = default(AntennaList);
+		InventoryStartConfig triggerInfoStruct = default(InventoryStartConfig);
+		TagSelectMask tagPatternAStruct = default(TagSelectMask);
+		TagSelectMask tagPatternBStruct = default(TagSelectMask);
+		// The filter, trigger and antenna blocks are marshalled before the operation switch. The
+		// frees after the switch release them for every handled operation code and for the
+		// access-sequence path.
+		RfidNativeMethods.MarshalAccessFilter(accessFilter, ref lpAccessFilter, ref accessFilterStruct, ref tagPatternAStruct, ref tagPatternBStruct);
+		RfidNativeMethods.MarshalTriggerInfo(triggerInfo, triggerInfoStruct, ref lpTriggerInfo);
+		RfidNativeMethods.MarshalAntennaInfo(antennaInfo, antennaInfoStruct, ref lpAntennaInfo);
+		byte[] tags = null;
+		uint noOfTags = 0U;
+		// An empty tagId means "any tag". lpTargetTag stays zero, noOfTags stays 0, and nothing is
+		// freed for it at the end.
+		if (tagId != string.Empty)
+		{
+			// The hex tag ID is packed into bytes, four hex characters (one 16-bit word) per loop
+			// step. For example, "3000ABCD" gives 30 00 AB CD, and noOfTags becomes 4. The value
+			// passed as noOfTags is this byte count, not a tag count.
+			tags = new byte[tagId.Length / 2];
+			// The loop runs tagId.Length / 4 times. Any trailing characters beyond a whole
+			// multiple of four stay zero in the byte array.
+			for (int tagIndex = 0; tagIndex < tagId.Length / 4; tagIndex++)
+			{
+				tags[2 * tagIndex] = Convert.ToByte(tagId.Substring(tagIndex * 4, 2), 16);
+				tags[2 * tagIndex + 1] = Convert.ToByte(tagId.Substring(tagIndex * 4 + 2, 2), 16);
+			}
+			lpTargetTag = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(byte)) * tags.Length);
+			Marshal.Copy(tags, 0, lpTargetTag, tags.Length);
+			noOfTags = (uint)tags.Length;
+		}
+		// Outside an access sequence, exactly one native call is made for the operation code.
+		// Inside a sequence, the operations are already queued on the reader, and only the filter,
+		// antenna and trigger blocks are sent.
+		if (!accessParams.isPerformingAccessSequence)
+		{
+			switch (accessParams.m_AccessOperationCode)
+			{
+			case ACCESS_OPERATION_CODE.ACCESS_OPERATION_BLOCK_ERASE:
+			{
+				BlockReadAccess lpParams = default(BlockReadAccess);
+				lpParams.memoryBank = accessParams.m_BlockEraseAccessParams.MemoryBank;
+				lpParams.length = (ushort)accessParams.m_BlockEraseAccessParams.ByteCount;
+				lpParams.offset = (ushort)accessParams.m_BlockEraseAccessParams.ByteOffset;
+				lpParams.accessPassword = accessParams.m_BlockEraseAccessParams.AccessPassword;
+				result = RfidNativeMethods.RFID_BlockErase(readerHandle, lpTargetTag, noOfTags, ref lpParams, lpAccessFilter, lpAntennaInfo, reserved);
+				break;
+			}
+			case ACCESS_OPERATION_CODE.ACCESS_OPERATION_WRITE:
+			case ACCESS_OPERATION_CODE.ACCESS_OPERATION_BLOCK_WRITE:
+			{
+				WriteAccess lpParams2 = default(WriteAccess);
+				lpParams2.memoryBank = accessParams.m_WriteAccessParams.MemoryBank;
+				// Lengths and offsets are narrowed to ushort. Values above 65535 wrap silently.
+				lpParams2.length = (ushort)accessParams.m_WriteAccessParams.WriteDataLength;
+				lpParams2.offset = (ushort)accessParams.m_WriteAccessParams.ByteOffset;
+				lpParams2.accessPassword = accessParams.m_WriteAccessParams.AccessPassword;
+				// Only WriteDataLength bytes are copied, so WriteData may be longer. A shorter
+				// WriteData makes Buffer.BlockCopy throw.
+				byte[] writeData = new byte[lpParams2.length];
+				Buffer.BlockCopy(accessParams.m_WriteAccessParams.WriteData, 0, writeData, 0, (int)lpParams2.length);
+				lpParams2.pWriteData = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(byte)) * (int)accessParams.m_WriteAccessParams.WriteDataLength);
+				Marshal.Copy(writeData, 0, lpParams2.pWriteData, (int)lpParams2.length);
+				if (accessParams.m_AccessOperationCode == ACCESS_OPERATION_CODE.ACCESS_OPERATION_BLOCK_WRITE)
+				{
+					result = RfidNativeMethods.RFID_BlockWrite(readerHandle, lpTargetTag, noOfTags, ref lpParams2, lpAccessFilter, lpAntennaInfo, reserved);
+					break;
+				}
+				result = RfidNativeMethods.RFID_Write(readerHandle, lpTargetTag, noOfTags, ref lpParams2, lpAccessFilter, lpAntennaInfo, reserved);
+				break;
+			}
+			case ACCESS_OPERATION_CODE.ACCESS_OPERATION_KILL:
+			{
+				KillAccess lpParams3 = default(KillAccess);
+				lpParams3.kilPassword = accessParams.m_KillAccessParams.KillPassword;
+				result = RfidNativeMethods.RFID_Kill(readerHandle, lpTargetTag, noOfTags, ref lpParams3, lpAccessFilter, lpAntennaInfo, reserved);
+				break;
+			}
+			case ACCESS_OPERATION_CODE.ACCESS_OPERATION_LOCK:
+			{
+				LockAccess lpParams4 = default(LockAccess);
+				lpParams4.accessPassword = accessParams.m_LockAccessParams.AccessPassword;
+				// The native lock structure carries exactly five privilege entries, one per
+				// lockable field. LockPrivilege must hold at least five.
+				lpParams4.privilege = new LOCK_PRIVILEGE[5];
+				for (int j = 0; j < 5; j++)
+				{
+					lpParams4.privilege[j] = accessParams.m_LockAccessParams.LockPrivilege[j];
+				}
+				result = RfidNativeMethods.RFID_Lock(readerHandle, lpTargetTag, noOfTags, ref lpParams4, lpAccessFilter, lpAntennaInfo, reserved);
+				break;
+			}
+			case ACCESS_OPERATION_CODE.ACCESS_OPERATION_READ:
+			{
+				ReadAccess lpParams5 = default(ReadAccess);
+				// A null parameter object sends zeroed fields to the native call rather than
+				// failing here.
+				if (accessParams.m_ReadAccessParams != null)
+				{
+					lpParams5.memoryBank = accessParams.m_ReadAccessParams.MemoryBank;
+					lpParams5.length = (ushort)accessParams.m_ReadAccessParams.ByteCount;
+					lpParams5.offset = (ushort)accessParams.m_ReadAccessParams.ByteOffset;
+					lpParams5.accessPassword = accessParams.m_ReadAccessParams.AccessPassword;
+				}
+				result = RfidNativeMethods.RFID_Read(readerHandle, lpTargetTag, noOfTags, ref lpParams5, lpAccessFilter, lpAntennaInfo, tagDataPtr, reserved);
+				// tagDataPtr is copied into tagData only for a single targeted tag that succeeded.
+				// With an empty tagId, results reach the caller by other means.
+				if (string.Empty != tagId && result == RFIDResults.RFID_API_SUCCESS)
+				{
+					RfidNativeMethods.FillTagData(tagDataPtr, tagData, tagDataOption);
+				}
+				break;
+			}
+			case ACCESS_OPERATION_CODE.ACCESS_OPERATION_RECOMMISSION:
+			{
+				RecommissionOperation lpParams6 = default(RecommissionOperation);
+				if (accessParams.m_RecommisionAccessParams != null)
+				{
+					lpParams6.killPassword = accessParams.m_RecommisionAccessParams.KillPassword;
+					lpParams6.opCode = accessParams.m_RecommisionAccessParams.OpCode;
+				}
+				result = RfidNativeMethods.RFID_Recommission(readerHandle, lpTargetTag, noOfTags, ref lpParams6, lpAccessFilter, lpAntennaInfo, reserved);
+				break;
+			}
+			case ACCESS_OPERATION_CODE.ACCESS_OPERATION_BLOCK_PERMALOCK:
+			{
+				ReadLockMaskAccess lpParams7 = default(ReadLockMaskAccess);
+				if (accessParams.m_BlockPermalockAccessParams != null)
+				{
+					lpParams7.accessPassword = accessParams.m_BlockPermalockAccessParams.AccessPassword;
+					lpParams7.byteCount = (ushort)accessParams.m_BlockPermalockAccessParams.ByteCount;
+					lpParams7.maskLength = (ushort)accessParams.m_BlockPermalockAccessParams.MaskLength;
+					lpParams7.memoryBank = accessParams.m_BlockPermalockAccessParams.MemoryBank;
+					lpParams7.byteOffset = (ushort)accessParams.m_BlockPermalockAccessParams.ByteOffset;
+					lpParams7.readLock = Convert.ToByte(accessParams.m_BlockPermalockAccessParams.ReadLock);
+					// The mask is marshalled only when maskLength is non-zero. Otherwise pMask
+					// stays zero.
+					if (lpParams7.maskLength != 0)
+					{
+						byte[] mask = new byte[lpParams7.maskLength];
+						Buffer.BlockCopy(accessParams.m_BlockPermalockAccessParams.Mask, 0, mask, 0, (int)lpParams7.maskLength);
+						lpParams7.pMask = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(byte)) * (int)accessParams.m_BlockPermalockAccessParams.MaskLength);
+						Marshal.Copy(mask, 0, lpParams7.pMask, (int)lpParams7.maskLength);
+					}
+				}
+				result = RfidNativeMethods.RFID_BlockPermalock(readerHandle, lpTargetTag, noOfTags, ref lpParams7, lpAccessFilter, lpAntennaInfo, tagDataPtr, reserved);
+				if (string.Empty != tagId && result == RFIDResults.RFID_API_SUCCESS)
+				{
+					RfidNativeMethods.FillTagData(tagDataPtr, tagData, tagDataOption);
+				}
+				break;
+			}
+			case ACCESS_OPERATION_CODE.ACCESS_OPERATION_NXP_SET_EAS:
+			{
+				EasStateAccess lpParams8 = default(EasStateAccess);
+				if (accessParams.m_SetEASParams != null)
+				{
+					lpParams8.accessPassword = accessParams.m_SetEASParams.AccessPassword;
+					lpParams8.EASState = Convert.ToByte(accessParams.m_SetEASParams.SetEAS);
+				}
+				result = RfidNativeMethods.RFID_NXPSetEAS(readerHandle, lpTargetTag, noOfTags, ref lpParams8, lpAccessFilter, lpAntennaInfo, reserved);
+				break;
+			}
+			case ACCESS_OPERATION_CODE.ACCESS_OPERATION_NXP_READ_PROTECT:
+			{
+				AccessPasswordParams lpParams9 = default(AccessPasswordParams);
+				if (accessParams.m_ReadProtectParams != null)
+				{
+					lpParams9.accessPassword = accessParams.m_ReadProtectParams.AccessPassword;
+				}
+				result = RfidNativeMethods.RFID_NXPReadProtect(readerHandle, lpTargetTag, noOfTags, ref lpParams9, lpAccessFilter, lpAntennaInfo, reserved);
+				break;
+			}
+			case ACCESS_OPERATION_CODE.ACCESS_OPERATION_NXP_RESET_READ_PROTECT:
+			{
+				AuthenticationParams lpParams10 = default(AuthenticationParams);
+				if (accessParams.m_ResetReadProtectParams != null)
+				{
+					lpParams10.accessPassword = accessParams.m_ResetReadProtectParams.AccessPassword;
+				}
+				// This command takes no target tag or access filter, only the antenna list.
+				result = RfidNativeMethods.RFID_NXPResetReadProtect(readerHandle, ref lpParams10, lpAntennaInfo, reserved);
+				break;
+			}
+			case ACCESS_OPERATION_CODE.ACCESS_OPERATION_NXP_CHANGE_CONFIG:
+			{
+				ChangeConfigAccess lpParams11 = default(ChangeConfigAccess);
+				lpParams11.accessPassword = accessParams.m_NXPChangeConfigParams.AccessPassword;
+				lpParams11.ChangeConfigWord = accessParams.m_NXPChangeConfigParams.NXPChangeConfigWord;
+				result = RfidNativeMethods.RFID_NXPChangeConfig(readerHandle, lpTargetTag, noOfTags, ref lpParams11, lpAccessFilter, lpAntennaInfo, tagDataPtr, reserved);
+				if (string.Empty != tagId && result == RFIDResults.RFID_API_SUCCESS)
+				{
+					RfidNativeMethods.FillTagData(tagDataPtr, tagData, tagDataOption);
+				}
+				break;
+			}
+			case ACCESS_OPERATION_CODE.ACCESS_OPERATION_FUJITSU_CHANGE_WORDLOCK:
+			{
+				BlockGroupPermalock lpParams12 = default(BlockGroupPermalock);
+				lpParams12.memoryBankName = accessParams.m_ChangeWordLockParams.MemoryBank;
+				lpParams12.payloadAction = accessParams.m_ChangeWordLockParams.PayloadAction;
+				lpParams12.payloadMask = accessParams.m_ChangeWordLockParams.PayloadMask;
+				lpParams12.blockGroupPassword = accessParams.m_ChangeWordLockParams.BlockGroupPassword;
+				lpParams12.byteOffset = accessParams.m_ChangeWordLockParams.ByteOffset;
+				result = RfidNativeMethods.RFID_FujitsuChangeWordLock(readerHandle, lpTargetTag, noOfTags, ref lpParams12, lpAccessFilter, lpAntennaInfo, reserved);
+				break;
+			}
+			case ACCESS_OPERATION_CODE.ACCESS_OPERATION_FUJITSU_CHANGE_BLOCKLOCK:
+			{
+				BlockGroupPermalockWrite lpParams13 = default(BlockGroupPermalockWrite);
+				lpParams13.blockGroupOffset = accessParams.m_ChangeBlockLockParams.BlockGroupOffset;
+				lpParams13.blockGroupPassword = accessParams.m_ChangeBlockLockParams.BlockGroupPassword;
+				lpParams13.payloadAction = accessParams.m_ChangeBlockLockParams.PayloadAction;
+				lpParams13.payloadMask = accessParams.m_ChangeBlockLockParams.PayloadMask;
+				result = RfidNativeMethods.RFID_FujitsuChangeBlockLock(readerHandle, lpTargetTag, noOfTags, ref lpParams13, lpAccessFilter, lpAntennaInfo, reserved);
+				break;
+			}
+			case ACCESS_OPERATION_CODE.ACCESS_OPERATION_FUJITSU_READ_BLOCKLOCK:
+			{
+				BlockGroupPermalockRead lpParams14 = default(BlockGroupPermalockRead);
+				lpParams14.blockGroupOffset = accessParams.m_ReadBlockLockParams.BlockGroupOffset;
+				result = RfidNativeMethods.RFID_FujitsuReadBlockLock(readerHandle, lpTargetTag, noOfTags, ref lpParams14, lpAccessFilter, lpAntennaInfo, tagDataPtr, reserved);
+				if (tagId != string.Empty && result == RFIDResults.RFID_API_SUCCESS)
+				{
+					RfidNativeMethods.FillTagData(tagDataPtr, tagData, tagDataOption);
+				}
+				break;
+			}
+			case ACCESS_OPERATION_CODE.ACCESS_OPERATION_FUJITSU_CHANGE_BLOCK_OR_AREA_GROUPPASSWORD:
+			{
+				ChangePasswordAccess lpParams15 = default(ChangePasswordAccess);
+				lpParams15.blockOrAreaGroupOffset = accessParams.m_ChangeBlockOrAreaGroupPasswordParams.BlockOrAreaGroupOffset;
+				lpParams15.currentPassword = accessParams.m_ChangeBlockOrAreaGroupPasswordParams.CurrentPassword;
+				lpParams15.newPassword = accessParams.m_ChangeBlockOrAreaGroupPasswordParams.NewPassword;
+				result = RfidNativeMethods.RFID_FujitsuChangeBlockOrAreaGroupPassword(readerHandle, lpTargetTag, noOfTags, ref lpParams15, lpAccessFilter, lpAntennaInfo, reserved);
+				break;
+			}
+			case ACCESS_OPERATION_CODE.ACCESS_OPERATION_FUJITSU_BURST_WRITE:
+			{
+				BurstWriteAccess lpParams16 = default(BurstWriteAccess);
+				lpParams16.accessPassword = accessParams.m_BurstWriteParams.AccessPassword;
+				lpParams16.burstWriteDataLength = accessParams.m_BurstWriteParams.BurstWriteDataLength;
+				lpParams16.byteOffset = accessParams.m_BurstWriteParams.ByteOffset;
+				lpParams16.memoryBank = accessParams.m_BurstWriteParams.MemoryBank;
+				lpParams16.pBurstWriteData = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(byte)) * (int)lpParams16.burstWriteDataLength);
+				Marshal.Copy(accessParams.m_BurstWriteParams.BurstWriteData, 0, lpParams16.pBurstWriteData, (int)lpParams16.burstWriteDataLength);
+				result = RfidNativeMethods.RFID_FujitsuBurstWrite(readerHandle, lpTargetTag, noOfTags, ref lpParams16, lpAccessFilter, lpAntennaInfo, tagDataPtr, reserved);
+				if (tagId != string.Empty && result == RFIDResults.RFID_API_SUCCESS)
+				{
+					RfidNativeMethods.FillTagData(tagDataPtr, tagData, tagDataOption);
+				}
+				break;
+			}
+			case ACCESS_OPERATION_CODE.ACCESS_OPERATION_FUJITSU_BURST_ERASE:
+			{
+				BurstEraseAccess lpParams17 = default(BurstEraseAccess);
+				lpParams17.accessPassword = accessParams.m_BurstEraseParams.AccessPassword;
+				lpParams17.burstEraseLength = accessParams.m_BurstEraseParams.BurstEraseLength;
+				lpParams17.byteOffset = accessParams.m_BurstEraseParams.ByteOffset;
+				lpParams17.memoryBank = accessParams.m_BurstEraseParams.MemoryBank;
+				result = RfidNativeMethods.RFID_FujitsuBurstErase(readerHandle, lpTargetTag, noOfTags, ref lpParams17, lpAccessFilter, lpAntennaInfo, tagDataPtr, reserved);
+				if (result == RFIDResults.RFID_API_SUCCESS && tagId != string.Empty)
+				{
+					RfidNativeMethods.FillTagData(tagDataPtr, tagData, tagDataOption);
+				}
+				break;
+			}
+			case ACCESS_OPERATION_CODE.ACCESS_OPERATION_FUJITSU_AREA_READLOCK:
+			{
+				AreaGroupPermalock lpParams18 = default(AreaGroupPermalock);
+				lpParams18.areaGroupOffset = accessParams.m_AreaReadLockParams.AreaGroupOffset;
+				lpParams18.areaGroupPassword = accessParams.m_AreaReadLockParams.AreaGroupPassword;
+				lpParams18.payloadAction = accessParams.m_AreaReadLockParams.PayloadAction;
+				lpParams18.payloadMask = accessParams.m_AreaReadLockParams.PayloadMask;
+				result = RfidNativeMethods.RFID_FujitsuAreaReadLock(readerHandle, lpTargetTag, noOfTags, ref lpParams18, lpAccessFilter, lpAntennaInfo, reserved);
+				break;
+			}
+			case ACCESS_OPERATION_CODE.ACCESS_OPERATION_FUJITSU_AREA_WRITELOCK:
+			{
+				AreaGroupPermalockWrite lpParams19 = default(AreaGroupPermalockWrite);
+				lpParams19.areaGroupOffset = accessParams.m_AreaWriteLockParams.AreaGroupOffset;
+				lpParams19.areaGroupPassword = accessParams.m_AreaWriteLockParams.AreaGroupPassword;
+				lpParams19.payloadAction = accessParams.m_AreaWriteLockParams.PayloadAction;
+				lpParams19.payloadMask = accessParams.m_AreaWriteLockParams.PayloadMask;
+				result = RfidNativeMethods.RFID_FujitsuAreaWriteLock(readerHandle, lpTargetTag, noOfTags, ref lpParams19, lpAccessFilter, lpAntennaInfo, reserved);
+				break;
+			}
+			case ACCESS_OPERATION_CODE.ACCESS_OPERATION_FUJITSU_AREA_WRITELOCK_WOPASSWORD:
+			{
+				AreaGroupPermalockRead lpParams20 = default(AreaGroupPermalockRead);
+				lpParams20.areaGroupOffset = accessParams.m_AreaWriteLockWOPasswordParams.AreaGroupOffset;
+				lpParams20.payloadAction = accessParams.m_AreaWriteLockWOPasswordParams.PayloadAction;
+				result = RfidNativeMethods.RFID_FujitsuAreaWriteLockWOPassword(readerHandle, lpTargetTag, noOfTags, ref lpParams20, lpAccessFilter, lpAntennaInfo, reserved);
+				break;
+			}
+			case ACCESS_OPERATION_CODE.ACCESS_OPERATION_IMPINJ_QT_READ:
+			{
+				BurstCountInfo lpParams21 = default(BurstCountInfo);
+				// The native burst count field is taken from the AccessPassword property.
+				lpParams21.BurstCount = accessParams.m_ImpinjQTReadParams.AccessPassword;
+				result = RfidNativeMethods.RFID_ImpinjQTRead(readerHandle, lpTargetTag, noOfTags, ref lpParams21, lpAccessFilter, lpAntennaInfo, tagDataPtr, reserved);
+				if (result == RFIDResults.RFID_API_SUCCESS && tagId != string.Empty)
+				{
+					RfidNativeMethods.FillTagData(tagDataPtr, tagData, tagDataOption);
+				}
+				break;
+			}
+			case ACCESS_OPERATION_CODE.ACCESS_OPERATION_IMPINJ_QT_WRITE:
+			{
+				QtAccess lpParams22 = default(QtAccess);
+				lpParams22.accessPassword = accessParams.m_ImpinjQTWriteParams.AccessPassword;
+				lpParams22.qtPersist = Convert.ToByte(accessParams.m_ImpinjQTWriteParams.QTPersist);
+				lpParams22.qtData.qtControlData = accessParams.m_ImpinjQTWriteParams.QTConfiguration;
+				result = RfidNativeMethods.RFID_ImpinjQTWrite(readerHandle, lpTargetTag, noOfTags, ref lpParams22, lpAccessFilter, lpAntennaInfo, reserved);
+				break;
+			}
+			default:
+				// An unknown operation code returns before the shared frees below run.
+				return RFIDResults.RFID_API_PARAM_ERROR;
+			}
+		}
+		else
+		{
+			result = RfidNativeMethods.RFID_PerformAccessSequence(readerHandle, lpAccessFilter, lpAntennaInfo, lpTriggerInfo, reserved);
+		}
+		// These frees mirror the allocation conditions in MarshalAccessFilter, pointer for
+		// pointer. Changing one side without the other leaks memory or frees a pointer that was
+		// never allocated.
+		if (accessFilter != null)
+		{
+			if (accessFilter.MatchPattern != MATCH_PATTERN.A)
+			{
+				if (accessFilter.TagPatternB.TagPatternBitCount != 0U && accessFilter.TagPatternB.TagPattern != null)
+				{
+					Marshal.FreeHGlobal(tagPatternBStruct.pTagPattern);
+				}
+				if (accessFilter.TagPatternB.TagMaskBitCount != 0U && accessFilter.TagPatternB.TagMask != null)
+				{
+					Marshal.FreeHGlobal(tagPatternBStruct.pTagMask);
+				}
+				// lpTagPatternB is allocated whenever the match pattern is not A, whether or not
+				// pattern B has bytes.
+				Marshal.FreeHGlobal(accessFilterStruct.lpTagPatternB);
+			}
+			if (accessFilter.TagPatternA.TagPatternBitCount != 0U && accessFilter.TagPatternA.TagPattern != null)
+			{
+				Marshal.FreeHGlobal(tagPatternAStruct.pTagPattern);
+			}
+			if (accessFilter.TagPatternA.TagMaskBitCount != 0U && accessFilter.TagPatternA.TagMask != null)
+			{
+				Marshal.FreeHGlobal(tagPatternAStruct.pTagMask);
+			}
+			Marshal.FreeHGlobal(accessFilterStruct.lpTagPatternA);
+			Marshal.FreeHGlobal(lpAccessFilter);
+		}
+		if (antennaInfo != null)
+		{
+			Marshal.FreeHGlobal(antennaInfoStruct.pAntennaList);
+			Marshal.FreeHGlobal(lpAntennaInfo);
+		}
+		if (triggerInfo != null)
+		{
+			// The tag event report block exists only when EnableTagEventReport is set. The
+			// periodic start time pointer is freed unconditionally, which relies on it being
+			// either zero or allocated.
+			if (triggerInfo.EnableTagEventReport)
+			{
+				Marshal.FreeHGlobal(triggerInfoStruct.lpTagEventReportInfo);
+			}
+			Marshal.FreeHGlobal(triggerInfoStruct.startTrigger.value.periodic.startTime);
+			Marshal.FreeHGlobal(lpTriggerInfo);
+		}
+		if (tagId != string.Empty)
+		{
+			Marshal.FreeHGlobal(lpTargetTag);
+		}
+		return result;
+	}
+
+	/// <summary>
+	/// Writes one tag field (tag ID, kill password or access password) using the same hex tag-ID
+	/// packing as ExecuteAccess. WriteData must hold at least WriteDataLength bytes.
+	/// </summary>
+	internal static RFIDResults WriteSpecificField([In] IntPtr readerHandle, string tagId, ref TagAccess.WriteSpecificFieldAccessParams writeParams, WRITE_FIELD_CODE fieldCode, AntennaInfo antennaInfo, [In] IntPtr reserved)
+	{
+		RFIDResults result = RFIDResults.RFID_API_SUCCESS;
+		IntPtr lpAntennaInfo = IntPtr.Zero;
+		IntPtr lpTargetTag = IntPtr.Zero;
+		AntennaList antennaInfoStruct = default(AntennaList);
+		RfidNativeMethods.MarshalAntennaInfo(antennaInfo, antennaInfoStruct, ref lpAntennaInfo);
+		byte[] tags = null;
+		uint noOfTags = 0U;
+		if (tagId != string.Empty)
+		{
+			tags = new byte[tagId.Length / 2];
+			for (int tagIndex = 0; tagIndex < tagId.Length / 4; tagIndex++)
+			{
+				tags[2 * tagIndex] = Convert.ToByte(tagId.Substring(tagIndex * 4, 2), 16);
+				tags[2 * tagIndex + 1] = Convert.ToByte(tagId.Substring(tagIndex * 4 + 2, 2), 16);
+			}
+			lpTargetTag = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(byte)) * tags.Length);
+			Marshal.Copy(tags, 0, lpTargetTag, tags.Length);
+			noOfTags = (uint)tags.Length;
+		}
+		WriteDataAccess lpParams = new WriteDataAccess
+		{
+			length = (ushort)writeParams.WriteDataLength,
+			accessPassword = writeParams.AccessPassword
+		};
+		byte[] writeData = new byte[lpParams.length];
+		Buffer.BlockCopy(writeParams.WriteData, 0, writeData, 0, (int)lpParams.length);
+		lpParams.pWriteData = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(byte)) * lpParams.length);
+		Marshal.Copy(writeData, 0, lpParams.pWriteData, (int)lpParams.length);
+		// An unrecognised field code returns RFID_API_PARAM_ERROR before any freeing takes place.
+		switch (fieldCode)
+		{
+		case WRITE_FIELD_CODE.WRITE_FIELD_TAGID:
+			result = RfidNativeMethods.RFID_WriteTagID(readerHandle, lpTargetTag, noOfTags, ref lpParams, lpAntennaInfo, reserved);
+			break;
+		case WRITE_FIELD_CODE.WRITE_FIELD_KILLPASSWORD:
+			result = RfidNativeMethods.RFID_WriteKillPassword(readerHandle, lpTargetTag, noOfTags, ref lpParams, lpAntennaInfo, reserved);
+			break;
+		case WRITE_FIELD_CODE.WRITE_FIELD_ACCESSPASSWORD:
+			result = RfidNativeMethods.RFID_WriteAccessPassword(readerHandle, lpTargetTag, noOfTags, ref lpParams, lpAntennaInfo, reserved);
+			break;
+		default:
+			return RFIDResults.RFID_API_PARAM_ERROR;
+		}
+		if (antennaInfo != null)
+		{
+			Marshal.FreeHGlobal(antennaInfoStruct.pAntennaList);
+			Marshal.FreeHGlobal(lpAntennaInfo);
+		}
+		if (tagId != string.Empty)
+		{
+			Marshal.FreeHGlobal(lpTargetTag);
+		}
+		return result;
+	}
+
+	/// <summary>
+	/// Builds the unmanaged TagFilterSpec for an access filter. On a null filter it returns with
+	/// lpAccessFilter still zero, and the native calls receive zero for "no filter". Every pointer
+	/// written into the ref structs is later freed by ExecuteAccess, so the allocation conditions
+	/// here and the free conditions there must stay in step.
+	/// </summary>
+	private static void MarshalAccessFilter(AccessFilter accessFilter, ref IntPtr lpAccessFilter, ref TagFilterSpec filterStruct, ref TagSelectMask tagPatternA, ref TagSelectMask tagPatternB)
+	{
+		if (accessFilter == null)
+		{
+			return;
+		}
+		tagPatternA.memoryBank = accessFilter.TagPatternA.MemoryBank;
+		tagPatternA.bitOffset = (ushort)accessFilter.TagPatternA.BitOffset;
+		tagPatternA.tagPatternBitCount = (ushort)accessFilter.TagPatternA.TagPatternBitCount;
+		tagPatternA.tagMaskBitCount = (ushort)accessFilter.TagPatternA.TagMaskBitCount;
+		if (accessFilter.TagPatternA.TagPatternBitCount != 0U && accessFilter.TagPatternA.TagPattern != null)
+		{
+			byte[] lpTagPatternA = new byte[accessFilter.TagPatternA.TagPattern.Length];
+			accessFilter.TagPatternA.TagPattern.CopyTo(lpTagPatternA, 0);
+			tagPatternA.pTagPattern = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(byte)) * (int)accessFilter.TagPatternA.TagPatternBitCount);
+			// The buffer is sized in bytes from the bit count, but only (bitCount + 7) / 8 bytes
+			// are copied, which is the whole bytes needed to hold the pattern bits. For example, a
+			// 12-bit pattern copies 2 bytes. The source array must hold at least that many bytes,
+			// or Marshal.Copy throws.
+			Marshal.Copy(lpTagPatternA, 0, tagPatternA.pTagPattern, (int)(tagPatternA.tagPatternBitCount + 7) / 8);
+			if (accessFilter.TagPatternA.TagMaskBitCount != 0U && accessFilter.TagPatternA.TagMask != null)
+			{
+				byte[] lpTagMaskA = new byte[accessFilter.TagPatternA.TagMask.Length];
+				accessFilter.TagPatternA.TagMask.CopyTo(lpTagMaskA, 0);
+				tagPatternA.pTagMask = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(byte)) * (int)accessFilter.TagPatternA.TagMaskBitCount);
+				Marshal.Copy(lpTagMaskA, 0, tagPatternA.pTagMask, (int)(tagPatternA.tagMaskBitCount + 7) / 8);
+			}
+		}
+		else
+		{
+			// Clearing lpTagPatternA here has no lasting effect, because it is always replaced by
+			// the allocation after the match-pattern branch.
+			filterStruct.lpTagPatternA = IntPtr.Zero;
+		}
+		if (accessFilter.MatchPattern != MATCH_PATTERN.A)
+		{
+			// The managed MATCH_PATTERN value is cast straight to the native enum, so the two
+			// enums must keep the same numeric values.
+			filterStruct.matchPattern = (FILTER_MATCH_PATTERN)accessFilter.MatchPattern;
+			tagPatternB.memoryBank = accessFilter.TagPatternB.MemoryBank;
+			tagPatternB.bitOffset = (ushort)accessFilter.TagPatternB.BitOffset;
+			tagPatternB.tagPatternBitCount = (ushort)accessFilter.TagPatternB.TagPatternBitCount;
+			if (accessFilter.TagPatternB.TagPatternBitCount != 0U && accessFilter.TagPatternB.TagPattern != null)
+			{
+				byte[] lpTagPatternB = new byte[accessFilter.TagPatternB.TagPattern.Length];
+				accessFilter.TagPatternB.TagPattern.CopyTo(lpTagPatternB, 0);
+				tagPatternB.pTagPattern = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(byte)) * (int)accessFilter.TagPatternB.TagPatternBitCount);
+				Marshal.Copy(lpTagPatternB, 0, tagPatternB.pTagPattern, (int)(tagPatternB.tagPatternBitCount + 7) / 8);
+				// Pattern B's mask bit count is set only when pattern B has a pattern. Pattern A's
+				// mask bit count is set whatever its pattern holds.
+				tagPatternB.tagMaskBitCount = (ushort)accessFilter.TagPatternB.TagMaskBitCount;
+				if (accessFilter.TagPatternB.TagMaskBitCount != 0U && accessFilter.TagPatternB.TagMask != null)
+				{
+					byte[] lpTagMaskB = new byte[accessFilter.TagPatternB.TagMask.Length];
+					accessFilter.TagPatternB.TagMask.CopyTo(lpTagMaskB, 0);
+					// Pattern B's mask buffer is sized as whole bytes, (bits + 7) / 8, and matches
+					// the copy length below. For example, 20 mask bits give 3 bytes.
+					tagPatternB.pTagMask = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(byte)) * (int)(accessFilter.TagPatternB.TagMaskBitCount + 7U) / 8);
+					Marshal.Copy(lpTagMaskB, 0, tagPatternB.pTagMask, (int)(tagPatternB.tagMaskBitCount + 7) / 8);
+				}
+			}
+			else
+			{
+				filterStruct.lpTagPatternB = IntPtr.Zero;
+			}
+		}
+		else
+		{
+			// A filter that matches on pattern A alone is sent as A_AND_NOTB with lpTagPatternB
+			// left zero, so the native side has no B pattern to negate.
+			filterStruct.matchPattern = FILTER_MATCH_PATTERN.A_AND_NOTB;
+		}
+		// Pattern A is always marshalled, even with no pattern bytes, so the native filter always
+		// gets a non-null pattern A pointer. The caller frees this pointer and the filter block on
+		// the same condition: accessFilter is non-null.
+		filterStruct.lpTagPatternA = Marshal.AllocHGlobal(Marshal.SizeOf<TagSelectMask>(tagPatternA));
+		Marshal.StructureToPtr<TagSelectMask>(tagPatternA, filterStruct.lpTagPatternA, false);
+		if (accessFilter.MatchPattern != MATCH_PATTERN.A)
+		{
+			filterStruct.lpTagPatternB = Marshal.AllocHGlobal(Marshal.SizeOf<TagSelectMask>(tagPatternB));
+			Marshal.StructureToPtr<TagSelectMask>(tagPatternB, filterStruct.lpTagPatternB, false);
+		}
+		// The RSSI range block is allocated only when UseRSSIRangeFilter is set. Otherwise the
+		// pointer stays zero from default(TagFilterSpec).
+		if (accessFilter.UseRSSIRangeFilter)
+		{
+			PeakRssiRange rssiRange = default(PeakRssiRange);
+			rssiRange.matchRange = accessFilter.RssiRangeFilter.MatchRange;
+			rssiRange.peakRSSILowerLimit = accessFilter.RssiRangeFilter.PeakRSSILowerLimit;
+			rssiRange.peakRSSIUpperLimit = accessFilter.RssiRangeFilter.PeakRSSIUpperLimit;
+			filterStruct.lpRSSIRangeFilter = Marshal.AllocHGlobal(Marshal.SizeOf<PeakRssiRange>(rssiRange));
+			Marshal.StructureToPtr<PeakRssiRange>(rssiRange, filterStruct.lpRSSIRangeFilter, false);
+		}
+		// StructureToPtr copies filterStruct by value. Every pointer field must therefore be set
+		// before this call, and the caller's copy in filterStruct keeps the same pointers for
+		// freeing.
+		lpAccessFilter = Marshal.AllocHGlobal(Marshal.SizeOf<TagFilterSpec>(filterStruct));
+		Marshal.StructureToPtr<TagFilterSpec>(filterStruct, lpAccessFilter, false);
+	}
+
+	internal static RFIDResults ReleaseHandle([In] IntPtr readerHandle)
+	{
+		return RfidNativeMethods.RFID_ClearReaderStats(readerHandle);
+	}
+
+	/// <summary>
+	/// Copies value.Length bytes of the UTF-16 character array, which covers only the first half of
+	/// the characters' bytes. For example, "AB" yields 41 00.
+	/// </summary>
+	internal static byte[] StringToBytes(string value)
+	{
+		byte[] temp = new byte[value.Length];
+		Buffer.BlockCopy(value.ToCharArray(), 0, temp, 0, value.Length);
+		return temp;
+	}
+
+	/// <summary>
+	/// Opens a reader connection. The secure settings block is attached only when
+	/// secureConnectionInfo is non-null and SecureMode is set. Otherwise the native connect
+	/// receives connection parameters with a zero secure pointer, which gives a plain connection.
+	/// </summary>
+	internal static RFIDResults ConnectSecure([In] ref IntPtr readerHandle, [In] string hostName, [In] uint port, [In] uint timeout, [In] IntPtr reserved, [In] ref SecureConnectionInfo secureConnectionInfo)
+	{
+		IntPtr lpConnInfo = IntPtr.Zero;
+		SecureConnectionParams connInfoStruct = default(SecureConnectionParams);
+		SecureConnectionSettings secureConnectionInfoStruct = default(SecureConnectionSettings);
+		connInfoStruct.version = RFID_VERSION.RFID_API3_5_5;
+		if (secureConnectionInfo != null && secureConnectionInfo.SecureMode)
+		{
+			// SecureMode is always true inside this branch, so secureMode is written as 1.
+			secureConnectionInfoStruct.secureMode = (secureConnectionInfo.SecureMode ? (byte)1 : (byte)0);
+			secureConnectionInfoStruct.validatePeerCert = ((byte)(secureConnectionInfo.ValidatePeerCert ? 1 : 0));
+			secureConnectionInfoStruct.sizeCertBuff = (uint)secureConnectionInfo.ClientCertBuff.Length;
+			// Buffers are sized by string length, and the strings are encoded as ASCII, one byte
+			// per character. Non-ASCII characters become '?', so the byte count still equals the
+			// length.
+			secureConnectionInfoStruct.clientCertBuff = Marshal.AllocHGlobal(secureConnectionInfo.ClientCertBuff.Length);
+			Marshal.Copy(Encoding.ASCII.GetBytes(secureConnectionInfo.ClientCertBuff), 0, secureConnectionInfoStruct.clientCertBuff, Marshal.SizeOf(typeof(byte)) * secureConnectionInfo.ClientCertBuff.Length);
+			secureConnectionInfoStruct.sizeKeyBuff = (uint)secureConnectionInfo.ClientKeyBuff.Length;
+			secureConnectionInfoStruct.clientKeyBuff = Marshal.AllocHGlobal(secureConnectionInfo.ClientKeyBuff.Length);
+			Marshal.Copy(Encoding.ASCII.GetBytes(secureConnectionInfo.ClientKeyBuff), 0, secureConnectionInfoStruct.clientKeyBuff, Marshal.SizeOf(typeof(byte)) * secureConnectionInfo.ClientKeyBuff.Length);
+			secureConnectionInfoStruct.sizePhraseBuff = (uint)secureConnectionInfo.PhraseBuff.Length;
+			secureConnectionInfoStruct.phraseBuff = Marshal.AllocHGlobal(secureConnectionInfo.PhraseBuff.Length);
+			Marshal.Copy(Encoding.ASCII.GetBytes(secureConnectionInfo.PhraseBuff), 0, secureConnectionInfoStruct.phraseBuff, Marshal.SizeOf(typeof(byte)) * secureConnectionInfo.PhraseBuff.Length);
+			secureConnectionInfoStruct.sizeRootCertBuff = (uint)secureConnectionInfo.RootCertBuff.Length;
+			secureConnectionInfoStruct.rootCertBuff = Marshal.AllocHGlobal(secureConnectionInfo.RootCertBuff.Length);
+			Marshal.Copy(Encoding.ASCII.GetBytes(secureConnectionInfo.RootCertBuff), 0, secureConnectionInfoStruct.rootCertBuff, Marshal.SizeOf(typeof(byte)) * secureConnectionInfo.RootCertBuff.Length);
+			secureConnectionInfoStruct.connStatus = secureConnectionInfo.ConnStatus;
+			connInfoStruct.secureConnectionInfo = Marshal.AllocHGlobal(Marshal.SizeOf<SecureConnectionSettings>(secureConnectionInfoStruct));
+			Marshal.StructureToPtr<SecureConnectionSettings>(secureConnectionInfoStruct, connInfoStruct.secureConnectionInfo, false);
+		}
+		// The native connect call only reads these blocks during the call, so all of them are
+		// freed straight after it returns, whatever the result.
+		lpConnInfo = Marshal.AllocHGlobal(Marshal.SizeOf<SecureConnectionParams>(connInfoStruct));
+		Marshal.StructureToPtr<SecureConnectionParams>(connInfoStruct, lpConnInfo, false);
+		RFIDResults result = RfidNativeMethods.RFID_Connect(ref readerHandle, hostName, port, timeout, lpConnInfo);
+		// This check must match the allocation condition above, so that only allocated buffers are
+		// freed.
+		if (secureConnectionInfo != null && secureConnectionInfo.SecureMode)
+		{
+			Marshal.FreeHGlobal(secureConnectionInfoStruct.clientCertBuff);
+			Marshal.FreeHGlobal(secureConnectionInfoStruct.clientKeyBuff);
+			Marshal.FreeHGlobal(secureConnectionInfoStruct.phraseBuff);
+			Marshal.FreeHGlobal(secureConnectionInfoStruct.rootCertBuff);
+			Marshal.FreeHGlobal(connInfoStruct.secureConnectionInfo);
+		}
+		Marshal.FreeHGlobal(lpConnInfo);
+		return result;
+	}
+
+	internal static RFIDResults Disconnect([In] IntPtr readerHandle)
+	{
+		return RfidNativeMethods.RFID_Reconnect(readerHandle);
+	}
+}

@@ -1,0 +1,10 @@
+using System;
+
+namespace Zebra.NGE.API
+{
+	public class ReadBuffer
+    {
+        public UInt16 wordPtr;
+        public UInt16 bitCount;
+	}
+}

@@ -1,0 +1,10 @@
+using System;
+
+namespace Zebra.NGE.API
+{
+public class SelectNxpBrandIds
+{
+    public Byte Enable;
+    public UInt16 BrandID;                     
+}
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace Zebra.NGE.API
+{
+	public class Value
+    {
+        public Int16 value;
+	}
+}

@@ -1,0 +1,26 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// numTables is kept separately from pFreqTables.Count and nothing here keeps the two in step.
+/// </summary>
+internal class FrequencyTableSet
+{
+    public ushort numTables;
+    public List<HopTableEntry2> pFreqTables = new List<HopTableEntry2>();
+}
+
+internal class HopTableEntry2
+{
+    public ushort hopTableID;
+    public ushort numFreq;
+    /// <summary>
+    /// Null until assigned, unlike pFreqTables which starts empty.
+    /// </summary>
+    public List<uint> FreqList;
+}
+
+internal class FrequencyList
+{
+    public ushort numFreq;
+    public List<uint> pFreqList;
+}
