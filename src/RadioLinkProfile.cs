@@ -1,4 +1,5 @@
 using rfid.api;
+using NGEAPIAdapter = rfid.api.NGEAPIAdapter;
 
 /// <summary>
 /// One radio link profile: modulation, spectral mask and timing values copied as given, with no

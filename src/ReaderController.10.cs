@@ -1,5 +1,5 @@
 using rfid.api;
-using rfid.api.Impinj;
+using static rfid.api.Impinj;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using rfid.api;
 using System.Net.Sockets;
 using Zebra.NGE.API;
+using NGEAPIAdapter = rfid.api.NGEAPIAdapter;
 using System.Xml.Serialization;
 
 internal partial class ReaderController

@@ -1,11 +1,12 @@
 using rfid.api;
-using rfid.api.TagAccess;
+using static rfid.api.TagAccess;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using Zebra.NGE.API;
+using NGEAPIAdapter = rfid.api.NGEAPIAdapter;
 
 internal partial class ReaderController
 {

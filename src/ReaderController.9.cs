@@ -2,10 +2,9 @@ using System;
 using System.Collections;
 using System.Text;
 using System.Threading;
-using ClassLibraryTransportEvents;
 using rfid.api;
-using rfid.api.Impinj;
-using rfid.api.NXP;
+using static rfid.api.Impinj;
+using static rfid.api.NXP;
 using Zebra.NGE.API;
 
 internal partial class ReaderController

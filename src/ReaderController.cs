@@ -1,8 +1,8 @@
 using Zebra.NGE.API;
 using rfid.api;
-using rfid.api.Events;
-using rfid.api.PreFilters;
-using rfid.api.Antennas;
+using static rfid.api.Events;
+using static rfid.api.PreFilters;
+using static rfid.api.Antennas;
 using System;
 using System.Threading;
 using System.Collections.Generic;

@@ -3,7 +3,7 @@ using System.Threading;
 using System.Runtime.InteropServices;
 
 using rfid.api;
-using rfid.api.Events;
+using static rfid.api.Events;
 
 internal partial class RfidNativeMethods
 {

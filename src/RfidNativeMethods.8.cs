@@ -1,8 +1,8 @@
 using rfid.api;
-using rfid.api.Fujitsu;
-using rfid.api.Impinj;
-using rfid.api.NXP;
-using rfid.api.TagAccess;
+using static rfid.api.Fujitsu;
+using static rfid.api.Impinj;
+using static rfid.api.NXP;
+using static rfid.api.TagAccess;
 using System;
 using System.Collections.Generic;
 using System.Linq;

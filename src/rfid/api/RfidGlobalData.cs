@@ -4,9 +4,9 @@ using Zebra.NGE.API;
 
 namespace rfid.api
 {
-    using TagAccess.Sequence;
-    using ReaderRegion;
-    using PreFilters;
+    using static TagAccess.Sequence;
+    using static ReaderRegion;
+    using static PreFilters;
 
     /// <summary>
     /// In-memory reader settings kept on the host side. Antenna IDs are 1-based and map to list
