@@ -232,7 +232,7 @@ internal struct TagFilterSpec
 internal struct DisconnectionInfo
 {
 
-    public DISCONNECTION_EVENT_TYPE eventInfo;
+    public rfid.api.DISCONNECTION_EVENT_TYPE eventInfo;
 }
 
 [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
@@ -256,6 +256,7 @@ internal struct SecureConnectionSettings
     public UInt32 sizeRootCertBuff;
     public IntPtr rootCertBuff;
     public UInt64 connStatus;
+    [MarshalAs(UnmanagedType.ByValArray, SizeConst = 4)]
     public IntPtr[] lpReserved;
 }
 

@@ -4,6 +4,10 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using Zebra.NGE.API;
+using TagData = rfid.api.TagData;
+using ACCESS_OPERATION_STATUS = rfid.api.ACCESS_OPERATION_STATUS;
+using InvalidUsageException = rfid.api.InvalidUsageException;
 
 internal partial class ReaderController {
   public RFIDResults QTWriteWait(string tagID, QTWriteAccessParams qtWriteAccessParams, AntennaInfo antennaInfo, ref TagData tagData) {

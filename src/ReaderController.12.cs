@@ -23,7 +23,7 @@ partial class ReaderController
             logger.Error("RFID_GetGPIDebounceTime:Allowed range for debounceTimeMilliseconds is 0 - 60000 Ms", null, null);
             return RFIDResults.RFID_API_PARAM_OUT_OF_RANGE;
         }
-        this.bvo.OperationCounter = debounceTime;
+        this.globalData.OperationCounter = debounceTime;
         return RFIDResults.RFID_API_SUCCESS;
     }
 
@@ -36,18 +36,18 @@ partial class ReaderController
         logger.Info("PostConnectInitialize", null, null);
         // Detaching before attaching means repeated calls, such as on a reconnect, leave exactly
         // one subscription per handler instead of stacking duplicates.
-        this.bvp.Commands.UpdateProgressNotify -= new EventHandler<double>(this.OnUpdateProgress);
-        this.bvp.Commands.UpdateMessagesNotify -= new EventHandler<string>(this.OnUpdateMessage);
-        this.bvp.Commands.UpdateStatusNotify -= new EventHandler<byte>(this.OnUpdateCompleted);
-        this.bvp.Commands.UpdateProgressNotify += new EventHandler<double>(this.OnUpdateProgress);
-        this.bvp.Commands.UpdateMessagesNotify += new EventHandler<string>(this.OnUpdateMessage);
-        this.bvp.Commands.UpdateStatusNotify += new EventHandler<byte>(this.OnUpdateCompleted);
+        this.ngeApi.Commands.UpdateProgressNotify -= new EventHandler<double>(this.OnUpdateProgress);
+        this.ngeApi.Commands.UpdateMessagesNotify -= new EventHandler<string>(this.OnUpdateMessage);
+        this.ngeApi.Commands.UpdateStatusNotify -= new EventHandler<byte>(this.OnUpdateCompleted);
+        this.ngeApi.Commands.UpdateProgressNotify += new EventHandler<double>(this.OnUpdateProgress);
+        this.ngeApi.Commands.UpdateMessagesNotify += new EventHandler<string>(this.OnUpdateMessage);
+        this.ngeApi.Commands.UpdateStatusNotify += new EventHandler<byte>(this.OnUpdateCompleted);
         // Rebuilt on every call with one entry per event type, all disabled, so enable flags from
         // an earlier connection do not carry over.
-        this.byd = new List<EventSetting>();
+        this.eventRegistrations = new List<EventSetting>();
         foreach (NGE_EVENT_TYPE eventType in Enum.GetValues(typeof(NGE_EVENT_TYPE)))
         {
-            this.byd.Add(new EventSetting()
+            this.eventRegistrations.Add(new EventSetting()
             {
                 EventType = eventType,
                 IsEnabled = false
@@ -63,9 +63,9 @@ partial class ReaderController
             result = RFIDResults.RFID_READER_REGION_NOT_CONFIGURED;
             logger.Error(ex.Message, null, null);
         }
-        // With a failed region load and open regulatory mode, this returns before any reader
+        // With a failed region load and no region code set yet, this returns before any reader
         // initialization runs.
-        if (result != RFIDResults.RFID_API_SUCCESS && this.bvo.activeRegionInfo != null && this.bvo.activeRegionInfo.bqs == RegulatoryModes.RFID_REGULATORY_MODE_OPEN) {
+        if (result != RFIDResults.RFID_API_SUCCESS && this.globalData.activeRegionInfo != null && this.globalData.activeRegionInfo.RegionCode == REGION_CODE.NO_REGION_SET) {
             return RFIDResults.RFID_READER_REGION_NOT_CONFIGURED;
         }
 
@@ -125,7 +125,7 @@ partial class ReaderController
                 result = RFIDResults.RFID_API_SUCCESS;
                 // The internal state and the public ConnectionState are both set here, and only in
                 // this case.
-                this.bxq = CONNECTION_STATE.CONNECTED;
+                this.connectionState = CONNECTION_STATE.CONNECTED;
                 ConnectionState = RfidConnectionState.CONNECTED;
                 break;
 
@@ -142,7 +142,7 @@ partial class ReaderController
     /// </summary>
     private bool MatchesActiveRegulatoryCode(REGULATORY_CONFIG_DATA configData)
     {
-        return (configData.regulatoryCode == this.bvo.ActiveRegionInfo.bqu);
+        return (configData.regulatoryCode == this.globalData.ActiveRegionInfo.RegulatoryCode);
     }
 
     /// <summary>
@@ -150,12 +150,12 @@ partial class ReaderController
     /// </summary>
     private bool IsActiveRegulatoryCode(REGULATORY_CONFIG_DATA configData)
     {
-        return (configData.regulatoryCode == this.bvo.ActiveRegionInfo.bqu);
+        return (configData.regulatoryCode == this.globalData.ActiveRegionInfo.RegulatoryCode);
     }
 
     private bool MatchesActiveCommunicationStandard(REGION_CONFIG_DATA regionData)
     {
-        return (regionData.commStnds == this.bvo.ActiveRegionInfo.bqt);
+        return (regionData.commStnds == this.globalData.ActiveRegionInfo.StandardCode);
 
     }
 }

@@ -7,6 +7,7 @@ using Zebra.NGE.API;
 using System.Linq;
 using System.Reflection;
 using rfid.api;
+using PostFilter = rfid.api.PostFilter;
 
 partial class ReaderController
 {
@@ -480,8 +481,8 @@ partial class ReaderController
             case STOP_TRIGGER_TYPE.STOP_TRIGGER_TYPE_GPI_WITH_TIMEOUT:
                 byte[] gpiBitToclear = new byte[1];
                 int portNum = stopTriggerInfo.GPI.PortNumber;
-                GpiPort gpiPort = this.globalData.EventListeners.FirstOrDefault(e => e.portNumber == portNum);
-                if (gpiPort != null && gpiPort.isEnabled)
+                PortInfo gpiPort = this.globalData.EventListeners.FirstOrDefault(e => e.Index == portNum);
+                if (gpiPort != null && gpiPort.IsEnabled)
                 {
                     // The enable bit for port n sits at bit n+3 and its event level at bit n-1.
                     // Port 1 with a high event gives bits 4 and 0, which is byte 0x11. Port 2
@@ -636,8 +637,8 @@ partial class ReaderController
             case START_TRIGGER_TYPE.START_TRIGGER_TYPE_GPI:
                 BitArray bits = new BitArray(8);
                 int portNum = StartTrigger.GPI.PortNumber;
-                GpiPort gpiPort = this.globalData.EventListeners.FirstOrDefault(e => e.portNumber == portNum);
-                if (gpiPort != null && gpiPort.isEnabled)
+                PortInfo gpiPort = this.globalData.EventListeners.FirstOrDefault(e => e.Index == portNum);
+                if (gpiPort != null && gpiPort.IsEnabled)
                 {
                     // This uses the same bit layout as the stop trigger. Port n's enable bit is
                     // n+3 and its event bit is n-1, packed into one byte.
@@ -790,7 +791,7 @@ partial class ReaderController
     }
     ushort GetRadioLPStartId(uint mode)
     {
-        RFModeTable redm = (RFModeTable)this.globalData.Capabilities.RFModes.supportedModesList[0];
+        RFModeTable redm = (RFModeTable)this.globalData.Capabilities.RFModes.modeTables[0];
         // Only the first supported mode table is consulted. ModeIdentifier is 1-based and indexes
         // antennaConfigs, and an out-of-range mode throws.
         return this.antennaConfigs[redm[(int)mode].ModeIdentifier - 1].radioLPStartId;//For Bug#1412
@@ -1070,6 +1071,6 @@ partial class ReaderController
         {
             return 0;
         }
-        return InvPreFiltersIndex(bits);
+        return BitArrayToUInt32(bits);
     }
 }

@@ -82,12 +82,12 @@ internal partial class ReaderController
             RFModeTable rfMode = (RFModeTable)globalData.Capabilities.RFModes[0];
             // When a mode has a single tari value (maximum equals minimum), a nonzero tari must
             // equal it exactly, or this is a parameter error rather than out of range.
-            if (rfMode[(int)e.rfModeTableIndex].maximumTariValue == rfMode[(int)e.rfModeTableIndex].minimumTariValue && e.tari != 0 && e.tari != rfMode[(int)e.rfModeTableIndex].maximumTariValue)
+            if (rfMode[(int)e.rfModeTableIndex].maxTariValue == rfMode[(int)e.rfModeTableIndex].minTariValue && e.tari != 0 && e.tari != rfMode[(int)e.rfModeTableIndex].maxTariValue)
             {
                 result = RFIDResults.RFID_API_PARAM_ERROR;
             }
-            else if (e.tari == 0 || e.tari >= rfMode[(int)e.rfModeTableIndex].maximumTariValue ||
-                e.tari <= rfMode[(int)e.rfModeTableIndex].minimumTariValue) 
+            else if (e.tari == 0 || e.tari >= rfMode[(int)e.rfModeTableIndex].maxTariValue ||
+                e.tari <= rfMode[(int)e.rfModeTableIndex].minTariValue) 
             {
                 result = RFIDResults.RFID_API_SUCCESS;
             }
@@ -135,7 +135,7 @@ internal partial class ReaderController
         // runs before antenna validation, so an unsupported flag wins over a bad antenna.
         if (e.Action.InventoryState == INVENTORY_STATE.INVENTORY_STATE_AB_FLIP || e.Action.SLFlag == SL_FLAG.SL_ALL)
         {
-            if (!globalData.Capabilities.IsSLAllInventoryFlagSupported)
+            if (!globalData.Capabilities.IsAntennaRFConfigSupported)
             {              
                 result = RFIDResults.RFID_READER_FUNCTION_UNSUPPORTED;
                 return result;
@@ -148,7 +148,7 @@ internal partial class ReaderController
 
         if (0 == result)
         {
-            bool sa = globalData.Capabilities.IsSAProfileSelectionSupported;
+            bool sa = globalData.Capabilities.IsTagInventoryStateAwareSingulationSupported;
             // State-aware actions are rejected as a parameter error when the reader lacks
             // state-aware profile selection.
             if (e.Action.PerformStateAwareSingulationAction && !sa)
@@ -222,10 +222,10 @@ internal partial class ReaderController
     {
         UInt32 portNumber = d;
         RFIDResults result = RFIDResults.RFID_API_SUCCESS;
-        if (portNumber <= 0 || portNumber > globalData.Capabilities.GPIPorts)
+        if (portNumber <= 0 || portNumber > globalData.Capabilities.NumGPIPorts)
         {
             result = RFIDResults.RFID_API_PARAM_OUT_OF_RANGE;
-            logger.Error("Error Code:" + result.ToString("f") + " port " + portNumber + "  is out of range [1-" + globalData.Capabilities.GPIPorts + "]");
+            logger.Error("Error Code:" + result.ToString("f") + " port " + portNumber + "  is out of range [1-" + globalData.Capabilities.NumGPIPorts + "]");
         }
         if (RFIDResults.RFID_API_SUCCESS == result)
         {
@@ -233,13 +233,13 @@ internal partial class ReaderController
             {
                 if (globalData.EventListeners != null && globalData.EventListeners.Count > 0)
                 {
-                    GpiPort gpiPort = globalData.EventListeners.FirstOrDefault(i => i.PortNumber == portNumber);
+                    PortInfo gpiPort = globalData.EventListeners.FirstOrDefault(i => i.Index == portNumber);
                     if (gpiPort != null)
                     {
-                        gpiPort.State = Convert.ToBoolean(e);
+                        gpiPort.IsEnabled = Convert.ToBoolean(e);
                         // Enabling or disabling resets the cached GPI state to unknown; the real
                         // level is read later from hardware.
-                        gpiPort.GpiState = Zebra.NGE.API.PORT_STATE.GPI_PORT_STATE_UNKNOWN;
+                        gpiPort.PortState = Zebra.NGE.API.PORT_STATE.GPI_PORT_STATE_UNKNOWN;
                     }
                     else
                     {
@@ -275,10 +275,10 @@ internal partial class ReaderController
        
         if (globalData.EventListeners != null && globalData.EventListeners.Count > 0)
         {
-            GpiPort gpiPort = globalData.EventListeners.FirstOrDefault(n => n.PortNumber == portNumber);
+            PortInfo gpiPort = globalData.EventListeners.FirstOrDefault(n => n.Index == portNumber);
             if (gpiPort != null)
             {
-                e = Convert.ToByte(gpiPort.State ? 1 : 0);
+                e = Convert.ToByte(gpiPort.IsEnabled ? 1 : 0);
                 ReadGpioPin((int)portNumber, ref i);
             }
             else
@@ -378,7 +378,7 @@ internal partial class ReaderController
                 try
                 {
                     serialMac.GpioRdWrt = gpo_mask;
-                    ngeApi.Params.GpioRead.Set(serialMac);
+                    ngeApi.Params.GpioReadWrite.Set(serialMac);
                 }
                 catch (Zebra.NGE.API.OperationFailureException exc)
                 {
@@ -698,7 +698,7 @@ internal partial class ReaderController
         try
         {
             ngeApi.Commands.NGE_getParam((ushort)(49168 + antennaID), refObject);
-            readerStats.identifySuccessCount = refObject.Uint32Value;
+            readerStats.identifiedSuccessCount = refObject.Uint32Value;
         }
         catch (Zebra.NGE.API.OperationFailureException exc)
         {
@@ -712,7 +712,7 @@ internal partial class ReaderController
         try
         {
             ngeApi.Commands.NGE_getParam((ushort)(49184 + antennaID), refObject);
-            readerStats.rTagReadCount = refObject.Uint32Value;
+            readerStats.readSuccessCount = refObject.Uint32Value;
         }
         catch (Zebra.NGE.API.OperationFailureException exc)
         {
@@ -726,7 +726,7 @@ internal partial class ReaderController
         try
         {
             ngeApi.Commands.NGE_getParam((ushort)(49200 + antennaID), refObject);
-            readerStats.NoOfRTagReadFail = refObject.Uint32Value;
+            readerStats.readFailureCount = refObject.Uint32Value;
 
         }
         catch (Zebra.NGE.API.OperationFailureException exc)
@@ -741,7 +741,7 @@ internal partial class ReaderController
         try
         {
             ngeApi.Commands.NGE_getParam((ushort)(49216 + antennaID), refObject);
-            readerStats.WTagWriteCount = refObject.Uint32Value;
+            readerStats.writeSuccessCount = refObject.Uint32Value;
 
         }
         catch (Zebra.NGE.API.OperationFailureException exc)
@@ -756,7 +756,7 @@ internal partial class ReaderController
         try
         {
             ngeApi.Commands.NGE_getParam((ushort)(49232 + antennaID), refObject);
-            readerStats.NoOfWTagWriteFail = refObject.Uint32Value;
+            readerStats.writeFailureCount = refObject.Uint32Value;
 
         }
         catch (Zebra.NGE.API.OperationFailureException exc)

@@ -7,6 +7,9 @@ using System.Linq;
 using System.Threading;
 using Zebra.NGE.API;
 using NGEAPIAdapter = rfid.api.NGEAPIAdapter;
+using TagData = rfid.api.TagData;
+using ACCESS_OPERATION_STATUS = rfid.api.ACCESS_OPERATION_STATUS;
+using InvalidUsageException = rfid.api.InvalidUsageException;
 
 internal partial class ReaderController
 {
@@ -379,8 +382,8 @@ internal partial class ReaderController
         RFID_GetActiveRegionInfo();
         activeRegionIndex = 0;
         // Both lookups throw if no entry matches, because FirstOrDefault then returns null.
-        REGULATORY_CONFIG_DATA regulatoryConfig = RegionConfig.RegulatoryConfiguration.FirstOrDefault(IsActiveRegulatoryConfig);
-        countryCode = (ushort)RegionConfig.RegionConfiguration.FirstOrDefault(IsActiveCommStandard).countryCode;
+        REGULATORY_CONFIG_DATA regulatoryConfig = RegionConfig.RegulatoryConfiguration.FirstOrDefault(MatchesActiveRegulatoryCode);
+        countryCode = (ushort)RegionConfig.RegionConfiguration.FirstOrDefault(MatchesActiveCommunicationStandard).countryCode;
         switch (regulatoryConfig.regulatoryDomain)
         {
             case REG_REGION_DOMAIN.REG_REGION_US_FCC_Part_15_STD:
@@ -396,7 +399,7 @@ internal partial class ReaderController
                 communicationStandard = COMMUNICATION_STANDARD.UNSPECIFIED;
                 break;
         }
-        accessSpecId = regulatoryConfig.noOfChannels;
+        accessSpecId = (uint)regulatoryConfig.noOfChannels;
         isDeviceReady = globalData.ActiveRegionInfo.IsHoppingOn;
         if (!regulatoryConfig.hop_channel_Configurable)
         {
@@ -409,9 +412,10 @@ internal partial class ReaderController
         else
         {
             activeFrequencies = new List<uint>();
-            // The entries in bqr are 1-based channel numbers, so item - 1 indexes channelFreqList.
+            // The entries in ActiveChannelIndexList are 1-based channel numbers, so item - 1
+            // indexes channelFreqList.
             // A value of 0 or one past the list length throws.
-            foreach (int item in globalData.ActiveRegionInfo.bqr)
+            foreach (int item in globalData.ActiveRegionInfo.ActiveChannelIndexList)
             {
                 activeFrequencies.Add(regulatoryConfig.channelFreqList[item - 1]);
             }
@@ -526,8 +530,8 @@ internal partial class ReaderController
         globalData.Capabilities.isZoneSupported = isBrandCheckRunning;
         globalData.Capabilities.isAntennaRfConfigSupported = isPowerSaveOn;
         globalData.Capabilities.isTagMovingStationarySupported = isRadioReady;
-        globalData.Capabilities.ReaderID.ams = (READER_ID_TYPE)hostSettings.identificationType;
-        globalData.Capabilities.ReaderID.amr = hostSettings.identificationValue;
+        globalData.Capabilities.ReaderID.identifierType = (READER_ID_TYPE)hostSettings.identificationType;
+        globalData.Capabilities.ReaderID.identifier = hostSettings.identificationValue;
         globalData.Capabilities.maxNumOperationsInAccessSequence = memoryBankSize;
         globalData.Capabilities.maxNumPreFilters = rxPortCount;
         globalData.Capabilities.countryCode = countryCode;
@@ -556,7 +560,7 @@ internal partial class ReaderController
                 globalData.Capabilities.transmitPowerLevelValues[i] = channelFrequencies[i];
             }
         }
-        globalData.Capabilities.RFModes.amt.Clear();
+        globalData.Capabilities.RFModes.modeTables.Clear();
         if (tableCount > 0)
         {
             for (int j = 0; j < tableCount; j++)
@@ -622,7 +626,7 @@ internal partial class ReaderController
                     modeEntry.spectralMaskIndicator = (SPECTRAL_MASK_INDICATOR)pendingOperations[k].dividerRatio;
                     modeTable.entries.Add(modeEntry);
                 }
-                globalData.Capabilities.RFModes.amt.Add(modeTable);
+                globalData.Capabilities.RFModes.modeTables.Add(modeTable);
             }
         }
         if (frequencyTable != null && frequencyTable.numFreq > 0)
@@ -634,7 +638,7 @@ internal partial class ReaderController
         }
         globalData.Capabilities.receiveSensitivityValues = new int[1];
         globalData.Capabilities.receiveSensitivityValues[0] = 0;
-        globalData.Capabilities.FrequencyHopInfo.ani.Clear();
+        globalData.Capabilities.FrequencyHopInfo.hopTables.Clear();
         if (filterState != null && filterState.numTables > 0)
         {
             uint numTables = filterState.numTables;
@@ -650,7 +654,7 @@ internal partial class ReaderController
                     {
                         frequencyHopTable.hopFrequencies = filterState.pFreqTables[l].FreqList.ConvertAll((uint x) => (int)x).ToArray();
                     }
-                    globalData.Capabilities.FrequencyHopInfo.ani.Add(frequencyHopTable);
+                    globalData.Capabilities.FrequencyHopInfo.hopTables.Add(frequencyHopTable);
                 }
             }
         }
@@ -984,7 +988,7 @@ internal partial class ReaderController
         bool found = false;
         while (tags == null)
         {
-            tags = RFID_GetReadTags(1u, false);
+            tags = RFID_GetReadTags(1, false);
             if (tags != null && tags.Any() && tags[0].TagID == tagId)
             {
                 tagData = tags[0];

@@ -4,6 +4,9 @@ using System.Collections;
 using System.Linq;
 using Zebra.NGE.API;
 using rfid.api;
+using MEMORY_BANK = rfid.api.MEMORY_BANK;
+using PostFilter = rfid.api.PostFilter;
+using TagData = rfid.api.TagData;
 
 internal partial class ReaderController {
 	public RFIDResults PurgeQueue() {

@@ -763,8 +763,8 @@ internal partial class ReaderController
                         writeOperation = new Zebra.NGE.API.AccessOperations();
                         writeOperation.Enabled = 1;
                         writeOperation.AccessOpType = 65; // Impinj QT
-                        writeOperation.ImpinjQTStruct.readWrite = (uint)rfid.api.IMPINJ_QT_RW_MODE.IMPINJ_QT_READ;
-                        writeOperation.ImpinjQTStruct.persistence = (uint)rfid.api.IMPINJ_QT_PERSISTENCE.IMPINJ_QT_PERSIST_STATIC;
+                        writeOperation.ImpinjQTStruct.readWrite = (byte)rfid.api.IMPINJ_QT_RW_MODE.IMPINJ_QT_READ;
+                        writeOperation.ImpinjQTStruct.persistence = (byte)rfid.api.IMPINJ_QT_PERSISTENCE.IMPINJ_QT_PERSIST_STATIC;
                         writeOperation.ImpinjQTStruct.qtControl = 0;
                         writeOperation.AccessCriteriaIdx = Convert.ToByte(accessCriteria);
                         writeOperation.AccessStopCount = 0;
@@ -790,7 +790,7 @@ internal partial class ReaderController
                         writeOperation.AccessCriteriaIdx = Convert.ToByte(accessCriteria);
                         writeOperation.AccessStopCount = 0;
                         writeOperation.ImpinjQTStruct.persistence = Convert.ToByte(op.Value.QTWriteParams.QTPersist);
-                        writeOperation.ImpinjQTStruct.readWrite = (uint)rfid.api.IMPINJ_QT_RW_MODE.IMPINJ_QT_WRITE;
+                        writeOperation.ImpinjQTStruct.readWrite = (byte)rfid.api.IMPINJ_QT_RW_MODE.IMPINJ_QT_WRITE;
                         writeOperation.ImpinjQTStruct.qtControl = op.Value.QTWriteParams.QTControlData;
                         writeOperation.accessStruct.password = op.Value.QTWriteParams.AccessPassword;
                         patternToSet[i] = true;

@@ -3,6 +3,8 @@ using System;
 using System.Collections;
 using System.Linq;
 using Zebra.NGE.API;
+using TagData = rfid.api.TagData;
+using ACCESS_OPERATION_STATUS = rfid.api.ACCESS_OPERATION_STATUS;
 
 internal partial class ReaderController
 {

@@ -6,6 +6,8 @@ using rfid.api;
 using static rfid.api.Impinj;
 using static rfid.api.NXP;
 using Zebra.NGE.API;
+using TagData = rfid.api.TagData;
+using ACCESS_OPERATION_STATUS = rfid.api.ACCESS_OPERATION_STATUS;
 
 internal partial class ReaderController
 {

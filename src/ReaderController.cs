@@ -8,6 +8,10 @@ using System.Threading;
 using System.Collections.Generic;
 using System.Linq;
 using System.Collections.Concurrent;
+using RFID_EVENT_TYPE = rfid.api.RFID_EVENT_TYPE;
+using PostFilter = rfid.api.PostFilter;
+using TagStorageSettings = rfid.api.TagStorageSettings;
+using TAG_FIELD = rfid.api.TAG_FIELD;
 
 internal partial class ReaderController
 {
@@ -280,7 +284,7 @@ internal partial class ReaderController
             globalData.FilterActions = new List<FILTER_ACTION>();
             globalData.AntennaEventTypes = new SortedDictionary<ushort, Zebra.NGE.API.ANTENNA_EVENT_TYPE>();
             globalData.AntennaSingulationStates = new List<AntennaSingulationState>();
-            globalData.EventListeners = new List<GpiPort>();
+            globalData.EventListeners = new List<PortInfo>();
             globalData.Trigger = new TriggerInfo();
 
             // One GPI port entry per unit of dataWidth, numbered from 1 and starting in the high
@@ -288,15 +292,15 @@ internal partial class ReaderController
             // value has been set elsewhere first.
             for (int i = 1; i <= dataWidth; i++)
             {
-                globalData.EventListeners.Add(new GpiPort(i, true, Zebra.NGE.API.PORT_STATE.GPI_PORT_STATE_HIGH));
+                globalData.EventListeners.Add(new PortInfo(i, true, Zebra.NGE.API.PORT_STATE.GPI_PORT_STATE_HIGH));
             }
 
 
-            // Antennas are numbered from 1 to MaxAntennaCount inclusive. AntennaEventTypes is
+            // Antennas are numbered from 1 to numAntennaSupported inclusive. AntennaEventTypes is
             // keyed by that number, so running this loop twice on the same dictionary would throw
             // on a duplicate key. That is why the dictionary is recreated above. With a
-            // MaxAntennaCount of 0 every per-antenna list stays empty.
-            for (ushort isx = 1; isx <= globalData.Capabilities.MaxAntennaCount; isx++)
+            // numAntennaSupported of 0 every per-antenna list stays empty.
+            for (ushort isx = 1; isx <= globalData.Capabilities.numAntennaSupported; isx++)
             {
 
                 globalData.FilterActions.Add(FILTER_ACTION.FILTER_ACTION_DEFAULT);
@@ -315,7 +319,7 @@ internal partial class ReaderController
 
                 globalData.SetAntennaSingulation(isx, singulationControl);
 
-                Config config = new Config();
+                Antennas.Config config = new Antennas.Config();
                 config.ReceiveSensitivityIndex = 0;
                 config.TransmitFrequencyIndex = 1;
                 config.TransmitPowerIndex = 270;
@@ -323,12 +327,12 @@ internal partial class ReaderController
                 AntennaConfig antennaConfiguration;
                 antennaConfiguration = new AntennaConfig();
 
-                AntennaStopTrigger antennaStopTrigger;
-                antennaStopTrigger = new AntennaStopTrigger();
+                AntennaStopTriggerInfo antennaStopTrigger;
+                antennaStopTrigger = new AntennaStopTriggerInfo();
 
                 // With several antennas, each one dwells for a time of 100 ms before the next is
                 // used. With a single antenna, the stop trigger is one attempt instead.
-                if (globalData.Capabilities.MaxAntennaCount > 1)
+                if (globalData.Capabilities.numAntennaSupported > 1)
                 {
                     antennaStopTrigger.stopTriggerType = ANTENNA_STOP_TRIGGER_TYPE.ANTENNA_STOP_TRIGGER_TYPE_DURATION_MILLISECS;
                     antennaStopTrigger.stopTriggerValue = 100;
@@ -347,32 +351,32 @@ internal partial class ReaderController
                 antennaConfiguration.tari = 0;
                 antennaConfiguration.transmitFrequencyIndex = 1;
 
-                RFID_SetAntennaConfiguration(isx, antennaConfiguration);
+                RFID_SetAntennaRfConfig(isx, antennaConfiguration);
 
                 if (globalData.Capabilities.IsHoppingEnabled)
                 {
-                    // HopTables[0] is read but not used further. It still throws if the hop table
+                    // hopTables[0] is read but not used further. It still throws if the hop table
                     // list is empty, and the catch below then ends the whole reset early.
-                    FrequencyHopTable frequencyHopTable = (FrequencyHopTable)globalData.Capabilities.FrequencyHopInfo.HopTables[0];
-                    // The last index of TxPower and RxSensitivity is passed, so every antenna
-                    // starts at the top table entry. For example, a TxPower table of 300 entries
+                    FrequencyHopTable frequencyHopTable = (FrequencyHopTable)globalData.Capabilities.FrequencyHopInfo.hopTables[0];
+                    // The last index of the power and sensitivity tables is passed, so every antenna
+                    // starts at the top table entry. For example, a power table of 300 entries
                     // gives index 299. An empty table would give -1 cast to ushort, which is
                     // 65535.
-                    RFIDResults res = RFID_SetAntennaConfig(isx, (ushort)(globalData.Capabilities.TxPower.Length - 1), (ushort)(globalData.Capabilities.RxSensitivity.Length - 1), 1);
+                    RFIDResults res = RFID_SetAntennaConfig(isx, (ushort)(globalData.Capabilities.receiveSensitivityValues.Length - 1), (ushort)(globalData.Capabilities.transmitPowerLevelValues.Length - 1), 1);
                 }
                 else
                 {
                     // Without hopping, the frequency index passed is the count of fixed
                     // frequencies. For example, 4 fixed values give index 4. With hopping, the
                     // index passed is always 1.
-                    RFIDResults res = RFID_SetAntennaConfig(isx, (ushort)(globalData.Capabilities.TxPower.Length - 1), (ushort)(globalData.Capabilities.RxSensitivity.Length - 1), (ushort)globalData.Capabilities.FixedFreqValues.Length);
+                    RFIDResults res = RFID_SetAntennaConfig(isx, (ushort)(globalData.Capabilities.receiveSensitivityValues.Length - 1), (ushort)(globalData.Capabilities.transmitPowerLevelValues.Length - 1), (ushort)globalData.Capabilities.FixedFreqValues.Length);
                 }
             }
 
             TagStorageSettings tagStorageSettings = new TagStorageSettings();
             // Antenna ID is cleared from the stored tag fields, so reports stored under these
             // settings leave it out.
-            tagStorageSettings.TagFields &= ~TAG_FIELD.TAG_FIELD_ANTENNA_ID;
+            tagStorageSettings.TagFields &= ~TAG_FIELD.ANTENNA_ID;
             globalData.SetTagStorageSettings(tagStorageSettings);
 
             // The reader is reset to its defaults only after the in-memory tables are rebuilt, so
@@ -551,8 +555,8 @@ internal partial class ReaderController
                         // Alarm level and source are converted by a numeric cast between the two
                         // APIs' enums. This relies on both enums having the same underlying
                         // values.
-                        temperatuerAlarmEvent.SetAlarmLevel((ALARM_LEVEL)temperatuerAlarmEvent1.AlarmLevel);
-                        temperatuerAlarmEvent.SetSourceName((TEMPERATURE_SOURCE)temperatuerAlarmEvent1.SourceName);
+                        temperatuerAlarmEvent.SetAlarmLevel((rfid.api.ALARM_LEVEL)temperatuerAlarmEvent1.AlarmLevel);
+                        temperatuerAlarmEvent.SetSourceName((rfid.api.TEMPERATURE_SOURCE)temperatuerAlarmEvent1.SourceName);
                         temperatuerAlarmEvent.SetCurrentTemperature(temperatuerAlarmEvent1.CurrentTemperature);
                     }
                 }

@@ -166,8 +166,8 @@ internal partial class RfidNativeMethods
                 break;
             case ACCESS_OPERATION_CODE.ACCESS_OPERATION_NXP_CHANGE_CONFIG:
                 changeConfigParams = new ChangeConfigAccess();
-                changeConfigParams.accessPassword = operation.ChangeConfigParams.aei;
-                changeConfigParams.ChangeConfigWord = operation.ChangeConfigParams.aej;
+                changeConfigParams.accessPassword = operation.ChangeConfigParams.PasswordValue;
+                changeConfigParams.ChangeConfigWord = operation.ChangeConfigParams.ConfigWordValue;
                 accessOperation.opParams = Marshal.AllocHGlobal(Marshal.SizeOf(changeConfigParams));
                 Marshal.StructureToPtr(changeConfigParams, accessOperation.opParams, false);
                 break;
@@ -254,12 +254,12 @@ internal partial class RfidNativeMethods
                 break;
             case ACCESS_OPERATION_CODE.ACCESS_OPERATION_IMPINJ_QT_WRITE:
                 qtWriteParams = new QtAccess();
-                qtWriteParams.accessPassword = operation.QTWriteParams.aeq;
+                qtWriteParams.accessPassword = operation.QTWriteParams.PasswordValue;
                 // The boolean persist flag is stored as 1 or 0 in a single byte.
-                qtWriteParams.qtPersist = Convert.ToByte(operation.QTWriteParams.aer);
+                qtWriteParams.qtPersist = Convert.ToByte(operation.QTWriteParams.PersistValue);
                 // This assigns into a nested struct field of a local value, so the change lands in
                 // qtWriteParams itself before it is marshalled.
-                qtWriteParams.qtData.qtControlData = operation.QTWriteParams.aes;
+                qtWriteParams.qtData.qtControlData = operation.QTWriteParams.ControlDataValue;
                 accessOperation.opParams = Marshal.AllocHGlobal(Marshal.SizeOf(qtWriteParams));
                 Marshal.StructureToPtr(qtWriteParams, accessOperation.opParams, false);
                 break;

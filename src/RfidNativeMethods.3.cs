@@ -333,7 +333,7 @@ internal partial class RfidNativeMethods
 				QtAccess lpParams22 = default(QtAccess);
 				lpParams22.accessPassword = accessParams.m_ImpinjQTWriteParams.AccessPassword;
 				lpParams22.qtPersist = Convert.ToByte(accessParams.m_ImpinjQTWriteParams.QTPersist);
-				lpParams22.qtData.qtControlData = accessParams.m_ImpinjQTWriteParams.QTConfiguration;
+				lpParams22.qtData.qtControlData = accessParams.m_ImpinjQTWriteParams.QTControlData;
 				result = RfidNativeMethods.RFID_ImpinjQTWrite(readerHandle, lpTargetTag, noOfTags, ref lpParams22, lpAccessFilter, lpAntennaInfo, reserved);
 				break;
 			}

@@ -646,7 +646,7 @@ internal partial class RfidNativeMethods
     internal static RFIDResults GetResultDetail(
     [In] RFIDResults result, [In, Out] ref ErrorDescription description
 ){
-        return rfid_GetErrorDescription(result, ref description);
+        return rfid_GetErrorDescription(result, description);
     }
 
     /// <summary>
@@ -962,8 +962,8 @@ internal partial class RfidNativeMethods
 
             readerCaps.isAntennaRfConfigSupported = (caps.AntennaRFConfigSupported == 1);
 
-            readerCaps.ReaderID.type = caps.readerID.type;
-            readerCaps.ReaderID.value = caps.readerID.value;
+            readerCaps.ReaderID.identifierType = caps.readerID.type;
+            readerCaps.ReaderID.identifier = caps.readerID.value;
 
             // The receive sensitivity table is read as 4-byte integers. For example, entry 3 is at
             // byte offset 12.
@@ -1004,7 +1004,7 @@ internal partial class RfidNativeMethods
 
             // The mode tables are cleared first so that repeated calls do not add duplicate
             // tables.
-            readerCaps.RFModes.Tables.Clear();
+            readerCaps.RFModes.modeTables.Clear();
 
             uint numUHFTables = caps.rfModes.numTables;
 
@@ -1065,14 +1065,14 @@ internal partial class RfidNativeMethods
                         table.entries.Add(entry);
                     }
 
-                    readerCaps.RFModes.Tables.Add(table);
+                    readerCaps.RFModes.modeTables.Add(table);
                 }
             }
 
 
             // The hop tables are cleared for the same reason as the mode tables, so that repeated
             // calls do not add duplicates.
-            readerCaps.FrequencyHopInfo.Tables.Clear();
+            readerCaps.FrequencyHopInfo.hopTables.Clear();
 
             uint numHopTables = caps.freqHopInfo.numTables;
 
@@ -1103,7 +1103,7 @@ internal partial class RfidNativeMethods
                         }
                     }
 
-                    readerCaps.FrequencyHopInfo.Tables.Add(table);
+                    readerCaps.FrequencyHopInfo.hopTables.Add(table);
                 }
             }
 
@@ -1145,7 +1145,7 @@ internal partial class RfidNativeMethods
                 totalSize = 0;
                 // The array is always replaced here. A count of zero gives an empty array, not
                 // null.
-                readerCaps.ModuleVersionInfo = new ReaderModuleVersion[(int)v.numVersions];
+                readerCaps.m_aReaderModuleVersion = new ReaderModuleVersion[(int)v.numVersions];
                 if (v.numVersions > 0)
                 {
                     for (int i = 0; i < (int)v.numVersions; i++)
@@ -1155,10 +1155,10 @@ internal partial class RfidNativeMethods
                         ReaderModuleVersionNative vInfo = (ReaderModuleVersionNative)Marshal.PtrToStructure(new IntPtr(v.pVersionList.ToInt64() + totalSize), typeof(ReaderModuleVersionNative));
 
                         totalSize = totalSize + singleVersionSize;
-                        readerCaps.ModuleVersionInfo[i] = new ReaderModuleVersion();
+                        readerCaps.m_aReaderModuleVersion[i] = new ReaderModuleVersion();
 
-                        readerCaps.ModuleVersionInfo[i].moduleName = vInfo.moduleName;
-                        readerCaps.ModuleVersionInfo[i].moduleVersion = vInfo.moduleVersion;
+                        readerCaps.m_aReaderModuleVersion[i].moduleName = vInfo.moduleName;
+                        readerCaps.m_aReaderModuleVersion[i].moduleVersion = vInfo.moduleVersion;
                     }
                 }
             }

@@ -23,7 +23,7 @@ internal partial class RfidNativeMethods
             stats.writeSuccessCount = statsParams.writeSuccessCount;
             stats.writeFailureCount = statsParams.writeFailureCount;
             stats.killSuccessCount = statsParams.killSuccessCount;
-            stats.killFailureCount = statsParams.lockFailureCount;
+            stats.killFailureCount = statsParams.killFailureCount;
             stats.lockSuccessCount = statsParams.lockSuccessCount;
             stats.lockFailureCount = statsParams.lockFailureCount;
             stats.blockWriteSuccessCount = statsParams.blockWriteSuccessCount;
@@ -456,8 +456,8 @@ internal partial class RfidNativeMethods
         RFIDResults results = RFID_GetUpdateStatus(handle, ref ssStatus);
         if (results == RFIDResults.RFID_API_SUCCESS)
         {
-            upStatus.updateInfo = ssStatus.updateInfo;
-            upStatus.percentage = ssStatus.percentage;
+            upStatus.status = ssStatus.updateInfo;
+            upStatus.percentComplete = ssStatus.percentage;
         }
         return results;
     }

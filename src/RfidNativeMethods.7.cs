@@ -547,7 +547,7 @@ internal partial class RfidNativeMethods {
             networkInfo.SubnetMask = nativeNetwork.SubnetMask;
             networkInfo.isCoreConfig = (nativeNetwork.isCoreConfig == 1 ? 1 : 0) != 0;
             networkInfo.isDHCPEnabled = (nativeNetwork.isDHCPEnabled == 1 ? 1 : 0) != 0;
-            networkInfo.isCoreConfig = (nativeNetwork.isCoreConfig == 1 ? 1 : 0) != 0;
+            networkInfo.isDHCPv6Enabled = (nativeNetwork.isDHCPv6Enabled == 1 ? 1 : 0) != 0;
             networkInfo.DomainName = nativeNetwork.DomainName;
         }
         return result;
@@ -572,7 +572,7 @@ internal partial class RfidNativeMethods {
         nativeNetwork.SubnetMask = networkInfo.SubnetMask;
         nativeNetwork.isCoreConfig = System.Convert.ToByte(networkInfo.isCoreConfig);
         nativeNetwork.isDHCPEnabled = System.Convert.ToByte(networkInfo.isDHCPEnabled);
-        nativeNetwork.isDHCPv6Enabled = System.Convert.ToByte(networkInfo.isDHCPEnabled);
+        nativeNetwork.isDHCPv6Enabled = System.Convert.ToByte(networkInfo.isDHCPv6Enabled);
         nativeNetwork.isCoreConfig = System.Convert.ToByte(networkInfo.isCoreConfig);
         return RFID_SetNetworkInterfaceSettings(readerHandle, ref nativeNetwork);
     }

@@ -506,10 +506,11 @@ internal partial class RfidNativeMethods
 
 	/// <summary>
 	/// This export differs from the one above only in the case of its name. Entry-point lookup is
-	/// case-sensitive, so both names must be kept exactly as they are.
+	/// case-sensitive, so both names must be kept exactly as they are. description is a formatted
+	/// class, so it goes as a pointer to its layout and [In][Out] copies the filled text back.
 	/// </summary>
 	[DllImport("rfidapi32pc.dll", CharSet = CharSet.Auto, EntryPoint = "rfid_GetErrorDescription")]
-	internal static extern RFIDResults rfid_GetErrorDescription([In] RFIDResults errorCode, [In][Out] ref ErrorDescription description);
+	internal static extern RFIDResults rfid_GetErrorDescription([In] RFIDResults errorCode, [In][Out] ErrorDescription description);
 
 	[DllImport("rfidapi32pc.dll", CharSet = CharSet.Auto, EntryPoint = "RFID_GetLastErrorInfo")]
 	internal static extern RFIDResults RFID_GetLastErrorInfo([In] IntPtr readerHandle, [In][Out] ref ErrorInfo errorInfo);

@@ -186,6 +186,20 @@ internal class RfidReaderApi : RfidApi4Abstract
     }
 
     /// <summary>
+    /// Accepts a connection that the reader opened to this host.
+    /// </summary>
+    /// <param name="pReaderHandle">Receives the reader handle.</param>
+    /// <param name="readerSocket">The accepted socket.</param>
+    /// <param name="timeOut">The time out.</param>
+    /// <param name="rsvd">The RSVD.</param>
+    /// <param name="SecConnInfoObj">The sec conn information object.</param>
+    /// <returns>RFIDResults.RFID_API_SUCCESS if the operation is successful; a different code otherwise.</returns>
+    internal override RFIDResults AcceptConnection([In] ref IntPtr pReaderHandle, [In] System.Net.Sockets.Socket readerSocket, [In] uint timeOut, [In] IntPtr rsvd, [In] ref SecureConnectionInfo SecConnInfoObj)
+    {
+        return RfidNativeMethods.ConnectReader(ref pReaderHandle, readerSocket, timeOut, rsvd, ref SecConnInfoObj);
+    }
+
+    /// <summary>
     /// Connects to reader management.
     /// </summary>
     /// <param name="comport">The comport.</param>

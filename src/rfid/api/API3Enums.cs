@@ -387,7 +387,8 @@ namespace rfid.api
         NOTA_AND_B = 1,
         NOTA_AND_NOTB = 2,
         A_AND_NOTB = 3,
-        A = 4
+        A = 4,
+        NONE = A_AND_B // the serial reader code tests A_AND_B under this name
     }
     /// <summary>
     /// Bounds in GREATER_THAN_LOWER_LIMIT and LOWER_THAN_UPPER_LIMIT use only one of the two
@@ -398,7 +399,8 @@ namespace rfid.api
         WITHIN_RANGE = 0,
         OUTSIDE_RANGE = 1,
         GREATER_THAN_LOWER_LIMIT = 2,
-        LOWER_THAN_UPPER_LIMIT = 3
+        LOWER_THAN_UPPER_LIMIT = 3,
+        NONE = WITHIN_RANGE // the serial reader code tests WITHIN_RANGE under this name
     }
     /// <summary>
     /// Values are implicit, counting from NO_REGION_SET = 0, so position is the value. Inserting or
@@ -678,6 +680,7 @@ namespace rfid.api
         RFID_API_DATA_NOT_INITIALISED = 10,
         RFID_API_ZONE_ID_ALREADY_EXITS = 11,
         RFID_API_ZONE_ID_NOT_FOUND = 12,
+        RFID_API_PARAM_START_TRIGGER = 13, // start/report trigger the reader type cannot take
         // RFID communication errors 
         RFID_COMM_OPEN_ERROR = 100,
         RFID_COMM_CONNECTION_ALREADY_EXISTS = 101,

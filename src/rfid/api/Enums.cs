@@ -84,6 +84,25 @@ namespace rfid.api
         ACCESS_OPERATION_NONE = 255,
     };
 
+    /// <summary>Recommission bits of a kill operation, as the serial reader sends them.</summary>
+    public enum KILL_OPERATION
+    {
+        KILL_OPERATION_RECOM_SUCCESS_FAIL_ARE_NOT_REPORTED = 0
+    }
+
+    /// <summary>Read/write flag of a QT access operation, as the serial reader sends it.</summary>
+    public enum IMPINJ_QT_RW_MODE
+    {
+        IMPINJ_QT_READ = 0,
+        IMPINJ_QT_WRITE = 1
+    }
+
+    /// <summary>Persistence flag of a QT access operation, as the serial reader sends it.</summary>
+    public enum IMPINJ_QT_PERSISTENCE
+    {
+        IMPINJ_QT_PERSIST_STATIC = 0
+    }
+
     public enum ANTENNA_STOP_TRIGGER_TYPE
     {
         /// <summary>

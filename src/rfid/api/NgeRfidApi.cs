@@ -807,7 +807,7 @@ namespace rfid.api
 		/// <param name="antennaConfig">The config of the Antenna.</param>
 		/// <?appdoc IsForEntireSystem?>
 		/// <since>1.1.0</since>
-		internal override RFIDResults GetAntennaConfig([In] IntPtr readerHandle, [In] ushort antennaID, [In] ref Config antennaConfig)
+		internal override RFIDResults GetAntennaConfig([In] IntPtr readerHandle, [In] ushort antennaID, [In] ref Antennas.Config antennaConfig)
 		{
 			// The values stay 0 and antennaConfig stays unchanged unless the reader call succeeds.
 			UInt16 receiveSensitivityIndex = 0, transmitPowerIndex = 0, transmitFrequencyIndex = 0;
@@ -1498,7 +1498,7 @@ namespace rfid.api
 		internal override RFIDResults PerformInventory([In] IntPtr readerHandle, [In] PostFilter postFilter, [In] AntennaInfo antennaInfo, [In] TriggerInfo triggerInfo, [In] IntPtr rsvd)
 		{
 			// Session number 0 is always passed, so no session override reaches the controller.
-			uint nModifiedSessionNumber = 0;
+			ushort nModifiedSessionNumber = 0;
 			return nGEAdapter.PerformInventory(postFilter, triggerInfo, antennaInfo, nModifiedSessionNumber);
 		}
 
@@ -1643,7 +1643,7 @@ namespace rfid.api
 		/// <param name="antennaConfig">The config of the Antenna.</param>
 		/// <?appdoc IsForEntireSystem?>
 		/// <since>1.1.0</since>
-		internal override RFIDResults SetAntennaConfig([In] IntPtr readerHandle, [In] ushort antennaID, [In] Config antennaConfig)
+		internal override RFIDResults SetAntennaConfig([In] IntPtr readerHandle, [In] ushort antennaID, [In] Antennas.Config antennaConfig)
 		{
 			return nGEAdapter.RFID_SetAntennaConfig(antennaID, antennaConfig.ReceiveSensitivityIndex,
 				antennaConfig.TransmitPowerIndex, antennaConfig.TransmitFrequencyIndex);
@@ -1660,11 +1660,11 @@ namespace rfid.api
 		internal override RFIDResults SetAntennaRfConfig([In] IntPtr readerHandle, [In] ushort antennaID, [In] AntennaRfConfig antennaRfConfig)
 		{
 			//Fields 
-			AntennaConfig antennaRFConfigNGE;
+			global::AntennaConfig antennaRFConfigNGE;
 			// Copies every field of the public config one-to-one into the reader's AntennaConfig
 			// type. A field added to either type must be mapped both here and in
 			// GetAntennaRfConfig.
-			antennaRFConfigNGE = new AntennaConfig();
+			antennaRFConfigNGE = new global::AntennaConfig();
 
 			antennaRFConfigNGE.antennaStopTrigger.stopTriggerType = antennaRfConfig.AntennaStopTriggerConfig.StopTriggerType;
 			antennaRFConfigNGE.antennaStopTrigger.stopTriggerValue = antennaRfConfig.AntennaStopTriggerConfig.AntennaStopConditionValue;
@@ -1689,8 +1689,8 @@ namespace rfid.api
 		internal override RFIDResults GetAntennaRfConfig([In] IntPtr readerHandle, [In] ushort antennaID, [Out] AntennaRfConfig antennaRfConfig)
 		{
 			//Fields 
-			AntennaConfig antennaRFConfigNGE;
-			antennaRFConfigNGE = new AntennaConfig();
+			global::AntennaConfig antennaRFConfigNGE;
+			antennaRFConfigNGE = new global::AntennaConfig();
 
 			// The caller's object is filled only on success. On failure it keeps its previous
 			// values.

@@ -8,6 +8,7 @@ using log4net;
 using log4net.Appender;
 using log4net.Core;
 using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
 using static rfid.api.Antennas;
 using rfid.api;
 namespace rfid.api
@@ -15,8 +16,10 @@ namespace rfid.api
     #region Error_Description_Class
     /// <summary>
     /// Pairs one RFIDResults code with its description text. The instances live in the static table
-    /// below.
+    /// below. The sequential layout is the one rfid_GetErrorDescription fills: the code, then the
+    /// text inline in 260 characters.
     /// </summary>
+    [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Auto)]
     internal class ErrorDescription
     {
         /// <summary>
@@ -27,7 +30,15 @@ namespace rfid.api
         /// The text shown for rfidStatusCode. Some texts start with a space, and that space is kept
         /// as written.
         /// </summary>
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 260)]
         internal string statusDesc;
+
+        /// <summary>
+        /// An empty entry for the native side or a backend to fill.
+        /// </summary>
+        internal ErrorDescription()
+        {
+        }
 
         /// <summary>
         /// Stores both values as given. Neither is checked, so a null description is accepted.

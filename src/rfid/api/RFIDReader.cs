@@ -54,7 +54,7 @@ namespace rfid.api {
         /// <summary>
         /// Used only when the reader type is RE, passed to the serial API as its int value.
         /// </summary>
-        private SUPPORTED_BAUDRATE m_baudrate = SUPPORTED_BAUDRATE.BAUD_RATE_921600; // default baudrate
+        private SUPPORTED_BAUDRATE m_baudrate = SUPPORTED_BAUDRATE._921600; // default baudrate
 
         public SecureConnectionInfo SecureConnectionInfo {
             get { return m_secInfo; }
@@ -222,7 +222,7 @@ namespace rfid.api {
         public static List<string> GetAvailableCOMPorts(int baudrate)
         {
             // The int overload checks the value against the declared baud rates before it reaches
-            // the serial API. For example, 921600 passes only because BAUD_RATE_921600 is a
+            // the serial API. For example, 921600 passes only because _921600 is a
             // member.
             if (!Enum.IsDefined(typeof(SUPPORTED_BAUDRATE),baudrate))
             {
@@ -287,19 +287,19 @@ namespace rfid.api {
             //setup actions
             m_actions.ReaderHandle = ReaderHandle;
             m_actions.Api = m_rfidApi4Abstract;
-            m_actions.Inventory.m_hReaderHandle = ReaderHandle;
-            m_actions.Inventory.m_rfidApi4Abstract = m_rfidApi4Abstract;
-            m_actions.BrandIdChk.m_hReaderHandle = ReaderHandle;
-            m_actions.BrandIdChk.m_rfidApi4Abstract = m_rfidApi4Abstract;
-            m_actions.RFSurvey.m_hReaderHandle = ReaderHandle;
-            m_actions.RFSurvey.m_rfidApi4Abstract = m_rfidApi4Abstract;
-            m_actions.TagAccess.m_hReaderHandle = ReaderHandle;
-            m_actions.TagAccess.m_rfidApi4Abstract = m_rfidApi4Abstract;
-            m_actions.TagLocationing.m_hReaderHandle = ReaderHandle;
-            m_actions.TagLocationing.m_rfidApi4Abstract = m_rfidApi4Abstract;
+            m_actions.Inventory.ReaderHandle = ReaderHandle;
+            m_actions.Inventory.Api = m_rfidApi4Abstract;
+            m_actions.BrandIdChk.ReaderHandle2 = ReaderHandle;
+            m_actions.BrandIdChk.Api2 = m_rfidApi4Abstract;
+            m_actions.RFSurvey.ReaderHandle = ReaderHandle;
+            m_actions.RFSurvey.Api = m_rfidApi4Abstract;
+            m_actions.TagAccess.readerHandle = ReaderHandle;
+            m_actions.TagAccess.api = m_rfidApi4Abstract;
+            m_actions.TagLocationing.ReaderHandle = ReaderHandle;
+            m_actions.TagLocationing.Api = m_rfidApi4Abstract;
             // setup prefilters
-            m_actions.PreFilters.m_readerHandle = ReaderHandle;
-            m_actions.PreFilters.m_rfidApi4Abstract = m_rfidApi4Abstract;
+            m_actions.PreFilters.ReaderHandle = ReaderHandle;
+            m_actions.PreFilters.Api = m_rfidApi4Abstract;
 
             //setup events
             m_eventDriver.m_hReaderHandle = ReaderHandle;
@@ -307,21 +307,21 @@ namespace rfid.api {
             m_eventDriver.m_sHostName = m_sHostName;
 
             // Setup version info
-            m_VersionInfo.m_hReaderHandle = ReaderHandle;
+            m_VersionInfo.PortId = ReaderHandle;
             m_VersionInfo.rfidApi = m_rfidApi4Abstract;
 
             // setup tag Access
-            m_actions.TagAccess.OperationSequence.m_hReaderHandle = ReaderHandle;
-            m_actions.TagAccess.OperationSequence.m_rfidApi4Abstract = m_rfidApi4Abstract;
-            m_actions.TagAccess.NXP.m_hReaderHandle = ReaderHandle;
-            m_actions.TagAccess.NXP.m_rfidApi4Abstract = m_rfidApi4Abstract;
-            m_actions.TagAccess.Fujitsu.m_hReaderHandle = ReaderHandle;
-            m_actions.TagAccess.Fujitsu.m_readerApi = m_rfidApi4Abstract;
-            m_actions.TagAccess.Impinj.m_hReaderHandle = ReaderHandle;
-            m_actions.TagAccess.Impinj.m_readerApi = m_rfidApi4Abstract;
+            m_actions.TagAccess.OperationSequence.sequenceHandle = ReaderHandle;
+            m_actions.TagAccess.OperationSequence.api = m_rfidApi4Abstract;
+            m_actions.TagAccess.NXP.ReaderHandle = ReaderHandle;
+            m_actions.TagAccess.NXP.Api = m_rfidApi4Abstract;
+            m_actions.TagAccess.Fujitsu.ReaderHandle = ReaderHandle;
+            m_actions.TagAccess.Fujitsu.Api = m_rfidApi4Abstract;
+            m_actions.TagAccess.Impinj.ReaderHandle = ReaderHandle;
+            m_actions.TagAccess.Impinj.Api = m_rfidApi4Abstract;
 
             //setup zone config
-            m_config.Zones.m_hReaderHandle = ReaderHandle;
+            m_config.Zones.readerHandle = ReaderHandle;
 
             // Capabilities must be loaded before they are handed to config and before the UTC
             // flags are copied out below.
@@ -338,8 +338,8 @@ namespace rfid.api {
 
             m_eventDriver.Init();
 
-            m_actions.TagAccess.PopulateTalkExceptions();
-            m_actions.TagAccess.OperationSequence.createTalkExceptionString();
+            m_actions.TagAccess.Reset();
+            m_actions.TagAccess.OperationSequence.Start();
 
             // Both buffers are made after the event driver Init, so that InitTagStorage and
             // InitRFSurveyStorage reach a ready driver.
@@ -347,14 +347,15 @@ namespace rfid.api {
             AllocateRFSurveyStorage();
 
             // Every subsystem that stamps times reads the same UTC capability flag, taken from the
-            // capabilities just loaded.
+            // capabilities just loaded. TagAccess, NXP, Fujitsu and Impinj hold it as retainTag,
+            // Blocking and EnableTrace, the flag each passes as isUTCClockSupported.
             m_actions.ExtendedOutput = m_config.capabilities.IsUTCClockSupported;
-            m_actions.TagAccess.IsUTCClockSupported = m_config.capabilities.IsUTCClockSupported;
+            m_actions.TagAccess.retainTag = m_config.capabilities.IsUTCClockSupported;
             m_eventDriver.m_IsUTCClockSupported = m_config.capabilities.IsUTCClockSupported;
-            m_actions.TagAccess.NXP.NXPIUTCSupported = m_config.capabilities.IsUTCClockSupported;
-            m_actions.TagAccess.Fujitsu.FujitsuIUTCSupported = m_config.capabilities.IsUTCClockSupported;
-            m_actions.TagAccess.Impinj.IUTCSupported = m_config.capabilities.IsUTCClockSupported;
-            m_config.Zones.m_hReaderHandle = ReaderHandle;
+            m_actions.TagAccess.NXP.Blocking = m_config.capabilities.IsUTCClockSupported;
+            m_actions.TagAccess.Fujitsu.EnableTrace = m_config.capabilities.IsUTCClockSupported;
+            m_actions.TagAccess.Impinj.Blocking = m_config.capabilities.IsUTCClockSupported;
+            m_config.Zones.readerHandle = ReaderHandle;
         }
 
         /// <summary>
@@ -625,7 +626,7 @@ namespace rfid.api {
 
             this.Actions.SetTagBufferPointer(ref m_StorageTagBuffer);
             this.Events.InitTagStorage(ref m_StorageTagBuffer);
-            this.Actions.TagAccess.SetStorageTagBuffer(ref m_StorageTagBuffer);
+            this.Actions.TagAccess.SetTagHandle(ref m_StorageTagBuffer);
         }
 
         /// <summary>
@@ -730,9 +731,14 @@ namespace rfid.api {
                 m_sHostName = ((IPEndPoint)readerSocket.RemoteEndPoint).Address.ToString();
                 m_uiPortNum = (UInt32)((IPEndPoint)readerSocket.RemoteEndPoint).Port;
 
-                // No native connect call is made on this path. The handle stays as Init left it.
-                setupReaderStruct();
+                // The native accept takes over the socket and writes the new reader handle.
+                result = m_rfidApi4Abstract.AcceptConnection(ref ReaderHandle, readerSocket, m_uiConnectionTimeOut,
+                    IntPtr.Zero, ref m_secInfo);
+            }
 
+            if (result == RFIDResults.RFID_API_SUCCESS)
+            {
+                setupReaderStruct();
             }
             else
             {

@@ -190,7 +190,7 @@ namespace rfid.api
         [MarshalAs(UnmanagedType.Struct)]
         public STRUCT_INFO structInfo;
         [MarshalAs(UnmanagedType.Struct)]
-        public READER_ID readerID;
+        public ReaderIdentifier readerID;
         [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 260)]
         public string firmWareVersion;
         [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 260)]
@@ -493,7 +493,7 @@ namespace rfid.api
     {
         public STOP_TRIGGER_TYPE type;
         [MarshalAs(UnmanagedType.Struct)]
-        public STOP_TRIGGER_VALUE value;
+        public StopTriggerValue value;
     }
 
     internal struct RFSURVEY_UP_TIME
@@ -618,7 +618,7 @@ namespace rfid.api
     {
         public START_TRIGGER_TYPE type;
         [MarshalAs(UnmanagedType.Struct)]
-        public START_TRIGGER_VALUE value;
+        public StartTriggerValue value;
     }
     internal struct STATE_AWARE_ACTION_PARAMS
     {
@@ -638,7 +638,7 @@ namespace rfid.api
     {
         public STOP_TRIGGER_TYPE type;
         [MarshalAs(UnmanagedType.Struct)]
-        public STOP_TRIGGER_VALUE value;
+        public StopTriggerValue value;
     }
     /// <summary>
     /// This heads several result structs, and both counts are unsigned 32-bit.

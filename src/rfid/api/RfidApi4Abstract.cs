@@ -67,6 +67,15 @@ namespace rfid.api
 			return RFIDResults.RFID_READER_FUNCTION_UNSUPPORTED;
 		}
 
+		/// <summary>
+		/// Takes over a connection the reader opened on readerSocket. Like Connect, pReaderHandle is
+		/// only written on success by overrides.
+		/// </summary>
+		internal virtual RFIDResults AcceptConnection(ref nint pReaderHandle, System.Net.Sockets.Socket readerSocket, uint timeOut, nint rsvd, ref SecureConnectionInfo SecConnInfoObj)
+		{
+			return RFIDResults.RFID_READER_FUNCTION_UNSUPPORTED;
+		}
+
 		internal virtual RFIDResults Reconnect(nint readerHandle)
 		{
 			return RFIDResults.RFID_READER_FUNCTION_UNSUPPORTED;
@@ -780,16 +789,16 @@ namespace rfid.api
 		/// </summary>
 		internal virtual RFIDResults RFID_GetEventData(Zebra.NGE.API.NGE_EVENT_TYPE eventType, object EventData)
 		{
-			throw new OperationFailureException("GetChannelsStatus", RFIDResults.RFID_READER_FUNCTION_UNSUPPORTED, isOperationCompleted: false);
+			throw new OperationFailureException("GetChannelsStatus", RFIDResults.RFID_READER_FUNCTION_UNSUPPORTED, getLastError: false);
 		}
 
 		/// <summary>
-		/// Public, and throws OperationFailureException with isOperationCompleted false when a
+		/// Public, and throws OperationFailureException with getLastError false when a
 		/// subclass does not override it.
 		/// </summary>
 		public virtual List<string> GetChannelsStatus()
 		{
-			throw new OperationFailureException("GetChannelsStatus", RFIDResults.RFID_READER_FUNCTION_UNSUPPORTED, isOperationCompleted: false);
+			throw new OperationFailureException("GetChannelsStatus", RFIDResults.RFID_READER_FUNCTION_UNSUPPORTED, getLastError: false);
 		}
 
 		internal virtual RFIDResults GetTemperatureStatus(nint readerHandle, ref TemperatureStatus temperatureStatus)

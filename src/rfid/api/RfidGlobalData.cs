@@ -18,7 +18,7 @@ namespace rfid.api
         /// Backs OperationCounter; Init resets it to 0.
         /// </summary>
         uint hostToWifi;
-        SortedDictionary<ushort, AntennaConfig> hostConfigurableParams;         
+        SortedDictionary<ushort, global::AntennaConfig> hostConfigurableParams;         
         /// <summary>
         /// Last running index handed out by GetNewIndex, shared by access operations and
         /// prefilters.
@@ -27,7 +27,7 @@ namespace rfid.api
         internal ActiveRegionInfo activeRegionInfo;
         internal CommunicationStandardInfo activeStandardInfo;
         private ReaderCapabilities readerCapabilities;
-        private SortedDictionary<ushort, ANTENNA_EVENT_TYPE> antennaEventMap;
+        private SortedDictionary<ushort, Zebra.NGE.API.ANTENNA_EVENT_TYPE> antennaEventMap;
         private List<AntennaSingulationState> lProgSingulationControl;
         private List<SortedDictionary<uint, PreFilter>> lPrefilters;
         private List<FILTER_ACTION> lFilterAction;
@@ -37,7 +37,7 @@ namespace rfid.api
         private ReportFilterRssi reportFilterRssi;
         private SortedDictionary<uint, Operation> mapOfOperations;
         private ushort[] antennaIDSupport;
-        private List<GpiPort> eventListeners;
+        private List<PortInfo> eventListeners;
         private bool isReady;
         private UserNVM userNVM;
         internal uint OperationCounter
@@ -50,7 +50,7 @@ namespace rfid.api
             get { return readerCapabilities; }
             set { readerCapabilities = value; }
         }
-        internal SortedDictionary<ushort, ANTENNA_EVENT_TYPE> AntennaEventTypes
+        internal SortedDictionary<ushort, Zebra.NGE.API.ANTENNA_EVENT_TYPE> AntennaEventTypes
         {
             get { return antennaEventMap; }
             set { antennaEventMap = value; }
@@ -90,7 +90,7 @@ namespace rfid.api
             get { return antennaIDSupport; }
             set { antennaIDSupport = value; }
         }
-        internal List<GpiPort> EventListeners
+        internal List<PortInfo> EventListeners
         {
             get { return eventListeners; }
             set { eventListeners = value; }
@@ -132,9 +132,9 @@ namespace rfid.api
         /// </summary>
         void Init()
         {
-            hostConfigurableParams = new SortedDictionary<ushort, AntennaConfig>();
+            hostConfigurableParams = new SortedDictionary<ushort, global::AntennaConfig>();
             Capabilities = new ReaderCapabilities();
-            AntennaEventTypes = new SortedDictionary<ushort, ANTENNA_EVENT_TYPE>();
+            AntennaEventTypes = new SortedDictionary<ushort, Zebra.NGE.API.ANTENNA_EVENT_TYPE>();
             AntennaSingulationStates = new List<AntennaSingulationState>();
             FilterActions = new List<FILTER_ACTION>();
             accessOperationParams = new RfidNativeMethods.AccessOperationParams();
@@ -290,7 +290,7 @@ namespace rfid.api
         /// Inserts or replaces the parameter keyed by paramId. It always returns success and
         /// recreates the dictionary if DeInit cleared it.
         /// </summary>
-        internal RFIDResults SetAntennaConfig(ushort paramId, AntennaConfig configParam)
+        internal RFIDResults SetAntennaConfig(ushort paramId, global::AntennaConfig configParam)
         {
             int ret = (int)RFIDResults.RFID_API_SUCCESS;
 
@@ -314,7 +314,7 @@ namespace rfid.api
             {
                 if (hostConfigurableParams == null)
                 {
-                    hostConfigurableParams = new SortedDictionary<ushort, AntennaConfig>();
+                    hostConfigurableParams = new SortedDictionary<ushort, global::AntennaConfig>();
                 }
                 hostConfigurableParams.Add(paramId, configParam);
             }
@@ -324,7 +324,7 @@ namespace rfid.api
         /// A missing key, or a cleared or empty table, gives RFID_CONFIG_GET_FAILED and leaves
         /// configParam unchanged.
         /// </summary>
-        internal RFIDResults GetAntennaConfig(ushort paramId, ref AntennaConfig configParam)
+        internal RFIDResults GetAntennaConfig(ushort paramId, ref global::AntennaConfig configParam)
         {
             RFIDResults ret = RFIDResults.RFID_API_SUCCESS;
             if (hostConfigurableParams != null && hostConfigurableParams.Count > 0 && hostConfigurableParams.ContainsKey(paramId))

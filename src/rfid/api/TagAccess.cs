@@ -1289,39 +1289,39 @@ namespace rfid.api
 			{
 				get
 				{
-					return (int)LockPriviledgeMemIndex.KillPasswordMemory;
+					return (int)LOCK_DATA_FIELD.LOCK_KILL_PASSWORD;
 				}
 			}
 			public int AccessPasswordMemory
 			{
 				get
 				{
-					return (int)LockPriviledgeMemIndex.AccessPasswordMemory;
+					return (int)LOCK_DATA_FIELD.LOCK_ACCESS_PASSWORD;
 				}
 			}
 			public int EPCMemory
 			{
 				get
 				{
-					return (int)LockPriviledgeMemIndex.EPCMemory;
+					return (int)LOCK_DATA_FIELD.LOCK_EPC_MEMORY;
 				}
 			}
 			public int TIDMemory
 			{
 				get
 				{
-					return (int)LockPriviledgeMemIndex.TIDMemory;
+					return (int)LOCK_DATA_FIELD.LOCK_TID_MEMORY;
 				}
 			}
 			public int UserMemory
 			{
 				get
 				{
-					return (int)LockPriviledgeMemIndex.UserMemory;
+					return (int)LOCK_DATA_FIELD.LOCK_USER_MEMORY;
 				}
 			}
 			/// <summary>
-			/// Must match the number of LockPriviledgeMemIndex slots. The constructor sizes
+			/// Must match the number of LOCK_DATA_FIELD slots. The constructor sizes
 			/// LockPrivilege by it, so every index property stays in range.
 			/// </summary>
 			internal const int lockPrivilegeCount = 5;

@@ -39,8 +39,7 @@ namespace rfid.api
                         // assignments below only if ThrowFailure returns.
                         ResultChecker.ThrowFailure(this.PortId, "Version", ret, false, this.rfidApi);
                     }
-                    this.version = versionInfo.dllVersion;
-                    this.version = "";
+                    this.version = versionInfo.dllVersion + ", ";
                     string str2 = FileVersionInfo.GetVersionInfo(Assembly.GetExecutingAssembly().Location).FileVersion;
                     this.version = this.version + ".NET DLL: " + str2;
                 }

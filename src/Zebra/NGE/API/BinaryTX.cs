@@ -107,7 +107,6 @@ namespace Zebra.NGE.API
             }
 
             ushort ckp;
-            int len = 0;
             List<byte> packetBuf = new List<byte>();
 
 
@@ -122,8 +121,8 @@ namespace Zebra.NGE.API
                 packetBuf.AddRange(payload);
             }
             
-            // The CRC covers 4 + payloadLen bytes of the buffer, which already holds the AA AB
-            // start bytes. With an empty payload that is 4 bytes.
+            // The CRC covers the 4 + payloadLen bytes after the AA AB start bytes (type, length,
+            // payload). With an empty payload that is 4 bytes.
             ckp = util.computeCRC(4 + payloadLen, packetBuf.ToArray());
             packetBuf.Add((byte)((ckp & 0xFF00) >> 8));
             packetBuf.Add((byte)(ckp & 0x00FF));
@@ -132,8 +131,7 @@ namespace Zebra.NGE.API
             mBinaryPacketLogger.LogForTXRawStart();
             mBinaryPacketLogger.LogBinaryPacket(packetBuf.ToArray());
 
-            // The count passed is len, which stays 0 here.
-            Connection.Write(packetBuf.ToArray(), 0, len);
+            Connection.Write(packetBuf.ToArray(), 0, packetBuf.Count);
 
             return (NGE_API_STATUS)ret;
         }

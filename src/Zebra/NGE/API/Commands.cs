@@ -696,7 +696,7 @@ namespace Zebra.NGE.API
       }
       /// <summary>
       /// UpdateStatusNotify receives a status on both paths: Update_Begin_Failure if begin fails,
-      /// otherwise the result of fwLoadCont.Start.
+      /// otherwise the result of DatFileFwUpdate.Start.
       /// </summary>
       public void NGE_fwUpdateDatFile(string filename)
       {
@@ -715,7 +715,7 @@ namespace Zebra.NGE.API
          {
             // The progress and message handlers are passed as they stand at this moment. Delegates
             // are immutable, so subscribers added later are not seen by this update.
-            fwLoadCont fwLoadContInstance = new fwLoadCont(this.rx, this.tx, tx.Connection, filename, UpdateProgressNotify, UpdateMessagesNotify);
+            DatFileFwUpdate fwLoadContInstance = new DatFileFwUpdate(this.rx, this.tx, tx.Connection, filename, UpdateProgressNotify, UpdateMessagesNotify);
             status = fwLoadContInstance.Start();
          }
 

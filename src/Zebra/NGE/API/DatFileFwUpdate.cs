@@ -57,13 +57,13 @@ namespace Zebra.NGE.API
         }
 
         /// <summary>
-        /// The worker must stop so it does not take the reply bytes that ReturnRSMPackets reads.
+        /// The worker must stop so it does not take the reply bytes that ReadFrameBytes reads.
         /// The 2 s wait gives its loop time to exit.
         /// </summary>
         private void StopFormatPacketWorker()
         {
             Console.WriteLine("Stopping packet formater thread");
-            Rx.formatPacketWorker.RequestStop();
+            Rx.Processor.RequestStop();
             System.Threading.Thread.Sleep(2000);
         }
 
@@ -153,7 +153,7 @@ namespace Zebra.NGE.API
             try
             {
                 Connection.Write(txPacket, 0, txPacket.Length);
-                RSM_Response rsm = new RSM_Response(Rx.formatPacketWorker.ReturnRSMPackets(), cmd_packet.flashOpcode);
+                RSM_Response rsm = new RSM_Response(Rx.Processor.ReadFrameBytes(), cmd_packet.flashOpcode);
                 status = rsm.status;
             }
             catch (Exception e)

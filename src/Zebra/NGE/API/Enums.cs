@@ -339,6 +339,7 @@ namespace Zebra.NGE.API
         GPI_PORT_STATE_LOW,
         GPI_PORT_STATE_HIGH,
         GPI_PORT_STATE_UNKNOWN,
+        PORT_STATE_NOCHANGE, // default of a PortInfo not yet given a state
     }
 
     public enum DISCONNECTION_EVENT_TYPE

@@ -19,7 +19,8 @@ namespace Zebra.NGE.API
         int WriteTimeOut { get; set; }
 
         /// <summary>
-        /// Reports whether Connect has succeeded and Disconnect has not yet been called.
+        /// Reports whether Connect has succeeded, Disconnect has not yet been called and the link
+        /// has not dropped since.
         /// </summary>
         bool IsConnected { get; }
 

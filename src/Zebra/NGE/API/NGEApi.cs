@@ -264,10 +264,10 @@ namespace Zebra.NGE.API
                 if ((int)losBinaryTX.txGetCMD(id) == 0x00) {
                     System.Collections.Generic.List<NGE_packet_s> queuePackets = new System.Collections.Generic.List<NGE_packet_s>();
                     System.DateTime oldTime = System.DateTime.Now;
-                    // Polls the synchronous queue without sleeping until a packet arrives or 500
-                    // ms pass.
+                    // This receiver runs no thread, so the port is read here directly until
+                    // packets arrive or 500 ms pass.
                     do {
-                        queuePackets = losBinaryRX.Processor.jh();
+                        queuePackets = losBinaryRX.Processor.ReadPackets();
                         if ((queuePackets != null) && (queuePackets.Count > 0)) {
                             break;
                         }
@@ -1695,7 +1695,7 @@ namespace Zebra.NGE.API
                                                                                 losTagData.AccessOptErrorCode = losNGE_packet_s.payload[1];
                                                                                 // ImpinjQTRead picks which operation code is
                                                                                 // reported for both success and failure.
-                                                                                losTagData.OpCodeValue = (ImpinjQTRead ? ACCESS_OPERATION_CODE.ACCESS_OPERATION_NXP_QT_READ : ACCESS_OPERATION_CODE.ACCESS_OPERATION_NXP_QT_WRITE);
+                                                                                losTagData.OpCodeValue = (ImpinjQTRead ? ACCESS_OPERATION_CODE.ACCESS_OPERATION_IMPINJ_QT_READ : ACCESS_OPERATION_CODE.ACCESS_OPERATION_IMPINJ_QT_WRITE);
                                                                                 failureReported = true;
                                                                                 FailureCount++;
                                                                                 TagData loTagDataWrite = GetTagNode(losTagData);
@@ -1721,7 +1721,7 @@ namespace Zebra.NGE.API
                                                                                         losTagData.AuxiliaryWord = System.BitConverter.ToUInt16((new byte[] { losNGE_packet_s.payload[2], losNGE_packet_s.payload[3] }), 0);
                                                                                     }
                                                                                 }
-                                                                                losTagData.OpCodeValue = (ImpinjQTRead ? ACCESS_OPERATION_CODE.ACCESS_OPERATION_NXP_QT_READ : ACCESS_OPERATION_CODE.ACCESS_OPERATION_NXP_QT_WRITE);
+                                                                                losTagData.OpCodeValue = (ImpinjQTRead ? ACCESS_OPERATION_CODE.ACCESS_OPERATION_IMPINJ_QT_READ : ACCESS_OPERATION_CODE.ACCESS_OPERATION_IMPINJ_QT_WRITE);
                                                                                 losTagData.AccessOperationStatusValue = ACCESS_OPERATION_STATUS.ACCESS_SUCCESS;
                                                                                 accessResponseCount = 0;
                                                                                 SuccessCount++;
@@ -2243,7 +2243,7 @@ namespace Zebra.NGE.API
                                                                                     losTagData.AccessOptErrorCode = losNGE_packet_s.payload[1];
                                                                                     // A readWrite of 0 in the op entry means a read. Any
                                                                                     // other value reports a write.
-                                                                                    losTagData.OpCodeValue = (AccessOptInfo[(lsiLastOpId - 1)].ImpinjQTStruct.readWrite == 0) ? ACCESS_OPERATION_CODE.ACCESS_OPERATION_NXP_QT_READ : ACCESS_OPERATION_CODE.ACCESS_OPERATION_NXP_QT_WRITE;
+                                                                                    losTagData.OpCodeValue = (AccessOptInfo[(lsiLastOpId - 1)].ImpinjQTStruct.readWrite == 0) ? ACCESS_OPERATION_CODE.ACCESS_OPERATION_IMPINJ_QT_READ : ACCESS_OPERATION_CODE.ACCESS_OPERATION_IMPINJ_QT_WRITE;
                                                                                     isNewSequenceOp = false;
                                                                                     FailureCount++;
                                                                                     IsAccessOperationtagEnqueued = true;
@@ -2272,7 +2272,7 @@ namespace Zebra.NGE.API
                                                                                         losTagData.AuxiliaryWord = System.BitConverter.ToUInt16((new byte[] { losNGE_packet_s.payload[2], losNGE_packet_s.payload[3] }), 0);
                                                                                     }
                                                                                 }
-                                                                                losTagData.OpCodeValue = (AccessOptInfo[(lsiLastOpId - 1)].ImpinjQTStruct.readWrite == 0) ? ACCESS_OPERATION_CODE.ACCESS_OPERATION_NXP_QT_READ : ACCESS_OPERATION_CODE.ACCESS_OPERATION_NXP_QT_WRITE;
+                                                                                losTagData.OpCodeValue = (AccessOptInfo[(lsiLastOpId - 1)].ImpinjQTStruct.readWrite == 0) ? ACCESS_OPERATION_CODE.ACCESS_OPERATION_IMPINJ_QT_READ : ACCESS_OPERATION_CODE.ACCESS_OPERATION_IMPINJ_QT_WRITE;
                                                                                 losTagData.AccessOperationStatusValue = ACCESS_OPERATION_STATUS.ACCESS_SUCCESS;
                                                                                 SuccessCount++;
                                                                                 TagData loTagDataWrite = GetTagNode(losTagData);

@@ -43,7 +43,7 @@ namespace rfid.api
     struct ACCESS_OPERATION_RESULT
     {
         [MarshalAs(UnmanagedType.Struct)]
-        public ACCESS_OPERATION_RESULT_VALUE value;
+        public ContainedValue value;
         [MarshalAs(UnmanagedType.ByValArray, SizeConst = (int)2)] public System.IntPtr[] reserved;
     }
 
@@ -97,7 +97,7 @@ namespace rfid.api
         public uint tari;
         public UInt16 transmitPort;
         public UInt16 receivePort;
-        public ANTENNA_STOP_TRIGGER antennaStopTrigger;
+        public AntennaStopTriggerInfo antennaStopTrigger;
         /// <summary>
         /// The 32 reserved pointers are part of the native size; removing or resizing them changes
         /// the offsets the native side expects.
@@ -516,7 +516,7 @@ namespace rfid.api
     [StructLayout(LayoutKind.Sequential)]
     struct LOCATION_INFO
     {
-        public LOCATION_INFO_VALUE value;
+        public RelativeDistanceInfo value;
         [MarshalAs(UnmanagedType.ByValArray, SizeConst= 4)] public System.IntPtr[] reserved;
     }
 
