@@ -628,13 +628,7 @@ internal class RfidReaderApi : RfidApi4Abstract
     /// <returns>RFIDResults.RFID_API_SUCCESS if the operation is successful; a different code otherwise.</returns>
     internal override RFIDResults GetRadioPowerState([In] IntPtr m_hReaderHandle, ref RADIO_POWER_STATE powerState)
     {
-        // The radio state is not queried from the reader. This always reports ON with success,
-        // even for a disconnected or invalid handle, and it does not reflect any state set through
-        // SetRadioPowerState.
-        powerState = RADIO_POWER_STATE.ON;
-        // Success is returned unconditionally, so callers cannot use this result to detect a lost
-        // connection.
-        return RFIDResults.RFID_API_SUCCESS;
+        return RfidNativeMethods.GetRadioPowerState(m_hReaderHandle, ref powerState);
     }
 
     /// <summary>

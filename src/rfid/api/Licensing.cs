@@ -13,14 +13,14 @@ namespace rfid.api
         {
             Api = new RfidReaderApi();
         }
-        /// <summary>
-        /// The result code is stored but never checked, so an online activation failure raises no
-        /// exception here.
-        /// </summary>
         public void ActivateOnline(string licenseServerURL, string activationID, Boolean installApp)
         {
             RFIDResults result = Api.OnlineActivate(Handle, licenseServerURL, activationID,
                                                     installApp);
+            if (result != RFIDResults.RFID_API_SUCCESS)
+            {
+                ResultChecker.ThrowFailure(Handle, "Online Activation", result, true, Api);
+            }
         }
         public void ActivateOffline(string licenseBinFileLocation, Boolean installApp)
         {
