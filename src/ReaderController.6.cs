@@ -214,7 +214,7 @@ internal partial class ReaderController
                 break;
             case rfid.api.WRITE_FIELD_CODE.WRITE_FIELD_TAGID:
                 writeOperation.multiWordWriteStruct.membank = Convert.ToByte(rfid.api.MEMORY_BANK.MEMORY_BANK_EPC);
-                writeOperation.multiWordWriteStruct.wordPointer = 2;
+                writeOperation.multiWordWriteStruct.wordPointer = 1;
                 byte[] pOrgTagID = new byte[2 + writeSpecificFieldAccessParams.WriteDataLength];
                 pOrgTagID[1] = 0;
                 pOrgTagID[0] = (byte)(writeSpecificFieldAccessParams.WriteDataLength / 2);
@@ -228,8 +228,10 @@ internal partial class ReaderController
                 {
                     pData[tData++] = ReadWord(writeSpecificFieldAccessParams.WriteData, i, BitConverter.IsLittleEndian);
                 }
+                writeOperation.multiWordWriteStruct.wordCount = Convert.ToByte(pData.Length);
                 break;
         }
+        this.ngeApi.ExpectedSeqCount = (hasAccessPassword ? 1 : 0) + writeOperation.multiWordWriteStruct.wordCount;
 
         try
         {

@@ -261,9 +261,8 @@ internal partial class ReaderController
         data.AccessCriteriaIdx = Convert.ToByte(AccessCriteriaIdx);
         data.AccessStopCount = AccessStopCount;
         data.accessStruct.password = inputParams.AccessPassword;
-        // Whether or not a password operation was configured, this operation is written to
-        // instance 0x301. The opIndex counted above is not used here.
-        ushort InstanceId = 0x301;
+        // The operation follows the password operation when one was configured.
+        ushort InstanceId = (ushort)(0x300 + opIndex);
         try
         {
             ngeApi.Commands.NGE_setParam(InstanceId, data);
@@ -480,8 +479,7 @@ internal partial class ReaderController
     }
     /// <summary>
     /// Builds the read-protect access operation. It places it after the password operation when one
-    /// was configured: instance 0x302 with a password, 0x301 without. Unlike the other configure
-    /// methods, it does not touch ExpectedSeqCount.
+    /// was configured: instance 0x302 with a password, 0x301 without.
     /// </summary>
     private RFIDResults ConfigureReadProtectParams(ReadProtectParams inputParams, bool bAccessPasswordDone, uint AccessCriteriaIdx, ushort AccessStopCount = 1)
     {
@@ -491,6 +489,7 @@ internal partial class ReaderController
         {
             opIndex++;
         }
+        ngeApi.ExpectedSeqCount = opIndex;
         Zebra.NGE.API.AccessOperations data = new Zebra.NGE.API.AccessOperations();
         data.Enabled = 1;
         data.AccessOpType = 50;
@@ -705,7 +704,7 @@ internal partial class ReaderController
     }
     /// <summary>
     /// Builds the reset-read-protect access operation. Like the EAS version, it resets
-    /// ExpectedSeqCount and always writes to instance 0x301.
+    /// ExpectedSeqCount and writes after the password operation when one was configured.
     /// </summary>
     private RFIDResults ConfigureResetReadProtectParams(ResetReadProtectParams inputParams, bool bAccessPasswordDone, uint AccessCriteriaIdx, ushort AccessStopCount = 1)
     {
@@ -724,7 +723,7 @@ internal partial class ReaderController
         data.AccessStopCount = AccessStopCount;
         data.NXPResetReadProtectStruct.password = inputParams.AccessPassword;
         data.accessStruct.password = inputParams.AccessPassword;
-        ushort InstanceId = 0x301;
+        ushort InstanceId = (ushort)(0x300 + opIndex);
         try
         {
             ngeApi.Commands.NGE_setParam(InstanceId, data);
@@ -844,9 +843,10 @@ internal partial class ReaderController
                     // A fresh result object is built and then filled from data. The ControlData
                     // value is read before data's old AccessOperationResult is replaced, because
                     // the new one is set on the same object.
+                    ushort controlData = data.AccessOperationResult.ImpinjQTData.ControlData;
                     tagData.AccessOperationResult = new AccessOperationResult();
                     tagData.AccessOperationResult.ImpinjQTData = new QTData();
-                    tagData.AccessOperationResult.ImpinjQTData.ControlDataValue = data.AccessOperationResult.ImpinjQTData.ControlData;
+                    tagData.AccessOperationResult.ImpinjQTData.ControlDataValue = controlData;
                     tagData.opCode = data.OpCode;
                     tagData.opStatus = data.opStatus;
                 }

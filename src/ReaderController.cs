@@ -536,6 +536,7 @@ internal partial class ReaderController
                     else
                     {
                         antennaEvent.SetData(antennaEvent1.AntennaID, ConvertAntennaEventType(antennaEvent1.AntennaEvent));
+                        globalData.AntennaEventTypes[antennaEvent1.AntennaID] = antennaEvent1.AntennaEvent;
                     }
                 }
 

@@ -1149,6 +1149,7 @@ namespace Zebra.NGE.API
                                                         // reported as the end of an operation.
                                                         if (this.Commands.isTemperatureCall == false)
                                                         {
+                                                            ExpectedSeqCount = 0;
                                                             // Whichever operation was running is marked finished
                                                             // and gets its stop event. Ending an access
                                                             // operation also clears the sequence list. Olio is
@@ -1174,10 +1175,8 @@ namespace Zebra.NGE.API
                                                                 logger.Info("Inventory Stopped ------------------------------------------------------");
                                                                 eventQueue.Enqueue(NGE_EVENT_TYPE.INVENTORY_STOP_EVENT);
                                                             }
-                                                            // A short pause before ExpectedSeqCount is cleared
-                                                            // for the next operation.
+                                                            // A short pause after the stop.
                                                             System.Threading.Thread.Sleep(200);
-                                                            ExpectedSeqCount = 0;
                                                         }
                                                     }
                                                     else
@@ -1662,6 +1661,7 @@ namespace Zebra.NGE.API
                                                                                     }
                                                                                 }
                                                                                 accessResponseCount = 0;
+                                                                                ConfigWord = losTagData.AuxiliaryWord;
                                                                                 losTagData.OpCodeValue = ACCESS_OPERATION_CODE.ACCESS_OPERATION_NXP_CHANGE_CONFIG;
                                                                                 losTagData.AccessOperationStatusValue = ACCESS_OPERATION_STATUS.ACCESS_SUCCESS;
                                                                                 SuccessCount++;
@@ -2375,6 +2375,7 @@ namespace Zebra.NGE.API
                 d.SeenCountValue = data.SeenCountValue;
                 d.XpcWord = data.XpcWord;
                 d.XPCW1 = data.XPCW1;
+                d.AuxiliaryWord = data.AuxiliaryWord;
                 d.SeenTime = data.SeenTime;
                 d.SeenCountValue = data.SeenCountValue;
                 d.UiSeenTimeValue = data.SeenTime;
