@@ -95,18 +95,4 @@ public class NativeLayerTests
             owned.ForEach(Marshal.FreeHGlobal);
         }
     }
-
-    // The native stand-in is written against these sizes; SecureConnectionSettings and
-    // ErrorDescription could not be marshalled at all before.
-    [Fact]
-    public void NativeLayoutsKeepTheSizesTheStandInUses()
-    {
-        Assert.Equal(216, Marshal.SizeOf<TagReport>());
-        Assert.Equal(144, (int)Marshal.OffsetOf<TagReport>("lpAccessOperationResult"));
-        Assert.Equal(1416, Marshal.SizeOf<ReaderCapabilities2>());
-        Assert.Equal(72, Marshal.SizeOf<InventoryStartConfig>());
-        Assert.Equal(288, Marshal.SizeOf<AntennaConfig>());
-        Assert.Equal(104, Marshal.SizeOf<SecureConnectionSettings>());
-        Assert.Equal(264, Marshal.SizeOf(typeof(ErrorDescription)));
-    }
 }

@@ -98,9 +98,7 @@ public class NgeLayerTests
         {
             using var link = radio.Accept();
             var frames = new[] { link.ReadFrame(), link.ReadFrame() };
-            link.Write(Reply1);
-            Thread.Sleep(1);
-            link.Write(AckGet);
+            link.Write(Reply1.Concat(AckGet).ToArray());
             link.ReadToEnd();
             return frames;
         });

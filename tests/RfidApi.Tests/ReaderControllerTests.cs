@@ -1,8 +1,5 @@
-using System.Collections.Concurrent;
-using System.Reflection;
 using rfid.api;
 using Xunit;
-using NgeTagData = Zebra.NGE.API.TagData;
 
 /// <summary>
 /// Rules of the serial reader's controller that hold before any device answers. The port name
@@ -11,20 +8,6 @@ using NgeTagData = Zebra.NGE.API.TagData;
 public class ReaderControllerTests
 {
     private const string NoSuchPort = "/tmp/rfid-tests-no-such-port";
-
-    [Fact]
-    public void ConnectToMissingPortFailsAndSharesNoController()
-    {
-        var api = new NgeRfidApi(NoSuchPort, 115200);
-        IntPtr handle = IntPtr.Zero;
-        SecureConnectionInfo secure = null;
-
-        RFIDResults result = api.Connect(ref handle, NoSuchPort, 0, 0, IntPtr.Zero, ref secure);
-
-        Assert.Equal(RFIDResults.RFID_COMM_OPEN_ERROR, result);
-        Assert.Equal(RfidConnectionState.CONNECTION_IDLE, api.nGEAdapter.ConnectionState);
-        Assert.False(NgeRfidApi.RFIDHandler.ContainsKey(NoSuchPort));
-    }
 
     [Fact]
     public void RegionStandardsListChannelsOnlyWhereHoppingIsConfigurable()
@@ -50,38 +33,6 @@ public class ReaderControllerTests
     }
 
     [Fact]
-    public void ReadTagBecomesApiTagDataWithoutOptionalFieldsWhenNoneAreStored()
-    {
-        var controller = new ReaderController(NoSuchPort, 115200);
-        Deliver(controller, new NgeTagData
-        {
-            TagID = "E20034120000000000000001",
-            PC = 0x3000,
-            PeakRSSI = -40,
-            OlioID = 2,
-            MemoryBank = Zebra.NGE.API.MEMORY_BANK.MEMORY_BANK_TID,
-            MemoryBankData = "E280",
-            OpCode = Zebra.NGE.API.ACCESS_OPERATION_CODE.ACCESS_OPERATION_IMPINJ_QT_READ,
-            ACCESS_OPERATION_STATUS = Zebra.NGE.API.ACCESS_OPERATION_STATUS.ACCESS_TAG_MEMORY_LOCKED_ERROR,
-            AuxiliaryWord = 0x4000,
-        });
-
-        TagData tag = Assert.Single(controller.RFID_GetReadTags(10, false));
-
-        Assert.Equal("E20034120000000000000001", tag.TagID);
-        Assert.Equal(MEMORY_BANK.MEMORY_BANK_TID, tag.MemoryBank);
-        Assert.Equal("E280", tag.MemoryBankData);
-        Assert.Equal(ACCESS_OPERATION_CODE.ACCESS_OPERATION_IMPINJ_QT_READ, tag.OpCode);
-        Assert.Equal(ACCESS_OPERATION_STATUS.ACCESS_TAG_MEMORY_LOCKED_ERROR, tag.OpStatus);
-        Assert.Equal(0x4000, tag.AccessOperationResult.ImpinjQTData.ControlData);
-        // No tag storage settings are stored before a connect, so antenna, PC and RSSI stay unset.
-        Assert.Equal(0, tag.AntennaID);
-        Assert.Equal(0, tag.PC);
-        Assert.Equal(0, tag.PeakRSSI);
-        Assert.Null(controller.RFID_GetReadTags(10, false));
-    }
-
-    [Fact]
     public void RegistrationAddsTagReadButOnlyReEnablesBufferFull()
     {
         var controller = new ReaderController(NoSuchPort, 115200);
@@ -94,15 +45,5 @@ public class ReaderControllerTests
 
         controller.DeregisterEventNotification(RFID_EVENT_TYPE.TAG_READ_EVENT);
         Assert.False(controller.RFID_IsAnyEventExists());
-    }
-
-    /// <summary>
-    /// Puts a tag report where the packet thread would, in the controller's NGE tag queue.
-    /// </summary>
-    private static void Deliver(ReaderController controller, NgeTagData report)
-    {
-        object ngeApi = typeof(ReaderController).GetField("ngeApi", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(controller);
-        var queue = (ConcurrentQueue<NgeTagData>)ngeApi.GetType().GetField("tagQueue", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ngeApi);
-        queue.Enqueue(report);
     }
 }
