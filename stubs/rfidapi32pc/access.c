@@ -13,18 +13,6 @@
 #include <stdio.h>
 #include "rfidapi32pc.h"
 
-#define ENTER(h)                                                \
-    Reader *rd = reader_get(h);                                 \
-    if (!rd)                                                    \
-        return RFID_API_INVALID_HANDLE;                         \
-    pthread_mutex_lock(&rd->lock)
-#define LEAVE(code)                                             \
-    do {                                                        \
-        RFID_STATUS leave_code_ = (code);                       \
-        pthread_mutex_unlock(&rd->lock);                        \
-        reader_put(rd);                                         \
-        return leave_code_;                                     \
-    } while (0)
 
 enum { F_KILL, F_ACCESS, F_EPC, F_TID, F_USER };
 

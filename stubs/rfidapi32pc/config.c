@@ -142,18 +142,6 @@ void config_defaults(Reader *rd)
 
 /* ------------------------------------------------------------------ helpers ---- */
 
-#define ENTER(h)                                                \
-    Reader *rd = reader_get(h);                                 \
-    if (!rd)                                                    \
-        return RFID_API_INVALID_HANDLE;                         \
-    pthread_mutex_lock(&rd->lock)
-#define LEAVE(code)                                             \
-    do {                                                        \
-        RFID_STATUS leave_code_ = (code);                       \
-        pthread_mutex_unlock(&rd->lock);                        \
-        reader_put(rd);                                         \
-        return leave_code_;                                     \
-    } while (0)
 #define NEED_CONNECTION()                                                               \
     do {                                                                                \
         if (!rd->connected)                                                             \

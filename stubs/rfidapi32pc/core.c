@@ -417,21 +417,6 @@ void survey_push(Reader *rd, const FrequencyReport *f)
     rd->survey_count++;
 }
 
-/* --------------------------------------------------------------- entry helpers ---- */
-
-#define ENTER(h)                                                \
-    Reader *rd = reader_get(h);                                 \
-    if (!rd)                                                    \
-        return RFID_API_INVALID_HANDLE;                         \
-    pthread_mutex_lock(&rd->lock)
-#define LEAVE(code)                                             \
-    do {                                                        \
-        RFID_STATUS leave_code_ = (code);                       \
-        pthread_mutex_unlock(&rd->lock);                        \
-        reader_put(rd);                                         \
-        return leave_code_;                                     \
-    } while (0)
-
 /* ------------------------------------------------------------ connections ---- */
 
 static RFID_STATUS check_secure(void *settings_ptr)

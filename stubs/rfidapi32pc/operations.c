@@ -16,18 +16,6 @@
 #include <errno.h>
 #include "rfidapi32pc.h"
 
-#define ENTER(h)                                                \
-    Reader *rd = reader_get(h);                                 \
-    if (!rd)                                                    \
-        return RFID_API_INVALID_HANDLE;                         \
-    pthread_mutex_lock(&rd->lock)
-#define LEAVE(code)                                             \
-    do {                                                        \
-        RFID_STATUS leave_code_ = (code);                       \
-        pthread_mutex_unlock(&rd->lock);                        \
-        reader_put(rd);                                         \
-        return leave_code_;                                     \
-    } while (0)
 
 #define EAS_ALARM_CODE 0x8D2F4E1A6B30C759ull   /* what the simulated chips backscatter on an EAS alarm */
 

@@ -464,6 +464,20 @@ int ev_is_open(HANDLE_T h);
 /* core.c */
 Reader *reader_get(HANDLE_T h);
 void reader_put(Reader *rd);
+/* Entry-point frame: find and lock the reader of handle h (an unknown handle is refused), and
+   unlock and release it on the way out. */
+#define ENTER(h)                                                \
+    Reader *rd = reader_get(h);                                 \
+    if (!rd)                                                    \
+        return RFID_API_INVALID_HANDLE;                         \
+    pthread_mutex_lock(&rd->lock)
+#define LEAVE(code)                                             \
+    do {                                                        \
+        RFID_STATUS leave_code_ = (code);                       \
+        pthread_mutex_unlock(&rd->lock);                        \
+        reader_put(rd);                                         \
+        return leave_code_;                                     \
+    } while (0)
 void reader_ref(Reader *rd);
 RFID_STATUS fail(Reader *rd, RFID_STATUS code, const char *fmt, ...);
 int64_t now_ms(void);
