@@ -137,12 +137,11 @@ internal partial class ReaderController
         RFIDResults response = RFIDResults.RFID_API_SUCCESS;
         int retryCount = 0;
         bool retryStop = false;
-        // Busy-waits while a temperature command is in progress, ending early once 1000 ms have
-        // passed.
-        DateTime waitStart = DateTime.Now;
+        // Busy-waits while a temperature command is in progress, ending early once IsTimedOut
+        // reports that the 1000 limit has passed.
         while (ngeApi.Commands.isTemperatureCall)
         {
-            if (IsTimedOut(waitStart, 1000))
+            if (IsTimedOut(DateTime.Now, 1000))
                 break;
         }
         do

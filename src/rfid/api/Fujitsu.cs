@@ -880,8 +880,7 @@ namespace rfid.api
             // reader until the owner sets ReaderHandle.
             this.ReaderHandle = IntPtr.Zero;
             this.DataPointer = IntPtr.Zero;
-            // Off until the owner sets it from the reader's UTC clock capability. The flag is passed
-            // to every native call as isUTCClockSupported.
+            // Tracing is off unless the owner enables it. The flag is passed to every native call.
             this.EnableTrace = false;
         }
 

@@ -18,8 +18,8 @@ namespace rfid.api
         internal IntPtr ReaderHandle = IntPtr.Zero;
         internal TagAccess TagAccessor;
         /// <summary>
-        /// This flag is forwarded unchanged as the isUTCClockSupported argument of every access call
-        /// on this instance; RFIDReader sets it from the reader's capabilities.
+        /// This flag is forwarded unchanged as the blocking argument of every access call on this
+        /// instance.
         /// </summary>
         internal bool Blocking;
         internal IntPtr ResultPointer = IntPtr.Zero;

@@ -19,8 +19,7 @@ namespace Zebra.NGE.API
         int WriteTimeOut { get; set; }
 
         /// <summary>
-        /// Reports whether Connect has succeeded, Disconnect has not yet been called and the link
-        /// has not dropped since.
+        /// Reports whether Connect has succeeded and Disconnect has not yet been called.
         /// </summary>
         bool IsConnected { get; }
 
