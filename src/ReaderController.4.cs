@@ -750,6 +750,7 @@ internal partial class ReaderController
         triggerInfo.StopTrigger = new StopTrigger();
         triggerInfo.StopTrigger.Type = STOP_TRIGGER_TYPE.STOP_TRIGGER_TYPE_TAG_OBSERVATION_WITH_TIMEOUT;
         triggerInfo.StopTrigger.TagObservation.N = 1;
+        triggerInfo.StopTrigger.TagObservation.Timeout = 500;
         if (triggerInfo != null && triggerInfo.StopTrigger != null)
         {
             SetStopCondition(triggerInfo.StopTrigger);

@@ -962,6 +962,8 @@ internal partial class RfidNativeMethods
 
             readerCaps.isAntennaRfConfigSupported = (caps.AntennaRFConfigSupported == 1);
 
+            readerCaps.isTagMovingStationarySupported = (caps.TagMovingStationarySupported == 1);
+
             readerCaps.ReaderID.identifierType = caps.readerID.type;
             readerCaps.ReaderID.identifier = caps.readerID.value;
 

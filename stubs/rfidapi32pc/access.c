@@ -1002,7 +1002,7 @@ API RFID_STATUS RFID_InitializeAccessSequence(HANDLE_T h)
         LEAVE(fail(rd, RFID_ACCESS_SEQUENCE_IN_USE, "the access sequence is already initialized"));
     rd->seq_init = 1;
     rd->seq_n = 0;
-    rd->seq_next_index = 0;
+    rd->seq_next_index = 1; /* 0 stands for every operation in a delete */
     LEAVE(RFID_API_SUCCESS);
 }
 
@@ -1035,6 +1035,10 @@ API RFID_STATUS RFID_DeleteOperationFromAccessSequence(HANDLE_T h, uint32_t inde
         LEAVE(fail(rd, RFID_ACCESS_SEQUENCE_NOT_INITIALIZED, "initialize the access sequence first"));
     if (rd->op_kind == KIND_ACCESS_SEQUENCE)
         LEAVE(fail(rd, RFID_ACCESS_IN_PROGRESS, "the access sequence is running"));
+    if (index == 0) {
+        rd->seq_n = 0;
+        LEAVE(RFID_API_SUCCESS);
+    }
     for (int i = 0; i < rd->seq_n; i++)
         if (rd->seq_index[i] == (int)index) {
             memmove(&rd->seq[i], &rd->seq[i + 1], (size_t)(rd->seq_n - i - 1) * sizeof rd->seq[0]);

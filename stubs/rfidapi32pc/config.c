@@ -257,20 +257,37 @@ API RFID_STATUS RFID_GetAntennaConfig(HANDLE_T h, uint16_t antenna, uint16_t *rx
     LEAVE(RFID_API_SUCCESS);
 }
 
+/* Sets the given fields (-1 keeps one) on one port, or on every port for antenna 0; nothing
+   changes unless every port's settings pass. */
+static RFID_STATUS set_rf(Reader *rd, uint16_t antenna, int64_t rx_sens, int64_t tx_power, int64_t tx_freq,
+                          int64_t rf_mode, int64_t tari)
+{
+    uint16_t first = antenna ? antenna : 1, last = antenna ? antenna : NUM_ANTENNAS;
+    AntennaRf rf[NUM_ANTENNAS + 1];
+    for (uint16_t a = first; a <= last; a++) {
+        rf[a] = rd->rf[a];
+        if (rx_sens >= 0) rf[a].rx_sens = (uint16_t)rx_sens;
+        if (tx_power >= 0) rf[a].tx_power = (uint16_t)tx_power;
+        if (tx_freq >= 0) rf[a].tx_freq = (uint16_t)tx_freq;
+        if (rf_mode >= 0) rf[a].rf_mode = (uint32_t)rf_mode;
+        if (tari >= 0) rf[a].tari = (uint32_t)tari;
+        RFID_STATUS rc = check_rf(rd, &rf[a]);
+        if (rc != RFID_API_SUCCESS)
+            return rc;
+    }
+    for (uint16_t a = first; a <= last; a++)
+        rd->rf[a] = rf[a];
+    return RFID_API_SUCCESS;
+}
+
 API RFID_STATUS RFID_SetAntennaConfig(HANDLE_T h, uint16_t antenna, uint16_t rxSens, uint16_t txPower,
                                       uint16_t txFreq)
 {
     ENTER(h);
     NEED_CONNECTION();
-    NEED_ANTENNA(antenna);
-    AntennaRf rf = rd->rf[antenna];
-    rf.rx_sens = rxSens;
-    rf.tx_power = txPower;
-    rf.tx_freq = txFreq;
-    RFID_STATUS rc = check_rf(rd, &rf);
-    if (rc == RFID_API_SUCCESS)
-        rd->rf[antenna] = rf;
-    LEAVE(rc);
+    if (antenna != 0)
+        NEED_ANTENNA(antenna);
+    LEAVE(set_rf(rd, antenna, rxSens, txPower, txFreq, -1, -1));
 }
 
 API RFID_STATUS RFID_SetAntennaRfConfig(HANDLE_T h, uint16_t antenna, const AntennaConfig *config)
@@ -337,14 +354,9 @@ API RFID_STATUS RFID_SetRFMode(HANDLE_T h, uint16_t antenna, uint32_t modeIndex,
 {
     ENTER(h);
     NEED_CONNECTION();
-    NEED_ANTENNA(antenna);
-    AntennaRf rf = rd->rf[antenna];
-    rf.rf_mode = modeIndex;
-    rf.tari = tari;
-    RFID_STATUS rc = check_rf(rd, &rf);
-    if (rc == RFID_API_SUCCESS)
-        rd->rf[antenna] = rf;
-    LEAVE(rc);
+    if (antenna != 0)
+        NEED_ANTENNA(antenna);
+    LEAVE(set_rf(rd, antenna, -1, -1, -1, modeIndex, tari));
 }
 
 API RFID_STATUS RFID_GetSingulationControl(HANDLE_T h, uint16_t antenna, StateAwareSingulation *s)

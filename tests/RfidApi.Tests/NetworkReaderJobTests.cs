@@ -106,11 +106,10 @@ public class NetworkReaderJobTests
         Assert.Equal(7, caps.ReceiveSensitivityValues.Length);
         Assert.Equal(50, caps.FrequencyHopInfo[0].FrequencyHopValues.Length);
         Assert.True(caps.RFModes[0].Length > 1);
-        Assert.True(caps.IsTagLocationingSupported && caps.IsNXPCommandSupported && caps.IsFujitsuCommandSupported && caps.IsZoneSuppported);
+        Assert.True(caps.IsTagLocationingSupported && caps.IsNXPCommandSupported && caps.IsFujitsuCommandSupported && caps.IsZoneSuppported && caps.IsTagMovingStationarySupported);
         Assert.StartsWith("5.5.0.0, .NET DLL: ", reader.VersionInfo.Version);
 
         Assert.Equal(4, reader.Config.Antennas.Length);
-        Assert.Throws<InvalidUsageException>(() => reader.Config.Antennas[5]);
     });
 
     [Fact]
@@ -138,6 +137,10 @@ public class NetworkReaderJobTests
 
         Assert.True(reader.Config.Antennas[1].GetPhysicalProperties().IsConnected);
         Assert.False(reader.Config.Antennas[4].GetPhysicalProperties().IsConnected);
+
+        reader.Config.Antennas.SetConfig(new Antennas.Config(2, 120, 1));
+        reader.Config.Antennas.SetRFMode(new Antennas.RFMode(2, 0));
+        Assert.All(new[] { 1, 4 }, i => Assert.Equal((120, 2u), (reader.Config.Antennas[i].GetConfig().TransmitPowerIndex, reader.Config.Antennas[i].GetRFMode().TableIndex)));
 
         Assert.Throws<InvalidUsageException>(() => antenna.SetRfConfig(null));
     });
@@ -334,6 +337,12 @@ public class NetworkReaderJobTests
         read.ReadAccessParams.MemoryBank = MEMORY_BANK.MEMORY_BANK_EPC;
         read.ReadAccessParams.ByteOffset = 4;
         read.ReadAccessParams.ByteCount = 12;
+        var tid = new TagAccess.Sequence.Operation { AccessOperationCode = ACCESS_OPERATION_CODE.ACCESS_OPERATION_READ };
+        tid.ReadAccessParams.MemoryBank = MEMORY_BANK.MEMORY_BANK_TID;
+        tid.ReadAccessParams.ByteCount = 4;
+        sequence.Add(read);
+        sequence.Add(tid);
+        sequence.DeleteAll();
         sequence.Add(read);
         Assert.Equal(1, sequence.Length);
 

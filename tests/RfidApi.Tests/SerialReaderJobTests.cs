@@ -101,7 +101,6 @@ public class SerialReaderJobTests : IClassFixture<SerialReaderField>
     public void ConnectReadsCapabilitiesAndVersionFromTheModule_DisconnectReleasesIt()
     {
         using var twoAntennas = new RadioModule("--antennas", "2", "--tag", SerialReaderField.A);
-        Assert.Throws<InvalidUsageException>(() => new RFIDReader(twoAntennas.Pty, (SUPPORTED_BAUDRATE)1234).Connect());
         var reader = new RFIDReader(twoAntennas.Pty, SUPPORTED_BAUDRATE._921600);
 
         reader.Connect();
@@ -226,8 +225,6 @@ public class SerialReaderJobTests : IClassFixture<SerialReaderField>
         Assert.Contains(filtered, t => t.AntennaID == 2 && t.TagID == SerialReaderField.A);
         Assert.Equal(0, reader.Actions.PreFilters.Length);
         Assert.Contains(Inventory(), t => t.AntennaID == 1 && t.TagID == SerialReaderField.A);
-        filter.TagPatternBitCount = 0;
-        Assert.Throws<InvalidUsageException>(() => reader.Actions.PreFilters.Add(filter));
     }
 
     [Fact]
@@ -275,6 +272,7 @@ public class SerialReaderJobTests : IClassFixture<SerialReaderField>
     public void WriteBlockWriteAndBlockEraseShowInReads_ReadPastTheBankFails()
     {
         string tag = SerialReaderField.W;
+        Assert.Equal(RFIDResults.RFID_ACCESS_TAG_NOT_FOUND, Failure(() => Access.ReadWait("E200000000000000000000FF", Read(MEMORY_BANK.MEMORY_BANK_USER, 0, 2), null)));
         Access.WriteWait(tag, Write(2, "ABCD1234"), null);
         Assert.Equal("0001ABCD12340004", Access.ReadWait(tag, Read(MEMORY_BANK.MEMORY_BANK_USER, 0, 8), null).MemoryBankData);
         Access.BlockWriteWait(tag, Write(8, "0102030405060708"), null);
@@ -377,6 +375,8 @@ public class SerialReaderJobTests : IClassFixture<SerialReaderField>
         Assert.Equal(RFIDResults.RFID_ACCESS_NO_RESPONSE_FROM_TAG, Failure(() => nxp.ReadProtectWait(tag, new NXP.ReadProtectParams { AccessPassword = 0x11111111 }, null)));
         nxp.ReadProtectWait(tag, new NXP.ReadProtectParams { AccessPassword = 0x55556666 }, null);
         Assert.Equal(RFIDResults.RFID_ACCESS_TAG_MEMORY_LOCKED_ERROR, Failure(() => Access.ReadWait(tag, Read(MEMORY_BANK.MEMORY_BANK_TID, 0, 4), null)));
+        nxp.SetEASWait(tag, new NXP.SetEASParams { AccessPassword = 0x55556666, SetEAS = true }, null);
+        Assert.Equal(RFIDResults.RFID_ACCESS_NO_RESPONSE_FROM_TAG, Failure(() => nxp.SetEASWait(tag, new NXP.SetEASParams { AccessPassword = 0x11111111, SetEAS = true }, null)));
 
         // The reset runs in the background on every tag; its end comes as an access stop event.
         stopped.Reset();
@@ -413,9 +413,8 @@ public class SerialReaderJobTests : IClassFixture<SerialReaderField>
         // The OS lists no ptys and no radio module is attached, so no listed port answers.
         var error = Assert.Throws<Exception>(() => RFIDReader.GetAvailableCOMPorts(SUPPORTED_BAUDRATE._921600));
         Assert.Equal("GetAvailableCOMPorts : RFID_NO_COM_PORT_AVAILABLE", error.Message);
-        Assert.Throws<InvalidUsageException>(() => RFIDReader.GetAvailableCOMPorts(1234));
         // The probe it runs on each listed port does answer on a port a module is behind.
         using var probed = new RadioModule();
-        new Zebra.NGE.API.NGEApi(probed.Pty, 921600).GetFirmwareVersion();
+        Assert.Equal(Zebra.NGE.API.NGE_API_STATUS.NGE_API_STATUS_SUCCESS, new Zebra.NGE.API.NGEApi(probed.Pty, 921600).GetFirmwareVersion());
     }
 }

@@ -334,6 +334,17 @@ namespace rfid.api
 						}
 						break;
 
+					case ACCESS_OPERATION_CODE.ACCESS_OPERATION_NXP_SET_EAS:
+						if (!string.IsNullOrEmpty(tagID))
+						{
+							rfidResults = nGEAdapter.SetEASWait(tagID, accessOperationParams.m_SetEASParams, antennaInfo);
+						}
+						else
+						{
+							rfidResults = nGEAdapter.SetEASEvent(accessOperationParams.m_SetEASParams, accessFilter, antennaInfo);
+						}
+						break;
+
 					case ACCESS_OPERATION_CODE.ACCESS_OPERATION_NXP_RESET_READ_PROTECT:
 						if (!string.IsNullOrEmpty(tagID))
 						{

@@ -319,7 +319,6 @@ namespace Zebra.NGE.API
                 throw new OperationFailureException("Error while getting firmware version.", NGE_API_STATUS.NGE_API_ERROR);
             }
             finally {
-                retVal = NGE_API_STATUS.NGE_API_ERROR;
                 port.Disconnect();
             }
             return (retVal);
