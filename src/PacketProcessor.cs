@@ -77,6 +77,9 @@ internal class PacketProcessor
                         continue;
                     }
 
+                    if (rcv.Length < i + packet.length + 2) {
+                        break;
+                    }
                     packet.payload = new byte[packet.length];
                     var j = 0;
                     for (; j < packet.length; j++)
@@ -305,7 +308,7 @@ internal class PacketProcessor
                             
                             // The payload and CRC are not all here yet. The scan backs up 6 bytes
                             // to the AA so the whole frame is held for the next read.
-                            if (rcv.Length < i + packet.length + 2) {
+                            if (packet.length <= 4096 && rcv.Length < i + packet.length + 2) {
                                 bufferedRawData = new List<byte>();
                                 for (int t = i - 6; t < rcv.Length; t++)
                                 {
