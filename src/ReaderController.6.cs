@@ -220,13 +220,11 @@ internal partial class ReaderController
                 pOrgTagID[0] = (byte)(writeSpecificFieldAccessParams.WriteDataLength / 2);
                 pOrgTagID[0] = (byte)(pOrgTagID[0] << 3);
                 Array.Copy(writeSpecificFieldAccessParams.WriteData, 0, pOrgTagID, 2, writeSpecificFieldAccessParams.WriteDataLength);
-                writeSpecificFieldAccessParams.WriteDataLength = (writeSpecificFieldAccessParams.WriteDataLength + 2);
-                writeSpecificFieldAccessParams.WriteData = pOrgTagID;
                 int tData = 0;
-                pData = new ushort[writeSpecificFieldAccessParams.WriteDataLength / 2];
-                for (int i = 0; i < writeSpecificFieldAccessParams.WriteDataLength; i += 2)
+                pData = new ushort[pOrgTagID.Length / 2];
+                for (int i = 0; i < pOrgTagID.Length; i += 2)
                 {
-                    pData[tData++] = ReadWord(writeSpecificFieldAccessParams.WriteData, i, BitConverter.IsLittleEndian);
+                    pData[tData++] = ReadWord(pOrgTagID, i, BitConverter.IsLittleEndian);
                 }
                 writeOperation.multiWordWriteStruct.wordCount = Convert.ToByte(pData.Length);
                 break;
@@ -670,7 +668,7 @@ internal partial class ReaderController
                         writeOperation.AccessOpType = 7; // block erase
                         writeOperation.blockEraseStruct.membank = Convert.ToByte(op.Value.BlockEraseAccessParams.MemoryBank);
                         writeOperation.blockEraseStruct.wordCount = Convert.ToByte(op.Value.BlockEraseAccessParams.ByteCount / 2);
-                        writeOperation.blockEraseStruct.wordPointer = (UInt16)op.Value.BlockEraseAccessParams.ByteOffset;
+                        writeOperation.blockEraseStruct.wordPointer = (UInt16)(op.Value.BlockEraseAccessParams.ByteOffset / 2);
                         writeOperation.AccessCriteriaIdx = Convert.ToByte(accessCriteria);
                         writeOperation.AccessStopCount = 0;
 
@@ -827,6 +825,12 @@ internal partial class ReaderController
                     }
                 }
 
+                if (lret != rfid.api.RFIDResults.RFID_API_SUCCESS)
+                {
+                    logger.Error("Faild to configure access sequence: " + lret.ToString("f"));
+                    return lret;
+                }
+
                 if (antennaInfo == null)
                 {
                     for (ushort antennaID = 1; antennaID <= this.globalData.Capabilities.NumAntennaSupported; ++antennaID)
@@ -851,7 +855,7 @@ internal partial class ReaderController
                     lret = this.SetStartTrigger(globalData.Trigger);
                     if (lret != rfid.api.RFIDResults.RFID_API_SUCCESS)
                     {
-                        ngeApi.IsAccessOperation = true;
+                        ngeApi.IsAccessOperation = false;
                         logger.Error("Faild to start: " + lret.ToString("f"));
                     }
                 }

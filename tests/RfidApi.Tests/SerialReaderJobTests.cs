@@ -321,7 +321,9 @@ public class SerialReaderJobTests : IClassFixture<SerialReaderField>
     {
         const string newId = "ABCDEF000000000000000099";
         Assert.Throws<InvalidUsageException>(() => Access.WriteTagIDWait("", Field(newId), null));
-        Access.WriteTagIDWait(SerialReaderField.I, Field(newId), null);
+        TagAccess.WriteSpecificFieldAccessParams field = Field(newId);
+        Access.WriteTagIDWait(SerialReaderField.I, field, null);
+        Access.WriteTagIDWait(newId, field, null);
 
         Assert.Equal("3000" + newId, Access.ReadWait(newId, Read(MEMORY_BANK.MEMORY_BANK_EPC, 2, 14), null).MemoryBankData);
     }
