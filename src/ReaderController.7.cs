@@ -188,6 +188,7 @@ internal partial class ReaderController
             }
             else if (writeAccessParams.WriteData == null)
             {
+                Result = RFIDResults.RFID_API_PARAM_ERROR;
                 throw new rfid.api.InvalidUsageException("WriteWait - writeAccessParams.WriteData", ResourceStrings.GetString("ERROR_PARAMETER_NULL"));
             }
             else if (writeAccessParams.WriteDataLength == 0)
@@ -316,12 +317,15 @@ internal partial class ReaderController
             {
                 Result = MapConnectionStatus(ex.Result);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Result = RFIDResults.RFID_API_PARAM_ERROR;
+                logger.Error("Faild to start BlockWriteWait.:" + ex.Message);
             }
         }
-        catch (Exception)
+        catch (Exception ex)
         {
+            logger.Error("Faild to start BlockWriteWait.:" + ex.Message);
         }
         return Result;
 
@@ -673,7 +677,7 @@ internal partial class ReaderController
     private ulong ConfigureKillAccessParams(TagAccess.KillAccessParams killAccessParams, bool bPassword, uint accessFilterFlag, ushort AccessCount = 1)
     {
         // The bit array marks which access-operation slots are set. Bit 0 is set only after
-        // NGE_setParam succeeds, so a failed set leaves the returned opcode without that bit.
+        // NGE_setParam succeeds, and a failed set throws to the caller.
         ngeApi.ExpectedSeqCount = 0;
         BitArray f = new BitArray(64);
         int index = 1;
@@ -704,13 +708,14 @@ internal partial class ReaderController
         }
         catch (Zebra.NGE.API.InvalidUsageException ex)
         {
-            // Reader errors are mapped but not returned. The caller only sees the failure through
-            // the opcode bits.
+            // Reader errors are mapped and rethrown, so the caller's handlers report them.
             MapConnectionStatus(ex.Result);
+            throw;
         }
         catch (Zebra.NGE.API.OperationFailureException ex)
         {
             MapConnectionStatus(ex.Result);
+            throw;
         }
         /* Construct the ops code */
         ulong opcode = BitArrayToUInt64(f);
