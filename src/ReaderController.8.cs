@@ -902,6 +902,11 @@ internal partial class ReaderController
                     AccPasswordSet = true;
                 }
                 ulong specFlags = ConfigureChangeConfigParams(changeConfigParams, AccPasswordSet, accessCriteriaMask);
+                if ((specFlags & (1UL << (AccPasswordSet ? 1 : 0))) == 0)
+                {
+                    /// Zebra.NGE.API Error. So exit
+                    return RFIDResults.RFID_ACCESS_NXP_CHANGE_CONFIG_FAILED;
+                }
                 antIndex = ConfigureInventoryTargetA(antennaID);
                 accessCriteriaIndex = ConfigureSelectOperation(tagID);
                 SetDefaultAntennaOlio(antennaID, antIndex, accessCriteriaIndex, specFlags);
@@ -925,6 +930,11 @@ internal partial class ReaderController
                     AccPasswordSet = true;
                 }
                 ulong specFlags = ConfigureChangeConfigParams(changeConfigParams, AccPasswordSet, accessCriteriaMask);
+                if ((specFlags & (1UL << (AccPasswordSet ? 1 : 0))) == 0)
+                {
+                    /// Zebra.NGE.API Error. So exit
+                    return RFIDResults.RFID_ACCESS_NXP_CHANGE_CONFIG_FAILED;
+                }
                 antIndex = ConfigureInventoryTargetA(antNum);
                 accessCriteriaIndex = ConfigureSelectOperation(tagID);
                 SetDefaultAntennaOlio(antNum, antIndex, accessCriteriaIndex, specFlags);
@@ -1037,6 +1047,11 @@ internal partial class ReaderController
                 // Passing 0 sets an AccessStopCount of 0, unlike the waiting variant, which uses
                 // the default of 1.
                 ulong specFlags = ConfigureChangeConfigParams(changeConfigParams, AccPasswordSet, accessCriteriaMask, 0);
+                if ((specFlags & (1UL << (AccPasswordSet ? 1 : 0))) == 0)
+                {
+                    /// Zebra.NGE.API Error. So exit
+                    return RFIDResults.RFID_ACCESS_NXP_CHANGE_CONFIG_FAILED;
+                }
                 antIndex = ConfigureInventoryTargetB(antennaID);
                 SetDefaultAntennaOlio(antennaID, antIndex, accessCriteriaIndex, specFlags);
             }
@@ -1059,6 +1074,11 @@ internal partial class ReaderController
                     AccPasswordSet = true;
                 }
                 ulong specFlags = ConfigureChangeConfigParams(changeConfigParams, AccPasswordSet, accessCriteriaMask, 0);
+                if ((specFlags & (1UL << (AccPasswordSet ? 1 : 0))) == 0)
+                {
+                    /// Zebra.NGE.API Error. So exit
+                    return RFIDResults.RFID_ACCESS_NXP_CHANGE_CONFIG_FAILED;
+                }
                 antIndex = ConfigureInventoryTargetB(antNum);
                 SetDefaultAntennaOlio(antNum, antIndex, accessCriteriaIndex, specFlags);
             }
@@ -1100,8 +1120,8 @@ internal partial class ReaderController
         // Builds the change-config access operation and returns a 64-bit mask of the spec slots in
         // use. Bit 0 marks the password spec when one is set. The next bit marks this operation,
         // but only once the reader accepted it, so on a reader exception the returned mask omits
-        // it. The mapped error result is discarded here, so callers cannot see the failure through
-        // the return value.
+        // it. The mapped error result is discarded here; callers see the failure as that missing
+        // bit.
         ngeApi.ExpectedSeqCount = 0;
         BitArray specFlags = new BitArray(64);
         int index = 1; /// Spec1 Index
