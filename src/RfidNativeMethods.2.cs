@@ -343,7 +343,7 @@ internal partial class RfidNativeMethods
         // this line throws before any unmanaged allocation.
         byte[] tagPattern = new byte[preFilter.TagPattern.Length];
         preFilter.TagPattern.CopyTo(tagPattern, 0);
-        tagFilter.pTagPattern = Marshal.AllocHGlobal(sizeof(byte) * (int)preFilter.TagPatternBitCount);
+        tagFilter.pTagPattern = Marshal.AllocHGlobal(sizeof(byte) * preFilter.TagPattern.Length);
         // Exactly TagPattern.Length bytes are copied into the unmanaged pattern buffer.
         Marshal.Copy(tagPattern, 0, tagFilter.pTagPattern, preFilter.TagPattern.Length);
         filter = Marshal.AllocHGlobal(Marshal.SizeOf(tagFilter));
