@@ -573,13 +573,13 @@ internal partial class RfidNativeMethods
 	}
 
 	/// <summary>
-	/// Copies value.Length bytes of the UTF-16 character array, which covers only the first half of
-	/// the characters' bytes. For example, "AB" yields 41 00.
+	/// Copies all bytes of the UTF-16 character array, two per character. For example, "AB"
+	/// yields 41 00 42 00.
 	/// </summary>
 	internal static byte[] StringToBytes(string value)
 	{
-		byte[] temp = new byte[value.Length];
-		Buffer.BlockCopy(value.ToCharArray(), 0, temp, 0, value.Length);
+		byte[] temp = new byte[value.Length * sizeof(char)];
+		Buffer.BlockCopy(value.ToCharArray(), 0, temp, 0, temp.Length);
 		return temp;
 	}
 
