@@ -431,12 +431,11 @@ internal partial class RfidNativeMethods
         if (hexPattern != String.Empty)
         {
             data = new Byte[hexPattern.Length / 2];
-            // Each iteration reads four hex characters and produces two bytes. For example, "A1B2"
+            // Each iteration reads two hex characters and produces one byte. For example, "A1B2"
             // becomes 0xA1 and 0xB2.
-            for (int j = 0; j < hexPattern.Length / 4; ++j)
+            for (int j = 0; j < hexPattern.Length / 2; ++j)
             {
-                data[j * 2] = Convert.ToByte(hexPattern.Substring(j * 4,2), 16);
-                data[j * 2 + 1] = Convert.ToByte(hexPattern.Substring(j * 4 + 2, 2), 16);
+                data[j] = Convert.ToByte(hexPattern.Substring(j * 2, 2), 16);
             }
             // Copy pre-filter properties to unmanaged, over-the-interop-layer accessible memory:
             tagPatternPtr = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(Byte)) * data.Length);
