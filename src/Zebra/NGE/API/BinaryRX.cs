@@ -98,7 +98,7 @@ namespace Zebra.NGE.API
                             Processor.SyncQueue.TryDequeue(out packet);
                         }
                         //To avoid infinite dequeue process
-                        if (IsTimeOut(startTime))
+                        if (packet == null && IsTimeOut(startTime))
                         {
                             // Null here means the time ran out. A packet taken in the same pass is
                             // still returned, since the loop ends on non-null before the next
