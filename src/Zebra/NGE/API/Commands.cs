@@ -186,6 +186,8 @@ namespace Zebra.NGE.API
          {
             // Inventory is restarted before rethrowing so a failed read does not leave the reader
             // stopped. The original exception is replaced by a generic one.
+            isTemperatureCall = false;
+            logger.IsLoggingEnabled = isAPIInterfaceLoggingEnabled;
             tx.txStartCmd();
             throw new Exception("Failed to get temperature");
          }
@@ -201,8 +203,8 @@ namespace Zebra.NGE.API
             this.NGE_setParam(paramID, packet);
          }
 
-         // Reached only when no exception escapes. On failure, the flag and the logging level are
-         // left as they were set above.
+         // Reached only when no exception escapes. On a failed read, the catch above restores the
+         // flag and the logging level.
          isTemperatureCall = false;
          logger.IsLoggingEnabled = isAPIInterfaceLoggingEnabled;
 
