@@ -214,7 +214,7 @@ namespace Zebra.NGE.API
             // Calculate the total packet length from Start of Frame and length byte detected
             int totElement = Convert.ToInt32(RSMPacket[1] + 3);
             int remainingBytes = totElement - RSMPacket.Count;
-            while (remainingBytes > 0 || RSMPacket.Count < totElement)
+            while (remainingBytes > 0)
             {
                 startTime = DateTime.Now;
                 byte[] Data = null;
