@@ -30,9 +30,8 @@ namespace Zebra.NGE.API
 
                 UInt16 idx = (UInt16)(Parameters.BIN_PARAM_SENSOR_PATEMP + which);
 
-                // This sends NGE_getParam even though the method is named Set, so the measurement
-                // argument is not written.
-                m_NGECommands.NGE_getParam(idx, sensor);
+                // This sends NGE_setParam so the measurement argument is written.
+                m_NGECommands.NGE_setParam(idx, sensor);
             }
             catch (InvalidUsageException ex)
             {
