@@ -24,6 +24,8 @@ namespace rfid.api
             // pWriteData for the WRITE and BLOCK_WRITE cases and free it. For every other opcode
             // pWriteData stays at its default.
             WRITE_ACCESS_PARAMS writeParams = new WRITE_ACCESS_PARAMS();
+            // Nested buffer of the BLOCK_PERMALOCK or FUJITSU_BURST_WRITE case, freed after the driver call.
+            IntPtr nestedData = IntPtr.Zero;
             switch (operation.AccessOperationCode) 
             {
                 case ACCESS_OPERATION_CODE.ACCESS_OPERATION_READ:
@@ -118,6 +120,7 @@ namespace rfid.api
                         Buffer.BlockCopy(operation.BlockPermaLockAccessParams.Mask, 0, mask, 0, blockPermaLockParams.maskLength);
                         blockPermaLockParams.pMask = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(byte)) * (int)operation.BlockPermaLockAccessParams.MaskLength);
                         Marshal.Copy(mask, 0, blockPermaLockParams.pMask, blockPermaLockParams.maskLength);
+                        nestedData = blockPermaLockParams.pMask;
                     }
                     opCodeParams.opParams = Marshal.AllocHGlobal(Marshal.SizeOf(blockPermaLockParams));
                     Marshal.StructureToPtr(blockPermaLockParams, opCodeParams.opParams, false);
@@ -194,6 +197,7 @@ namespace rfid.api
                     // BurstWriteData must contain at least burstWriteDataLength bytes, or
                     // Marshal.Copy throws.
                     Marshal.Copy(operation.BurstWriteParams.BurstWriteData, 0, fujitsuBurstWriteParams.pBurstWriteData, (int)fujitsuBurstWriteParams.burstWriteDataLength);
+                    nestedData = fujitsuBurstWriteParams.pBurstWriteData;
                     opCodeParams.opParams = Marshal.AllocHGlobal(Marshal.SizeOf(fujitsuBurstWriteParams));
                     Marshal.StructureToPtr(fujitsuBurstWriteParams, opCodeParams.opParams, false);
                     break;
@@ -264,10 +268,11 @@ namespace rfid.api
             if ((operation.AccessOperationCode == ACCESS_OPERATION_CODE.ACCESS_OPERATION_WRITE) ||
                 (operation.AccessOperationCode == ACCESS_OPERATION_CODE.ACCESS_OPERATION_BLOCK_WRITE))
             {
-                // Only the write variants own a nested buffer that is freed here. The outer
-                // opParams block is freed for every opcode on the next line.
+                // The write variants free their nested buffer here. The outer
+                // opParams block is freed for every opcode further below.
                 Marshal.FreeHGlobal(writeParams.pWriteData);                
             }
+            Marshal.FreeHGlobal(nestedData);
             // Runs whatever the driver returned, so a failed add does not keep the parameter
             // block. The opcode switch already returned earlier for unknown opcodes, and in that
             // case nothing was allocated.
