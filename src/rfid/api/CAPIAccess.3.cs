@@ -142,6 +142,7 @@ namespace rfid.api
                     ref writeParams,
                     accessFilterPtr, antennaInfoPtr, rsvd);
               }
+              Marshal.FreeHGlobal(writeParams.pWriteData);
 
             }
             break;
@@ -254,6 +255,7 @@ namespace rfid.api
               rfidStatus = RFID_BlockPermalock(readerHandle, pTagID, nTagIDLength,
                   ref blockPermalockParams,
                   accessFilterPtr, antennaInfoPtr, lpTagData, rsvd);
+              Marshal.FreeHGlobal(blockPermalockParams.pMask);
 
               if (string.Empty != tagID && RFIDResults.RFID_API_SUCCESS == rfidStatus)
               {
@@ -406,6 +408,7 @@ namespace rfid.api
               rfidStatus = RFID_FujitsuBurstWrite(readerHandle, pTagID, nTagIDLength,
                   ref burstWriteParams,
                   accessFilterPtr, antennaInfoPtr, lpTagData, rsvd);
+              Marshal.FreeHGlobal(burstWriteParams.pBurstWriteData);
 
               if (tagID != string.Empty && RFIDResults.RFID_API_SUCCESS == rfidStatus)
               {
@@ -677,6 +680,8 @@ namespace rfid.api
           // A field code other than these three is rejected as a parameter error.
           return RFIDResults.RFID_API_PARAM_ERROR;
       }
+
+      Marshal.FreeHGlobal(writeSpecificFieldParams.pWriteData);
 
       // The antenna buffers are freed inner list first, then the struct, as in the general access
       // method.
