@@ -128,13 +128,13 @@ namespace rfid.api
 		}
 
 		/// <summary>
-		/// Copies raw UTF-16 char bytes but only str.Length bytes, so only the first half of the
-		/// character data is kept. For example, "AB" yields the 2 bytes of 'A'. A null str throws.
+		/// Copies the raw UTF-16 char bytes, two bytes per character, so all of the character
+		/// data is kept. For example, "AB" yields 4 bytes. A null str throws.
 		/// </summary>
 		internal static byte[] GetByteArray(string str)
 		{
-			var array = new byte[str.Length];
-			Buffer.BlockCopy(str.ToCharArray(), 0, array, 0, str.Length);
+			var array = new byte[str.Length * sizeof(char)];
+			Buffer.BlockCopy(str.ToCharArray(), 0, array, 0, array.Length);
 			return array;
 		}
 
