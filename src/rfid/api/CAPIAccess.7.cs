@@ -547,18 +547,23 @@ namespace rfid.api
             }
 
             // The antenna list is freed before the ANTENNA_INFO block that points to it.
-            if(antennaInfo!=null)
+            if(lpantennaInfo!=IntPtr.Zero)
             {
+                antennaStruct = (ANTENNA_INFO)Marshal.PtrToStructure(lpantennaInfo, typeof(ANTENNA_INFO));
                 Marshal.FreeHGlobal(antennaStruct.pAntennaList);
+                Marshal.FreeHGlobal(antennaStruct.pAntennaOpList);
                 Marshal.FreeHGlobal(lpantennaInfo);
             }
 
-            // FreeHGlobal accepts IntPtr.Zero, so these frees also run when no tag event report or
-            // periodic start time was set.
+            // FreeHGlobal accepts IntPtr.Zero, so these frees also run when no report trigger or
+            // tag event report was set.
             if (triggerInfo != null)
             {
+                triggerStruct = (TRIGGER_INFO)Marshal.PtrToStructure(lpTrigger, typeof(TRIGGER_INFO));
+                Marshal.FreeHGlobal(triggerStruct.lpReportTriggers);
                 Marshal.FreeHGlobal(triggerStruct.lpTagEventReportInfo);
-                Marshal.FreeHGlobal(triggerStruct.startTrigger.value.periodic.startTime);
+                if (triggerStruct.startTrigger.type == START_TRIGGER_TYPE.START_TRIGGER_TYPE_PERIODIC)
+                    Marshal.FreeHGlobal(triggerStruct.startTrigger.value.periodic.startTime);
                 Marshal.FreeHGlobal(lpTrigger);
             }
     
@@ -623,9 +628,11 @@ namespace rfid.api
             // The two reserved arguments are always passed as null pointers here.
             RFIDResults result = RFID_PerformTagLocationing(readerHandle, lpTagID, tagIDLen, lpantennaInfo, IntPtr.Zero,IntPtr.Zero);
 
-            if (antennaInfo != null)
+            if (lpantennaInfo != IntPtr.Zero)
             {
+                antennaStruct = (ANTENNA_INFO)Marshal.PtrToStructure(lpantennaInfo, typeof(ANTENNA_INFO));
                 Marshal.FreeHGlobal(antennaStruct.pAntennaList);
+                Marshal.FreeHGlobal(antennaStruct.pAntennaOpList);
                 Marshal.FreeHGlobal(lpantennaInfo);
             }
 
@@ -651,16 +658,21 @@ namespace rfid.api
             // All native buffers must stay valid until this call returns.
             RFIDResults result = RFID_PerformNXPEASScan(readerHandle, lpantennaInfo, lpTrigger, rsvd);
 
-            if (antennaInfo != null)
+            if (lpantennaInfo != IntPtr.Zero)
             {
+                antennaStruct = (ANTENNA_INFO)Marshal.PtrToStructure(lpantennaInfo, typeof(ANTENNA_INFO));
                 Marshal.FreeHGlobal(antennaStruct.pAntennaList);
+                Marshal.FreeHGlobal(antennaStruct.pAntennaOpList);
                 Marshal.FreeHGlobal(lpantennaInfo);
             }
 
             if (triggerInfo != null)
             {
+                triggerStruct = (TRIGGER_INFO)Marshal.PtrToStructure(lpTrigger, typeof(TRIGGER_INFO));
+                Marshal.FreeHGlobal(triggerStruct.lpReportTriggers);
                 Marshal.FreeHGlobal(triggerStruct.lpTagEventReportInfo);
-                Marshal.FreeHGlobal(triggerStruct.startTrigger.value.periodic.startTime);
+                if (triggerStruct.startTrigger.type == START_TRIGGER_TYPE.START_TRIGGER_TYPE_PERIODIC)
+                    Marshal.FreeHGlobal(triggerStruct.startTrigger.value.periodic.startTime);
                 Marshal.FreeHGlobal(lpTrigger);
             }
 
