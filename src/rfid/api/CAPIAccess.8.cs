@@ -380,7 +380,10 @@ namespace rfid.api
                     Marshal.StructureToPtr(antennaConfigStruct, ptr, false);
                 }
             }
-            return RFID_AddZone(readerHandle, zoneId, ref zoneConfigStructure, ptrZoneConfig);
+            RFIDResults ret = RFID_AddZone(readerHandle, zoneId, ref zoneConfigStructure, ptrZoneConfig);
+            Marshal.FreeHGlobal(zoneConfigStructure.lpzoneGlobalAntennaConfig);
+            Marshal.FreeHGlobal(zoneConfigStructure.lpAntennaConfigurarations);
+            return ret;
         }
 
         internal static RFIDResults DeleteZone([In] System.IntPtr readerHandle, [In] ushort zoneId)
@@ -470,7 +473,6 @@ namespace rfid.api
 
             if (zoneSequence != null)
             {
-                Marshal.FreeHGlobal(lpzoneseq.pZoneList);
                 Marshal.FreeHGlobal(lpzoneseq.pZoneList);
                 Marshal.FreeHGlobal(ptrZoneSeqInfo);
             }
