@@ -1133,7 +1133,7 @@ namespace rfid.api
                         }
                         else
                         {
-                            if (statusNotifyCount == 0)
+                            if (statusNotifyCount == 0 && readNotifyCount == 0 && rfSurveyNotifyCount == 0)
                             {
                                 // Monitor locks are re-entrant, so taking eventHandlesLock again
                                 // on the same thread does not block.
@@ -1148,8 +1148,8 @@ namespace rfid.api
                                             DeregisterNotification(ref eventHandle);
                                             // The enumerator is restarted after each removal
                                             // because DeregisterNotification changes the table.
-                                            // With no status subscribers left, every registered
-                                            // handle is unregistered here, tag read and
+                                            // With no read, RF survey or status subscribers left,
+                                            // every registered handle is unregistered here, tag read and
                                             // disconnection handles included.
                                             enumHashTable = eventHandles.GetEnumerator();
                                         }
@@ -1307,9 +1307,9 @@ namespace rfid.api
                         // This is cleared under the lock before the array is built. A refresh set
                         // by a register or deregister call after this point therefore still ends
                         // the coming wait.
-                        m_rfidApi4Abstract.rfidUtils_ResetEvent(refreshEvent);
                         if (hHandles == null)
                         {
+                            m_rfidApi4Abstract.rfidUtils_ResetEvent(refreshEvent);
                             // The array is built only once here. Later table changes reach it only
                             // through a refreshEvent wake-up in slot 1.
                             hHandles = CollectActiveHandles(hHandles, ref iHandles);
@@ -1438,6 +1438,10 @@ namespace rfid.api
                             stopRequested = true;
                             continue;
                         }
+
+                        // notifyEvent is cleared before the queue is drained. The event thread
+                        // sets it again for each new item.
+                        m_rfidApi4Abstract.rfidUtils_ResetEvent(notifyEvent);
 
                         // Only this thread dequeues, so a positive count read outside the lock
                         // still leaves an item for Dequeue. The whole queue is drained on each
@@ -1655,7 +1659,12 @@ namespace rfid.api
                                             // registers one with pending false, so the event is
                                             // raised only after NotifyReaderDisconnectEvent is set
                                             // to true.
-                                            foreach (System.Collections.DictionaryEntry entry in eventHandles)
+                                            System.Collections.Hashtable handlesSnapshot;
+                                            lock (eventHandlesLock)
+                                            {
+                                                handlesSnapshot = (System.Collections.Hashtable)eventHandles.Clone();
+                                            }
+                                            foreach (System.Collections.DictionaryEntry entry in handlesSnapshot)
                                             {
                                                 if (((Events.EventHandle)entry.Value).eventType == RFID_EVENT_TYPE.DISCONNECTION_EVENT && ((Events.EventHandle)entry.Value).isPending)
                                                 {
@@ -1709,10 +1718,6 @@ namespace rfid.api
                                     }
                             }
                         }
-
-                        // notifyEvent is cleared only after the queue has been drained. The event
-                        // thread sets it again for each new item.
-                        m_rfidApi4Abstract.rfidUtils_ResetEvent(notifyEvent);
                     }
                 }
             }
