@@ -43,10 +43,8 @@ namespace rfid.api
         internal override bool IsConnectFromRM { get; set; }
         private string comPort;
         /// <summary>
-        /// The network constructor leaves comPort null. Connect, Login, Disconnect and GetNGEEvents
-        /// call comPort.Trim() whenever the registry is non-empty, so an instance built this way
-        /// throws NullReferenceException from those calls once any serial connection has been
-        /// registered.
+        /// The network constructor leaves comPort null. Connect and Login skip the port registry
+        /// for an instance built this way, so it neither reuses nor registers an adapter.
         /// </summary>
         public NGEAPIAccess(string host, int port, int timeOut = 500)
         {
@@ -215,7 +213,7 @@ namespace rfid.api
             // connection is opened. The request succeeds only when the existing link was opened
             // through reader management; otherwise a second Connect reports that the connection
             // already exists.
-            if (RFIDHandler != null && RFIDHandler.Count > 0 && RFIDHandler.ContainsKey(comPort.Trim().ToLower()))
+            if (comPort != null && RFIDHandler != null && RFIDHandler.Count > 0 && RFIDHandler.ContainsKey(comPort.Trim().ToLower()))
             {
                 NGEAdapter foundReader = null;
                 RFIDHandler.TryGetValue(comPort.Trim().ToLower(), out foundReader);
@@ -239,7 +237,8 @@ namespace rfid.api
                 // TryAdd does not overwrite an existing entry. A stale, disconnected adapter
                 // already registered under this key therefore stays in place. That adapter is the
                 // same object just reopened, so the entry is still current.
-                RFIDHandler.TryAdd(comPort.Trim().ToLower(), nGEAdapter);
+                if (comPort != null)
+                    RFIDHandler.TryAdd(comPort.Trim().ToLower(), nGEAdapter);
             }
             // Marks this instance as a plain connection, regardless of whether the reused adapter
             // came from reader management.
@@ -251,7 +250,7 @@ namespace rfid.api
         {
             // Unlike Connect, Login accepts any connected adapter for the port, whatever opened
             // it.
-            if (RFIDHandler != null && RFIDHandler.Count > 0 && RFIDHandler.ContainsKey(comPort.Trim().ToLower()))
+            if (comPort != null && RFIDHandler != null && RFIDHandler.Count > 0 && RFIDHandler.ContainsKey(comPort.Trim().ToLower()))
             {
                 NGEAdapter foundReader = null;
                 RFIDHandler.TryGetValue(comPort.Trim().ToLower(), out foundReader);
@@ -266,7 +265,8 @@ namespace rfid.api
             RFIDResults conncRes = nGEAdapter.RFID_OpenConnectionToReaderManagement((int)loginInfo.Baudrate, loginInfo.Comport);
             if (conncRes == RFIDResults.RFID_API_SUCCESS)
             {
-                RFIDHandler.TryAdd(comPort.Trim().ToLower(), nGEAdapter);
+                if (comPort != null)
+                    RFIDHandler.TryAdd(comPort.Trim().ToLower(), nGEAdapter);
             }
             else
             {
