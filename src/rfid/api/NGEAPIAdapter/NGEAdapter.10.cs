@@ -61,7 +61,7 @@ namespace rfid.api.NGEAPIAdapter
             accessOperations.accessStruct.password = setEASParams.AccessPassword;
 
 			// now configure the param
-			ushort configParamID = 769 ;
+			ushort configParamID = (ushort)(768 + paramIndex) ;
 			try 
 			{
                 // The expected-packet count rises only after a successful NGE_setParam, so after a
@@ -747,7 +747,7 @@ namespace rfid.api.NGEAPIAdapter
 
 			// Now configure the param
 			// Update param ID
-            ushort resetReadProtectParamID = 769;
+            ushort resetReadProtectParamID = (ushort)(768 + paramIndex);
 			try 
 			{
                 nGEApi.Commands.NGE_setParam(resetReadProtectParamID, accessOperations);
