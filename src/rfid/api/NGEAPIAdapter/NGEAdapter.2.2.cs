@@ -68,9 +68,10 @@ namespace rfid.api.NGEAPIAdapter
                         IsAccessPasswordParam = true;
                     }
                     // The returned bitmask marks which access slots were configured. When the
-                    // ChangeConfig set fails, the bitmask still has the password bit set if there
-                    // is one, and the failure is not reported here.
+                    // ChangeConfig set fails, the bitmask is empty and the failure is reported.
                     ulong configUsed = ConfigureChangeConfigParams(changeConfigParams, IsAccessPasswordParam, currentAccessCriteriaId, 1);
+                    if (configUsed == 0)
+                        return RFIDResults.RFID_ACCESS_NXP_CHANGE_CONFIG_FAILED;
                     currentAccessControlStopCount = ConfigureInventoryParams(AntennaId);
                     selectCriteriaId = ConfigureSelectFilters(tagID);
                     UpdateAntennaConfigForAccessEvents(AntennaId, currentAccessControlStopCount, selectCriteriaId, (UInt64)configUsed);
@@ -100,6 +101,8 @@ namespace rfid.api.NGEAPIAdapter
                         IsAccessPasswordParam = true;
                     }
                     ulong configUsed = ConfigureChangeConfigParams(changeConfigParams, IsAccessPasswordParam, currentAccessCriteriaId, 1);
+                    if (configUsed == 0)
+                        return RFIDResults.RFID_ACCESS_NXP_CHANGE_CONFIG_FAILED;
                     currentAccessControlStopCount = ConfigureInventoryParams(i);
                     selectCriteriaId = ConfigureSelectFilters(tagID);
                     UpdateAntennaConfigForAccessEvents(i, currentAccessControlStopCount,
@@ -128,16 +131,15 @@ namespace rfid.api.NGEAPIAdapter
 
                 if (result != RFIDResults.RFID_API_SUCCESS)
                 {
-                    // Unlike the other methods, a failed start leaves IsAccessOperation set to
-                    // true here.
-                    nGEApi.IsAccessOperation = true;
+                    // A failed start clears IsAccessOperation.
+                    nGEApi.IsAccessOperation = false;
                     return result;
                 }
 
                 TagData awaitedTag = null;
-                // The result of GetAccessTagData is not stored. This method returns success even
-                // when no matching tag reply arrives.
-                if (GetAccessTagData(tagID, ref awaitedTag) == RFIDResults.RFID_API_SUCCESS)
+                // The result of GetAccessTagData is returned to the caller.
+                result = GetAccessTagData(tagID, ref awaitedTag);
+                if (result == RFIDResults.RFID_API_SUCCESS)
                 {
 
                     if ((awaitedTag != null))
@@ -210,6 +212,8 @@ namespace rfid.api.NGEAPIAdapter
                     }
                     // A stop count of 0 is passed here, while the blocking variant passes 1.
                     ulong configUsed = ConfigureChangeConfigParams(changeConfigParams, IsAccessPasswordParam, currentAccessCriteriaId, 0);
+                    if (configUsed == 0)
+                        return RFIDResults.RFID_ACCESS_NXP_CHANGE_CONFIG_FAILED;
                     currentAccessControlStopCount = ConfigureAccessEventInventoryParams(AntennaId);
                     UpdateAntennaConfigForAccessEvents(AntennaId, currentAccessControlStopCount, selectCriteriaId, (UInt64)configUsed);
                 }
@@ -238,6 +242,8 @@ namespace rfid.api.NGEAPIAdapter
                         IsAccessPasswordParam = true;
                     }
                     ulong configUsed = ConfigureChangeConfigParams(changeConfigParams, IsAccessPasswordParam, currentAccessCriteriaId, 0);
+                    if (configUsed == 0)
+                        return RFIDResults.RFID_ACCESS_NXP_CHANGE_CONFIG_FAILED;
                     currentAccessControlStopCount = ConfigureAccessEventInventoryParams(i);
                     UpdateAntennaConfigForAccessEvents(i, currentAccessControlStopCount,
                             selectCriteriaId, configUsed);
@@ -315,15 +321,14 @@ namespace rfid.api.NGEAPIAdapter
             }
             catch (Zebra.NGE.API.OperationFailureException ofe)
             {
-                // When the set fails, the error is converted but not returned. Callers see only a
-                // bitmask that has no ChangeConfig bit.
+                // When the set fails, the error is converted and an empty bitmask is returned.
                 ErrorHelper(ofe.Result);
-                return BitMaskArrayToULong(bitmask);
+                return 0;
             }
             catch (Zebra.NGE.API.InvalidUsageException ex)
             {
                 ErrorHelper(ex.Result);
-                return BitMaskArrayToULong(bitmask);
+                return 0;
             }
             return BitMaskArrayToULong(bitmask);
 
