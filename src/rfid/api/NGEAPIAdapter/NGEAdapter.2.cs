@@ -194,14 +194,17 @@ namespace rfid.api.NGEAPIAdapter
             {
                 // The flag is set before PerformInventory runs because PerformInventory reads it
                 // to skip select-filter setup and to add 0x40000 to the custom flags. It is
-                // cleared here only on an exception. A non-success result leaves it set until
-                // RFID_StopNXPBrandCheck.
+                // cleared here on an exception or a non-success result.
                 rfidGlobalData.IsBrandIDCheckEnable = true;
                 DisableSelectParams();
                 result = ConfigBrandIDSelectFilters(brandID);
                 if (result == RFIDResults.RFID_API_SUCCESS)
                 {
                      result = PerformInventory(postFilter, triggerInfo, antennaInfo, brandID);
+                }
+                if (result != RFIDResults.RFID_API_SUCCESS)
+                {
+                    rfidGlobalData.IsBrandIDCheckEnable = false;
                 }
             }
             catch (System.Exception Ex)
