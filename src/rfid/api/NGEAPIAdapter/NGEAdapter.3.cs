@@ -578,7 +578,7 @@ namespace rfid.api.NGEAPIAdapter
         {
             byte[] GpioBitMaskArray = new byte[1];
             BitMaskArray.CopyTo(GpioBitMaskArray, 0);
-            return Convert.ToByte(BitConverter.ToUInt32(GpioBitMaskArray, 0).ToString("X"));
+            return GpioBitMaskArray[0];
         }
         #endregion
 
@@ -848,12 +848,14 @@ namespace rfid.api.NGEAPIAdapter
                 {
                     Thread.Sleep(100);
                     logger.Error("RFID_StopInventory -Retry stop call Count: " + retryCount.ToString() + " with error " + exe.Result.ToString());
+                    response = ErrorHelper(exe.Result);
                     retryStop = true;
                 }
                 catch (Exception ex)
                 {
                     Thread.Sleep(100);
                     logger.Error("RFID_StopInventory -Retry stop call Count: " + retryCount.ToString() + " with error " + ex.Message);
+                    response = RFIDResults.RFID_API_UNKNOWN_ERROR;
                     retryStop = true;
                 }
                 // Runs only after a caught failure, because success breaks out of the loop first.
