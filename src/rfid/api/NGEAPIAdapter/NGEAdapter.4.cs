@@ -68,7 +68,8 @@ namespace rfid.api.NGEAPIAdapter
             RFIDResults rfidStatus = RFIDResults.RFID_API_SUCCESS;
             try
             {
-                this.nGEApi.NGE_Disconnect();                
+                if (this.nGEApi != null)
+                    this.nGEApi.NGE_Disconnect();                
                 // After this call, rfidGlobalData is null. Methods that read ReaderCapabilities
                 // need a new connection first.
                 this.Dispose();
@@ -417,6 +418,8 @@ namespace rfid.api.NGEAPIAdapter
                 {
                     for (ushort i = 1; i <= this.rfidGlobalData.ReaderCapabilities.m_nNumAntennaSupported; i++)
                     {
+                        antennaRfConfig = new ANTENNA_RF_CONFIG();
+                        this.rfidGlobalData.GetAntennaRfConfig(i, ref antennaRfConfig);
                         antennaRfConfig.rfModeTableIndex = rfModeTableIndex;
                         antennaRfConfig.tari = tari;
                         this.rfidGlobalData.AddAntennaRfConfig(i, antennaRfConfig);
@@ -506,7 +509,10 @@ namespace rfid.api.NGEAPIAdapter
         internal RFIDResults validateAntennaRfConfig(ushort antennaID, ANTENNA_RF_CONFIG antennaRFConfig)
         {
             RFIDResults rfidStatus = RFIDResults.RFID_API_SUCCESS;
-            rfidStatus = IsValidAntenna(antennaID);
+            if (antennaID != 0)
+            {
+                rfidStatus = IsValidAntenna(antennaID);
+            }
             // Capabilities are refreshed before the table lengths below are read.
             this.PopulateReaderCapabilities();
             if (rfidStatus == RFIDResults.RFID_API_SUCCESS)
