@@ -270,7 +270,17 @@ namespace rfid.api.NGEAPIAdapter
             int retval = 0;
             Task runTask = new Task(() =>
             {
-                nGEApi.Commands.NGE_fwUpdateDatFile(softwareUpdateInfo.HostName);
+                try
+                {
+                    nGEApi.Commands.NGE_fwUpdateDatFile(softwareUpdateInfo.HostName);
+                }
+                catch (Exception ex)
+                {
+                    logger.Error("Faild to update firmware: " + ex.Message);
+                    rfidGlobalData.FirmwareUpdateStatus.m_sUpdateInfo = "Error: " + ex.Message;
+                    rfidGlobalData.FirmwareUpdateStatus.m_nPercentage = 100;
+                    nGEApi.IsFirmwareUpdateInProgress = false;
+                }
 
             });
 
@@ -502,18 +512,18 @@ namespace rfid.api.NGEAPIAdapter
 
             try
             {
-                nGEApi.Commands.NGE_getParam((ushort)(49232 + antennaID), value);
+                nGEApi.Commands.NGE_getParam((ushort)(49264 + antennaID), value);
 
                 readerStats.m_LockFailureCount = value.Uint32Value;
             }
             catch (Zebra.NGE.API.OperationFailureException ex)
             {
                 ret = ErrorHelper(ex.Result);
-                logger.Error("Faild to GetReaderStats BIN_PARAM_STAT_WRITE_COUNT_FAIL: " + ex.Result.ToString("f"));
+                logger.Error("Faild to GetReaderStats BIN_PARAM_STAT_LOCK_COUNT_FAIL: " + ex.Result.ToString("f"));
             }
             catch (Exception ex)
             {
-                logger.Error("Faild to GetReaderStats BIN_PARAM_STAT_WRITE_COUNT_FAIL: " + ex.Message);
+                logger.Error("Faild to GetReaderStats BIN_PARAM_STAT_LOCK_COUNT_FAIL: " + ex.Message);
             }
 
             // BIN_PARAM_STAT_FWD_PWR_HI_COUNT             
