@@ -424,15 +424,16 @@ namespace rfid.api.NGEAPIAdapter
 
             // populate the one (non-terminated) mode table for now
             numberOfRfModeEntriesInTable = 1;
-            // The loop bound starts at 1 so that exactly one mode table is built. Inside the loop
-            // it is reassigned to numRfModesSupported, which is then used as the entry count.
+            // The table count starts at 1 so that exactly one mode table is built. Inside the loop
+            // the entry count is reassigned to numRfModesSupported.
             if (numberOfRfModeEntriesInTable > 0)
             {
+                uint numberOfRfModeTables = numberOfRfModeEntriesInTable;
                 // Retrieve RF Mode Table for each of the modes
-                for (currentRfMode = 0; currentRfMode < numberOfRfModeEntriesInTable; currentRfMode++)
+                for (currentRfMode = 0; currentRfMode < numberOfRfModeTables; currentRfMode++)
                 {
-                    // Because the loop bound is reassigned here, a second mode table would be
-                    // built if numRfModesSupported were greater than 1 after the first pass.
+                    // The entry count is taken from numRfModesSupported; the table count is
+                    // kept separately so it does not change here.
                     numberOfRfModeEntriesInTable = numRfModesSupported;
                     // We're going to populate this RF Mode Table
                     RFModeTable RFModeTableData = new RFModeTable();
@@ -938,7 +939,7 @@ namespace rfid.api.NGEAPIAdapter
             int timeout = 10 * 1000;
             DateTime startTime = DateTime.Now;
             bool eventReceived = false;
-            while (tagDataArray == null)
+            while (!eventReceived)
             {
                 // The loop polls without any sleep until a tag arrives or the timeout is reached.
                 // A tag with a different ID is skipped and polling goes on.
