@@ -421,12 +421,12 @@ namespace rfid.api.NGEAPIAdapter
 
                 case WRITE_FIELD_CODE.WRITE_FIELD_TAGID:
                     accessOperations.multiWordWriteStruct.membank = System.Convert.ToByte(MEMORY_BANK.MEMORY_BANK_EPC);
-                    accessOperations.multiWordWriteStruct.wordPointer = 2;
+                    accessOperations.multiWordWriteStruct.wordPointer = 1;
 
                     // Layout of the new EPC-bank image: two leading bytes followed by the caller's
                     // ID bytes. The first byte holds the new ID's word count shifted left by 3 and
                     // the second byte is zero. For a 12-byte ID that is 6 words, so the first byte
-                    // is 6 << 3 = 0x30 and 14 bytes are written from word 2.
+                    // is 6 << 3 = 0x30 and 14 bytes are written from word 1.
                     Byte[] data1 = new Byte[2 + writeAccessParams.WriteDataLength];
                     data1[1] = 0;
                     data1[0] = (byte)(writeAccessParams.WriteDataLength / 2);
@@ -439,6 +439,7 @@ namespace rfid.api.NGEAPIAdapter
                     // object by ref, so the caller sees the longer buffer afterwards.
                     writeAccessParams.WriteDataLength = writeAccessParams.WriteDataLength + 2;
                     writeAccessParams.WriteData = data1;
+                    accessOperations.multiWordWriteStruct.wordCount = System.Convert.ToByte(writeAccessParams.WriteDataLength / 2);
                     i = 0;
                     // This replaces the buffer sized before the switch, because the image is now
                     // two bytes (one word) longer than WriteDataLength was.
