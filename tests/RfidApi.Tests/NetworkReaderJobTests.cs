@@ -65,6 +65,8 @@ public class NetworkReaderJobTests
 
         var reader = Open();
         Assert.True(reader.IsConnected);
+        Assert.Throws<InvalidUsageException>(reader.Connect);
+        Assert.True(reader.IsConnected);
         reader.Reconnect();
         Assert.True(reader.IsConnected);
         reader.Disconnect();

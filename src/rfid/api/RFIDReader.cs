@@ -657,22 +657,23 @@ namespace rfid.api {
         /// </summary>
         public void Connect()
         {
-            // Init runs first, so a host or serial reader built without Init gets its API and
-            // subsystems here, and the disposed flag is cleared.
+            // Connect is allowed only from idle or after the reader dropped the link, never while
+            // already connected. A live connection is refused before Init, so its handle and API
+            // object are kept.
+            if (m_eventDriver != null
+                && m_eventDriver.RfidConnectionState != RfidConnectionState.CONNECTION_IDLE
+                && m_eventDriver.RfidConnectionState != RfidConnectionState.READER_INITIATED_DISCONNECTION)
+            {
+                throw new InvalidUsageException("Connect : ", ResourceStrings.GetString("ERROR_CONNECTION_NOT_IDLE"));
+            }
+            // Init runs before the connect, so a host or serial reader built without Init gets its
+            // API and subsystems here, and the disposed flag is cleared.
             Init();
             
             if (m_bIsDisposed == true)
             {
                 throw new InvalidUsageException("Connect : ", ResourceStrings.GetString("ERROR_DISPOSEDOBJECTACCESS"));
             }
-            // Connect is allowed only from idle or after the reader dropped the link, never while
-            // already connected.
-            if (m_eventDriver.RfidConnectionState != RfidConnectionState.CONNECTION_IDLE
-                && m_eventDriver.RfidConnectionState != RfidConnectionState.READER_INITIATED_DISCONNECTION)
-            {
-                throw new InvalidUsageException("Connect : ", ResourceStrings.GetString("ERROR_CONNECTION_NOT_IDLE"));
-            }
-
             RFIDResults result = m_rfidApi4Abstract.Connect(ref ReaderHandle, m_sHostName, m_uiPortNum, m_uiConnectionTimeOut,
                 IntPtr.Zero, ref m_secInfo);
 
