@@ -400,7 +400,7 @@ namespace rfid.api
                     for (int AntPort = 0; AntPort < Capabilities.numAntennaSupported; AntPort++)
                     {
                         int totalPrefiltersSet = GetPrefilterCount();
-                        if (totalPrefiltersSet >= maxPftpersupported)
+                        if (totalPrefiltersSet + AntPort >= maxPftpersupported)
                         {
                             ret = RFIDResults.RFID_FILTER_MAX_FILTERS_EXCEEDED;
                             logger.Error("Error Code:" + ret.ToString("f") + " " + totalPrefiltersSet.ToString() + " filters set out of max " + maxPftpersupported.ToString() + " for antenna " + (AntPort + 1).ToString());
@@ -434,8 +434,7 @@ namespace rfid.api
             return ret;
         }
         /// <summary>
-        /// Counts filters across all antenna sets. Null entries throw inside ForEach, and the catch
-        /// returns the partial count.
+        /// Counts filters across all antenna sets. Null entries count as empty.
         /// </summary>
         private int GetPrefilterCount()
         {
@@ -445,9 +444,8 @@ namespace rfid.api
                 if (PreFilterSets != null && PreFilterSets.Count > 0)
                 {
 
-                    // Any null set stops the sum there, so filters on later antennas are not
-                    // counted.
-                    PreFilterSets.ForEach(delegate(SortedDictionary<uint, PreFilter> preFlter) { count += preFlter.Count; });
+                    // A null set adds nothing, and filters on later antennas are still counted.
+                    PreFilterSets.ForEach(delegate(SortedDictionary<uint, PreFilter> preFlter) { count += preFlter == null ? 0 : preFlter.Count; });
                 }
             }
             catch
@@ -463,7 +461,7 @@ namespace rfid.api
             RFIDResults ret = RFIDResults.RFID_API_SUCCESS;
 
             // PreFilterSets and FilterActions must already have a slot for this antenna. A null
-            // set passes this check but makes the Add below throw.
+            // set passes this check and is recreated before the Add below.
             if (PreFilterSets != null && PreFilterSets[antennaId - 1] != null && PreFilterSets[antennaId - 1].Count > 0)
             {
                 if (FilterActions[antennaId - 1] == 0)
@@ -479,6 +477,10 @@ namespace rfid.api
             else
             {
                 FilterActions[antennaId - 1] = filter.FilterAction;
+                if (PreFilterSets[antennaId - 1] == null)
+                {
+                    PreFilterSets[antennaId - 1] = new SortedDictionary<uint, PreFilter>();
+                }
             }
             
             //Matching index with filter index (Which is a running common index for all antennas)
