@@ -114,24 +114,24 @@ namespace rfid.api
       
       /// <summary>
       /// The low 16 bits of xpcWord are word 1; e.g. xpcWord 0x12345678 gives XPC_W1 0x5678. The
-      /// setter stores the whole value into xpcWord, so assigning W1 also clears the upper half
+      /// setter replaces only the low half of xpcWord and keeps the upper half
       /// that XPC_W2 reads.
       /// </summary>
       public UInt16 XPC_W1
       {
          get { return (UInt16)(xpcWord & 0x0000FFFF); }
-         set { xpcWord = value; }
+         set { xpcWord = (xpcWord & 0xFFFF0000) | value; }
       }
 
       /// <summary>
       /// The high 16 bits of xpcWord are word 2; e.g. xpcWord 0x12345678 gives XPC_W2 0x1234. The
-      /// setter writes value into the low half and zeroes the high half, so reading XPC_W2
-      /// afterwards returns 0, not the value assigned.
+      /// setter writes value into the high half and keeps the low half that XPC_W1
+      /// reads.
       /// </summary>
       public UInt16 XPC_W2
       {
          get { return (UInt16)((xpcWord >> 16) & 0x0000FFFF); }
-         set { xpcWord = value; }
+         set { xpcWord = (xpcWord & 0x0000FFFF) | ((UInt32)value << 16); }
       }
 
       public UInt16 CRC
