@@ -58,8 +58,8 @@ namespace rfid.api
 
         private ReadNotifyHandler m_readNotifyHandler;
         /// <summary>
-        /// Guards m_readNotifyHandler for both changes and invocation, so a handler cannot be
-        /// removed while it is running.
+        /// Guards changes to m_readNotifyHandler. Invocation calls a copy taken under this lock,
+        /// so a handler removed during a call may still run once.
         /// </summary>
         private readonly object m_syncChangeReadEvent;
         private readonly object m_syncChangeStatusEvent;
@@ -611,19 +611,21 @@ namespace rfid.api
         /// <summary>
         /// Exceptions thrown by application handlers are swallowed so that one bad handler cannot
         /// end the polling thread. It also means those failures are silent and later handlers in
-        /// the same multicast call are skipped. The lock keeps the handler list from changing
-        /// during the call.
+        /// the same multicast call are skipped. The handler list is copied under the lock and
+        /// called outside it.
         /// </summary>
         private void InvokeReadEvent(ReadEventArgs eventArgs)
         {
             try
             {
+                ReadNotifyHandler handler;
                 lock (m_syncChangeReadEvent)
                 {
-                    if (m_readNotifyHandler != null && eventArgs != null)
-                    {
-                        m_readNotifyHandler(this, eventArgs);
-                    }
+                    handler = m_readNotifyHandler;
+                }
+                if (handler != null && eventArgs != null)
+                {
+                    handler(this, eventArgs);
                 }
             }
             catch (Exception)
@@ -632,7 +634,8 @@ namespace rfid.api
         }
 
         /// <summary>
-        /// Same rules as InvokeReadEvent, applied to status handlers.
+        /// Same exception rules as InvokeReadEvent, applied to status handlers, which are called
+        /// under the lock.
         /// </summary>
         private void InvokeStatusEvent(StatusEventArgs eventArgs)
         {
@@ -772,7 +775,7 @@ namespace rfid.api
                             // throw on the next step.
                             foreach (EventHandle events in m_eventInfoList.ToList())
                             {
-                                if (events.isSignaled)
+                                if (events.isSignaled && (events.eventType != RFID_EVENT_TYPE.TAG_READ_EVENT || m_iReadEventRefCount == 0))
                                 {
                                     EventHandle registeredEvent = events;
                                     DeRegisterForNotification(ref registeredEvent);
