@@ -817,8 +817,8 @@ internal partial class ReaderController
 
 
     /// <summary>
-    /// IsReady is set before the filter is sent. A failure to set the filter returns that failure
-    /// code with IsReady still true. Only an exception clears it.
+    /// IsReady is set before the filter is sent. A failure to set the filter or to start the
+    /// inventory, or an exception, clears it.
     /// </summary>
     public RFIDResults RFID_PerformNXPBrandCheck(PostFilter postFilter, AntennaInfo antennaInfo, TriggerInfo triggerInfo, ushort brandID)
     {
@@ -838,7 +838,10 @@ internal partial class ReaderController
                 // brandID is passed on to PerformInventory as well as to the filter, so both use
                 // the same ID.
                 result = PerformInventory(postFilter, triggerInfo, antennaInfo, brandID);
-                return result;
+            }
+            if (result != RFIDResults.RFID_API_SUCCESS)
+            {
+                globalData.IsReady = false;
             }
         }
         catch (Exception exception)
