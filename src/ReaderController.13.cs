@@ -163,12 +163,14 @@ internal partial class ReaderController
             {
                 Thread.Sleep(100);
                 logger.Error("RFID_StopInventory -Retry stop call Count: " + retryCount.ToString() + " with error " + exe.Result.ToString());
+                response = MapConnectionStatus(exe.Result);
                 retryStop = true;
             }
             catch (Exception ex)
             {
                 Thread.Sleep(100);
                 logger.Error("RFID_StopInventory -Retry stop call Count: " + retryCount.ToString() + " with error " + ex.Message);
+                response = RFIDResults.RFID_API_UNKNOWN_ERROR;
                 retryStop = true;
             }
             // Runs only after a caught failure, because success breaks out of the loop first.
