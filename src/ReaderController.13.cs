@@ -618,6 +618,8 @@ internal partial class ReaderController
             {
                 for (ushort i = 1; i <= globalData.Capabilities.numAntennaSupported; i++)
                 {
+                    antennaRfConfig = new AntennaConfig();
+                    globalData.GetAntennaConfig(i, ref antennaRfConfig);
                     antennaRfConfig.rfModeTableIndex = rfModeTableIndex;
                     antennaRfConfig.tari = tari;
                     globalData.SetAntennaConfig(i, antennaRfConfig);

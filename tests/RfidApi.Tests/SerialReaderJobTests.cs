@@ -128,6 +128,8 @@ public class SerialReaderJobTests : IClassFixture<SerialReaderField>
         Assert.Equal((7, 1u), (antenna.GetConfig().TransmitPowerIndex, antenna.GetRFMode().TableIndex));
         antenna.SetRFMode(new Antennas.RFMode(2, 0));
         Assert.Equal(2u, antenna.GetRfConfig().RfModeTableIndex);
+        reader.Config.Antennas.SetRFMode(new Antennas.RFMode(1, 0));
+        Assert.Equal((7, 1u), (antenna.GetConfig().TransmitPowerIndex, antenna.GetRFMode().TableIndex));
         Antennas.SingulationControl singulation = antenna.GetSingulationControl();
         singulation.Session = SESSION.SESSION_S2;
         singulation.TagPopulation = 30;
