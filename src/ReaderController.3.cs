@@ -576,7 +576,7 @@ internal partial class ReaderController
     /// <summary>
     /// Starts a firmware update in the background and returns at once; progress arrives through the
     /// update callbacks. The expected-disconnect flag is set first so the reboot is not treated as
-    /// a lost connection.
+    /// a lost connection. An update that throws ends at 100 percent with an "Error:" status.
     /// </summary>
     public RFIDResults UpdateSoftware(SoftwareUpdateInfo softwareUpdateInfo)
     {
@@ -586,7 +586,17 @@ internal partial class ReaderController
         globalData.statusUpdate = new UpdateStatus();
         Task downloadtask = new Task(() =>
         {
-            ngeApi.Commands.NGE_fwUpdateDatFile(softwareUpdateInfo.HostName);
+            try
+            {
+                ngeApi.Commands.NGE_fwUpdateDatFile(softwareUpdateInfo.HostName);
+            }
+            catch (Exception ex)
+            {
+                logger.Error("Faild to update firmware: " + ex.Message);
+                globalData.statusUpdate.status = "Error: " + ex.Message;
+                globalData.statusUpdate.percentComplete = 100;
+                ngeApi.DisconnectExpected = false;
+            }
         });
 
         downloadtask.Start();
