@@ -978,7 +978,7 @@ internal partial class ReaderController
     /// <summary>
     /// Polls for up to 10 seconds for a first tag whose ID equals tagId. It then spins until the
     /// access flag clears or the same deadline passes, and sleeps 200 ms before returning. A tag
-    /// with a different ID ends the polling loop at once, because tags is then no longer null.
+    /// with a different ID is skipped and polling goes on.
     /// </summary>
     private RFIDResults WaitForTag(string tagId, ref TagData tagData)
     {
@@ -987,7 +987,7 @@ internal partial class ReaderController
         int timeoutMs = 10000;
         DateTime startTime = DateTime.Now;
         bool found = false;
-        while (tags == null)
+        while (!found)
         {
             tags = RFID_GetReadTags(1, false);
             if (tags != null && tags.Any() && tags[0].TagID == tagId)
