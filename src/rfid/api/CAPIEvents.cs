@@ -532,15 +532,18 @@ namespace rfid.api
         {
             try
             {
-                // The lock is held while subscribers run, so adding or removing a read handler
-                // blocks until the callbacks return. An exception from one subscriber is swallowed
-                // and also skips the subscribers after it in the invocation list.
+                // The handler list is copied under the lock and called outside it, so a subscriber
+                // may add or remove a read handler on another thread while it runs. An exception
+                // from one subscriber is swallowed and also skips the subscribers after it in the
+                // invocation list.
+                rfid.api.Events.ReadNotifyHandler handler;
                 lock (readNotifyLock)
                 {
-                    if (readNotifyHandler != null && args != null)
-                    {
-                        readNotifyHandler(this, args);
-                    }
+                    handler = readNotifyHandler;
+                }
+                if (handler != null && args != null)
+                {
+                    handler(this, args);
                 }
             }
             catch (System.Exception)
