@@ -87,9 +87,11 @@ internal partial class RfidNativeMethods
 				if (accessParams.m_AccessOperationCode == ACCESS_OPERATION_CODE.ACCESS_OPERATION_BLOCK_WRITE)
 				{
 					result = RfidNativeMethods.RFID_BlockWrite(readerHandle, lpTargetTag, noOfTags, ref lpParams2, lpAccessFilter, lpAntennaInfo, reserved);
+					Marshal.FreeHGlobal(lpParams2.pWriteData);
 					break;
 				}
 				result = RfidNativeMethods.RFID_Write(readerHandle, lpTargetTag, noOfTags, ref lpParams2, lpAccessFilter, lpAntennaInfo, reserved);
+				Marshal.FreeHGlobal(lpParams2.pWriteData);
 				break;
 			}
 			case ACCESS_OPERATION_CODE.ACCESS_OPERATION_KILL:
@@ -167,6 +169,7 @@ internal partial class RfidNativeMethods
 					}
 				}
 				result = RfidNativeMethods.RFID_BlockPermalock(readerHandle, lpTargetTag, noOfTags, ref lpParams7, lpAccessFilter, lpAntennaInfo, tagDataPtr, reserved);
+				Marshal.FreeHGlobal(lpParams7.pMask);
 				if (string.Empty != tagId && result == RFIDResults.RFID_API_SUCCESS)
 				{
 					RfidNativeMethods.FillTagData(tagDataPtr, tagData, tagDataOption);
@@ -268,6 +271,7 @@ internal partial class RfidNativeMethods
 				lpParams16.pBurstWriteData = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(byte)) * (int)lpParams16.burstWriteDataLength);
 				Marshal.Copy(accessParams.m_BurstWriteParams.BurstWriteData, 0, lpParams16.pBurstWriteData, (int)lpParams16.burstWriteDataLength);
 				result = RfidNativeMethods.RFID_FujitsuBurstWrite(readerHandle, lpTargetTag, noOfTags, ref lpParams16, lpAccessFilter, lpAntennaInfo, tagDataPtr, reserved);
+				Marshal.FreeHGlobal(lpParams16.pBurstWriteData);
 				if (tagId != string.Empty && result == RFIDResults.RFID_API_SUCCESS)
 				{
 					RfidNativeMethods.FillTagData(tagDataPtr, tagData, tagDataOption);
@@ -449,6 +453,7 @@ internal partial class RfidNativeMethods
 		default:
 			return RFIDResults.RFID_API_PARAM_ERROR;
 		}
+		Marshal.FreeHGlobal(lpParams.pWriteData);
 		if (antennaInfo != null)
 		{
 			Marshal.FreeHGlobal(antennaInfoStruct.pAntennaList);
