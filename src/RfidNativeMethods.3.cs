@@ -29,8 +29,8 @@ internal partial class RfidNativeMethods
 		// frees after the switch release them for every handled operation code and for the
 		// access-sequence path.
 		RfidNativeMethods.MarshalAccessFilter(accessFilter, ref lpAccessFilter, ref accessFilterStruct, ref tagPatternAStruct, ref tagPatternBStruct);
-		RfidNativeMethods.MarshalTriggerInfo(triggerInfo, triggerInfoStruct, ref lpTriggerInfo);
-		RfidNativeMethods.MarshalAntennaInfo(antennaInfo, antennaInfoStruct, ref lpAntennaInfo);
+		RfidNativeMethods.MarshalTriggerInfo(triggerInfo, ref triggerInfoStruct, ref lpTriggerInfo);
+		RfidNativeMethods.MarshalAntennaInfo(antennaInfo, ref antennaInfoStruct, ref lpAntennaInfo);
 		byte[] tags = null;
 		uint noOfTags = 0U;
 		// An empty tagId means "any tag". lpTargetTag stays zero, noOfTags stays 0, and nothing is
@@ -383,18 +383,22 @@ internal partial class RfidNativeMethods
 		if (antennaInfo != null)
 		{
 			Marshal.FreeHGlobal(antennaInfoStruct.pAntennaList);
+			Marshal.FreeHGlobal(antennaInfoStruct.pAntennaOpList);
 			Marshal.FreeHGlobal(lpAntennaInfo);
 		}
 		if (triggerInfo != null)
 		{
-			// The tag event report block exists only when EnableTagEventReport is set. The
-			// periodic start time pointer is freed unconditionally, which relies on it being
-			// either zero or allocated.
+			// The tag event report block exists only when EnableTagEventReport is set, and the
+			// start time only for a periodic start trigger, whose union it shares.
 			if (triggerInfo.EnableTagEventReport)
 			{
 				Marshal.FreeHGlobal(triggerInfoStruct.lpTagEventReportInfo);
 			}
-			Marshal.FreeHGlobal(triggerInfoStruct.startTrigger.value.periodic.startTime);
+			Marshal.FreeHGlobal(triggerInfoStruct.lpReportTriggers);
+			if (triggerInfoStruct.startTrigger.type == START_TRIGGER_TYPE.START_TRIGGER_TYPE_PERIODIC)
+			{
+				Marshal.FreeHGlobal(triggerInfoStruct.startTrigger.value.periodic.startTime);
+			}
 			Marshal.FreeHGlobal(lpTriggerInfo);
 		}
 		if (tagId != string.Empty)
@@ -414,7 +418,7 @@ internal partial class RfidNativeMethods
 		IntPtr lpAntennaInfo = IntPtr.Zero;
 		IntPtr lpTargetTag = IntPtr.Zero;
 		AntennaList antennaInfoStruct = default(AntennaList);
-		RfidNativeMethods.MarshalAntennaInfo(antennaInfo, antennaInfoStruct, ref lpAntennaInfo);
+		RfidNativeMethods.MarshalAntennaInfo(antennaInfo, ref antennaInfoStruct, ref lpAntennaInfo);
 		byte[] tags = null;
 		uint noOfTags = 0U;
 		if (tagId != string.Empty)
@@ -457,6 +461,7 @@ internal partial class RfidNativeMethods
 		if (antennaInfo != null)
 		{
 			Marshal.FreeHGlobal(antennaInfoStruct.pAntennaList);
+			Marshal.FreeHGlobal(antennaInfoStruct.pAntennaOpList);
 			Marshal.FreeHGlobal(lpAntennaInfo);
 		}
 		if (tagId != string.Empty)

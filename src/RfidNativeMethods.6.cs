@@ -14,7 +14,7 @@ internal partial class RfidNativeMethods
     /// configuration points to them. When triggerInfo is null nothing is allocated and nativePtr
     /// keeps whatever value the caller passed, which every caller here sets to IntPtr.Zero.
     /// </summary>
-    internal static void MarshalTriggerInfo(TriggerInfo triggerInfo, InventoryStartConfig nativeConfig, ref IntPtr nativePtr)
+    internal static void MarshalTriggerInfo(TriggerInfo triggerInfo, ref InventoryStartConfig nativeConfig, ref IntPtr nativePtr)
     {
         if (triggerInfo != null)
         {
@@ -143,7 +143,7 @@ internal partial class RfidNativeMethods
     /// operation qualifiers, both referenced from the AntennaList that is serialized into
     /// nativePtr. If antennaInfo or its ID array is null, nothing is allocated.
     /// </summary>
-    internal static void MarshalAntennaInfo(AntennaInfo antennaInfo, AntennaList nativeList, ref IntPtr nativePtr)
+    internal static void MarshalAntennaInfo(AntennaInfo antennaInfo, ref AntennaList nativeList, ref IntPtr nativePtr)
     {
         if (antennaInfo != null && antennaInfo.AntennaID != null)
         {
@@ -268,7 +268,7 @@ internal partial class RfidNativeMethods
      * \param     nativeSequence [in] NativeZoneSequence struct into which to copy zone sequence info.
      * \param     nativePtr [in, out] Pointer to reserved memory for native structure.
 	 */
-    internal static void MarshalZoneSequence(ZoneSequence zoneSequence, NativeZoneSequence nativeSequence, ref IntPtr nativePtr)
+    internal static void MarshalZoneSequence(ZoneSequence zoneSequence, ref NativeZoneSequence nativeSequence, ref IntPtr nativePtr)
     {
         // Builds a contiguous native array of ZoneInfoStruct, one per zone, each with its own
         // antenna ID array. The sequence header that points to them is serialized into nativePtr.
@@ -334,8 +334,8 @@ internal partial class RfidNativeMethods
         TagSelectMask tagMaskA = new TagSelectMask();
         TagSelectMask tagMaskB = new TagSelectMask();
         MarshalPostFilter(postFilter, ref postFilterPtr, ref filterCriteria, ref tagMaskA, ref tagMaskB);
-        MarshalAntennaInfo(antennaInfo, antennaListStruct, ref antennaInfoPtr);
-        MarshalTriggerInfo(triggerInfo, startConfigStruct, ref triggerInfoPtr);
+        MarshalAntennaInfo(antennaInfo, ref antennaListStruct, ref antennaInfoPtr);
+        MarshalTriggerInfo(triggerInfo, ref startConfigStruct, ref triggerInfoPtr);
         // All unmanaged blocks must stay allocated until this call returns, because the native
         // structures only hold raw addresses into them. Freeing anything earlier would hand the
         // driver dangling pointers.
@@ -381,6 +381,7 @@ internal partial class RfidNativeMethods
         if (antennaInfo != null)
         {
             Marshal.FreeHGlobal(antennaListStruct.pAntennaList);
+            Marshal.FreeHGlobal(antennaListStruct.pAntennaOpList);
             Marshal.FreeHGlobal(antennaInfoPtr);
         }
 
@@ -389,7 +390,11 @@ internal partial class RfidNativeMethods
         if (triggerInfo != null)
         {
             Marshal.FreeHGlobal(startConfigStruct.lpTagEventReportInfo);
-            Marshal.FreeHGlobal(startConfigStruct.startTrigger.value.periodic.startTime);
+            Marshal.FreeHGlobal(startConfigStruct.lpReportTriggers);
+            if (startConfigStruct.startTrigger.type == START_TRIGGER_TYPE.START_TRIGGER_TYPE_PERIODIC)
+            {
+                Marshal.FreeHGlobal(startConfigStruct.startTrigger.value.periodic.startTime);
+            }
             Marshal.FreeHGlobal(triggerInfoPtr);
         }
         return result;
@@ -425,7 +430,7 @@ internal partial class RfidNativeMethods
         IntPtr tagPatternPtr = default(IntPtr);
         tagPatternPtr = IntPtr.Zero;
         AntennaList antennaListStruct = new AntennaList();
-        MarshalAntennaInfo(antennaInfo, antennaListStruct, ref antennaInfoPtr);
+        MarshalAntennaInfo(antennaInfo, ref antennaListStruct, ref antennaInfoPtr);
         Byte[] data = null;
         UInt32 uiTagMaskByteCount = 0;
         if (hexPattern != String.Empty)
@@ -449,6 +454,7 @@ internal partial class RfidNativeMethods
         if (antennaInfo != null)
         {
             Marshal.FreeHGlobal(antennaListStruct.pAntennaList);
+            Marshal.FreeHGlobal(antennaListStruct.pAntennaOpList);
             Marshal.FreeHGlobal(antennaInfoPtr);
         }
         // Same test as the allocation above, so the pattern block is freed exactly when it was
@@ -474,20 +480,25 @@ internal partial class RfidNativeMethods
         triggerInfoPtr = IntPtr.Zero;
         AntennaList antennaListStruct = new AntennaList();
         InventoryStartConfig startConfigStruct = new InventoryStartConfig();
-        MarshalAntennaInfo(antennaInfo, antennaListStruct, ref antennaInfoPtr);
-        MarshalTriggerInfo(triggerInfo, startConfigStruct, ref triggerInfoPtr);
+        MarshalAntennaInfo(antennaInfo, ref antennaListStruct, ref antennaInfoPtr);
+        MarshalTriggerInfo(triggerInfo, ref startConfigStruct, ref triggerInfoPtr);
         RFIDResults result = RFID_PerformNXPEASScan(handle, antennaInfoPtr, triggerInfoPtr, extraParams);
 
         if (antennaInfo != null)
         {
             Marshal.FreeHGlobal(antennaListStruct.pAntennaList);
+            Marshal.FreeHGlobal(antennaListStruct.pAntennaOpList);
             Marshal.FreeHGlobal(antennaInfoPtr);
         }
 
         if (triggerInfo != null)
         {
             Marshal.FreeHGlobal(startConfigStruct.lpTagEventReportInfo);
-            Marshal.FreeHGlobal(startConfigStruct.startTrigger.value.periodic.startTime);
+            Marshal.FreeHGlobal(startConfigStruct.lpReportTriggers);
+            if (startConfigStruct.startTrigger.type == START_TRIGGER_TYPE.START_TRIGGER_TYPE_PERIODIC)
+            {
+                Marshal.FreeHGlobal(startConfigStruct.startTrigger.value.periodic.startTime);
+            }
             Marshal.FreeHGlobal(triggerInfoPtr);
         }
         return result;

@@ -171,9 +171,9 @@ internal partial class RfidNativeMethods {
         // be freed until the call returns, because the native side reads through these pointers
         // during the call.
         MarshalPostFilter(postFilter, ref postFilterPtr, ref matchCriteria, ref tagPatternA, ref tagPatternB);
-        MarshalAntennaInfo(antennaInfo, antennaList, ref antennaInfoPtr);
-        MarshalTriggerInfo(triggerInfo, startConfig, ref triggerInfoPtr);
-        MarshalZoneSequence(zoneSequence, nativeZoneSequence, ref zoneSequencePtr);
+        MarshalAntennaInfo(antennaInfo, ref antennaList, ref antennaInfoPtr);
+        MarshalTriggerInfo(triggerInfo, ref startConfig, ref triggerInfoPtr);
+        MarshalZoneSequence(zoneSequence, ref nativeZoneSequence, ref zoneSequencePtr);
         // reserved is passed straight through to the native call.
         rfid.api.RFIDResults result = RFID_PerformZoneInventory(readerHandle, postFilterPtr, antennaInfoPtr, triggerInfoPtr, zoneSequencePtr, reserved);
         // These frees mirror the conditions under which MarshalPostFilter fills the buffers.
@@ -207,13 +207,17 @@ internal partial class RfidNativeMethods {
         // when an antenna info was given.
         if (antennaInfo != null) {
             System.Runtime.InteropServices.Marshal.FreeHGlobal(antennaList.pAntennaList);
+            System.Runtime.InteropServices.Marshal.FreeHGlobal(antennaList.pAntennaOpList);
             System.Runtime.InteropServices.Marshal.FreeHGlobal(antennaInfoPtr);
         }
-        // The trigger buffers include the tag event report info and the periodic start time, both
-        // held inside startConfig.
+        // The trigger buffers include the report trigger, the tag event report info and the
+        // periodic start time, all held inside startConfig.
         if (triggerInfo != null) {
             System.Runtime.InteropServices.Marshal.FreeHGlobal(startConfig.lpTagEventReportInfo);
-            System.Runtime.InteropServices.Marshal.FreeHGlobal(startConfig.startTrigger.value.periodic.startTime);
+            System.Runtime.InteropServices.Marshal.FreeHGlobal(startConfig.lpReportTriggers);
+            if (startConfig.startTrigger.type == rfid.api.START_TRIGGER_TYPE.START_TRIGGER_TYPE_PERIODIC) {
+                System.Runtime.InteropServices.Marshal.FreeHGlobal(startConfig.startTrigger.value.periodic.startTime);
+            }
             System.Runtime.InteropServices.Marshal.FreeHGlobal(triggerInfoPtr);
         }
         if (zoneSequence != null) {
@@ -403,8 +407,8 @@ internal partial class RfidNativeMethods {
         // This follows the same marshal, call and free sequence as StartInventory, minus the zone
         // sequence. The native call also gets brandId.
         MarshalPostFilter(postFilter, ref postFilterPtr, ref matchCriteria, ref tagPatternA, ref tagPatternB);
-        MarshalAntennaInfo(antennaInfo, antennaList, ref antennaInfoPtr);
-        MarshalTriggerInfo(triggerInfo, startConfig, ref triggerInfoPtr);
+        MarshalAntennaInfo(antennaInfo, ref antennaList, ref antennaInfoPtr);
+        MarshalTriggerInfo(triggerInfo, ref startConfig, ref triggerInfoPtr);
         rfid.api.RFIDResults result = RFID_NXPBrandCheck(readerHandle, postFilterPtr, antennaInfoPtr, triggerInfoPtr, brandId);
         // Same release rules as StartInventory. These frees must stay in step with the marshalling
         // helpers.
@@ -432,11 +436,15 @@ internal partial class RfidNativeMethods {
         }
         if (antennaInfo != null) {
             System.Runtime.InteropServices.Marshal.FreeHGlobal(antennaList.pAntennaList);
+            System.Runtime.InteropServices.Marshal.FreeHGlobal(antennaList.pAntennaOpList);
             System.Runtime.InteropServices.Marshal.FreeHGlobal(antennaInfoPtr);
         }
         if (triggerInfo != null) {
             System.Runtime.InteropServices.Marshal.FreeHGlobal(startConfig.lpTagEventReportInfo);
-            System.Runtime.InteropServices.Marshal.FreeHGlobal(startConfig.startTrigger.value.periodic.startTime);
+            System.Runtime.InteropServices.Marshal.FreeHGlobal(startConfig.lpReportTriggers);
+            if (startConfig.startTrigger.type == rfid.api.START_TRIGGER_TYPE.START_TRIGGER_TYPE_PERIODIC) {
+                System.Runtime.InteropServices.Marshal.FreeHGlobal(startConfig.startTrigger.value.periodic.startTime);
+            }
             System.Runtime.InteropServices.Marshal.FreeHGlobal(triggerInfoPtr);
         }
         return result;
