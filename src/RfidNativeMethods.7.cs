@@ -135,7 +135,10 @@ internal partial class RfidNativeMethods {
             }
         }
         // The zone struct is passed by reference, with null for the trailing argument.
-        return RFID_AddZone(readerHandle, zoneId, ref nativeZone, System.IntPtr.Zero);
+        rfid.api.RFIDResults result = RFID_AddZone(readerHandle, zoneId, ref nativeZone, System.IntPtr.Zero);
+        System.Runtime.InteropServices.Marshal.FreeHGlobal(nativeZone.lpzoneGlobalAntennaConfig);
+        System.Runtime.InteropServices.Marshal.FreeHGlobal(nativeZone.lpAntennaConfigurarations);
+        return result;
     }
     internal static rfid.api.RFIDResults ClearZoneConfig([System.Runtime.InteropServices.In] nint readerHandle, [System.Runtime.InteropServices.In] ushort zoneId) {
         return RFID_DeleteZone(readerHandle, zoneId, System.IntPtr.Zero);
