@@ -127,11 +127,10 @@ namespace Zebra.NGE.API
             {
                 return (UInt16)(this.XpcWord & 0xFFFF);
             }
-            // The setter replaces the whole 32-bit word, so after it XPCW2 reads 0 whatever it
-            // held before.
+            // The setter replaces only the low half and keeps the upper half that XPCW2 reads.
             set
             {
-                this.XpcWord = value;
+                this.XpcWord = (this.XpcWord & 0xFFFF0000) | value;
             }
         }
 
