@@ -133,9 +133,9 @@ internal class PacketProcessor
     /// The parameter is a limit in milliseconds, and it is exceeded only when elapsed whole ms are
     /// strictly greater.
     /// </summary>
-    private bool IsTimeOut(DateTime startTime, int TIMEOUT_FOR_COMPLETE_CMD)
+    private bool IsTimeOut(DateTime startTime, int timeoutMs)
     {
-        if ((int)(DateTime.Now - startTime).TotalMilliseconds > TIMEOUT_FOR_COMPLETE_CMD)
+        if ((int)(DateTime.Now - startTime).TotalMilliseconds > timeoutMs)
         {
             return true;
         }
@@ -254,7 +254,7 @@ internal class PacketProcessor
     {           
         
         var bufferedRawData = new List<byte>();
-        while (!signalStopEnqueue)
+        while (!stopRequested)
         {
             byte[] rcv = PortHandle.Read();
             if(rcv == null || rcv.Length == 0)
@@ -366,9 +366,9 @@ internal class PacketProcessor
                                     // Type 1 frames carry an inner id in the first two payload
                                     // bytes with the same 0x800 offset. A payload shorter than 2
                                     // bytes throws, and the catch below skips it.
-                                    var packetType = (ushort)((packet.payload[0] * 256) + packet.payload[1] - 2048);
+                                    var ackedCommand = (ushort)((packet.payload[0] * 256) + packet.payload[1] - 2048);
 
-                                    switch (packetType)
+                                    switch (ackedCommand)
                                     {
                                         case 1:
                                         case 2:
@@ -445,14 +445,14 @@ internal class PacketProcessor
 
     }
 
-    private volatile bool signalStopEnqueue = false;
+    private volatile bool stopRequested = false;
     public void RequestStop()
     {
-        signalStopEnqueue = true;
+        stopRequested = true;
     }
     public void RequestStart()
     {
-        signalStopEnqueue = false;
+        stopRequested = false;
     }
 
 

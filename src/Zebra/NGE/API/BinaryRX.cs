@@ -38,7 +38,7 @@ namespace Zebra.NGE.API
 
         #region thread
         private const int TIMEOUT_FOR_COMPLETE_CMD = 1000;
-        private Thread formatPacketTask;
+        private Thread receiveThread;
         #endregion
 
         #region Constructor
@@ -47,15 +47,15 @@ namespace Zebra.NGE.API
         /// With runFormatPacketWorker false no thread is started, so nothing fills the queues and
         /// EnsureFormatThreadRunning also does nothing.
         /// </summary>
-        public BinaryRX(IPort connection, bool runFormatPacketWorker = true)
+        public BinaryRX(IPort connection, bool startReceiveThread = true)
         {
             PortHandle = connection;
             Processor = new PacketProcessor(connection);
-            if (runFormatPacketWorker)
+            if (startReceiveThread)
             {
-                formatPacketTask = new Thread(Processor.RunFormatLoop);
-                formatPacketTask.IsBackground = true;
-                formatPacketTask.Start();
+                receiveThread = new Thread(Processor.RunFormatLoop);
+                receiveThread.IsBackground = true;
+                receiveThread.Start();
             }
         }
 
@@ -65,13 +65,13 @@ namespace Zebra.NGE.API
         /// </summary>
         internal void EnsureFormatThreadRunning()
         {
-            if(formatPacketTask != null && !formatPacketTask.IsAlive)
+            if(receiveThread != null && !receiveThread.IsAlive)
             {
 
                 Processor.RequestStart();
-                formatPacketTask = new Thread(Processor.RunFormatLoop);
-                formatPacketTask.IsBackground = true;
-                formatPacketTask.Start();
+                receiveThread = new Thread(Processor.RunFormatLoop);
+                receiveThread.IsBackground = true;
+                receiveThread.Start();
             }
             
         }
@@ -218,9 +218,9 @@ namespace Zebra.NGE.API
             }
             try
             {
-                if (formatPacketTask != null)
+                if (receiveThread != null)
                 {
-                    formatPacketTask.Join();
+                    receiveThread.Join();
                 }
                 
             }
@@ -241,9 +241,9 @@ namespace Zebra.NGE.API
                 /*Do Nothing*/
             }
 
-            if (formatPacketTask != null)
+            if (receiveThread != null)
             {
-                formatPacketTask = null;
+                receiveThread = null;
             }
 
             if (Processor != null)

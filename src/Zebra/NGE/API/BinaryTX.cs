@@ -106,7 +106,7 @@ namespace Zebra.NGE.API
                 payloadLen = payload.Count;
             }
 
-            ushort ckp;
+            ushort crc;
             List<byte> packetBuf = new List<byte>();
 
 
@@ -123,9 +123,9 @@ namespace Zebra.NGE.API
             
             // The CRC covers the 4 + payloadLen bytes after the AA AB start bytes (type, length,
             // payload). With an empty payload that is 4 bytes.
-            ckp = util.computeCRC(4 + payloadLen, packetBuf.ToArray());
-            packetBuf.Add((byte)((ckp & 0xFF00) >> 8));
-            packetBuf.Add((byte)(ckp & 0x00FF));
+            crc = util.computeCRC(4 + payloadLen, packetBuf.ToArray());
+            packetBuf.Add((byte)((crc & 0xFF00) >> 8));
+            packetBuf.Add((byte)(crc & 0x00FF));
 
 
             mBinaryPacketLogger.LogForTXRawStart();

@@ -162,12 +162,12 @@ namespace Zebra.NGE.API
          try
          {
 
-            PacketTypeEnable packetDisable = new PacketTypeEnable();
-            packetDisable.enable = 0x00;
-            packetDisable.packetRespType = 657;
+            PacketTypeEnable reportingOff = new PacketTypeEnable();
+            reportingOff.enable = 0x00;
+            reportingOff.packetRespType = 657;
 
             UInt16 paramID = CMDParams.PACKET_TYPE_ENABLE;
-            this.NGE_setParam(paramID, packetDisable);
+            this.NGE_setParam(paramID, reportingOff);
 
             tx.txStopCmd();
             Thread.Sleep(50);
@@ -195,12 +195,12 @@ namespace Zebra.NGE.API
          {
             // Runs on both success and failure, so packet type 657 reporting is always re-enabled.
             // If this set itself throws, that exception replaces any earlier one.
-            PacketTypeEnable packet = new PacketTypeEnable();
-            packet.enable = 0x01;
-            packet.packetRespType = 657;
+            PacketTypeEnable reportingOn = new PacketTypeEnable();
+            reportingOn.enable = 0x01;
+            reportingOn.packetRespType = 657;
 
             UInt16 paramID = CMDParams.PACKET_TYPE_ENABLE;
-            this.NGE_setParam(paramID, packet);
+            this.NGE_setParam(paramID, reportingOn);
          }
 
          // Reached only when no exception escapes. On a failed read, the catch above restores the
@@ -248,17 +248,17 @@ namespace Zebra.NGE.API
                      logger.Info("NGE_getParam : formatPayloadToParam : retVal  ", retVal);
 
                      //check for Ack from HAMXP
-                     NGE_packet_s packet1 = rx.DequeueNextSyncPacket(DateTime.Now);
+                     NGE_packet_s ackPacket = rx.DequeueNextSyncPacket(DateTime.Now);
 
                      logger.Info("NGE_getParam : GetNextPacket2nd : retVal  ", retVal);
 
-                     if (packet1 != null)
+                     if (ackPacket != null)
                      {
                         logger.Info("NGE_getParam : Got packet after get param response. Check if this is an ACK.. ");
 
                         if (responseStatus == NGE_API_STATUS.NGE_API_STATUS_SUCCESS)
                         {
-                           responseStatus = nUtil.checkACK(2, packet1);
+                           responseStatus = nUtil.checkACK(2, ackPacket);
                            logger.Info("End - NGE_getParam. Param", paramID);
                            if (responseStatus != NGE_API_STATUS.NGE_API_STATUS_SUCCESS)
                            {
@@ -630,15 +630,15 @@ namespace Zebra.NGE.API
                   logger.Info("NGE_getNVMParam : after formatPayloadToNVMParam retVal  ", retVal);
 
                   //check for Ack from HAMXP
-                  NGE_packet_s packet1 = rx.DequeueNextSyncPacket(DateTime.Now);
+                  NGE_packet_s ackPacket = rx.DequeueNextSyncPacket(DateTime.Now);
 
                   logger.Info("NGE_getNVMParam : after GetNextSyncPacket retVal  ", retVal);
 
-                  if (packet1 != null)
+                  if (ackPacket != null)
                   {
                      if (retVal == NGE_API_STATUS.NGE_API_STATUS_SUCCESS)
                      {
-                        retVal = nUtil.checkACK(4, packet1);
+                        retVal = nUtil.checkACK(4, ackPacket);
                         logger.Info("End - NGE_getNVMParam : after checkACK retVal  ", retVal);
                         if (retVal != NGE_API_STATUS.NGE_API_STATUS_SUCCESS)
                         {
@@ -717,8 +717,8 @@ namespace Zebra.NGE.API
          {
             // The progress and message handlers are passed as they stand at this moment. Delegates
             // are immutable, so subscribers added later are not seen by this update.
-            DatFileFwUpdate fwLoadContInstance = new DatFileFwUpdate(this.rx, this.tx, tx.Connection, filename, UpdateProgressNotify, UpdateMessagesNotify);
-            status = fwLoadContInstance.Start();
+            DatFileFwUpdate datFileUpdate = new DatFileFwUpdate(this.rx, this.tx, tx.Connection, filename, UpdateProgressNotify, UpdateMessagesNotify);
+            status = datFileUpdate.Start();
          }
 
          if (UpdateStatusNotify != null)

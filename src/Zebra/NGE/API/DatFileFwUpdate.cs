@@ -60,7 +60,7 @@ namespace Zebra.NGE.API
         /// The worker must stop so it does not take the reply bytes that ReadFrameBytes reads.
         /// The 2 s wait gives its loop time to exit.
         /// </summary>
-        private void StopFormatPacketWorker()
+        private void StopPacketReader()
         {
             Console.WriteLine("Stopping packet formater thread");
             Rx.Processor.RequestStop();
@@ -71,7 +71,7 @@ namespace Zebra.NGE.API
         /// The reply is compared byte for byte with the six expected bytes, but Start ignores the
         /// result.
         /// </summary>
-        private bool FlahProgram()
+        private bool SendFlashProgram()
         {
             Console.WriteLine("Sending FLASH PROGRAM");
             List<byte> FlashCommand = new List<byte>();
@@ -158,15 +158,15 @@ namespace Zebra.NGE.API
             }
             catch (Exception e)
             {
-                string comand = BitConverter.ToString(txPacket);
-                Console.WriteLine("command: {0}", comand);
+                string commandHex = BitConverter.ToString(txPacket);
+                Console.WriteLine("command: {0}", commandHex);
                 Console.WriteLine("<<< catch : " + e.ToString());
                 status = (byte)DAT_Status.DAT_FILE_NOT_FOUND;
             }
 
             return status;
         }
-        private void UpdateSofwareComponentInfo(RSM_Command Packet, int sc_num)
+        private void ReportSoftwareComponent(RSM_Command Packet, int sc_num)
         {
             byte[] PacketData = Packet.TxPacket;
             // Reads two fixed 19-byte text fields at offsets 24 and 43, so the command packet must
@@ -187,7 +187,7 @@ namespace Zebra.NGE.API
         /// are skipped until the next record with flash opcode 0x06 (DL END). Any higher status
         /// stops the upload.
         /// </summary>
-        private byte UploadDatFile(DateFileParser DatFile)
+        private byte UploadDatFile(DatFileParser DatFile)
         {
             byte status = 0;
             bool skip_section = false;
@@ -225,7 +225,7 @@ namespace Zebra.NGE.API
                 if (Packet.flashOpcode == 0x04)
                 {
                     sc_num++;
-                    UpdateSofwareComponentInfo(Packet, sc_num);
+                    ReportSoftwareComponent(Packet, sc_num);
                 }
 
                 if (Packet.flashOpcode == 0x06)
@@ -293,12 +293,12 @@ namespace Zebra.NGE.API
         {
             byte status;
 
-            DateFileParser DatFile = new DateFileParser(Filename);
+            DatFileParser DatFile = new DatFileParser(Filename);
 
             Connection.ProgramPort(9600);
             WakeUp();
-            StopFormatPacketWorker();
-            FlahProgram();
+            StopPacketReader();
+            SendFlashProgram();
             ClearBuffer();
 
             status = NegotiateBaudRate();

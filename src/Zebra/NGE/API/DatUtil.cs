@@ -10,7 +10,7 @@ namespace Zebra.NGE.API
     /// </summary>
     class DatUtil
     {
-        public int ComputeCRC(List<byte> data)
+        public int ComputeChecksum(List<byte> data)
         {
             int sum = 0;
             foreach (byte b in data)

@@ -10,7 +10,7 @@ namespace Zebra.NGE.API
     /// Parses the image file: an 8-byte ASCII header, length-prefixed records, then a zero length
     /// followed by a 2-byte CRC over everything before it.
     /// </summary>
-    class DateFileParser
+    class DatFileParser
     {
         private FileStream fs;
         private readonly BinaryReader firmWareFile;
@@ -24,9 +24,9 @@ namespace Zebra.NGE.API
 
         public string ProductId;
         public string ReleaseLevel;
-        public int crc;
+        public int fileChecksum;
 
-        public DateFileParser(string fileName)
+        public DatFileParser(string fileName)
         {
             if (File.Exists(fileName))
             {
@@ -89,34 +89,34 @@ namespace Zebra.NGE.API
                     }
 
                     byte[] data = firmWareFile.ReadBytes(length);
-                    List<byte> tests = new List<byte>();
+                    List<byte> record = new List<byte>();
 
                     for (int ii = 0; ii < data.Length; ii++)
                     {
                         FileContent.Add(data[ii]);
-                        tests.Add(data[ii]);
+                        record.Add(data[ii]);
                     }
 
-                    Records.Add(tests);
+                    Records.Add(record);
                 }
                 else
                 {
                     // The 2-byte CRC is read big-endian through a hex string. For example, 0x12
                     // 0x34 becomes 0x1234.
                     string crc_hex_string = ByteArrayToString(firmWareFile.ReadBytes(2));
-                    crc = int.Parse(crc_hex_string, NumberStyles.HexNumber);
+                    fileChecksum = int.Parse(crc_hex_string, NumberStyles.HexNumber);
 
                     break;
                 }
             }
 
-            DatUtil rsm_cal = new DatUtil();
-            int file_crc = rsm_cal.ComputeCRC(FileContent);
-            // A file with no zero-length marker leaves crc at 0, so it almost always fails here
+            DatUtil checksum = new DatUtil();
+            int computedChecksum = checksum.ComputeChecksum(FileContent);
+            // A file with no zero-length marker leaves fileChecksum at 0, so it almost always fails here
             // with an exception.
-            if (crc != file_crc)
+            if (fileChecksum != computedChecksum)
             {
-                throw new Exception("CRC values do not match: File:" + crc + " Calculated: " + file_crc);
+                throw new Exception("CRC values do not match: File:" + fileChecksum + " Calculated: " + computedChecksum);
             }
 
             return Records;
@@ -134,14 +134,14 @@ namespace Zebra.NGE.API
         {
             List<RSM_Command> Packets = new List<RSM_Command>();
 
-            List<List<byte>> Array = ParseRecords();
+            List<List<byte>> records = ParseRecords();
 
-            foreach (List<byte> type in Array)
+            foreach (List<byte> record in records)
             {
                 // Throws if a record is shorter than five bytes.
-                byte opcode = type[4];
+                byte opcode = record[4];
 
-                RSM_Command packet = new RSM_Command(type);
+                RSM_Command packet = new RSM_Command(record);
 
                 Packets.Add(packet);
             }

@@ -7,11 +7,11 @@ namespace Zebra.NGE.API
     /// </summary>
     internal class GPO
     {
-        internal GPO(int m_nIndex, bool m_bIsEnabled, PORT_STATE m_ePortState)
+        internal GPO(int index, bool isEnabled, PORT_STATE portState)
         {
-            PortState = m_ePortState;
-            Index = m_nIndex;
-            IsEnabled = m_bIsEnabled;
+            PortState = portState;
+            Index = index;
+            IsEnabled = isEnabled;
         }
         internal int Index { get; set; }
         internal bool IsEnabled { get; set; }

@@ -250,24 +250,24 @@ namespace Zebra.NGE.API
                 port.ReadTimeOut = 200;
                 port.WriteTimeOut = 200;
                 port.Connect();
-                BinaryTX losBinaryTX = new BinaryTX(port);
-                BinaryRX losBinaryRX = new BinaryRX(port, false);
+                BinaryTX probeTx = new BinaryTX(port);
+                BinaryRX probeRx = new BinaryRX(port, false);
                 // The stop and the 100 ms pause clear pending traffic, so the first packet read is
                 // the reply to this query.
-                losBinaryTX.txStopCmd();
+                probeTx.txStopCmd();
                 System.Threading.Thread.Sleep(100);
-                losBinaryRX.ClearASyncQueue();
-                losBinaryRX.ClearSyncQueue();
+                probeRx.ClearASyncQueue();
+                probeRx.ClearSyncQueue();
                 ReleaseVersion retFwVersion = new ReleaseVersion();
 
                 byte id = 1;
-                if ((int)losBinaryTX.txGetCMD(id) == 0x00) {
+                if ((int)probeTx.txGetCMD(id) == 0x00) {
                     System.Collections.Generic.List<NGE_packet_s> queuePackets = new System.Collections.Generic.List<NGE_packet_s>();
                     System.DateTime oldTime = System.DateTime.Now;
                     // This receiver runs no thread, so the port is read here directly until
                     // packets arrive or 500 ms pass.
                     do {
-                        queuePackets = losBinaryRX.Processor.ReadPackets();
+                        queuePackets = probeRx.Processor.ReadPackets();
                         if ((queuePackets != null) && (queuePackets.Count > 0)) {
                             break;
                         }
@@ -275,18 +275,18 @@ namespace Zebra.NGE.API
                     while (!IsTimedOut(oldTime));
                     
                     if ((queuePackets != null) && (queuePackets.Count > 0)) {
-                        NGE_packet_s losNGE_packet_sResponse = queuePackets[0];
+                        NGE_packet_s reply = queuePackets[0];
                         // The reply type is 0x0811, and its first two payload bytes echo the
                         // requested id, big-endian.
-                        if (losNGE_packet_sResponse.type == 0x0811) {
-                            System.Int32 param = 0;
-                            System.UInt16 rcvid = (ushort)((256 * losNGE_packet_sResponse.payload[param++]) + losNGE_packet_sResponse.payload[param++]);
+                        if (reply.type == 0x0811) {
+                            System.Int32 index = 0;
+                            System.UInt16 rcvid = (ushort)((256 * reply.payload[index++]) + reply.payload[index++]);
                             if (rcvid == id) {
                                 retVal = NGE_API_STATUS.NGE_API_STATUS_SUCCESS;
-                                NGE_packet_s losNGE_packet_sAckResponse = queuePackets[1];
-                                if (losNGE_packet_sAckResponse != null) {
+                                NGE_packet_s ack = queuePackets[1];
+                                if (ack != null) {
                                     if (retVal == NGE_API_STATUS.NGE_API_STATUS_SUCCESS) {
-                                        retVal = util.checkACK(2, losNGE_packet_sAckResponse);
+                                        retVal = util.checkACK(2, ack);
                                         if (retVal != NGE_API_STATUS.NGE_API_STATUS_SUCCESS) {
                                             throw new OperationFailureException("GetParam - ACK Error.", retVal);
                                         }
@@ -444,12 +444,12 @@ namespace Zebra.NGE.API
                 // Packet-type table entry 0 is turned off and entry 1 is set to 6.
                 try { this.Params.PacketTypeEnable.Set(0, 0); } catch { }
                 try { this.Params.PacketTypeEnable.Set(1, 6); } catch { }
-                ConfigurationInfo losConfigurationInfo = new ConfigurationInfo();
-                losConfigurationInfo.initQ = 0x00;
-                losConfigurationInfo.sel = 0x00;
-                losConfigurationInfo.target = 0x00;
-                losConfigurationInfo.session = 0x00;
-                try { this.Params.InventoryOperation.Set(1, 1, 1, losConfigurationInfo); } catch { }
+                ConfigurationInfo queryConfig = new ConfigurationInfo();
+                queryConfig.initQ = 0x00;
+                queryConfig.sel = 0x00;
+                queryConfig.target = 0x00;
+                queryConfig.session = 0x00;
+                try { this.Params.InventoryOperation.Set(1, 1, 1, queryConfig); } catch { }
                 // Olio slot 1 is written with a fixed set of default values.
                 try { this.Params.Olio.Set(1, 1, 1, 1, 1, 1, 270, 0, 1, 0, 808); } catch { }
                 try { this.Params.GPIOStart.Set(0, 0, 0); } catch { }
@@ -625,14 +625,14 @@ namespace Zebra.NGE.API
 
         /// <summary>
         /// Background loop that drains asynchronous packets and turns them into tag reads, access
-        /// results and events. losTagData carries the current tag across packets. The loop ends
+        /// results and events. currentTag carries the current tag across packets. The loop ends
         /// when isRunning is cleared, binaryRx is null, or the port drops without
         /// DisconnectExpected being set; in the last case it raises DISCONNECTION_EVENT.
         /// </summary>
         private void ProcessAsyncPackets()
         {
-            TagData losTagData = null;
-            int lsiLastOpId = -1;
+            TagData currentTag = null;
+            int lastSequenceId = -1;
             while(isRunning)
             {
                 if (binaryRx == null)
@@ -644,41 +644,41 @@ namespace Zebra.NGE.API
                     eventQueue.Enqueue(NGE_EVENT_TYPE.DISCONNECTION_EVENT);
                     binaryRx.Dispose(); return;
                 }
-                NGE_packet_s losNGE_packet_s = binaryRx.GetAsyncPacketFromQueue();
+                NGE_packet_s packet = binaryRx.GetAsyncPacketFromQueue();
                 // No packet is ready, so the loop polls again at once, with no wait.
-                if (losNGE_packet_s == null)
+                if (packet == null)
                 {
                     continue;
                 }
                 // Packets shorter than their type needs are dropped here, so the fixed-index reads
                 // below stay within the payload. Unknown types need 0 bytes and fall through all
                 // branches.
-                if (!HasPayload(losNGE_packet_s, MinimumPayloadLength(losNGE_packet_s)))
+                if (!HasPayload(packet, MinimumPayloadLength(packet)))
                 {
                     continue;
                 }
 
                 // Antenna events carry the port number as a big-endian 16-bit value in bytes 0-1.
-                if (losNGE_packet_s.type == 0x0c08)
+                if (packet.type == 0x0c08)
                 {
-                    System.UInt16 lsiPortNumber = (System.UInt16)(losNGE_packet_s.payload[0] << 8 | losNGE_packet_s.payload[1]);
+                    System.UInt16 portNumber = (System.UInt16)(packet.payload[0] << 8 | packet.payload[1]);
                     logger.Info("ANTENNA_EVENT_TYPE ANTENNA_DISCONNECTED");
-                    AntennaEventData loAnteannaData = new AntennaEventData();
-                    loAnteannaData.SetAntennaEventData(lsiPortNumber, ANTENNA_EVENT_TYPE.ANTENNA_DISCONNECTED);
+                    AntennaEventData antennaEvent = new AntennaEventData();
+                    antennaEvent.SetAntennaEventData(portNumber, ANTENNA_EVENT_TYPE.ANTENNA_DISCONNECTED);
                     // The event is queued before its data. A consumer reacting at once may find
                     // the antenna queue still empty and get null from GetAntennaEventData.
                     eventQueue.Enqueue(NGE_EVENT_TYPE.ANTENNA_EVENT);
-                    antennaEventQueue.Enqueue(loAnteannaData);
+                    antennaEventQueue.Enqueue(antennaEvent);
                 }
                 else
                 {
-                    if (losNGE_packet_s.type == 0x0B91)
+                    if (packet.type == 0x0B91)
                     {
-                        System.UInt16 lsiPortNumber = (System.UInt16)(losNGE_packet_s.payload[0] << 8 | losNGE_packet_s.payload[1]);
-                        AntennaEventData loAnteannaData = new AntennaEventData();
-                        loAnteannaData.SetAntennaEventData(lsiPortNumber, ANTENNA_EVENT_TYPE.ANTENNA_CONNECTED);
+                        System.UInt16 portNumber = (System.UInt16)(packet.payload[0] << 8 | packet.payload[1]);
+                        AntennaEventData antennaEvent = new AntennaEventData();
+                        antennaEvent.SetAntennaEventData(portNumber, ANTENNA_EVENT_TYPE.ANTENNA_CONNECTED);
                         eventQueue.Enqueue(NGE_EVENT_TYPE.ANTENNA_EVENT);
-                        antennaEventQueue.Enqueue(loAnteannaData);
+                        antennaEventQueue.Enqueue(antennaEvent);
                     }
                     else
                     {
@@ -686,69 +686,69 @@ namespace Zebra.NGE.API
                         // 0x0B82 to 0x0B84 are ambient levels. Byte 0 is the current temperature.
                         // Each alarm fills the data queue before its event, so a reader that sees
                         // the event finds the data.
-                        if (losNGE_packet_s.type == 0x0B86)
+                        if (packet.type == 0x0B86)
                         {
-                            TemperatureAlarmData losTemperatureAlarmData = new TemperatureAlarmData();
-                            losTemperatureAlarmData.SetSourceName(TEMPERATURE_SOURCE.PA);
-                            losTemperatureAlarmData.SetAlarmLevel(ALARM_LEVEL.CRITICAL);
-                            losTemperatureAlarmData.SetCurrentTemperature(losNGE_packet_s.payload[0]);
-                            temperatureAlarmQueue.Enqueue(losTemperatureAlarmData);
+                            TemperatureAlarmData alarm = new TemperatureAlarmData();
+                            alarm.SetSourceName(TEMPERATURE_SOURCE.PA);
+                            alarm.SetAlarmLevel(ALARM_LEVEL.CRITICAL);
+                            alarm.SetCurrentTemperature(packet.payload[0]);
+                            temperatureAlarmQueue.Enqueue(alarm);
                             eventQueue.Enqueue(NGE_EVENT_TYPE.TEMPERATURE_ALARM_EVENT);
 
                         }
                         else
                         {
-                            if (losNGE_packet_s.type == 0x0B87)
+                            if (packet.type == 0x0B87)
                             {
-                                TemperatureAlarmData losTemperatureAlarmData = new TemperatureAlarmData();
-                                losTemperatureAlarmData.SetSourceName(TEMPERATURE_SOURCE.PA);
-                                losTemperatureAlarmData.SetAlarmLevel(ALARM_LEVEL.LOW);
-                                losTemperatureAlarmData.SetCurrentTemperature(losNGE_packet_s.payload[0]);
-                                temperatureAlarmQueue.Enqueue(losTemperatureAlarmData);
+                                TemperatureAlarmData alarm = new TemperatureAlarmData();
+                                alarm.SetSourceName(TEMPERATURE_SOURCE.PA);
+                                alarm.SetAlarmLevel(ALARM_LEVEL.LOW);
+                                alarm.SetCurrentTemperature(packet.payload[0]);
+                                temperatureAlarmQueue.Enqueue(alarm);
                                 eventQueue.Enqueue(NGE_EVENT_TYPE.TEMPERATURE_ALARM_EVENT);
                             }
                             else
                             {
-                                if (losNGE_packet_s.type == 0x0B85)
+                                if (packet.type == 0x0B85)
                                 {
-                                    TemperatureAlarmData losTemperatureAlarmData = new TemperatureAlarmData();
-                                    losTemperatureAlarmData.SetSourceName(TEMPERATURE_SOURCE.PA);
-                                    losTemperatureAlarmData.SetAlarmLevel(ALARM_LEVEL.HIGH);
-                                    losTemperatureAlarmData.SetCurrentTemperature(losNGE_packet_s.payload[0]);
-                                    temperatureAlarmQueue.Enqueue(losTemperatureAlarmData);
+                                    TemperatureAlarmData alarm = new TemperatureAlarmData();
+                                    alarm.SetSourceName(TEMPERATURE_SOURCE.PA);
+                                    alarm.SetAlarmLevel(ALARM_LEVEL.HIGH);
+                                    alarm.SetCurrentTemperature(packet.payload[0]);
+                                    temperatureAlarmQueue.Enqueue(alarm);
                                     eventQueue.Enqueue(NGE_EVENT_TYPE.TEMPERATURE_ALARM_EVENT);
                                 }
                                 else
                                 {
-                                    if (losNGE_packet_s.type == 0x0B82)
+                                    if (packet.type == 0x0B82)
                                     {
-                                        TemperatureAlarmData losTemperatureAlarmData = new TemperatureAlarmData();
-                                        losTemperatureAlarmData.SetSourceName(TEMPERATURE_SOURCE.AMBIENT);
-                                        losTemperatureAlarmData.SetAlarmLevel(ALARM_LEVEL.HIGH);
-                                        losTemperatureAlarmData.SetCurrentTemperature(losNGE_packet_s.payload[0]);
-                                        temperatureAlarmQueue.Enqueue(losTemperatureAlarmData);
+                                        TemperatureAlarmData alarm = new TemperatureAlarmData();
+                                        alarm.SetSourceName(TEMPERATURE_SOURCE.AMBIENT);
+                                        alarm.SetAlarmLevel(ALARM_LEVEL.HIGH);
+                                        alarm.SetCurrentTemperature(packet.payload[0]);
+                                        temperatureAlarmQueue.Enqueue(alarm);
                                         eventQueue.Enqueue(NGE_EVENT_TYPE.TEMPERATURE_ALARM_EVENT);
                                     }
                                     else
                                     {
-                                        if (losNGE_packet_s.type == 0x0B83)
+                                        if (packet.type == 0x0B83)
                                         {
-                                            TemperatureAlarmData losTemperatureAlarmData = new TemperatureAlarmData();
-                                            losTemperatureAlarmData.SetSourceName(TEMPERATURE_SOURCE.AMBIENT);
-                                            losTemperatureAlarmData.SetAlarmLevel(ALARM_LEVEL.CRITICAL);
-                                            losTemperatureAlarmData.SetCurrentTemperature(losNGE_packet_s.payload[0]);
-                                            temperatureAlarmQueue.Enqueue(losTemperatureAlarmData);
+                                            TemperatureAlarmData alarm = new TemperatureAlarmData();
+                                            alarm.SetSourceName(TEMPERATURE_SOURCE.AMBIENT);
+                                            alarm.SetAlarmLevel(ALARM_LEVEL.CRITICAL);
+                                            alarm.SetCurrentTemperature(packet.payload[0]);
+                                            temperatureAlarmQueue.Enqueue(alarm);
                                             eventQueue.Enqueue(NGE_EVENT_TYPE.TEMPERATURE_ALARM_EVENT);
                                         }
                                         else
                                         {
-                                            if (losNGE_packet_s.type == 0x0B84)
+                                            if (packet.type == 0x0B84)
                                             {
-                                                TemperatureAlarmData losTemperatureAlarmData = new TemperatureAlarmData();
-                                                losTemperatureAlarmData.SetSourceName(TEMPERATURE_SOURCE.AMBIENT);
-                                                losTemperatureAlarmData.SetAlarmLevel(ALARM_LEVEL.LOW);
-                                                losTemperatureAlarmData.SetCurrentTemperature(losNGE_packet_s.payload[0]);
-                                                temperatureAlarmQueue.Enqueue(losTemperatureAlarmData);
+                                                TemperatureAlarmData alarm = new TemperatureAlarmData();
+                                                alarm.SetSourceName(TEMPERATURE_SOURCE.AMBIENT);
+                                                alarm.SetAlarmLevel(ALARM_LEVEL.LOW);
+                                                alarm.SetCurrentTemperature(packet.payload[0]);
+                                                temperatureAlarmQueue.Enqueue(alarm);
                                                 eventQueue.Enqueue(NGE_EVENT_TYPE.TEMPERATURE_ALARM_EVENT);
                                             }
                                             else
@@ -757,69 +757,69 @@ namespace Zebra.NGE.API
                                                 // resets the last sequence id, the response count
                                                 // and the failure latch, so that access results that
                                                 // follow attach to this tag.
-                                                if (losNGE_packet_s.type == 0x0805 || losNGE_packet_s.type == 0x0808 || losNGE_packet_s.type == 0x0807 || losNGE_packet_s.type == 0x0806)
+                                                if (packet.type == 0x0805 || packet.type == 0x0808 || packet.type == 0x0807 || packet.type == 0x0806)
                                                 {
-                                                    lsiLastOpId = -1;
+                                                    lastSequenceId = -1;
                                                     accessResponseCount = 0;
                                                     failureReported = false;
-                                                    losTagData = new TagData();
-                                                    losTagData.MemoryBank = MEMORY_BANK.MEMORY_BANK_EPC;
+                                                    currentTag = new TagData();
+                                                    currentTag.MemoryBank = MEMORY_BANK.MEMORY_BANK_EPC;
                                                     // If neither ID layout matches, TagID stays unset
                                                     // and detail parsing starts at index 0.
-                                                    System.Int32 lstartIndex = 0;
+                                                    System.Int32 index = 0;
                                                     // A first payload byte of 0x8D marks a fixed 12-byte
                                                     // ID in bytes 1 to 12. Details then start at index
                                                     // 13.
-                                                    if (losNGE_packet_s.payload[0] == 0x8D)
+                                                    if (packet.payload[0] == 0x8D)
                                                     {
                                                         // Thirteen bytes are needed: one marker byte and
                                                         // twelve ID bytes. Shorter packets are skipped.
-                                                        if (losNGE_packet_s.payload.Length < 13)
+                                                        if (packet.payload.Length < 13)
                                                         {
                                                             continue;
                                                         }
-                                                        byte[] ls8b12 = new byte[12];
+                                                        byte[] idBytes = new byte[12];
                                                         for (System.Int32 i = 0; i < 12; i++)
                                                         {
-                                                            ls8b12[i] = losNGE_packet_s.payload[i + 1];
+                                                            idBytes[i] = packet.payload[i + 1];
                                                         }
-                                                        losTagData.TagID = System.BitConverter.ToString(ls8b12).Replace("-", "");
-                                                        lstartIndex = 13;
+                                                        currentTag.TagID = System.BitConverter.ToString(idBytes).Replace("-", "");
+                                                        index = 13;
                                                     }
                                                     else
                                                     {
                                                         // In the 0xF1 layout, bytes 2-3 are a big-endian ID
                                                         // byte count and bytes 4-5 a big-endian bit length.
                                                         // Both are read before any ID byte.
-                                                        if (losNGE_packet_s.payload[1] == 0xF1)
+                                                        if (packet.payload[1] == 0xF1)
                                                         {
                                                             // Six bytes are needed before the two 16-bit header
                                                             // words can be read.
-                                                            if (losNGE_packet_s.payload.Length < 6)
+                                                            if (packet.payload.Length < 6)
                                                             {
                                                                 continue;
                                                             }
-                                                            System.UInt16 lui16PcAndUII = (ushort)(losNGE_packet_s.payload[2] << 8 | losNGE_packet_s.payload[3]);
-                                                            System.UInt16 lui16Length = (ushort)(losNGE_packet_s.payload[4] << 8 | losNGE_packet_s.payload[5]);
-                                                            // The check requires lui16PcAndUII bytes after the
+                                                            System.UInt16 idByteCount = (ushort)(packet.payload[2] << 8 | packet.payload[3]);
+                                                            System.UInt16 idBitLength = (ushort)(packet.payload[4] << 8 | packet.payload[5]);
+                                                            // The check requires idByteCount bytes after the
                                                             // six header bytes, so the whole-byte copy below
                                                             // stays inside the payload. For example, 12 ID bytes
                                                             // need a payload of at least 18.
-                                                            if (losNGE_packet_s.payload.Length < lui16PcAndUII + 6)
+                                                            if (packet.payload.Length < idByteCount + 6)
                                                             {
                                                                 continue;
                                                             }
                                                             // When the bit length is a whole number of bytes,
                                                             // the ID is written as uppercase hex, two characters
                                                             // per byte.
-                                                            if (lui16Length % 8 == 0)
+                                                            if (idBitLength % 8 == 0)
                                                             {
-                                                                System.String retValue = "";
-                                                                for (System.Int32 b = 0; b < lui16PcAndUII; b++)
+                                                                System.String idHex = "";
+                                                                for (System.Int32 b = 0; b < idByteCount; b++)
                                                                 {
-                                                                    retValue = retValue + System.Convert.ToByte(losNGE_packet_s.payload[b + 6]).ToString("X2");
+                                                                    idHex = idHex + System.Convert.ToByte(packet.payload[b + 6]).ToString("X2");
                                                                 }
-                                                                losTagData.TagID = retValue;
+                                                                currentTag.TagID = idHex;
                                                             }
                                                             else
                                                             {
@@ -827,42 +827,42 @@ namespace Zebra.NGE.API
                                                                 // is built bit by bit as a "0b..." string instead of
                                                                 // hex. A packet this check judges too short is
                                                                 // dropped.
-                                                                if (lui16Length > 0 && (lui16Length + 5) / 8 >= losNGE_packet_s.payload.Length)
+                                                                if (idBitLength > 0 && (idBitLength + 5) / 8 >= packet.payload.Length)
                                                                 {
                                                                     continue;
                                                                 }
-                                                                System.String sTest = "0b";
-                                                                for (System.Int32 iCnt = 0; iCnt < lui16Length; iCnt++)
+                                                                System.String idBits = "0b";
+                                                                for (System.Int32 iCnt = 0; iCnt < idBitLength; iCnt++)
                                                                 {
                                                                     // The mask walks from the most significant bit down:
                                                                     // bit 0 of each byte tests 0x80 and bit 7 tests
                                                                     // 0x01, then it wraps.
                                                                     System.Byte mask = (byte)(0x80 >> (iCnt % 8));
-                                                                    if ((losNGE_packet_s.payload[(iCnt + 6) / 8] & mask) == 0)
+                                                                    if ((packet.payload[(iCnt + 6) / 8] & mask) == 0)
                                                                     {
-                                                                        sTest = sTest + "0";
+                                                                        idBits = idBits + "0";
                                                                     }
                                                                     else
                                                                     {
-                                                                        sTest = sTest + "1";
+                                                                        idBits = idBits + "1";
                                                                     }
                                                                 }
-                                                                losTagData.TagID = sTest.ToUpper();
+                                                                currentTag.TagID = idBits.ToUpper();
                                                             }
                                                             // Detail parsing resumes right after the ID bytes,
                                                             // at the header size (6) plus the ID byte count.
-                                                            lstartIndex = (lui16PcAndUII + 6);
+                                                            index = (idByteCount + 6);
                                                         }
                                                     }
-                                                    losTagData.SeenTime = System.DateTime.Now;
-                                                    losTagData.SeenTime = System.DateTime.Now;
+                                                    currentTag.SeenTime = System.DateTime.Now;
+                                                    currentTag.SeenTime = System.DateTime.Now;
                                                     // Each detail item is a one-byte type followed by a
                                                     // value whose size depends on the type. The loop
                                                     // stops at the declared packet length or the array
                                                     // end, whichever comes first.
-                                                    while (lstartIndex < losNGE_packet_s.length && lstartIndex < losNGE_packet_s.payload.Length)
+                                                    while (index < packet.length && index < packet.payload.Length)
                                                     {
-                                                        System.Byte detailsParameterType = losNGE_packet_s.payload[lstartIndex++];
+                                                        System.Byte detailsParameterType = packet.payload[index++];
                                                         switch (detailsParameterType)
                                                         {
                                                             // Types 0x89, 0x90, 0x8E, 0x8A, 0x94, 0x83 and 0x85
@@ -872,22 +872,22 @@ namespace Zebra.NGE.API
                                                             // later item.
                                                             case 0x89:
                                                                 {
-                                                                    lstartIndex += 4;
+                                                                    index += 4;
                                                                     break;
                                                                 }
                                                             case 0x8E:
                                                                 {
-                                                                    lstartIndex += 2;
+                                                                    index += 2;
                                                                     break;
                                                                 }
                                                             case 0x8A:
                                                                 {
-                                                                    lstartIndex += 2;
+                                                                    index += 2;
                                                                     break;
                                                                 }
                                                             case 0x90:
                                                                 {
-                                                                    lstartIndex += 4;
+                                                                    index += 4;
                                                                     break;
                                                                 }
                                                             // The value is a big-endian 16-bit id: high byte
@@ -899,115 +899,115 @@ namespace Zebra.NGE.API
                                                                     // bytes are present. When they are not, the case
                                                                     // breaks without moving the index, and the next pass
                                                                     // reads the value byte as a type.
-                                                                    if (!HasPayload(losNGE_packet_s, lstartIndex + 2))
+                                                                    if (!HasPayload(packet, index + 2))
                                                                     {
                                                                         break;
                                                                     }
-                                                                    System.Int32 IdInfoHighByte = losNGE_packet_s.payload[lstartIndex++];
-                                                                    System.Int32 IdInfoLowByte = losNGE_packet_s.payload[lstartIndex++];
+                                                                    System.Int32 IdInfoHighByte = packet.payload[index++];
+                                                                    System.Int32 IdInfoLowByte = packet.payload[index++];
                                                                     System.Int32 currentID = (IdInfoHighByte * 256) + IdInfoLowByte;
-                                                                    losTagData.OlioID = System.Convert.ToUInt16(currentID);
+                                                                    currentTag.OlioID = System.Convert.ToUInt16(currentID);
                                                                     break;
                                                                 }
                                                             case 0x86:
                                                                 {
-                                                                    if (!HasPayload(losNGE_packet_s, lstartIndex + 1))
+                                                                    if (!HasPayload(packet, index + 1))
                                                                     {
                                                                         break;
                                                                     }
                                                                     // RSSI is one signed byte, so 0xC8 reads as -56.
-                                                                    losTagData.PeakRSSI = (sbyte)losNGE_packet_s.payload[lstartIndex++];
+                                                                    currentTag.PeakRSSI = (sbyte)packet.payload[index++];
                                                                     break;
                                                                 }
                                                             case 0x87:
                                                                 {
-                                                                    if (!HasPayload(losNGE_packet_s, lstartIndex + 2))
+                                                                    if (!HasPayload(packet, index + 2))
                                                                     {
                                                                         break;
                                                                     }
-                                                                    System.Int32 ChannelInfoHighByte = (byte)losNGE_packet_s.payload[lstartIndex++];
-                                                                    System.Int32 ChannelInfoLowByte = (byte)losNGE_packet_s.payload[lstartIndex++];
+                                                                    System.Int32 ChannelInfoHighByte = (byte)packet.payload[index++];
+                                                                    System.Int32 ChannelInfoLowByte = (byte)packet.payload[index++];
                                                                     System.Int32 ChannelInfo = (ChannelInfoHighByte * 256) + ChannelInfoLowByte;
-                                                                    losTagData.ChannelIndex = System.Convert.ToUInt16(ChannelInfo);
+                                                                    currentTag.ChannelIndex = System.Convert.ToUInt16(ChannelInfo);
                                                                     break;
                                                                 }
                                                             case 0x88:
                                                                 {
-                                                                    if (!HasPayload(losNGE_packet_s, lstartIndex + 2))
+                                                                    if (!HasPayload(packet, index + 2))
                                                                     {
                                                                         break;
                                                                     }
-                                                                    System.Int32 TagSeenCountHighByte = (byte)losNGE_packet_s.payload[lstartIndex++];
-                                                                    System.Int32 TagSeenCountLowByte = (byte)losNGE_packet_s.payload[lstartIndex++];
+                                                                    System.Int32 TagSeenCountHighByte = (byte)packet.payload[index++];
+                                                                    System.Int32 TagSeenCountLowByte = (byte)packet.payload[index++];
                                                                     System.Int32 TagSeencount = (TagSeenCountHighByte * 256) + TagSeenCountLowByte;
                                                                     // A reported seen count of 0 is stored as 1, so
                                                                     // every queued read counts at least one sighting.
-                                                                    losTagData.TagSeenCount = (TagSeencount == 0) ? System.Convert.ToUInt16(1) : System.Convert.ToUInt16(TagSeencount);
+                                                                    currentTag.TagSeenCount = (TagSeencount == 0) ? System.Convert.ToUInt16(1) : System.Convert.ToUInt16(TagSeencount);
                                                                     break;
                                                                 }
                                                             case 0x8C:
                                                                 {
-                                                                    if (!HasPayload(losNGE_packet_s, lstartIndex + 2))
+                                                                    if (!HasPayload(packet, index + 2))
                                                                     {
                                                                         break;
                                                                     }
-                                                                    System.Int32 PcBitsInfoHighByte = (byte)losNGE_packet_s.payload[lstartIndex++];
-                                                                    System.Int32 PcBitsInfoLowByte = (byte)losNGE_packet_s.payload[lstartIndex++];
+                                                                    System.Int32 PcBitsInfoHighByte = (byte)packet.payload[index++];
+                                                                    System.Int32 PcBitsInfoLowByte = (byte)packet.payload[index++];
                                                                     System.Int32 PcBitsInfo = (PcBitsInfoHighByte * 256) + PcBitsInfoLowByte;
-                                                                    losTagData.PC = System.Convert.ToUInt16(PcBitsInfo);
+                                                                    currentTag.PC = System.Convert.ToUInt16(PcBitsInfo);
                                                                     break;
                                                                 }
                                                             case 0x93:
                                                                 {
-                                                                    if (!HasPayload(losNGE_packet_s, lstartIndex + 2))
+                                                                    if (!HasPayload(packet, index + 2))
                                                                     {
                                                                         break;
                                                                     }
-                                                                    System.Int32 W1InfoHighByte = (byte)losNGE_packet_s.payload[lstartIndex++];
-                                                                    System.Int32 W1InfoLowByte = (byte)losNGE_packet_s.payload[lstartIndex++];
+                                                                    System.Int32 W1InfoHighByte = (byte)packet.payload[index++];
+                                                                    System.Int32 W1InfoLowByte = (byte)packet.payload[index++];
                                                                     System.Int32 W1Info = (W1InfoHighByte * 256) + W1InfoLowByte;
-                                                                    losTagData.XPCW1 = System.Convert.ToUInt16(W1Info);
+                                                                    currentTag.XPCW1 = System.Convert.ToUInt16(W1Info);
                                                                     break;
                                                                 }
                                                             case 0x94:
                                                                 {
-                                                                    lstartIndex = lstartIndex + 2;
+                                                                    index = index + 2;
                                                                     break;
                                                                 }
                                                             case 0x8B:
                                                                 {
-                                                                    if (!HasPayload(losNGE_packet_s, lstartIndex + 2))
+                                                                    if (!HasPayload(packet, index + 2))
                                                                     {
                                                                         break;
                                                                     }
-                                                                    System.Int32 CrcBitsInfoHighByte = (byte)losNGE_packet_s.payload[lstartIndex++];
-                                                                    System.Int32 CrcBitsInfoLowByte = (byte)losNGE_packet_s.payload[lstartIndex++];
+                                                                    System.Int32 CrcBitsInfoHighByte = (byte)packet.payload[index++];
+                                                                    System.Int32 CrcBitsInfoLowByte = (byte)packet.payload[index++];
                                                                     System.Int32 CrcBitsInfo = (CrcBitsInfoHighByte * 256) + CrcBitsInfoLowByte;
-                                                                    losTagData.CRC = System.Convert.ToUInt16(CrcBitsInfo);
+                                                                    currentTag.CRC = System.Convert.ToUInt16(CrcBitsInfo);
                                                                     break;
                                                                 }
                                                             case 0x83:
                                                                 {
-                                                                    lstartIndex = lstartIndex + 8;
+                                                                    index = index + 8;
                                                                     break;
                                                                 }
                                                             case 0x85:
                                                                 {
-                                                                    lstartIndex = lstartIndex + 8;
+                                                                    index = index + 8;
                                                                     break;
                                                                 }
                                                             case 0xFF:
                                                                 {
-                                                                    if (!HasPayload(losNGE_packet_s, lstartIndex + 2))
+                                                                    if (!HasPayload(packet, index + 2))
                                                                     {
                                                                         break;
                                                                     }
                                                                     // The two bytes form a big-endian 16-bit word that
                                                                     // is reinterpreted as signed. For example, 0xFF 0xFE
                                                                     // gives -2.
-                                                                    System.UInt16 IdInfoHighByte = (ushort)(losNGE_packet_s.payload[lstartIndex++] << 8);
-                                                                    IdInfoHighByte = (ushort)(IdInfoHighByte | (byte)losNGE_packet_s.payload[lstartIndex++]);
-                                                                    losTagData.PhaseInfo = (short)IdInfoHighByte;
+                                                                    System.UInt16 phaseWord = (ushort)(packet.payload[index++] << 8);
+                                                                    phaseWord = (ushort)(phaseWord | (byte)packet.payload[index++]);
+                                                                    currentTag.PhaseInfo = (short)phaseWord;
                                                                     break;
                                                                 }
                                                             // Layout as parsed: one skipped byte, then a
@@ -1016,20 +1016,20 @@ namespace Zebra.NGE.API
                                                             // BrandValidValue.
                                                             case 0x03:
                                                                 {
-                                                                    if (!HasPayload(losNGE_packet_s, lstartIndex + 2))
+                                                                    if (!HasPayload(packet, index + 2))
                                                                     {
                                                                         break;
                                                                     }
-                                                                    lstartIndex++;
-                                                                    System.Int32 ParameterIDInfo = (byte)losNGE_packet_s.payload[lstartIndex++];
+                                                                    index++;
+                                                                    System.Int32 ParameterIDInfo = (byte)packet.payload[index++];
                                                                     if (ParameterIDInfo == 0x12)
                                                                     {
-                                                                        if (!HasPayload(losNGE_packet_s, lstartIndex + 2))
+                                                                        if (!HasPayload(packet, index + 2))
                                                                         {
                                                                             break;
                                                                         }
-                                                                        lstartIndex++;
-                                                                        losTagData.BrandValidValue = (byte)losNGE_packet_s.payload[lstartIndex++];
+                                                                        index++;
+                                                                        currentTag.BrandValidValue = (byte)packet.payload[index++];
                                                                     }
                                                                     break;
                                                                 }
@@ -1083,7 +1083,7 @@ namespace Zebra.NGE.API
                                                             tagQueue.TryDequeue(out loTagData);
                                                         }
                                                         tagCount++;
-                                                        tagQueue.Enqueue(losTagData);
+                                                        tagQueue.Enqueue(currentTag);
                                                         eventQueue.Enqueue(NGE_EVENT_TYPE.TAG_READ_EVENT);
                                                     }
                                                 }
@@ -1095,16 +1095,16 @@ namespace Zebra.NGE.API
                                                     // is then taken from byte 15, the low byte of the
                                                     // done state. MinimumPayloadLength keeps 16 bytes
                                                     // available for this.
-                                                    if (losNGE_packet_s.type == 0x0A91)
+                                                    if (packet.type == 0x0A91)
                                                     {
                                                         logger.Info("TagQueue Count:" + tagQueue.Count);
                                                         StartInfo3 startInfo3 = new StartInfo3();
                                                         System.Int32 offSet = 0;
-                                                        startInfo3.totalTimeuS = util.readIn64BitValue(losNGE_packet_s.payload, ref offSet);
-                                                        startInfo3.totalTags = util.readIn32BitValue(losNGE_packet_s.payload, ref offSet);
-                                                        startInfo3.totalRounds = util.readIn16BitValue(losNGE_packet_s.payload, ref offSet);
-                                                        startInfo3.doneState = util.readIn16BitValue(losNGE_packet_s.payload, ref offSet);
-                                                        System.UInt16 stopCause = losNGE_packet_s.payload[15];
+                                                        startInfo3.totalTimeuS = util.readIn64BitValue(packet.payload, ref offSet);
+                                                        startInfo3.totalTags = util.readIn32BitValue(packet.payload, ref offSet);
+                                                        startInfo3.totalRounds = util.readIn16BitValue(packet.payload, ref offSet);
+                                                        startInfo3.doneState = util.readIn16BitValue(packet.payload, ref offSet);
+                                                        System.UInt16 stopCause = packet.payload[15];
                                                         logger.Info("NGEAPI total tags----------------------------------------:" + startInfo3.totalTags);
                                                         switch (stopCause)
                                                         {
@@ -1181,11 +1181,11 @@ namespace Zebra.NGE.API
                                                     else
                                                     {
                                                         // An access result belongs to the tag from the last
-                                                        // tag-report packet, held in losTagData. Payload
+                                                        // tag-report packet, held in currentTag. Payload
                                                         // byte 0 is the sequence id (0 means none), byte 1
                                                         // is the result code (0 is success), and later bytes
                                                         // carry extra status or data.
-                                                        if (losNGE_packet_s.type == 0x0B0C)
+                                                        if (packet.type == 0x0B0C)
                                                         {
                                                             // Counts result packets since the last tag or the
                                                             // last queued success. A success is queued only when
@@ -1198,7 +1198,7 @@ namespace Zebra.NGE.API
                                                             if (AccessOptInfo == null || AccessOptInfo.Count == 0)
                                                             {
                                                                 // Sequence id 0 is ignored in single-operation mode.
-                                                                if (losNGE_packet_s.payload[0] == 0)
+                                                                if (packet.payload[0] == 0)
                                                                 {
                                                                     continue;
                                                                 }
@@ -1206,7 +1206,7 @@ namespace Zebra.NGE.API
                                                                 {
                                                                     case 1:
                                                                         {
-                                                                            if (losTagData == null)
+                                                                            if (currentTag == null)
                                                                             {
                                                                                 continue;
                                                                             }
@@ -1216,20 +1216,20 @@ namespace Zebra.NGE.API
                                                                             // failure drops it.
                                                                             if (IsPostFilterEnabled == true)
                                                                             {
-                                                                                if (losNGE_packet_s.payload[1] != 0)
+                                                                                if (packet.payload[1] != 0)
                                                                                 {
                                                                                     continue;
                                                                                 }
-                                                                                logger.Info("Post Filter Tag success--------------------------------------" + losTagData.TagID);
-                                                                                tagQueue.Enqueue(losTagData);
+                                                                                logger.Info("Post Filter Tag success--------------------------------------" + currentTag.TagID);
+                                                                                tagQueue.Enqueue(currentTag);
                                                                                 eventQueue.Enqueue(NGE_EVENT_TYPE.TAG_READ_EVENT);
                                                                                 continue;
                                                                             }
 
-                                                                            if (losNGE_packet_s.payload[1] == 0)
+                                                                            if (packet.payload[1] == 0)
                                                                             {
-                                                                                logger.Info("Tag Read success :" + losTagData.TagID);
-                                                                                logger.Info("MemoryBank success--------------------------------------" + losTagData.MemoryBank);
+                                                                                logger.Info("Tag Read success :" + currentTag.TagID);
+                                                                                logger.Info("MemoryBank success--------------------------------------" + currentTag.MemoryBank);
                                                                                 // Early responses in a multi-response sequence are
                                                                                 // skipped until the last expected one. On a
                                                                                 // mismatch, the response count keeps growing.
@@ -1241,31 +1241,31 @@ namespace Zebra.NGE.API
                                                                                 // The memory data is every byte after the two header
                                                                                 // bytes, in hex. A payload of exactly 2 bytes gives
                                                                                 // an empty string.
-                                                                                byte[] tagMemoryBankData = new byte[(losNGE_packet_s.payload.Length - 2)];
-                                                                                System.Buffer.BlockCopy(losNGE_packet_s.payload, 2, tagMemoryBankData, 0, tagMemoryBankData.Length);
+                                                                                byte[] tagMemoryBankData = new byte[(packet.payload.Length - 2)];
+                                                                                System.Buffer.BlockCopy(packet.payload, 2, tagMemoryBankData, 0, tagMemoryBankData.Length);
                                                                                 for (int j = 0; j < tagMemoryBankData.Length; j++)
                                                                                 {
                                                                                     data = data + System.Convert.ToByte(tagMemoryBankData[j]).ToString("X2");
                                                                                 }
-                                                                                losTagData.MemoryBankData = data;
-                                                                                losTagData.MemoryBank = (MEMORY_BANK)SelectedMemoryBankAccessOperation;
-                                                                                losTagData.MemoryBankDataOffset = MemoryBankOffSet;
+                                                                                currentTag.MemoryBankData = data;
+                                                                                currentTag.MemoryBank = (MEMORY_BANK)SelectedMemoryBankAccessOperation;
+                                                                                currentTag.MemoryBankDataOffset = MemoryBankOffSet;
                                                                                 SuccessCount++;
-                                                                                // A copy is queued, so later changes to losTagData
+                                                                                // A copy is queued, so later changes to currentTag
                                                                                 // from following packets do not alter an entry the
                                                                                 // caller may already hold.
-                                                                                TagData loTagDataWrite = GetTagNode(losTagData);
-                                                                                tagQueue.Enqueue(loTagDataWrite);
+                                                                                TagData queuedTag = CopyTagData(currentTag);
+                                                                                tagQueue.Enqueue(queuedTag);
                                                                                 IsAccessOperationtagEnqueued = true;
                                                                                 eventQueue.Enqueue(NGE_EVENT_TYPE.TAG_READ_EVENT);
                                                                                 accessResponseCount = 0;
                                                                                 logger.Info("Tag Queued.");
-                                                                                logger.Info("MemoryBankData :" + losTagData.MemoryBankData);
+                                                                                logger.Info("MemoryBankData :" + currentTag.MemoryBankData);
                                                                             }
                                                                             else
                                                                             {
-                                                                                logger.Info("Tag Read failed : " + losTagData.TagID);
-                                                                                logger.Info("MemoryBank failed : " + losTagData.MemoryBank);
+                                                                                logger.Info("Tag Read failed : " + currentTag.TagID);
+                                                                                logger.Info("MemoryBank failed : " + currentTag.MemoryBank);
                                                                                 // failureReported lets only one failure per tag be
                                                                                 // queued. It is cleared only when the next
                                                                                 // tag-report packet arrives.
@@ -1277,27 +1277,27 @@ namespace Zebra.NGE.API
                                                                                 {
                                                                                     // Read results carry the status detail at byte 3.
                                                                                     // Other operations use byte 2.
-                                                                                    if (losNGE_packet_s.payload.Length > 3)
+                                                                                    if (packet.payload.Length > 3)
                                                                                     {
-                                                                                        RADIO_STATUS aoe = FinalAccessProcessStatus(1, (byte)losNGE_packet_s.payload[1], (byte)losNGE_packet_s.payload[3]);
-                                                                                        losTagData.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(aoe);
+                                                                                        RADIO_STATUS radioStatus = FinalAccessProcessStatus(1, (byte)packet.payload[1], (byte)packet.payload[3]);
+                                                                                        currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                                     }
                                                                                     else
                                                                                     {
-                                                                                        RADIO_STATUS aoe = FinalAccessProcessStatus(1, (byte)losNGE_packet_s.payload[1], 0);
-                                                                                        losTagData.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(aoe);
+                                                                                        RADIO_STATUS radioStatus = FinalAccessProcessStatus(1, (byte)packet.payload[1], 0);
+                                                                                        currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                                     }
                                                                                 }
                                                                                 catch
                                                                                 {
 
                                                                                 }
-                                                                                losTagData.AccessOptErrorCode = losNGE_packet_s.payload[1];
-                                                                                losTagData.MemoryBank = (MEMORY_BANK)SelectedMemoryBankAccessOperation;
-                                                                                losTagData.MemoryBankDataOffset = MemoryBankOffSet;
+                                                                                currentTag.AccessOptErrorCode = packet.payload[1];
+                                                                                currentTag.MemoryBank = (MEMORY_BANK)SelectedMemoryBankAccessOperation;
+                                                                                currentTag.MemoryBankDataOffset = MemoryBankOffSet;
                                                                                 FailureCount++;
-                                                                                TagData loTagDataWrite = GetTagNode(losTagData);
-                                                                                tagQueue.Enqueue(loTagDataWrite);
+                                                                                TagData queuedTag = CopyTagData(currentTag);
+                                                                                tagQueue.Enqueue(queuedTag);
                                                                                 IsAccessOperationtagEnqueued = true;
                                                                                 eventQueue.Enqueue(NGE_EVENT_TYPE.TAG_READ_EVENT);
                                                                                 accessResponseCount = 0;
@@ -1312,52 +1312,52 @@ namespace Zebra.NGE.API
                                                                     // response.
                                                                     case 11:
                                                                         {
-                                                                            if (losNGE_packet_s.payload[1] != 0)
+                                                                            if (packet.payload[1] != 0)
                                                                             {
-                                                                                logger.Info("Write Access packet failure--------------------------------------" + losTagData.AccessOptErrorCode);
-                                                                                logger.Info("Write Access failure--------------------------------------" + losTagData.TagID);
+                                                                                logger.Info("Write Access packet failure--------------------------------------" + currentTag.AccessOptErrorCode);
+                                                                                logger.Info("Write Access failure--------------------------------------" + currentTag.TagID);
                                                                                 logger.Info("Write Access FailureCount--------------------------------------" + FailureCount);
                                                                                 if (failureReported)
                                                                                 {
                                                                                     continue;
                                                                                 }
-                                                                                if (losNGE_packet_s.payload.Length > 2)
+                                                                                if (packet.payload.Length > 2)
                                                                                 {
-                                                                                    RADIO_STATUS aoe = FinalAccessProcessStatus(11, (byte)losNGE_packet_s.payload[1], (byte)losNGE_packet_s.payload[2]);
-                                                                                    losTagData.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(aoe);
+                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(11, (byte)packet.payload[1], (byte)packet.payload[2]);
+                                                                                    currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                                 }
                                                                                 else
                                                                                 {
-                                                                                    RADIO_STATUS aoe = FinalAccessProcessStatus(11, (byte)losNGE_packet_s.payload[1], 0);
-                                                                                    losTagData.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(aoe);
+                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(11, (byte)packet.payload[1], 0);
+                                                                                    currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                                 }
-                                                                                logger.Info("Write Access FailureCount--------------------------------------" + losTagData.AccessOperationStatusValue.ToString("F"));
-                                                                                losTagData.AccessOptErrorCode = losNGE_packet_s.payload[1];
-                                                                                losTagData.MemoryBank = (MEMORY_BANK)SelectedMemoryBankAccessOperation;
+                                                                                logger.Info("Write Access FailureCount--------------------------------------" + currentTag.AccessOperationStatusValue.ToString("F"));
+                                                                                currentTag.AccessOptErrorCode = packet.payload[1];
+                                                                                currentTag.MemoryBank = (MEMORY_BANK)SelectedMemoryBankAccessOperation;
                                                                                 failureReported = true;
-                                                                                losTagData.OpCodeValue = ACCESS_OPERATION_CODE.ACCESS_OPERATION_WRITE;
+                                                                                currentTag.OpCodeValue = ACCESS_OPERATION_CODE.ACCESS_OPERATION_WRITE;
                                                                                 FailureCount++;
-                                                                                TagData loTagDataWrite = GetTagNode(losTagData);
-                                                                                tagQueue.Enqueue(loTagDataWrite);
+                                                                                TagData queuedTag = CopyTagData(currentTag);
+                                                                                tagQueue.Enqueue(queuedTag);
                                                                                 eventQueue.Enqueue(NGE_EVENT_TYPE.TAG_READ_EVENT);
                                                                                 IsAccessOperationtagEnqueued = true;
                                                                                 logger.Info("Tag Queued");
                                                                             }
                                                                             else
                                                                             {
-                                                                                logger.Info("Write Access success--------------------------------------" + losTagData.TagID);
+                                                                                logger.Info("Write Access success--------------------------------------" + currentTag.TagID);
                                                                                 logger.Info("Write Access SuccessCount--------------------------------------" + SuccessCount);
                                                                                 if (accessResponseCount != ExpectedSeqCount)
                                                                                 {
                                                                                     continue;
                                                                                 }
-                                                                                losTagData.MemoryBank = (MEMORY_BANK)SelectedMemoryBankAccessOperation;
-                                                                                losTagData.OpCodeValue = ACCESS_OPERATION_CODE.ACCESS_OPERATION_WRITE;
-                                                                                losTagData.AccessOperationStatusValue = ACCESS_OPERATION_STATUS.ACCESS_SUCCESS;
+                                                                                currentTag.MemoryBank = (MEMORY_BANK)SelectedMemoryBankAccessOperation;
+                                                                                currentTag.OpCodeValue = ACCESS_OPERATION_CODE.ACCESS_OPERATION_WRITE;
+                                                                                currentTag.AccessOperationStatusValue = ACCESS_OPERATION_STATUS.ACCESS_SUCCESS;
                                                                                 accessResponseCount = 0;
                                                                                 SuccessCount++;
-                                                                                TagData loTagDataWrite = GetTagNode(losTagData);
-                                                                                tagQueue.Enqueue(loTagDataWrite);
+                                                                                TagData queuedTag = CopyTagData(currentTag);
+                                                                                tagQueue.Enqueue(queuedTag);
                                                                                 eventQueue.Enqueue(NGE_EVENT_TYPE.TAG_READ_EVENT);
                                                                                 IsAccessOperationtagEnqueued = true;
                                                                                 logger.Info("Tag Queued");
@@ -1367,28 +1367,28 @@ namespace Zebra.NGE.API
                                                                         }
                                                                     case 3:
                                                                         {
-                                                                            if (losNGE_packet_s.payload[1] != 0)
+                                                                            if (packet.payload[1] != 0)
                                                                             {
                                                                                 if (failureReported)
                                                                                 {
                                                                                     continue;
                                                                                 }
-                                                                                if (losNGE_packet_s.payload.Length > 2)
+                                                                                if (packet.payload.Length > 2)
                                                                                 {
-                                                                                    RADIO_STATUS aoe = FinalAccessProcessStatus(3, (byte)losNGE_packet_s.payload[1], (byte)losNGE_packet_s.payload[2]);
-                                                                                    losTagData.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(aoe);
+                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(3, (byte)packet.payload[1], (byte)packet.payload[2]);
+                                                                                    currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                                 }
                                                                                 else
                                                                                 {
-                                                                                    RADIO_STATUS aoe = FinalAccessProcessStatus(3, (byte)losNGE_packet_s.payload[1], 0);
-                                                                                    losTagData.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(aoe);
+                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(3, (byte)packet.payload[1], 0);
+                                                                                    currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                                 }
-                                                                                losTagData.AccessOptErrorCode = losNGE_packet_s.payload[1];
-                                                                                losTagData.MemoryBank = (MEMORY_BANK)SelectedMemoryBankAccessOperation;
+                                                                                currentTag.AccessOptErrorCode = packet.payload[1];
+                                                                                currentTag.MemoryBank = (MEMORY_BANK)SelectedMemoryBankAccessOperation;
                                                                                 failureReported = true;
                                                                                 FailureCount++;
-                                                                                TagData loTagDataWrite = GetTagNode(losTagData);
-                                                                                tagQueue.Enqueue(loTagDataWrite);
+                                                                                TagData queuedTag = CopyTagData(currentTag);
+                                                                                tagQueue.Enqueue(queuedTag);
                                                                                 IsAccessOperationtagEnqueued = true;
                                                                                 eventQueue.Enqueue(NGE_EVENT_TYPE.TAG_READ_EVENT);
                                                                             }
@@ -1398,11 +1398,11 @@ namespace Zebra.NGE.API
                                                                                 {
                                                                                     continue;
                                                                                 }
-                                                                                losTagData.MemoryBank = (MEMORY_BANK)SelectedMemoryBankAccessOperation;
+                                                                                currentTag.MemoryBank = (MEMORY_BANK)SelectedMemoryBankAccessOperation;
                                                                                 accessResponseCount = 0;
                                                                                 SuccessCount++;
-                                                                                TagData loTagDataWrite = GetTagNode(losTagData);
-                                                                                tagQueue.Enqueue(loTagDataWrite);
+                                                                                TagData queuedTag = CopyTagData(currentTag);
+                                                                                tagQueue.Enqueue(queuedTag);
                                                                                 IsAccessOperationtagEnqueued = true;
                                                                                 eventQueue.Enqueue(NGE_EVENT_TYPE.TAG_READ_EVENT);
                                                                             }
@@ -1410,27 +1410,27 @@ namespace Zebra.NGE.API
                                                                         }
                                                                     case 4:
                                                                         {
-                                                                            if (losNGE_packet_s.payload[1] != 0)
+                                                                            if (packet.payload[1] != 0)
                                                                             {
                                                                                 if (failureReported)
                                                                                 {
                                                                                     continue;
                                                                                 }
-                                                                                if (losNGE_packet_s.payload.Length > 2)
+                                                                                if (packet.payload.Length > 2)
                                                                                 {
-                                                                                    RADIO_STATUS aoe = FinalAccessProcessStatus(4, (byte)losNGE_packet_s.payload[1], (byte)losNGE_packet_s.payload[2]);
-                                                                                    losTagData.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(aoe);
+                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(4, (byte)packet.payload[1], (byte)packet.payload[2]);
+                                                                                    currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                                 }
                                                                                 else
                                                                                 {
-                                                                                    RADIO_STATUS aoe = FinalAccessProcessStatus(4, (byte)losNGE_packet_s.payload[1], 0);
-                                                                                    losTagData.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(aoe);
+                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(4, (byte)packet.payload[1], 0);
+                                                                                    currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                                 }
-                                                                                losTagData.AccessOptErrorCode = losNGE_packet_s.payload[1];
-                                                                                losTagData.MemoryBank = (MEMORY_BANK)SelectedMemoryBankAccessOperation;
+                                                                                currentTag.AccessOptErrorCode = packet.payload[1];
+                                                                                currentTag.MemoryBank = (MEMORY_BANK)SelectedMemoryBankAccessOperation;
                                                                                 FailureCount++;
-                                                                                TagData loTagDataWrite = GetTagNode(losTagData);
-                                                                                tagQueue.Enqueue(loTagDataWrite);
+                                                                                TagData queuedTag = CopyTagData(currentTag);
+                                                                                tagQueue.Enqueue(queuedTag);
                                                                                 IsAccessOperationtagEnqueued = true;
                                                                                 eventQueue.Enqueue(NGE_EVENT_TYPE.TAG_READ_EVENT);
                                                                                 failureReported = true;
@@ -1443,10 +1443,10 @@ namespace Zebra.NGE.API
                                                                                 // ExpectedSeqCount again.
                                                                                 if (accessResponseCount == ExpectedSeqCount)
                                                                                 {
-                                                                                    losTagData.MemoryBank = (MEMORY_BANK)SelectedMemoryBankAccessOperation;
+                                                                                    currentTag.MemoryBank = (MEMORY_BANK)SelectedMemoryBankAccessOperation;
                                                                                     SuccessCount++;
-                                                                                    TagData loTagDataWrite = GetTagNode(losTagData);
-                                                                                    tagQueue.Enqueue(loTagDataWrite);
+                                                                                    TagData queuedTag = CopyTagData(currentTag);
+                                                                                    tagQueue.Enqueue(queuedTag);
                                                                                     IsAccessOperationtagEnqueued = true;
                                                                                     eventQueue.Enqueue(NGE_EVENT_TYPE.TAG_READ_EVENT);
                                                                                 }
@@ -1456,29 +1456,29 @@ namespace Zebra.NGE.API
                                                                         }
                                                                     case 5:
                                                                         {
-                                                                            if (losNGE_packet_s.payload[1] != 0)
+                                                                            if (packet.payload[1] != 0)
                                                                             {
                                                                                 if (failureReported)
                                                                                 {
                                                                                     continue;
                                                                                 }
-                                                                                if (losNGE_packet_s.payload.Length > 2)
+                                                                                if (packet.payload.Length > 2)
                                                                                 {
-                                                                                    RADIO_STATUS aoe = FinalAccessProcessStatus(5, (byte)losNGE_packet_s.payload[1], (byte)losNGE_packet_s.payload[2]);
-                                                                                    losTagData.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(aoe);
+                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(5, (byte)packet.payload[1], (byte)packet.payload[2]);
+                                                                                    currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                                 }
                                                                                 else
                                                                                 {
-                                                                                    RADIO_STATUS aoe = FinalAccessProcessStatus(5, (byte)losNGE_packet_s.payload[1], 0);
-                                                                                    losTagData.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(aoe);
+                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(5, (byte)packet.payload[1], 0);
+                                                                                    currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                                 }
-                                                                                losTagData.AccessOptErrorCode = losNGE_packet_s.payload[1];
-                                                                                losTagData.MemoryBank = (MEMORY_BANK)SelectedMemoryBankAccessOperation;
+                                                                                currentTag.AccessOptErrorCode = packet.payload[1];
+                                                                                currentTag.MemoryBank = (MEMORY_BANK)SelectedMemoryBankAccessOperation;
                                                                                 failureReported = true;
                                                                                 FailureCount++;
-                                                                                // This branch queues losTagData itself rather than a
+                                                                                // This branch queues currentTag itself rather than a
                                                                                 // copy, and adds no TAG_READ_EVENT.
-                                                                                tagQueue.Enqueue(losTagData);
+                                                                                tagQueue.Enqueue(currentTag);
                                                                                 IsAccessOperationtagEnqueued = true;
                                                                             }
                                                                             else
@@ -1487,10 +1487,10 @@ namespace Zebra.NGE.API
                                                                                 {
                                                                                     continue;
                                                                                 }
-                                                                                losTagData.MemoryBank = (MEMORY_BANK)SelectedMemoryBankAccessOperation;
+                                                                                currentTag.MemoryBank = (MEMORY_BANK)SelectedMemoryBankAccessOperation;
                                                                                 accessResponseCount = 0;
                                                                                 SuccessCount++;
-                                                                                tagQueue.Enqueue(losTagData);
+                                                                                tagQueue.Enqueue(currentTag);
                                                                                 IsAccessOperationtagEnqueued = true;
                                                                             }
                                                                             break;
@@ -1498,48 +1498,48 @@ namespace Zebra.NGE.API
                                                                     case 6:
                                                                     case 7:
                                                                         {
-                                                                            if (losNGE_packet_s.payload[1] != 0)
+                                                                            if (packet.payload[1] != 0)
                                                                             {
-                                                                                logger.Info("BlockWrite Access packet failure--------------------------------------" + losTagData.AccessOptErrorCode);
-                                                                                logger.Info("BlockWrite Access failure--------------------------------------" + losTagData.TagID);
+                                                                                logger.Info("BlockWrite Access packet failure--------------------------------------" + currentTag.AccessOptErrorCode);
+                                                                                logger.Info("BlockWrite Access failure--------------------------------------" + currentTag.TagID);
                                                                                 logger.Info("BlockWrite Access FailureCount--------------------------------------" + FailureCount);
                                                                                 if (failureReported)
                                                                                 {
                                                                                     continue;
                                                                                 }
-                                                                                if (losNGE_packet_s.payload.Length > 2)
+                                                                                if (packet.payload.Length > 2)
                                                                                 {
-                                                                                    RADIO_STATUS aoe = FinalAccessProcessStatus(7, (byte)losNGE_packet_s.payload[1], (byte)losNGE_packet_s.payload[2]);
-                                                                                    losTagData.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(aoe);
+                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(7, (byte)packet.payload[1], (byte)packet.payload[2]);
+                                                                                    currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                                 }
                                                                                 else
                                                                                 {
-                                                                                    RADIO_STATUS aoe = FinalAccessProcessStatus(7, (byte)losNGE_packet_s.payload[1], 0);
-                                                                                    losTagData.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(aoe);
+                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(7, (byte)packet.payload[1], 0);
+                                                                                    currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                                 }
-                                                                                logger.Info("BlockWrite Accessfailed--------------------------------------" + losTagData.AccessOperationStatusValue.ToString("f"));
-                                                                                losTagData.AccessOptErrorCode = losNGE_packet_s.payload[1];
-                                                                                losTagData.MemoryBank = (MEMORY_BANK)SelectedMemoryBankAccessOperation;
+                                                                                logger.Info("BlockWrite Accessfailed--------------------------------------" + currentTag.AccessOperationStatusValue.ToString("f"));
+                                                                                currentTag.AccessOptErrorCode = packet.payload[1];
+                                                                                currentTag.MemoryBank = (MEMORY_BANK)SelectedMemoryBankAccessOperation;
                                                                                 failureReported = true;
                                                                                 FailureCount++;
-                                                                                TagData loTagDataWrite = GetTagNode(losTagData);
-                                                                                tagQueue.Enqueue(loTagDataWrite);
+                                                                                TagData queuedTag = CopyTagData(currentTag);
+                                                                                tagQueue.Enqueue(queuedTag);
                                                                                 logger.Info("Tag Queued");
                                                                                 IsAccessOperationtagEnqueued = true;
                                                                                 eventQueue.Enqueue(NGE_EVENT_TYPE.TAG_READ_EVENT);
                                                                             }
                                                                             else
                                                                             {
-                                                                                logger.Info("BlockWrite Access Success--------------------------------------" + losTagData.TagID);
+                                                                                logger.Info("BlockWrite Access Success--------------------------------------" + currentTag.TagID);
                                                                                 if (accessResponseCount != ExpectedSeqCount)
                                                                                 {
                                                                                     continue;
                                                                                 }
-                                                                                losTagData.MemoryBank = (MEMORY_BANK)SelectedMemoryBankAccessOperation;
+                                                                                currentTag.MemoryBank = (MEMORY_BANK)SelectedMemoryBankAccessOperation;
                                                                                 accessResponseCount = 0;
                                                                                 SuccessCount++;
-                                                                                TagData loTagDataWrite = GetTagNode(losTagData);
-                                                                                tagQueue.Enqueue(loTagDataWrite);
+                                                                                TagData queuedTag = CopyTagData(currentTag);
+                                                                                tagQueue.Enqueue(queuedTag);
                                                                                 logger.Info("Tag Queued");
                                                                                 IsAccessOperationtagEnqueued = true;
                                                                                 eventQueue.Enqueue(NGE_EVENT_TYPE.TAG_READ_EVENT);
@@ -1548,33 +1548,33 @@ namespace Zebra.NGE.API
                                                                         }
                                                                     case 8:
                                                                         {
-                                                                            if (losNGE_packet_s.payload[1] != 0)
+                                                                            if (packet.payload[1] != 0)
                                                                             {
                                                                                 if (failureReported)
                                                                                 {
                                                                                     continue;
                                                                                 }
-                                                                                if (losNGE_packet_s.payload.Length > 2)
+                                                                                if (packet.payload.Length > 2)
                                                                                 {
-                                                                                    RADIO_STATUS aoe = FinalAccessProcessStatus(7, (byte)losNGE_packet_s.payload[1], (byte)losNGE_packet_s.payload[2]);
-                                                                                    losTagData.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(aoe);
+                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(7, (byte)packet.payload[1], (byte)packet.payload[2]);
+                                                                                    currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                                 }
                                                                                 else
                                                                                 {
-                                                                                    RADIO_STATUS aoe = FinalAccessProcessStatus(7, (byte)losNGE_packet_s.payload[1], 0);
-                                                                                    losTagData.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(aoe);
+                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(7, (byte)packet.payload[1], 0);
+                                                                                    currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                                 }
-                                                                                losTagData.AccessOptErrorCode = losNGE_packet_s.payload[1];
-                                                                                losTagData.OpCodeValue = ACCESS_OPERATION_CODE.ACCESS_OPERATION_BLOCK_PERMALOCK;
-                                                                                losTagData.MemoryBank = (MEMORY_BANK)SelectedMemoryBankAccessOperation;
+                                                                                currentTag.AccessOptErrorCode = packet.payload[1];
+                                                                                currentTag.OpCodeValue = ACCESS_OPERATION_CODE.ACCESS_OPERATION_BLOCK_PERMALOCK;
+                                                                                currentTag.MemoryBank = (MEMORY_BANK)SelectedMemoryBankAccessOperation;
                                                                                 failureReported = true;
                                                                                 FailureCount++;
-                                                                                TagData loTagDataWrite = GetTagNode(losTagData);
-                                                                                tagQueue.Enqueue(loTagDataWrite);
+                                                                                TagData queuedTag = CopyTagData(currentTag);
+                                                                                tagQueue.Enqueue(queuedTag);
                                                                                 IsAccessOperationtagEnqueued = true;
                                                                                 eventQueue.Enqueue(NGE_EVENT_TYPE.TAG_READ_EVENT);
-                                                                                logger.Info("Write Access failed--------------------------------------" + losTagData.TagID);
-                                                                                logger.Info("Write Accessfailed--------------------------------------" + losTagData.AccessOperationStatusValue.ToString("f"));
+                                                                                logger.Info("Write Access failed--------------------------------------" + currentTag.TagID);
+                                                                                logger.Info("Write Accessfailed--------------------------------------" + currentTag.AccessOperationStatusValue.ToString("f"));
                                                                             }
                                                                             else
                                                                             {
@@ -1582,24 +1582,24 @@ namespace Zebra.NGE.API
                                                                                 {
                                                                                     continue;
                                                                                 }
-                                                                                logger.Info("Write Access Success--------------------------------------" + losTagData.TagID);
-                                                                                losTagData.MemoryBank = (MEMORY_BANK)SelectedMemoryBankAccessOperation;
-                                                                                losTagData.OpCodeValue = ACCESS_OPERATION_CODE.ACCESS_OPERATION_BLOCK_PERMALOCK;
+                                                                                logger.Info("Write Access Success--------------------------------------" + currentTag.TagID);
+                                                                                currentTag.MemoryBank = (MEMORY_BANK)SelectedMemoryBankAccessOperation;
+                                                                                currentTag.OpCodeValue = ACCESS_OPERATION_CODE.ACCESS_OPERATION_BLOCK_PERMALOCK;
                                                                                 accessResponseCount = 0;
                                                                                 // Any bytes after the two header bytes are kept as
                                                                                 // hex memory data on success.
-                                                                                if (losNGE_packet_s.payload.Length > 2)
+                                                                                if (packet.payload.Length > 2)
                                                                                 {
-                                                                                    System.String dataX = System.String.Empty;
-                                                                                    for (System.Int32 b = 2; b < losNGE_packet_s.payload.Length; b++)
+                                                                                    System.String memoryHex = System.String.Empty;
+                                                                                    for (System.Int32 b = 2; b < packet.payload.Length; b++)
                                                                                     {
-                                                                                        dataX = dataX + System.Convert.ToByte(losNGE_packet_s.payload[b]).ToString("X2");
+                                                                                        memoryHex = memoryHex + System.Convert.ToByte(packet.payload[b]).ToString("X2");
                                                                                     }
-                                                                                    losTagData.MemoryBankData = dataX;
+                                                                                    currentTag.MemoryBankData = memoryHex;
                                                                                 }
                                                                                 SuccessCount++;
-                                                                                TagData loTagDataWrite = GetTagNode(losTagData);
-                                                                                tagQueue.Enqueue(loTagDataWrite);
+                                                                                TagData queuedTag = CopyTagData(currentTag);
+                                                                                tagQueue.Enqueue(queuedTag);
                                                                                 IsAccessOperationtagEnqueued = true;
                                                                                 eventQueue.Enqueue(NGE_EVENT_TYPE.TAG_READ_EVENT);
                                                                             }
@@ -1607,30 +1607,30 @@ namespace Zebra.NGE.API
                                                                         }
                                                                     case 49:
                                                                         {
-                                                                            if (losNGE_packet_s.payload[1] != 0)
+                                                                            if (packet.payload[1] != 0)
                                                                             {
                                                                                 if (failureReported)
                                                                                 {
                                                                                     continue;
                                                                                 }
-                                                                                if (losNGE_packet_s.payload.Length > 2)
+                                                                                if (packet.payload.Length > 2)
                                                                                 {
-                                                                                    RADIO_STATUS aoe = FinalAccessProcessStatus(49, (byte)losNGE_packet_s.payload[1], (byte)losNGE_packet_s.payload[2]);
-                                                                                    losTagData.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(aoe);
+                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(49, (byte)packet.payload[1], (byte)packet.payload[2]);
+                                                                                    currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                                 }
                                                                                 else
                                                                                 {
-                                                                                    RADIO_STATUS aoe = FinalAccessProcessStatus(49, (byte)losNGE_packet_s.payload[1], 0);
-                                                                                    losTagData.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(aoe);
+                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(49, (byte)packet.payload[1], 0);
+                                                                                    currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                                 }
-                                                                                logger.Info("NXP_CHANGE_CONFIG_OP fall--------------------------------------" + losTagData.TagID);
-                                                                                logger.Info("NXP_CHANGE_CONFIG_OP fall--------------------------------------" + losTagData.AccessOperationStatusValue.ToString("f"));
-                                                                                losTagData.AccessOptErrorCode = losNGE_packet_s.payload[1];
-                                                                                losTagData.OpCodeValue = ACCESS_OPERATION_CODE.ACCESS_OPERATION_NXP_CHANGE_CONFIG;
+                                                                                logger.Info("NXP_CHANGE_CONFIG_OP fall--------------------------------------" + currentTag.TagID);
+                                                                                logger.Info("NXP_CHANGE_CONFIG_OP fall--------------------------------------" + currentTag.AccessOperationStatusValue.ToString("f"));
+                                                                                currentTag.AccessOptErrorCode = packet.payload[1];
+                                                                                currentTag.OpCodeValue = ACCESS_OPERATION_CODE.ACCESS_OPERATION_NXP_CHANGE_CONFIG;
                                                                                 failureReported = true;
                                                                                 FailureCount++;
-                                                                                TagData loTagDataWrite = GetTagNode(losTagData);
-                                                                                tagQueue.Enqueue(loTagDataWrite);
+                                                                                TagData queuedTag = CopyTagData(currentTag);
+                                                                                tagQueue.Enqueue(queuedTag);
                                                                                 eventQueue.Enqueue(NGE_EVENT_TYPE.TAG_READ_EVENT);
                                                                                 IsAccessOperationtagEnqueued = true;
                                                                             }
@@ -1638,34 +1638,34 @@ namespace Zebra.NGE.API
                                                                             {
                                                                                 // The payload[1] test repeats the branch condition
                                                                                 // and only matters if the two drift apart.
-                                                                                if (losNGE_packet_s.payload[1] != 0 || accessResponseCount != ExpectedSeqCount)
+                                                                                if (packet.payload[1] != 0 || accessResponseCount != ExpectedSeqCount)
                                                                                 {
                                                                                     continue;
                                                                                 }
 
-                                                                                logger.Info("NXP_CHANGE_CONFIG_OP success--------------------------------------" + losTagData.TagID);
+                                                                                logger.Info("NXP_CHANGE_CONFIG_OP success--------------------------------------" + currentTag.TagID);
                                                                                 // Bytes 2-3 hold a big-endian word. The byte swap on
                                                                                 // little-endian hosts makes BitConverter give the
                                                                                 // same value on both byte orders. For example, 0x12
                                                                                 // 0x34 gives 0x1234.
-                                                                                if (losNGE_packet_s.payload.Length >= 4)
+                                                                                if (packet.payload.Length >= 4)
                                                                                 {
                                                                                     if (System.BitConverter.IsLittleEndian == true)
                                                                                     {
-                                                                                        losTagData.AuxiliaryWord = System.BitConverter.ToUInt16((new byte[] { losNGE_packet_s.payload[3], losNGE_packet_s.payload[2] }), 0);
+                                                                                        currentTag.AuxiliaryWord = System.BitConverter.ToUInt16((new byte[] { packet.payload[3], packet.payload[2] }), 0);
                                                                                     }
                                                                                     else
                                                                                     {
-                                                                                        losTagData.AuxiliaryWord = System.BitConverter.ToUInt16((new byte[] { losNGE_packet_s.payload[2], losNGE_packet_s.payload[3] }), 0);
+                                                                                        currentTag.AuxiliaryWord = System.BitConverter.ToUInt16((new byte[] { packet.payload[2], packet.payload[3] }), 0);
                                                                                     }
                                                                                 }
                                                                                 accessResponseCount = 0;
-                                                                                ConfigWord = losTagData.AuxiliaryWord;
-                                                                                losTagData.OpCodeValue = ACCESS_OPERATION_CODE.ACCESS_OPERATION_NXP_CHANGE_CONFIG;
-                                                                                losTagData.AccessOperationStatusValue = ACCESS_OPERATION_STATUS.ACCESS_SUCCESS;
+                                                                                ConfigWord = currentTag.AuxiliaryWord;
+                                                                                currentTag.OpCodeValue = ACCESS_OPERATION_CODE.ACCESS_OPERATION_NXP_CHANGE_CONFIG;
+                                                                                currentTag.AccessOperationStatusValue = ACCESS_OPERATION_STATUS.ACCESS_SUCCESS;
                                                                                 SuccessCount++;
-                                                                                TagData loTagDataWrite = GetTagNode(losTagData);
-                                                                                tagQueue.Enqueue(loTagDataWrite);
+                                                                                TagData queuedTag = CopyTagData(currentTag);
+                                                                                tagQueue.Enqueue(queuedTag);
                                                                                 IsAccessOperationtagEnqueued = true;
                                                                                 eventQueue.Enqueue(NGE_EVENT_TYPE.TAG_READ_EVENT);
                                                                             }
@@ -1673,59 +1673,59 @@ namespace Zebra.NGE.API
                                                                         }
                                                                     case 65:
                                                                         {
-                                                                            if (losNGE_packet_s.payload[1] != 0)
+                                                                            if (packet.payload[1] != 0)
                                                                             {
                                                                                 if (failureReported)
                                                                                 {
                                                                                     continue;
                                                                                 }
-                                                                                if (losNGE_packet_s.payload.Length > 2)
+                                                                                if (packet.payload.Length > 2)
                                                                                 {
-                                                                                    RADIO_STATUS aoe = FinalAccessProcessStatus(65, (byte)losNGE_packet_s.payload[1], (byte)losNGE_packet_s.payload[2]);
-                                                                                    losTagData.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(aoe);
+                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(65, (byte)packet.payload[1], (byte)packet.payload[2]);
+                                                                                    currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                                 }
                                                                                 else
                                                                                 {
-                                                                                    RADIO_STATUS aoe = FinalAccessProcessStatus(65, (byte)losNGE_packet_s.payload[1], 0);
-                                                                                    losTagData.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(aoe);
+                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(65, (byte)packet.payload[1], 0);
+                                                                                    currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                                 }
-                                                                                logger.Info("Imping fall--------------------------------------" + losTagData.TagID);
-                                                                                logger.Info("Imping fall--------------------------------------" + (losTagData.AccessOptErrorCode.ToString("f")));
-                                                                                losTagData.AccessOptErrorCode = losNGE_packet_s.payload[1];
+                                                                                logger.Info("Imping fall--------------------------------------" + currentTag.TagID);
+                                                                                logger.Info("Imping fall--------------------------------------" + (currentTag.AccessOptErrorCode.ToString("f")));
+                                                                                currentTag.AccessOptErrorCode = packet.payload[1];
                                                                                 // ImpinjQTRead picks which operation code is
                                                                                 // reported for both success and failure.
-                                                                                losTagData.OpCodeValue = (ImpinjQTRead ? ACCESS_OPERATION_CODE.ACCESS_OPERATION_IMPINJ_QT_READ : ACCESS_OPERATION_CODE.ACCESS_OPERATION_IMPINJ_QT_WRITE);
+                                                                                currentTag.OpCodeValue = (ImpinjQTRead ? ACCESS_OPERATION_CODE.ACCESS_OPERATION_IMPINJ_QT_READ : ACCESS_OPERATION_CODE.ACCESS_OPERATION_IMPINJ_QT_WRITE);
                                                                                 failureReported = true;
                                                                                 FailureCount++;
-                                                                                TagData loTagDataWrite = GetTagNode(losTagData);
-                                                                                tagQueue.Enqueue(loTagDataWrite);
+                                                                                TagData queuedTag = CopyTagData(currentTag);
+                                                                                tagQueue.Enqueue(queuedTag);
                                                                                 eventQueue.Enqueue(NGE_EVENT_TYPE.TAG_READ_EVENT);
                                                                                 IsAccessOperationtagEnqueued = true;
                                                                             }
                                                                             else
                                                                             {
-                                                                                if (losNGE_packet_s.payload[1] != 0 || accessResponseCount != ExpectedSeqCount)
+                                                                                if (packet.payload[1] != 0 || accessResponseCount != ExpectedSeqCount)
                                                                                 {
                                                                                     continue;
                                                                                 }
-                                                                                logger.Info("Imping success--------------------------------------" + losTagData.TagID);
-                                                                                if (losNGE_packet_s.payload.Length >= 4)
+                                                                                logger.Info("Imping success--------------------------------------" + currentTag.TagID);
+                                                                                if (packet.payload.Length >= 4)
                                                                                 {
                                                                                     if (System.BitConverter.IsLittleEndian == true)
                                                                                     {
-                                                                                        losTagData.AuxiliaryWord = System.BitConverter.ToUInt16((new byte[] { losNGE_packet_s.payload[3], losNGE_packet_s.payload[2] }), 0);
+                                                                                        currentTag.AuxiliaryWord = System.BitConverter.ToUInt16((new byte[] { packet.payload[3], packet.payload[2] }), 0);
                                                                                     }
                                                                                     else
                                                                                     {
-                                                                                        losTagData.AuxiliaryWord = System.BitConverter.ToUInt16((new byte[] { losNGE_packet_s.payload[2], losNGE_packet_s.payload[3] }), 0);
+                                                                                        currentTag.AuxiliaryWord = System.BitConverter.ToUInt16((new byte[] { packet.payload[2], packet.payload[3] }), 0);
                                                                                     }
                                                                                 }
-                                                                                losTagData.OpCodeValue = (ImpinjQTRead ? ACCESS_OPERATION_CODE.ACCESS_OPERATION_IMPINJ_QT_READ : ACCESS_OPERATION_CODE.ACCESS_OPERATION_IMPINJ_QT_WRITE);
-                                                                                losTagData.AccessOperationStatusValue = ACCESS_OPERATION_STATUS.ACCESS_SUCCESS;
+                                                                                currentTag.OpCodeValue = (ImpinjQTRead ? ACCESS_OPERATION_CODE.ACCESS_OPERATION_IMPINJ_QT_READ : ACCESS_OPERATION_CODE.ACCESS_OPERATION_IMPINJ_QT_WRITE);
+                                                                                currentTag.AccessOperationStatusValue = ACCESS_OPERATION_STATUS.ACCESS_SUCCESS;
                                                                                 accessResponseCount = 0;
                                                                                 SuccessCount++;
-                                                                                TagData loTagDataWrite = GetTagNode(losTagData);
-                                                                                tagQueue.Enqueue(loTagDataWrite);
+                                                                                TagData queuedTag = CopyTagData(currentTag);
+                                                                                tagQueue.Enqueue(queuedTag);
                                                                                 eventQueue.Enqueue(NGE_EVENT_TYPE.TAG_READ_EVENT);
                                                                                 IsAccessOperationtagEnqueued = true;
                                                                             }
@@ -1733,48 +1733,48 @@ namespace Zebra.NGE.API
                                                                         }
                                                                     case 50:
                                                                         {
-                                                                            if (losNGE_packet_s.payload[1] != 0)
+                                                                            if (packet.payload[1] != 0)
                                                                             {
                                                                                 if (failureReported)
                                                                                 {
                                                                                     continue;
                                                                                 }
-                                                                                if (losNGE_packet_s.payload.Length > 2)
+                                                                                if (packet.payload.Length > 2)
                                                                                 {
-                                                                                    RADIO_STATUS aoe = FinalAccessProcessStatus(50, (byte)losNGE_packet_s.payload[1], (byte)losNGE_packet_s.payload[2]);
-                                                                                    losTagData.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(aoe);
-                                                                                    logger.Info("NXP_READ_PROTECT_OP fail--------------------------------------" + losTagData.AccessOperationStatusValue.ToString("f"));
+                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(50, (byte)packet.payload[1], (byte)packet.payload[2]);
+                                                                                    currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
+                                                                                    logger.Info("NXP_READ_PROTECT_OP fail--------------------------------------" + currentTag.AccessOperationStatusValue.ToString("f"));
 
                                                                                 }
                                                                                 else
                                                                                 {
-                                                                                    RADIO_STATUS aoe = FinalAccessProcessStatus(50, (byte)losNGE_packet_s.payload[1], 0);
-                                                                                    losTagData.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(aoe);
-                                                                                    logger.Info("NXP_READ_PROTECT_OP fail--------------------------------------" + losTagData.AccessOperationStatusValue.ToString("f"));
+                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(50, (byte)packet.payload[1], 0);
+                                                                                    currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
+                                                                                    logger.Info("NXP_READ_PROTECT_OP fail--------------------------------------" + currentTag.AccessOperationStatusValue.ToString("f"));
 
                                                                                 }
-                                                                                losTagData.AccessOptErrorCode = losNGE_packet_s.payload[1];
-                                                                                losTagData.OpCodeValue = ACCESS_OPERATION_CODE.ACCESS_OPERATION_NXP_READ_PROTECT;
+                                                                                currentTag.AccessOptErrorCode = packet.payload[1];
+                                                                                currentTag.OpCodeValue = ACCESS_OPERATION_CODE.ACCESS_OPERATION_NXP_READ_PROTECT;
                                                                                 failureReported = true;
                                                                                 FailureCount++;
-                                                                                TagData loTagDataWrite = GetTagNode(losTagData);
-                                                                                tagQueue.Enqueue(loTagDataWrite);
+                                                                                TagData queuedTag = CopyTagData(currentTag);
+                                                                                tagQueue.Enqueue(queuedTag);
                                                                                 eventQueue.Enqueue(NGE_EVENT_TYPE.TAG_READ_EVENT);
                                                                                 IsAccessOperationtagEnqueued = true;
                                                                             }
                                                                             else
                                                                             {
-                                                                                logger.Info("NXP_READ_PROTECT_OP success--------------------------------------" + losTagData.TagID);
+                                                                                logger.Info("NXP_READ_PROTECT_OP success--------------------------------------" + currentTag.TagID);
                                                                                 if (accessResponseCount != ExpectedSeqCount)
                                                                                 {
                                                                                     continue;
                                                                                 }
                                                                                 accessResponseCount = 0;
-                                                                                losTagData.AccessOperationStatusValue = ACCESS_OPERATION_STATUS.ACCESS_SUCCESS;
-                                                                                losTagData.OpCodeValue = ACCESS_OPERATION_CODE.ACCESS_OPERATION_NXP_READ_PROTECT;
+                                                                                currentTag.AccessOperationStatusValue = ACCESS_OPERATION_STATUS.ACCESS_SUCCESS;
+                                                                                currentTag.OpCodeValue = ACCESS_OPERATION_CODE.ACCESS_OPERATION_NXP_READ_PROTECT;
                                                                                 SuccessCount++;
-                                                                                TagData loTagDataWrite = GetTagNode(losTagData);
-                                                                                tagQueue.Enqueue(loTagDataWrite);
+                                                                                TagData queuedTag = CopyTagData(currentTag);
+                                                                                tagQueue.Enqueue(queuedTag);
                                                                                 IsAccessOperationtagEnqueued = true;
                                                                                 eventQueue.Enqueue(NGE_EVENT_TYPE.TAG_READ_EVENT);
                                                                             }
@@ -1782,48 +1782,48 @@ namespace Zebra.NGE.API
                                                                         }
                                                                     case 51:
                                                                         {
-                                                                            if (losNGE_packet_s.payload[1] != 0)
+                                                                            if (packet.payload[1] != 0)
                                                                             {
                                                                                 if (failureReported)
                                                                                 {
                                                                                     continue;
                                                                                 }
-                                                                                if (losNGE_packet_s.payload.Length > 2)
+                                                                                if (packet.payload.Length > 2)
                                                                                 {
-                                                                                    RADIO_STATUS aoe = FinalAccessProcessStatus(51, (byte)losNGE_packet_s.payload[1], (byte)losNGE_packet_s.payload[2]);
-                                                                                    losTagData.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(aoe);
-                                                                                    logger.Info("NXP_RESET_READ_PROTECT_OP fail--------------------------------------" + losTagData.AccessOperationStatusValue.ToString("f"));
+                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(51, (byte)packet.payload[1], (byte)packet.payload[2]);
+                                                                                    currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
+                                                                                    logger.Info("NXP_RESET_READ_PROTECT_OP fail--------------------------------------" + currentTag.AccessOperationStatusValue.ToString("f"));
 
                                                                                 }
                                                                                 else
                                                                                 {
-                                                                                    RADIO_STATUS aoe = FinalAccessProcessStatus(51, (byte)losNGE_packet_s.payload[1], 0);
-                                                                                    losTagData.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(aoe);
-                                                                                    logger.Info("NXP_RESET_READ_PROTECT_OP fail--------------------------------------" + losTagData.AccessOperationStatusValue.ToString("f"));
+                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(51, (byte)packet.payload[1], 0);
+                                                                                    currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
+                                                                                    logger.Info("NXP_RESET_READ_PROTECT_OP fail--------------------------------------" + currentTag.AccessOperationStatusValue.ToString("f"));
 
                                                                                 }
-                                                                                losTagData.AccessOptErrorCode = losNGE_packet_s.payload[1];
-                                                                                losTagData.OpCodeValue = ACCESS_OPERATION_CODE.ACCESS_OPERATION_NXP_RESET_READ_PROTECT;
+                                                                                currentTag.AccessOptErrorCode = packet.payload[1];
+                                                                                currentTag.OpCodeValue = ACCESS_OPERATION_CODE.ACCESS_OPERATION_NXP_RESET_READ_PROTECT;
                                                                                 failureReported = true;
                                                                                 FailureCount++;
-                                                                                TagData loTagDataWrite = GetTagNode(losTagData);
-                                                                                tagQueue.Enqueue(loTagDataWrite);
+                                                                                TagData queuedTag = CopyTagData(currentTag);
+                                                                                tagQueue.Enqueue(queuedTag);
                                                                                 eventQueue.Enqueue(NGE_EVENT_TYPE.TAG_READ_EVENT);
                                                                                 IsAccessOperationtagEnqueued = true;
                                                                             }
                                                                             else
                                                                             {
-                                                                                logger.Info("NXP_READ_PROTECT_OP success--------------------------------------" + losTagData.TagID);
+                                                                                logger.Info("NXP_READ_PROTECT_OP success--------------------------------------" + currentTag.TagID);
                                                                                 if (accessResponseCount != ExpectedSeqCount)
                                                                                 {
                                                                                     continue;
                                                                                 }
                                                                                 accessResponseCount = 0;
-                                                                                losTagData.AccessOperationStatusValue = ACCESS_OPERATION_STATUS.ACCESS_SUCCESS;
-                                                                                losTagData.OpCodeValue = ACCESS_OPERATION_CODE.ACCESS_OPERATION_NXP_RESET_READ_PROTECT;
+                                                                                currentTag.AccessOperationStatusValue = ACCESS_OPERATION_STATUS.ACCESS_SUCCESS;
+                                                                                currentTag.OpCodeValue = ACCESS_OPERATION_CODE.ACCESS_OPERATION_NXP_RESET_READ_PROTECT;
                                                                                 SuccessCount++;
-                                                                                TagData loTagDataWrite = GetTagNode(losTagData);
-                                                                                tagQueue.Enqueue(loTagDataWrite);
+                                                                                TagData queuedTag = CopyTagData(currentTag);
+                                                                                tagQueue.Enqueue(queuedTag);
                                                                                 IsAccessOperationtagEnqueued = true;
                                                                                 eventQueue.Enqueue(NGE_EVENT_TYPE.TAG_READ_EVENT);
                                                                             }
@@ -1831,48 +1831,48 @@ namespace Zebra.NGE.API
                                                                         }
                                                                     case 52:
                                                                         {
-                                                                            if (losNGE_packet_s.payload[1] != 0)
+                                                                            if (packet.payload[1] != 0)
                                                                             {
                                                                                 if (failureReported)
                                                                                 {
                                                                                     continue;
                                                                                 }
-                                                                                if (losNGE_packet_s.payload.Length > 2)
+                                                                                if (packet.payload.Length > 2)
                                                                                 {
-                                                                                    RADIO_STATUS aoe = FinalAccessProcessStatus(51, (byte)losNGE_packet_s.payload[1], (byte)losNGE_packet_s.payload[2]);
-                                                                                    losTagData.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(aoe);
-                                                                                    logger.Info("NXP_CHANGE_EAS_OP fail--------------------------------------" + losTagData.AccessOperationStatusValue.ToString("f"));
+                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(51, (byte)packet.payload[1], (byte)packet.payload[2]);
+                                                                                    currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
+                                                                                    logger.Info("NXP_CHANGE_EAS_OP fail--------------------------------------" + currentTag.AccessOperationStatusValue.ToString("f"));
 
                                                                                 }
                                                                                 else
                                                                                 {
-                                                                                    RADIO_STATUS aoe = FinalAccessProcessStatus(51, (byte)losNGE_packet_s.payload[1], 0);
-                                                                                    losTagData.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(aoe);
-                                                                                    logger.Info("NXP_CHANGE_EAS_OP fail--------------------------------------" + losTagData.AccessOperationStatusValue.ToString("f"));
+                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(51, (byte)packet.payload[1], 0);
+                                                                                    currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
+                                                                                    logger.Info("NXP_CHANGE_EAS_OP fail--------------------------------------" + currentTag.AccessOperationStatusValue.ToString("f"));
 
                                                                                 }
-                                                                                losTagData.AccessOptErrorCode = losNGE_packet_s.payload[1];
-                                                                                losTagData.OpCodeValue = ACCESS_OPERATION_CODE.ACCESS_OPERATION_NXP_SET_EAS;
+                                                                                currentTag.AccessOptErrorCode = packet.payload[1];
+                                                                                currentTag.OpCodeValue = ACCESS_OPERATION_CODE.ACCESS_OPERATION_NXP_SET_EAS;
                                                                                 failureReported = true;
                                                                                 FailureCount++;
-                                                                                TagData loTagDataWrite = GetTagNode(losTagData);
-                                                                                tagQueue.Enqueue(loTagDataWrite);
+                                                                                TagData queuedTag = CopyTagData(currentTag);
+                                                                                tagQueue.Enqueue(queuedTag);
                                                                                 eventQueue.Enqueue(NGE_EVENT_TYPE.TAG_READ_EVENT);
                                                                                 IsAccessOperationtagEnqueued = true;
                                                                             }
                                                                             else
                                                                             {
-                                                                                logger.Info("ACCESS_OPERATION_NXP_SET_EAS success--------------------------------------" + losTagData.TagID);
+                                                                                logger.Info("ACCESS_OPERATION_NXP_SET_EAS success--------------------------------------" + currentTag.TagID);
                                                                                 if (accessResponseCount != ExpectedSeqCount)
                                                                                 {
                                                                                     continue;
                                                                                 }
                                                                                 accessResponseCount = 0;
-                                                                                losTagData.AccessOperationStatusValue = ACCESS_OPERATION_STATUS.ACCESS_SUCCESS;
-                                                                                losTagData.OpCodeValue = ACCESS_OPERATION_CODE.ACCESS_OPERATION_NXP_SET_EAS;
+                                                                                currentTag.AccessOperationStatusValue = ACCESS_OPERATION_STATUS.ACCESS_SUCCESS;
+                                                                                currentTag.OpCodeValue = ACCESS_OPERATION_CODE.ACCESS_OPERATION_NXP_SET_EAS;
                                                                                 SuccessCount++;
-                                                                                TagData loTagDataWrite = GetTagNode(losTagData);
-                                                                                tagQueue.Enqueue(loTagDataWrite);
+                                                                                TagData queuedTag = CopyTagData(currentTag);
+                                                                                tagQueue.Enqueue(queuedTag);
                                                                                 IsAccessOperationtagEnqueued = true;
                                                                                 eventQueue.Enqueue(NGE_EVENT_TYPE.TAG_READ_EVENT);
                                                                             }
@@ -1882,18 +1882,18 @@ namespace Zebra.NGE.API
                                                             }
                                                             else
                                                             {
-                                                                logger.Info("Access seq ID --------------------------------------" + losNGE_packet_s.payload[0]);
+                                                                logger.Info("Access seq ID --------------------------------------" + packet.payload[0]);
                                                                 // The sequence id indexes AccessOptInfo from 1. Ids
                                                                 // of 0 or beyond the list are dropped before the
-                                                                // lsiLastOpId - 1 lookup.
-                                                                if (losNGE_packet_s.payload[0] == 0 || losNGE_packet_s.payload[0] > AccessOptInfo.Count)
+                                                                // lastSequenceId - 1 lookup.
+                                                                if (packet.payload[0] == 0 || packet.payload[0] > AccessOptInfo.Count)
                                                                 {
                                                                     continue;
                                                                 }
                                                                 // Repeated packets with the same sequence id count
                                                                 // once. Only the first packet of each id bumps a
                                                                 // counter or queues a result.
-                                                                if (lsiLastOpId != losNGE_packet_s.payload[0])
+                                                                if (lastSequenceId != packet.payload[0])
                                                                 {
                                                                     isNewSequenceOp = true;
                                                                 }
@@ -1901,38 +1901,38 @@ namespace Zebra.NGE.API
                                                                 {
                                                                     isNewSequenceOp = false;
                                                                 }
-                                                                lsiLastOpId = losNGE_packet_s.payload[0];
+                                                                lastSequenceId = packet.payload[0];
 
-                                                                switch (AccessOptInfo[(lsiLastOpId - 1)].AccessOpType)
+                                                                switch (AccessOptInfo[(lastSequenceId - 1)].AccessOpType)
                                                                 {
                                                                     case 1:
                                                                         {
-                                                                            if (losTagData == null)
+                                                                            if (currentTag == null)
                                                                             {
                                                                                 continue;
                                                                             }
-                                                                            if (losNGE_packet_s.payload[1] == 0)
+                                                                            if (packet.payload[1] == 0)
                                                                             {
-                                                                                logger.Info("Read Access seq success--------------------------------------" + losTagData.TagID);
+                                                                                logger.Info("Read Access seq success--------------------------------------" + currentTag.TagID);
                                                                                 System.String data = System.String.Empty;
-                                                                                byte[] tagMemoryBankData = new byte[(losNGE_packet_s.payload.Length - 2)];
-                                                                                System.Buffer.BlockCopy(losNGE_packet_s.payload, 2, tagMemoryBankData, 0, tagMemoryBankData.Length);
+                                                                                byte[] tagMemoryBankData = new byte[(packet.payload.Length - 2)];
+                                                                                System.Buffer.BlockCopy(packet.payload, 2, tagMemoryBankData, 0, tagMemoryBankData.Length);
                                                                                 for (int j = 0; j < tagMemoryBankData.Length; j++)
                                                                                 {
                                                                                     data = data + System.Convert.ToByte(tagMemoryBankData[j]).ToString("X2");
                                                                                 }
-                                                                                losTagData.MemoryBankData = data;
-                                                                                losTagData.MemoryBank = (MEMORY_BANK)AccessOptInfo[(lsiLastOpId - 1)].ReadStruct.membank;
-                                                                                losTagData.OpCodeValue = ACCESS_OPERATION_CODE.ACCESS_OPERATION_READ;
+                                                                                currentTag.MemoryBankData = data;
+                                                                                currentTag.MemoryBank = (MEMORY_BANK)AccessOptInfo[(lastSequenceId - 1)].ReadStruct.membank;
+                                                                                currentTag.OpCodeValue = ACCESS_OPERATION_CODE.ACCESS_OPERATION_READ;
                                                                                 // In sequence mode, read data is queued only for the
                                                                                 // first packet of a new sequence id.
                                                                                 if (isNewSequenceOp == true)
                                                                                 {
-                                                                                    TagData loTagDataWrite = GetTagNode(losTagData);
-                                                                                    tagQueue.Enqueue(loTagDataWrite);
+                                                                                    TagData queuedTag = CopyTagData(currentTag);
+                                                                                    tagQueue.Enqueue(queuedTag);
                                                                                     isNewSequenceOp = false;
-                                                                                    logger.Info("MemoryBank success--------------------------------------" + losTagData.MemoryBank);
-                                                                                    logger.Info("MemoryBankData --------------------------------------" + losTagData.MemoryBankData);
+                                                                                    logger.Info("MemoryBank success--------------------------------------" + currentTag.MemoryBank);
+                                                                                    logger.Info("MemoryBankData --------------------------------------" + currentTag.MemoryBankData);
                                                                                     IsAccessOperationtagEnqueued = true;
                                                                                     eventQueue.Enqueue(NGE_EVENT_TYPE.TAG_READ_EVENT);
                                                                                     SuccessCount++;
@@ -1940,23 +1940,23 @@ namespace Zebra.NGE.API
                                                                             }
                                                                             else
                                                                             {
-                                                                                if (losNGE_packet_s.payload.Length > 2)
+                                                                                if (packet.payload.Length > 2)
                                                                                 {
-                                                                                    RADIO_STATUS aoe = FinalAccessProcessStatus(1, (byte)losNGE_packet_s.payload[1], (byte)losNGE_packet_s.payload[2]);
-                                                                                    losTagData.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(aoe);
+                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(1, (byte)packet.payload[1], (byte)packet.payload[2]);
+                                                                                    currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                                 }
                                                                                 else
                                                                                 {
-                                                                                    RADIO_STATUS aoe = FinalAccessProcessStatus(1, (byte)losNGE_packet_s.payload[1], 0);
-                                                                                    losTagData.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(aoe);
+                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(1, (byte)packet.payload[1], 0);
+                                                                                    currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                                 }
-                                                                                losTagData.AccessOptErrorCode = losNGE_packet_s.payload[1];
-                                                                                losTagData.MemoryBank = (MEMORY_BANK)AccessOptInfo[(lsiLastOpId - 1)].ReadStruct.membank;
+                                                                                currentTag.AccessOptErrorCode = packet.payload[1];
+                                                                                currentTag.MemoryBank = (MEMORY_BANK)AccessOptInfo[(lastSequenceId - 1)].ReadStruct.membank;
                                                                                 if (isNewSequenceOp == true)
                                                                                 {
                                                                                     isNewSequenceOp = false;
                                                                                     FailureCount++;
-                                                                                    logger.Info("Read Access seq failure--------------------------------------" + losTagData.TagID + " " + losTagData.AccessOptErrorCode);
+                                                                                    logger.Info("Read Access seq failure--------------------------------------" + currentTag.TagID + " " + currentTag.AccessOptErrorCode);
                                                                                 }
                                                                             }
                                                                             // This flag is set even when nothing was queued,
@@ -1966,26 +1966,26 @@ namespace Zebra.NGE.API
                                                                         }
                                                                     case 11:
                                                                         {
-                                                                            if (losNGE_packet_s.payload[1] != 0)
+                                                                            if (packet.payload[1] != 0)
                                                                             {
 
-                                                                                if (losNGE_packet_s.payload.Length > 2)
+                                                                                if (packet.payload.Length > 2)
                                                                                 {
-                                                                                    RADIO_STATUS aoe = FinalAccessProcessStatus(11, (byte)losNGE_packet_s.payload[1], (byte)losNGE_packet_s.payload[2]);
-                                                                                    losTagData.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(aoe);
+                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(11, (byte)packet.payload[1], (byte)packet.payload[2]);
+                                                                                    currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                                 }
                                                                                 else
                                                                                 {
-                                                                                    RADIO_STATUS aoe = FinalAccessProcessStatus(11, (byte)losNGE_packet_s.payload[1], 0);
-                                                                                    losTagData.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(aoe);
+                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(11, (byte)packet.payload[1], 0);
+                                                                                    currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                                 }
-                                                                                losTagData.AccessOptErrorCode = losNGE_packet_s.payload[1];
-                                                                                losTagData.MemoryBank = (MEMORY_BANK)AccessOptInfo[(lsiLastOpId - 1)].multiWordWriteStruct.membank;
+                                                                                currentTag.AccessOptErrorCode = packet.payload[1];
+                                                                                currentTag.MemoryBank = (MEMORY_BANK)AccessOptInfo[(lastSequenceId - 1)].multiWordWriteStruct.membank;
                                                                                 if (isNewSequenceOp == true)
                                                                                 {
                                                                                     isNewSequenceOp = false;
                                                                                     FailureCount++;
-                                                                                    logger.Info("Write Access seq failure--------------------------------------" + losTagData.TagID);
+                                                                                    logger.Info("Write Access seq failure--------------------------------------" + currentTag.TagID);
                                                                                 }
                                                                             }
                                                                             else
@@ -1994,11 +1994,11 @@ namespace Zebra.NGE.API
                                                                                 {
                                                                                     isNewSequenceOp = false;
                                                                                     SuccessCount++;
-                                                                                    logger.Info("Write Access seq success--------------------------------------" + losTagData.TagID);
-                                                                                    losTagData.MemoryBank = (MEMORY_BANK)AccessOptInfo[(lsiLastOpId - 1)].multiWordWriteStruct.membank;
-                                                                                    losTagData.OpCodeValue = ACCESS_OPERATION_CODE.ACCESS_OPERATION_WRITE;
-                                                                                    TagData loTagDataWrite = GetTagNode(losTagData);
-                                                                                    tagQueue.Enqueue(loTagDataWrite);
+                                                                                    logger.Info("Write Access seq success--------------------------------------" + currentTag.TagID);
+                                                                                    currentTag.MemoryBank = (MEMORY_BANK)AccessOptInfo[(lastSequenceId - 1)].multiWordWriteStruct.membank;
+                                                                                    currentTag.OpCodeValue = ACCESS_OPERATION_CODE.ACCESS_OPERATION_WRITE;
+                                                                                    TagData queuedTag = CopyTagData(currentTag);
+                                                                                    tagQueue.Enqueue(queuedTag);
                                                                                     eventQueue.Enqueue(NGE_EVENT_TYPE.TAG_READ_EVENT);
                                                                                     IsAccessOperationtagEnqueued = true;
                                                                                 }
@@ -2007,20 +2007,20 @@ namespace Zebra.NGE.API
                                                                         }
                                                                     case 3:
                                                                         {
-                                                                            if (losNGE_packet_s.payload[1] != 0)
+                                                                            if (packet.payload[1] != 0)
                                                                             {
-                                                                                if (losNGE_packet_s.payload.Length > 2)
+                                                                                if (packet.payload.Length > 2)
                                                                                 {
-                                                                                    RADIO_STATUS aoe = FinalAccessProcessStatus(3, (byte)losNGE_packet_s.payload[1], (byte)losNGE_packet_s.payload[2]);
-                                                                                    losTagData.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(aoe);
+                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(3, (byte)packet.payload[1], (byte)packet.payload[2]);
+                                                                                    currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                                 }
                                                                                 else
                                                                                 {
-                                                                                    RADIO_STATUS aoe = FinalAccessProcessStatus(3, (byte)losNGE_packet_s.payload[1], 0);
-                                                                                    losTagData.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(aoe);
+                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(3, (byte)packet.payload[1], 0);
+                                                                                    currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                                 }
-                                                                                losTagData.AccessOptErrorCode = losNGE_packet_s.payload[1];
-                                                                                losTagData.MemoryBank = MEMORY_BANK.MEMORY_BANK_RESERVED;
+                                                                                currentTag.AccessOptErrorCode = packet.payload[1];
+                                                                                currentTag.MemoryBank = MEMORY_BANK.MEMORY_BANK_RESERVED;
                                                                                 FailureCount++;
                                                                             }
                                                                             else
@@ -2029,11 +2029,11 @@ namespace Zebra.NGE.API
                                                                                 {
                                                                                     isNewSequenceOp = false;
                                                                                     SuccessCount++;
-                                                                                    logger.Info("KILL_OP success--------------------------------------" + losTagData.TagID);
-                                                                                    losTagData.MemoryBank = MEMORY_BANK.MEMORY_BANK_RESERVED;
-                                                                                    losTagData.OpCodeValue = ACCESS_OPERATION_CODE.ACCESS_OPERATION_KILL;
-                                                                                    TagData loTagDataWrite = GetTagNode(losTagData);
-                                                                                    tagQueue.Enqueue(loTagDataWrite);
+                                                                                    logger.Info("KILL_OP success--------------------------------------" + currentTag.TagID);
+                                                                                    currentTag.MemoryBank = MEMORY_BANK.MEMORY_BANK_RESERVED;
+                                                                                    currentTag.OpCodeValue = ACCESS_OPERATION_CODE.ACCESS_OPERATION_KILL;
+                                                                                    TagData queuedTag = CopyTagData(currentTag);
+                                                                                    tagQueue.Enqueue(queuedTag);
                                                                                     eventQueue.Enqueue(NGE_EVENT_TYPE.TAG_READ_EVENT);
                                                                                     IsAccessOperationtagEnqueued = true;
                                                                                 }
@@ -2042,19 +2042,19 @@ namespace Zebra.NGE.API
                                                                         }
                                                                     case 4:
                                                                         {
-                                                                            if (losNGE_packet_s.payload[1] != 0)
+                                                                            if (packet.payload[1] != 0)
                                                                             {
-                                                                                if (losNGE_packet_s.payload.Length > 2)
+                                                                                if (packet.payload.Length > 2)
                                                                                 {
-                                                                                    RADIO_STATUS aoe = FinalAccessProcessStatus(4, (byte)losNGE_packet_s.payload[1], (byte)losNGE_packet_s.payload[2]);
-                                                                                    losTagData.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(aoe);
+                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(4, (byte)packet.payload[1], (byte)packet.payload[2]);
+                                                                                    currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                                 }
                                                                                 else
                                                                                 {
-                                                                                    RADIO_STATUS aoe = FinalAccessProcessStatus(4, (byte)losNGE_packet_s.payload[1], 0);
-                                                                                    losTagData.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(aoe);
+                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(4, (byte)packet.payload[1], 0);
+                                                                                    currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                                 }
-                                                                                losTagData.AccessOptErrorCode = losNGE_packet_s.payload[1];
+                                                                                currentTag.AccessOptErrorCode = packet.payload[1];
                                                                                 FailureCount++;
                                                                             }
                                                                             else
@@ -2063,10 +2063,10 @@ namespace Zebra.NGE.API
                                                                                 {
                                                                                     isNewSequenceOp = false;
                                                                                     SuccessCount++;
-                                                                                    logger.Info("LOCK_OP success--------------------------------------" + losTagData.TagID);
-                                                                                    losTagData.OpCodeValue = ACCESS_OPERATION_CODE.ACCESS_OPERATION_KILL;
-                                                                                    TagData loTagDataWrite = GetTagNode(losTagData);
-                                                                                    tagQueue.Enqueue(loTagDataWrite);
+                                                                                    logger.Info("LOCK_OP success--------------------------------------" + currentTag.TagID);
+                                                                                    currentTag.OpCodeValue = ACCESS_OPERATION_CODE.ACCESS_OPERATION_KILL;
+                                                                                    TagData queuedTag = CopyTagData(currentTag);
+                                                                                    tagQueue.Enqueue(queuedTag);
                                                                                     eventQueue.Enqueue(NGE_EVENT_TYPE.TAG_READ_EVENT);
                                                                                     IsAccessOperationtagEnqueued = true;
                                                                                 }
@@ -2074,20 +2074,20 @@ namespace Zebra.NGE.API
                                                                             break;
                                                                         }
                                                                     case 5:
-                                                                        if (losNGE_packet_s.payload[1] != 0)
+                                                                        if (packet.payload[1] != 0)
                                                                         {
-                                                                            logger.Info("ACCESS_OP fail------------------------------------------------------------------------" + losTagData.TagID);
-                                                                            if (losNGE_packet_s.payload.Length > 2)
+                                                                            logger.Info("ACCESS_OP fail------------------------------------------------------------------------" + currentTag.TagID);
+                                                                            if (packet.payload.Length > 2)
                                                                             {
-                                                                                RADIO_STATUS aoe = FinalAccessProcessStatus(5, (byte)losNGE_packet_s.payload[1], (byte)losNGE_packet_s.payload[2]);
-                                                                                losTagData.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(aoe);
+                                                                                RADIO_STATUS radioStatus = FinalAccessProcessStatus(5, (byte)packet.payload[1], (byte)packet.payload[2]);
+                                                                                currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                             }
                                                                             else
                                                                             {
-                                                                                RADIO_STATUS aoe = FinalAccessProcessStatus(5, (byte)losNGE_packet_s.payload[1], 0);
-                                                                                losTagData.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(aoe);
+                                                                                RADIO_STATUS radioStatus = FinalAccessProcessStatus(5, (byte)packet.payload[1], 0);
+                                                                                currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                             }
-                                                                            losTagData.AccessOptErrorCode = losNGE_packet_s.payload[1];
+                                                                            currentTag.AccessOptErrorCode = packet.payload[1];
                                                                             FailureCount++;
                                                                         }
                                                                         else
@@ -2096,37 +2096,37 @@ namespace Zebra.NGE.API
                                                                             {
                                                                                 isNewSequenceOp = false;
                                                                                 SuccessCount++;
-                                                                                logger.Info("ACCESS_OP success---------------------------------------------------------------" + losTagData.TagID);
-                                                                                losTagData.MemoryBank = (MEMORY_BANK)AccessOptInfo[(lsiLastOpId - 1)].ReadStruct.membank;
-                                                                                losTagData.OpCodeValue = ACCESS_OPERATION_CODE.ACCESS_OPERATION_KILL;
+                                                                                logger.Info("ACCESS_OP success---------------------------------------------------------------" + currentTag.TagID);
+                                                                                currentTag.MemoryBank = (MEMORY_BANK)AccessOptInfo[(lastSequenceId - 1)].ReadStruct.membank;
+                                                                                currentTag.OpCodeValue = ACCESS_OPERATION_CODE.ACCESS_OPERATION_KILL;
                                                                                 // The copy is made but not queued, so this success
                                                                                 // only updates counters.
-                                                                                GetTagNode(losTagData);
+                                                                                CopyTagData(currentTag);
                                                                                 IsAccessOperationtagEnqueued = true;
                                                                             }
                                                                         }
                                                                         break;
                                                                     case 7:
                                                                         {
-                                                                            if (losNGE_packet_s.payload[1] != 0)
+                                                                            if (packet.payload[1] != 0)
                                                                             {
-                                                                                if (losNGE_packet_s.payload.Length > 2)
+                                                                                if (packet.payload.Length > 2)
                                                                                 {
-                                                                                    RADIO_STATUS aoe = FinalAccessProcessStatus(8, (byte)losNGE_packet_s.payload[1], (byte)losNGE_packet_s.payload[2]);
-                                                                                    losTagData.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(aoe);
+                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(8, (byte)packet.payload[1], (byte)packet.payload[2]);
+                                                                                    currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                                 }
                                                                                 else
                                                                                 {
-                                                                                    RADIO_STATUS aoe = FinalAccessProcessStatus(8, (byte)losNGE_packet_s.payload[1], 0);
-                                                                                    losTagData.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(aoe);
+                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(8, (byte)packet.payload[1], 0);
+                                                                                    currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                                 }
-                                                                                losTagData.MemoryBank = (MEMORY_BANK)AccessOptInfo[(lsiLastOpId - 1)].blockEraseStruct.membank;
+                                                                                currentTag.MemoryBank = (MEMORY_BANK)AccessOptInfo[(lastSequenceId - 1)].blockEraseStruct.membank;
                                                                                 if (isNewSequenceOp == true)
                                                                                 {
                                                                                     FailureCount++;
                                                                                     isNewSequenceOp = false;
-                                                                                    logger.Info("BLOCKERASE_OP Access seq FailureCount--------------------------------------" + FailureCount + " " + losTagData.TagID);
-                                                                                    losTagData.AccessOptErrorCode = losNGE_packet_s.payload[1];
+                                                                                    logger.Info("BLOCKERASE_OP Access seq FailureCount--------------------------------------" + FailureCount + " " + currentTag.TagID);
+                                                                                    currentTag.AccessOptErrorCode = packet.payload[1];
                                                                                 }
                                                                             }
                                                                             else
@@ -2135,11 +2135,11 @@ namespace Zebra.NGE.API
                                                                                 {
                                                                                     isNewSequenceOp = false;
                                                                                     SuccessCount++;
-                                                                                    logger.Info("BLOCKERASE_OP Access seq success--------------------------------------" + losTagData.TagID);
-                                                                                    losTagData.MemoryBank = (MEMORY_BANK)AccessOptInfo[(lsiLastOpId - 1)].blockEraseStruct.membank;
-                                                                                    losTagData.OpCodeValue = ACCESS_OPERATION_CODE.ACCESS_OPERATION_BLOCK_ERASE;
-                                                                                    TagData loTagDataWrite = GetTagNode(losTagData);
-                                                                                    tagQueue.Enqueue(loTagDataWrite);
+                                                                                    logger.Info("BLOCKERASE_OP Access seq success--------------------------------------" + currentTag.TagID);
+                                                                                    currentTag.MemoryBank = (MEMORY_BANK)AccessOptInfo[(lastSequenceId - 1)].blockEraseStruct.membank;
+                                                                                    currentTag.OpCodeValue = ACCESS_OPERATION_CODE.ACCESS_OPERATION_BLOCK_ERASE;
+                                                                                    TagData queuedTag = CopyTagData(currentTag);
+                                                                                    tagQueue.Enqueue(queuedTag);
                                                                                     IsAccessOperationtagEnqueued = true;
                                                                                 }
                                                                             }
@@ -2147,25 +2147,25 @@ namespace Zebra.NGE.API
                                                                         }
                                                                     case 6:
                                                                         {
-                                                                            if (losNGE_packet_s.payload[1] != 0)
+                                                                            if (packet.payload[1] != 0)
                                                                             {
-                                                                                if (losNGE_packet_s.payload.Length > 2)
+                                                                                if (packet.payload.Length > 2)
                                                                                 {
-                                                                                    RADIO_STATUS aoe = FinalAccessProcessStatus(8, (byte)losNGE_packet_s.payload[1], (byte)losNGE_packet_s.payload[2]);
-                                                                                    losTagData.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(aoe);
+                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(8, (byte)packet.payload[1], (byte)packet.payload[2]);
+                                                                                    currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                                 }
                                                                                 else
                                                                                 {
-                                                                                    RADIO_STATUS aoe = FinalAccessProcessStatus(8, (byte)losNGE_packet_s.payload[1], 0);
-                                                                                    losTagData.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(aoe);
+                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(8, (byte)packet.payload[1], 0);
+                                                                                    currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                                 }
-                                                                                losTagData.MemoryBank = (MEMORY_BANK)AccessOptInfo[(lsiLastOpId - 1)].blockWriteStruct.membank;
+                                                                                currentTag.MemoryBank = (MEMORY_BANK)AccessOptInfo[(lastSequenceId - 1)].blockWriteStruct.membank;
                                                                                 if (isNewSequenceOp == true)
                                                                                 {
                                                                                     FailureCount++;
                                                                                     isNewSequenceOp = false;
-                                                                                    logger.Info("BLOCKWRITE_OP Accessseq  FailureCount--------------------------------------" + FailureCount + " " + losTagData.TagID);
-                                                                                    losTagData.AccessOptErrorCode = losNGE_packet_s.payload[1];
+                                                                                    logger.Info("BLOCKWRITE_OP Accessseq  FailureCount--------------------------------------" + FailureCount + " " + currentTag.TagID);
+                                                                                    currentTag.AccessOptErrorCode = packet.payload[1];
                                                                                 }
                                                                             }
                                                                             else
@@ -2174,35 +2174,35 @@ namespace Zebra.NGE.API
                                                                                 {
                                                                                     isNewSequenceOp = false;
                                                                                     SuccessCount++;
-                                                                                    logger.Info("BLOCKWRITE_OP Access seq success--------------------------------------" + losTagData.TagID);
-                                                                                    losTagData.MemoryBank = (MEMORY_BANK)AccessOptInfo[(lsiLastOpId - 1)].blockWriteStruct.membank;
-                                                                                    losTagData.OpCodeValue = ACCESS_OPERATION_CODE.ACCESS_OPERATION_BLOCK_WRITE;
-                                                                                    TagData loTagDataWrite = GetTagNode(losTagData);
-                                                                                    tagQueue.Enqueue(loTagDataWrite);
+                                                                                    logger.Info("BLOCKWRITE_OP Access seq success--------------------------------------" + currentTag.TagID);
+                                                                                    currentTag.MemoryBank = (MEMORY_BANK)AccessOptInfo[(lastSequenceId - 1)].blockWriteStruct.membank;
+                                                                                    currentTag.OpCodeValue = ACCESS_OPERATION_CODE.ACCESS_OPERATION_BLOCK_WRITE;
+                                                                                    TagData queuedTag = CopyTagData(currentTag);
+                                                                                    tagQueue.Enqueue(queuedTag);
                                                                                     IsAccessOperationtagEnqueued = true;
                                                                                 }
                                                                             }
                                                                             break;
                                                                         }
                                                                     case 8:
-                                                                        if (losNGE_packet_s.payload[1] != 0)
+                                                                        if (packet.payload[1] != 0)
                                                                         {
-                                                                            if (losNGE_packet_s.payload.Length > 2)
+                                                                            if (packet.payload.Length > 2)
                                                                             {
-                                                                                RADIO_STATUS aoe = FinalAccessProcessStatus(8, (byte)losNGE_packet_s.payload[1], (byte)losNGE_packet_s.payload[2]);
-                                                                                losTagData.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(aoe);
+                                                                                RADIO_STATUS radioStatus = FinalAccessProcessStatus(8, (byte)packet.payload[1], (byte)packet.payload[2]);
+                                                                                currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                             }
                                                                             else
                                                                             {
-                                                                                RADIO_STATUS aoe = FinalAccessProcessStatus(8, (byte)losNGE_packet_s.payload[1], 0);
-                                                                                losTagData.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(aoe);
+                                                                                RADIO_STATUS radioStatus = FinalAccessProcessStatus(8, (byte)packet.payload[1], 0);
+                                                                                currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                             }
                                                                             if (isNewSequenceOp == true)
                                                                             {
                                                                                 FailureCount++;
                                                                                 isNewSequenceOp = false;
                                                                                 logger.Info("block Write Access FailureCount--------------------------------------" + FailureCount);
-                                                                                losTagData.AccessOptErrorCode = losNGE_packet_s.payload[1];
+                                                                                currentTag.AccessOptErrorCode = packet.payload[1];
                                                                             }
 
                                                                         }
@@ -2212,9 +2212,9 @@ namespace Zebra.NGE.API
                                                                             {
                                                                                 isNewSequenceOp = false;
                                                                                 SuccessCount++;
-                                                                                logger.Info("block Write Access success--------------------------------------" + losTagData.TagID);
-                                                                                losTagData.MemoryBank = (MEMORY_BANK)SelectedMemoryBankAccessOperation;
-                                                                                tagQueue.Enqueue(losTagData);
+                                                                                logger.Info("block Write Access success--------------------------------------" + currentTag.TagID);
+                                                                                currentTag.MemoryBank = (MEMORY_BANK)SelectedMemoryBankAccessOperation;
+                                                                                tagQueue.Enqueue(currentTag);
                                                                                 IsAccessOperationtagEnqueued = true;
                                                                             }
                                                                         }
@@ -2223,26 +2223,26 @@ namespace Zebra.NGE.API
                                                                     case 49:
                                                                     case 65:
                                                                         {
-                                                                            if (losNGE_packet_s.payload[1] != 0)
+                                                                            if (packet.payload[1] != 0)
                                                                             {
-                                                                                if (losNGE_packet_s.payload.Length > 2)
+                                                                                if (packet.payload.Length > 2)
                                                                                 {
-                                                                                    RADIO_STATUS aoe = FinalAccessProcessStatus(65, (byte)losNGE_packet_s.payload[1], (byte)losNGE_packet_s.payload[2]);
-                                                                                    losTagData.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(aoe);
+                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(65, (byte)packet.payload[1], (byte)packet.payload[2]);
+                                                                                    currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                                 }
                                                                                 else
                                                                                 {
-                                                                                    RADIO_STATUS aoe = FinalAccessProcessStatus(65, (byte)losNGE_packet_s.payload[1], 0);
-                                                                                    losTagData.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(aoe);
+                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(65, (byte)packet.payload[1], 0);
+                                                                                    currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                                 }
                                                                                 if (isNewSequenceOp == true)
                                                                                 {
-                                                                                    logger.Info("Imping fall--------------------------------------" + losTagData.TagID);
-                                                                                    logger.Info("Imping fall--------------------------------------" + (losTagData.AccessOptErrorCode.ToString("f")));
-                                                                                    losTagData.AccessOptErrorCode = losNGE_packet_s.payload[1];
+                                                                                    logger.Info("Imping fall--------------------------------------" + currentTag.TagID);
+                                                                                    logger.Info("Imping fall--------------------------------------" + (currentTag.AccessOptErrorCode.ToString("f")));
+                                                                                    currentTag.AccessOptErrorCode = packet.payload[1];
                                                                                     // A readWrite of 0 in the op entry means a read. Any
                                                                                     // other value reports a write.
-                                                                                    losTagData.OpCodeValue = (AccessOptInfo[(lsiLastOpId - 1)].ImpinjQTStruct.readWrite == 0) ? ACCESS_OPERATION_CODE.ACCESS_OPERATION_IMPINJ_QT_READ : ACCESS_OPERATION_CODE.ACCESS_OPERATION_IMPINJ_QT_WRITE;
+                                                                                    currentTag.OpCodeValue = (AccessOptInfo[(lastSequenceId - 1)].ImpinjQTStruct.readWrite == 0) ? ACCESS_OPERATION_CODE.ACCESS_OPERATION_IMPINJ_QT_READ : ACCESS_OPERATION_CODE.ACCESS_OPERATION_IMPINJ_QT_WRITE;
                                                                                     isNewSequenceOp = false;
                                                                                     FailureCount++;
                                                                                     IsAccessOperationtagEnqueued = true;
@@ -2253,29 +2253,29 @@ namespace Zebra.NGE.API
                                                                             {
                                                                                 // The success path needs a new sequence id. Repeats
                                                                                 // of the same id fall through without counting.
-                                                                                if (losNGE_packet_s.payload[1] != 0 || isNewSequenceOp == false)
+                                                                                if (packet.payload[1] != 0 || isNewSequenceOp == false)
                                                                                 {
 
                                                                                     continue;
                                                                                 }
                                                                                 isNewSequenceOp = false;
-                                                                                logger.Info("Imping success--------------------------------------" + losTagData.TagID);
-                                                                                if (losNGE_packet_s.payload.Length >= 4)
+                                                                                logger.Info("Imping success--------------------------------------" + currentTag.TagID);
+                                                                                if (packet.payload.Length >= 4)
                                                                                 {
                                                                                     if (System.BitConverter.IsLittleEndian == true)
                                                                                     {
-                                                                                        losTagData.AuxiliaryWord = System.BitConverter.ToUInt16((new byte[] { losNGE_packet_s.payload[3], losNGE_packet_s.payload[2] }), 0);
+                                                                                        currentTag.AuxiliaryWord = System.BitConverter.ToUInt16((new byte[] { packet.payload[3], packet.payload[2] }), 0);
                                                                                     }
                                                                                     else
                                                                                     {
-                                                                                        losTagData.AuxiliaryWord = System.BitConverter.ToUInt16((new byte[] { losNGE_packet_s.payload[2], losNGE_packet_s.payload[3] }), 0);
+                                                                                        currentTag.AuxiliaryWord = System.BitConverter.ToUInt16((new byte[] { packet.payload[2], packet.payload[3] }), 0);
                                                                                     }
                                                                                 }
-                                                                                losTagData.OpCodeValue = (AccessOptInfo[(lsiLastOpId - 1)].ImpinjQTStruct.readWrite == 0) ? ACCESS_OPERATION_CODE.ACCESS_OPERATION_IMPINJ_QT_READ : ACCESS_OPERATION_CODE.ACCESS_OPERATION_IMPINJ_QT_WRITE;
-                                                                                losTagData.AccessOperationStatusValue = ACCESS_OPERATION_STATUS.ACCESS_SUCCESS;
+                                                                                currentTag.OpCodeValue = (AccessOptInfo[(lastSequenceId - 1)].ImpinjQTStruct.readWrite == 0) ? ACCESS_OPERATION_CODE.ACCESS_OPERATION_IMPINJ_QT_READ : ACCESS_OPERATION_CODE.ACCESS_OPERATION_IMPINJ_QT_WRITE;
+                                                                                currentTag.AccessOperationStatusValue = ACCESS_OPERATION_STATUS.ACCESS_SUCCESS;
                                                                                 SuccessCount++;
-                                                                                TagData loTagDataWrite = GetTagNode(losTagData);
-                                                                                tagQueue.Enqueue(loTagDataWrite);
+                                                                                TagData queuedTag = CopyTagData(currentTag);
+                                                                                tagQueue.Enqueue(queuedTag);
                                                                                 eventQueue.Enqueue(NGE_EVENT_TYPE.TAG_READ_EVENT);
                                                                                 IsAccessOperationtagEnqueued = true;
 
@@ -2284,19 +2284,19 @@ namespace Zebra.NGE.API
                                                                         }
                                                                     case 50:
                                                                     case 51:
-                                                                        if (losNGE_packet_s.payload[1] != 0)
+                                                                        if (packet.payload[1] != 0)
                                                                         {
-                                                                            if (losNGE_packet_s.payload.Length > 2)
+                                                                            if (packet.payload.Length > 2)
                                                                             {
-                                                                                RADIO_STATUS aoe = FinalAccessProcessStatus(51, (byte)losNGE_packet_s.payload[1], (byte)losNGE_packet_s.payload[2]);
-                                                                                losTagData.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(aoe);
+                                                                                RADIO_STATUS radioStatus = FinalAccessProcessStatus(51, (byte)packet.payload[1], (byte)packet.payload[2]);
+                                                                                currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                             }
                                                                             else
                                                                             {
-                                                                                RADIO_STATUS aoe = FinalAccessProcessStatus(51, (byte)losNGE_packet_s.payload[1], 0);
-                                                                                losTagData.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(aoe);
+                                                                                RADIO_STATUS radioStatus = FinalAccessProcessStatus(51, (byte)packet.payload[1], 0);
+                                                                                currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                             }
-                                                                            losTagData.AccessOptErrorCode = losNGE_packet_s.payload[1];
+                                                                            currentTag.AccessOptErrorCode = packet.payload[1];
                                                                             FailureCount++;
                                                                         }
                                                                         else
@@ -2306,7 +2306,7 @@ namespace Zebra.NGE.API
                                                                         // Success and failure both queue the shared record
                                                                         // itself, once per packet, including repeats of the
                                                                         // same id.
-                                                                        tagQueue.Enqueue(losTagData);
+                                                                        tagQueue.Enqueue(currentTag);
                                                                         IsAccessOperationtagEnqueued = true;
                                                                         break;
 
@@ -2318,12 +2318,12 @@ namespace Zebra.NGE.API
                                                             // The input-pin event takes the pin number from byte
                                                             // 0 and the state from byte 1, where 1 means true
                                                             // and any other value means false.
-                                                            if (losNGE_packet_s.type == 0x0B08)
+                                                            if (packet.type == 0x0B08)
                                                             {
                                                                 logger.Info("NGEAPI----------------------------------------Tag Stop Count");
-                                                                GPIEventData loGPIEventData = new GPIEventData();
-                                                                loGPIEventData.SetGPIEventData(losNGE_packet_s.payload[0], (losNGE_packet_s.payload[1] == 1) ? true : false);
-                                                                gpiEventQueue.Enqueue(loGPIEventData);
+                                                                GPIEventData gpiEvent = new GPIEventData();
+                                                                gpiEvent.SetGPIEventData(packet.payload[0], (packet.payload[1] == 1) ? true : false);
+                                                                gpiEventQueue.Enqueue(gpiEvent);
                                                                 eventQueue.Enqueue(NGE_EVENT_TYPE.GPI_EVENT);
                                                             }
                                                         }
@@ -2349,7 +2349,7 @@ namespace Zebra.NGE.API
         /// Builds a field-by-field copy, so queued entries stay detached from the record the parser
         /// keeps changing. A null argument returns null.
         /// </summary>
-        private TagData GetTagNode(TagData data)
+        private TagData CopyTagData(TagData data)
         {
             TagData d = null;
             if (data != null)
@@ -2378,7 +2378,7 @@ namespace Zebra.NGE.API
                 d.SeenTime = data.SeenTime;
                 d.SeenCountValue = data.SeenCountValue;
                 d.UiSeenTimeValue = data.SeenTime;
-                d.CjcValue = data.CjcValue;
+                d.AuxiliaryWordValue = data.AuxiliaryWordValue;
             }
             return d;
         }

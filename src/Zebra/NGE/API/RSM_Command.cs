@@ -27,7 +27,7 @@ namespace Zebra.NGE.API
             frame.Add(START_OF_FRAME);
             frame.Add((byte)(payload.Count + 1));
             frame.AddRange(payload);
-            int check = new DatUtil().ComputeCRC(frame);
+            int check = new DatUtil().ComputeChecksum(frame);
             frame.Add((byte)(check >> 8));
             frame.Add((byte)check);
             TxPacket = frame.ToArray();

@@ -17,7 +17,7 @@ namespace Zebra.NGE.API
         public RSM_Response(List<byte> frame, byte flashOpcode)
         {
             int end = frame[1] + 1;
-            int check = new DatUtil().ComputeCRC(frame.GetRange(0, end));
+            int check = new DatUtil().ComputeChecksum(frame.GetRange(0, end));
             if (frame[0] != RSM_Command.START_OF_FRAME || ((frame[end] << 8) | frame[end + 1]) != check)
             {
                 throw new InvalidDataException("Firmware update reply has a bad check value");

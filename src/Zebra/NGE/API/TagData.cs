@@ -43,7 +43,7 @@ namespace Zebra.NGE.API
         /// </summary>
         public Int32 AccessOptErrorCode;
         public UInt32 m_nMemoryBankDataOffset;
-        internal UInt16 CjcValue;
+        internal UInt16 AuxiliaryWordValue;
         /// <summary>
         /// Separate from UiSeenTimeValue and EventTimeStampValue; none of the properties here reads
         /// or writes this field.
@@ -247,17 +247,17 @@ namespace Zebra.NGE.API
         }
 
         /// <summary>
-        /// Internal accessor for CjcValue; applications have no access to this value.
+        /// Internal accessor for AuxiliaryWordValue; applications have no access to this value.
         /// </summary>
         internal UInt16  AuxiliaryWord
         {
             get
             {
-                return CjcValue;
+                return AuxiliaryWordValue;
             }
             set
             {
-                CjcValue = value;
+                AuxiliaryWordValue = value;
             }
         }
 
