@@ -953,7 +953,7 @@ partial class ReaderController
   /// </summary>
   internal RFIDResults GetCachedValue(ref uint value)
   {
-    value = globalData.OperationCounter;
+    value = globalData.GpiDebounceTime;
     return RFIDResults.RFID_API_SUCCESS;
   }
 }

@@ -23,7 +23,7 @@ partial class ReaderController
             logger.Error("RFID_GetGPIDebounceTime:Allowed range for debounceTimeMilliseconds is 0 - 60000 Ms", null, null);
             return RFIDResults.RFID_API_PARAM_OUT_OF_RANGE;
         }
-        this.globalData.OperationCounter = debounceTime;
+        this.globalData.GpiDebounceTime = debounceTime;
         return RFIDResults.RFID_API_SUCCESS;
     }
 

@@ -35,7 +35,7 @@ partial class ReaderController
         ResetAccessCriteria();
 
         // Clear SelOp settings
-        if (!this.globalData.IsReady)
+        if (!this.globalData.IsBrandIdCheckEnabled)
         {
             ResetSelectOps();
         }
@@ -75,13 +75,13 @@ partial class ReaderController
                     UInt16 invIdx = 0;
                     this.globalData.GetAntennaSingulation(antennaId, ref singulationInfo);
                     UInt32 selInvParamIdx = 0;
-                    if (!this.globalData.IsReady)
+                    if (!this.globalData.IsBrandIdCheckEnabled)
                     {
                         selInvParamIdx = ApplyPreFilters(antennaId, ref invOpIdx, ref singulationInfo);
                     }
                     else
                     {
-                        // With IsReady set, pre-filters are skipped and only this nonzero value is
+                        // With IsBrandIdCheckEnabled set, pre-filters are skipped and only this nonzero value is
                         // passed on.
                         selInvParamIdx = 1;   // this is a flag
                     }
@@ -98,7 +98,7 @@ partial class ReaderController
                     rfid.api.Antennas.SingulationControl singulationInfo = new rfid.api.Antennas.SingulationControl();
                     this.globalData.GetAntennaSingulation(a_ID, ref singulationInfo);
                     UInt32 selInvParamIdx = 0;
-                    if (!this.globalData.IsReady)
+                    if (!this.globalData.IsBrandIdCheckEnabled)
                     {
                         selInvParamIdx = ApplyPreFilters(a_ID, ref invOpIdx, ref singulationInfo);
                     }
@@ -118,7 +118,7 @@ partial class ReaderController
                 this.ngeApi.Params.PacketTypeEnable.Set((byte)1, (ushort)0x0005);
 
                 UInt32 FW2380Band;
-                if (this.globalData.IsReady)
+                if (this.globalData.IsBrandIdCheckEnabled)
                 {
                     FW2380Band = 0x4A671;
                 }
@@ -481,7 +481,7 @@ partial class ReaderController
             case STOP_TRIGGER_TYPE.STOP_TRIGGER_TYPE_GPI_WITH_TIMEOUT:
                 byte[] gpiBitToclear = new byte[1];
                 int portNum = stopTriggerInfo.GPI.PortNumber;
-                PortInfo gpiPort = this.globalData.EventListeners.FirstOrDefault(e => e.Index == portNum);
+                PortInfo gpiPort = this.globalData.GpiPorts.FirstOrDefault(e => e.Index == portNum);
                 if (gpiPort != null && gpiPort.IsEnabled)
                 {
                     // The enable bit for port n sits at bit n+3 and its event level at bit n-1.
@@ -507,13 +507,13 @@ partial class ReaderController
                 //gpio hold time
                 if (portNum == 1)
                 {
-                    stop.gpio1HoldTime = (UInt16)this.globalData.OperationCounter;
+                    stop.gpio1HoldTime = (UInt16)this.globalData.GpiDebounceTime;
                     stop.gpio2HoldTime = 0;
                 }
                 else
                 {
                     stop.gpio1HoldTime = 0;
-                    stop.gpio2HoldTime = (UInt16)this.globalData.OperationCounter;
+                    stop.gpio2HoldTime = (UInt16)this.globalData.GpiDebounceTime;
                 }
                 break;
             // This type is refused, but the all-zero stop block below is still written.
@@ -637,7 +637,7 @@ partial class ReaderController
             case START_TRIGGER_TYPE.START_TRIGGER_TYPE_GPI:
                 BitArray bits = new BitArray(8);
                 int portNum = StartTrigger.GPI.PortNumber;
-                PortInfo gpiPort = this.globalData.EventListeners.FirstOrDefault(e => e.Index == portNum);
+                PortInfo gpiPort = this.globalData.GpiPorts.FirstOrDefault(e => e.Index == portNum);
                 if (gpiPort != null && gpiPort.IsEnabled)
                 {
                     // This uses the same bit layout as the stop trigger. Port n's enable bit is
@@ -648,11 +648,11 @@ partial class ReaderController
                     bits.CopyTo(startGpiBits, 0);
                     if (StartTrigger.GPI.PortNumber == 1)
                     {
-                        GPIOInfo = new GPIOStart(startGpiBits[0], (UInt16)this.globalData.OperationCounter, 0);
+                        GPIOInfo = new GPIOStart(startGpiBits[0], (UInt16)this.globalData.GpiDebounceTime, 0);
                     }
                     else
                     {
-                        GPIOInfo = new GPIOStart(startGpiBits[0], 0, (UInt16)this.globalData.OperationCounter);
+                        GPIOInfo = new GPIOStart(startGpiBits[0], 0, (UInt16)this.globalData.GpiDebounceTime);
                     }
                     this.ngeApi.IsGpiStart = true;
                 }

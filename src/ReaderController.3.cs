@@ -231,9 +231,9 @@ internal partial class ReaderController
         {
             try
             {
-                if (globalData.EventListeners != null && globalData.EventListeners.Count > 0)
+                if (globalData.GpiPorts != null && globalData.GpiPorts.Count > 0)
                 {
-                    PortInfo gpiPort = globalData.EventListeners.FirstOrDefault(i => i.Index == portNumber);
+                    PortInfo gpiPort = globalData.GpiPorts.FirstOrDefault(i => i.Index == portNumber);
                     if (gpiPort != null)
                     {
                         gpiPort.IsEnabled = Convert.ToBoolean(e);
@@ -273,9 +273,9 @@ internal partial class ReaderController
         UInt32 portNumber = d;
         RFIDResults result = RFIDResults.RFID_API_SUCCESS;
        
-        if (globalData.EventListeners != null && globalData.EventListeners.Count > 0)
+        if (globalData.GpiPorts != null && globalData.GpiPorts.Count > 0)
         {
-            PortInfo gpiPort = globalData.EventListeners.FirstOrDefault(n => n.Index == portNumber);
+            PortInfo gpiPort = globalData.GpiPorts.FirstOrDefault(n => n.Index == portNumber);
             if (gpiPort != null)
             {
                 e = Convert.ToByte(gpiPort.IsEnabled ? 1 : 0);

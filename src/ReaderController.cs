@@ -284,7 +284,7 @@ internal partial class ReaderController
             globalData.FilterActions = new List<FILTER_ACTION>();
             globalData.AntennaEventTypes = new SortedDictionary<ushort, Zebra.NGE.API.ANTENNA_EVENT_TYPE>();
             globalData.AntennaSingulationStates = new List<AntennaSingulationState>();
-            globalData.EventListeners = new List<PortInfo>();
+            globalData.GpiPorts = new List<PortInfo>();
             globalData.Trigger = new TriggerInfo();
 
             // One GPI port entry per unit of dataWidth, numbered from 1 and starting in the high
@@ -292,7 +292,7 @@ internal partial class ReaderController
             // value has been set elsewhere first.
             for (int i = 1; i <= dataWidth; i++)
             {
-                globalData.EventListeners.Add(new PortInfo(i, true, Zebra.NGE.API.PORT_STATE.GPI_PORT_STATE_HIGH));
+                globalData.GpiPorts.Add(new PortInfo(i, true, Zebra.NGE.API.PORT_STATE.GPI_PORT_STATE_HIGH));
             }
 
 
@@ -817,7 +817,7 @@ internal partial class ReaderController
 
 
     /// <summary>
-    /// IsReady is set before the filter is sent. A failure to set the filter or to start the
+    /// IsBrandIdCheckEnabled is set before the filter is sent. A failure to set the filter or to start the
     /// inventory, or an exception, clears it.
     /// </summary>
     public RFIDResults RFID_PerformNXPBrandCheck(PostFilter postFilter, AntennaInfo antennaInfo, TriggerInfo triggerInfo, ushort brandID)
@@ -825,7 +825,7 @@ internal partial class ReaderController
         RFIDResults result = RFIDResults.RFID_API_SUCCESS;
         try
         {
-            globalData.IsReady = true;
+            globalData.IsBrandIdCheckEnabled = true;
             // Existing select operations are cleared first, so the brand-ID select is the one in
             // effect for this inventory.
             ResetSelectOps();
@@ -841,12 +841,12 @@ internal partial class ReaderController
             }
             if (result != RFIDResults.RFID_API_SUCCESS)
             {
-                globalData.IsReady = false;
+                globalData.IsBrandIdCheckEnabled = false;
             }
         }
         catch (Exception exception)
         {
-            globalData.IsReady = false;
+            globalData.IsBrandIdCheckEnabled = false;
             logger.Error("RFID_PerformNXPBrandCheck Failed to start inventory : " + exception.Message);
             result = RFIDResults.RFID_API_PARAM_ERROR;
             return result;
@@ -899,7 +899,7 @@ internal partial class ReaderController
         RFIDResults result = RFIDResults.RFID_API_SUCCESS;
         RFID_StopInventory();
         ResetSelectOps();
-        globalData.IsReady = false;
+        globalData.IsBrandIdCheckEnabled = false;
 
         return result;
     }

@@ -225,11 +225,11 @@ internal class RfidReaderApi : RfidApi4Abstract
     /// Deallocates the tag.
     /// </summary>
     /// <param name="readerHandle">The reader handle.</param>
-    /// <param name="lpRFSurveyData">The lp rf survey data.</param>
+    /// <param name="lpTagData">The lp rf survey data.</param>
     /// <returns>RFIDResults.RFID_API_SUCCESS if the operation is successful; a different code otherwise.</returns>
-    internal override RFIDResults DeallocateTag([In] IntPtr readerHandle, [In] IntPtr lpRFSurveyData)
+    internal override RFIDResults DeallocateTag([In] IntPtr readerHandle, [In] IntPtr lpTagData)
     {
-        return RfidNativeMethods.ExecuteWithHandlePair(readerHandle, lpRFSurveyData);
+        return RfidNativeMethods.ExecuteWithHandlePair(readerHandle, lpTagData);
     }
 
     /// <summary>

@@ -1789,13 +1789,13 @@ namespace rfid.api
         #endregion
 
         #region Constructor
-        internal GPIs(IntPtr hReaderHandle, uint nNumGPOPort, RfidApi4Abstract rfidApi4Abstract)
+        internal GPIs(IntPtr hReaderHandle, uint nNumGPIPort, RfidApi4Abstract rfidApi4Abstract)
         {
             this.readerHandle = hReaderHandle;
             this.rfidGetSetInterface = rfidApi4Abstract;
             objPortCollection = new System.Collections.ArrayList();
 
-            for (uint iCount = 0; iCount < nNumGPOPort; ++iCount)
+            for (uint iCount = 0; iCount < nNumGPIPort; ++iCount)
             {
                 // Port ids start at 1, matching the 1-based indexer.
                 Port objGPI_port = new Port(hReaderHandle, iCount + 1, this.rfidGetSetInterface);

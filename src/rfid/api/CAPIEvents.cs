@@ -943,9 +943,9 @@ namespace rfid.api
         /// Common method to register for events
         /// </summary>
         /// <param name="eventType">Event Type enum</param>
-        /// <param name="pending"> Registration flag</param>
+        /// <param name="notifyApplication"> Registration flag</param>
         /// <returns>Boolean</returns>
-        internal bool RegisterEvent(EVENT_TYPE eventType, bool pending)
+        internal bool RegisterEvent(EVENT_TYPE eventType, bool notifyApplication)
         {
             RFID_EVENT_TYPE rfidEventType;
 
@@ -958,8 +958,8 @@ namespace rfid.api
                 rfidEventType = ToRfidEventType(eventType);
                 var eventHandle = new Events.EventHandle(m_rfidApi4Abstract);
                 eventHandle.eventType = rfidEventType;
-                eventHandle.isPending = pending;
-                eventHandle.isReset = true;
+                eventHandle.notifyApplication = notifyApplication;
+                eventHandle.isEnabled = true;
 
                 RegisterNotification(ref eventHandle);
                 lock (eventHandlesLock)
@@ -979,8 +979,8 @@ namespace rfid.api
                 var eventHandle = new Events.EventHandle(m_rfidApi4Abstract)
                 {
                     eventType = rfidEventType,
-                    isPending = pending,
-                    isReset = true
+                    notifyApplication = notifyApplication,
+                    isEnabled = true
                 };
                 RegisterNotification(ref eventHandle);
                 lock (eventHandlesLock)
@@ -1008,18 +1008,18 @@ namespace rfid.api
                         {
                             if (((Events.EventHandle)entry.Value).eventType == rfidEventType)
                             {
-                                ((Events.EventHandle)entry.Value).isReset = true;
+                                ((Events.EventHandle)entry.Value).isEnabled = true;
                                 found = true;
                                 eventHandle = (Events.EventHandle)entry.Value;
-                                eventHandle.isPending = pending;
+                                eventHandle.notifyApplication = notifyApplication;
                             }
                         }
                         if (!found)
                         {
                             eventHandle = new Events.EventHandle(m_rfidApi4Abstract);
                             eventHandle.eventType = rfidEventType;
-                            eventHandle.isPending = pending;
-                            eventHandle.isReset = true;
+                            eventHandle.notifyApplication = notifyApplication;
+                            eventHandle.isEnabled = true;
                             // The outer lock is already held on this thread, and Monitor locks are
                             // re-entrant, so this does not block.
                             lock (eventHandlesLock)
@@ -1035,7 +1035,7 @@ namespace rfid.api
                     {
                         foreach (System.Collections.DictionaryEntry entry in eventHandles)
                         {
-                            if (!((Events.EventHandle)entry.Value).isSignaled && ((Events.EventHandle)entry.Value).isReset)
+                            if (!((Events.EventHandle)entry.Value).isRegistered && ((Events.EventHandle)entry.Value).isEnabled)
                             {
                                 var activeHandle = (Events.EventHandle)entry.Value;
                                 RegisterNotification(ref activeHandle);
@@ -1075,9 +1075,9 @@ namespace rfid.api
 
                             if (((Events.EventHandle)entry.Value).eventType == rfidEventType)
                             {
-                                ((Events.EventHandle)entry.Value).isPending = false;
-                                ((Events.EventHandle)entry.Value).isReset = false;
-                                if (((Events.EventHandle)entry.Value).isSignaled)
+                                ((Events.EventHandle)entry.Value).notifyApplication = false;
+                                ((Events.EventHandle)entry.Value).isEnabled = false;
+                                if (((Events.EventHandle)entry.Value).isRegistered)
                                 {
                                     var eventHandle = (Events.EventHandle)entry.Value;
                                     DeregisterNotification(ref eventHandle);
@@ -1100,9 +1100,9 @@ namespace rfid.api
                         {
                             if (((Events.EventHandle)entry.Value).eventType == rfidEventType)
                             {
-                                ((Events.EventHandle)entry.Value).isPending = false;
-                                ((Events.EventHandle)entry.Value).isReset = false;
-                                if (((Events.EventHandle)entry.Value).isSignaled)
+                                ((Events.EventHandle)entry.Value).notifyApplication = false;
+                                ((Events.EventHandle)entry.Value).isEnabled = false;
+                                if (((Events.EventHandle)entry.Value).isRegistered)
                                 {
                                     var eventHandle = (Events.EventHandle)entry.Value;
                                     DeregisterNotification(ref eventHandle);
@@ -1127,8 +1127,8 @@ namespace rfid.api
                                 if (rfidEventType == ((Events.EventHandle)entry.Value).eventType)
                                 {
                                     var eventHandle = (Events.EventHandle)entry.Value;
-                                    eventHandle.isPending = false;
-                                    eventHandle.isReset = false;
+                                    eventHandle.notifyApplication = false;
+                                    eventHandle.isEnabled = false;
                                     DeregisterNotification(ref eventHandle);
                                     break;
                                 }
@@ -1145,7 +1145,7 @@ namespace rfid.api
                                     var enumHashTable = eventHandles.GetEnumerator();
                                     while (enumHashTable.MoveNext())
                                     {
-                                        if (((Events.EventHandle)enumHashTable.Value).isSignaled)
+                                        if (((Events.EventHandle)enumHashTable.Value).isRegistered)
                                         {
                                             var eventHandle = (Events.EventHandle)enumHashTable.Value;
                                             DeregisterNotification(ref eventHandle);
@@ -1195,10 +1195,10 @@ namespace rfid.api
             {
                 ResultChecker.ThrowFailure(m_hReaderHandle, "RegisterForNotification", rfResults, true, m_rfidApi4Abstract);
             }
-            // isSignaled marks the handle as registered with the reader, not as fired.
+            // isRegistered marks the handle as registered with the reader, not as fired.
             // DeregisterNotification clears it, and CollectActiveHandles waits only on handles
             // that carry it.
-            eventHandle.isSignaled = true;
+            eventHandle.isRegistered = true;
         }
 
         /// <summary>
@@ -1218,7 +1218,7 @@ namespace rfid.api
                     ResultChecker.ThrowFailure(m_hReaderHandle, "UnRegisterForNotification", rfResults, true, m_rfidApi4Abstract);
                 }
             }
-            eventHandle.isSignaled = false;
+            eventHandle.isRegistered = false;
             eventHandles.Remove(eventHandle.handle);
             m_rfidApi4Abstract.rfidUtils_CloseHandle(eventHandle.handle);
             eventHandle.handle = System.IntPtr.Zero;
@@ -1396,7 +1396,7 @@ namespace rfid.api
         private IntPtr[] CollectActiveHandles(IntPtr[] handles, ref uint count) 
         {
             // The array is sized for every table entry plus stopEvent and refreshEvent, but only
-            // registered (isSignaled) handles are copied, and count tells the wait how many slots
+            // registered (isRegistered) handles are copied, and count tells the wait how many slots
             // hold handles. Example: 3 entries with 2 registered give an array of 5 and a count of
             // 4, with the last slot left as IntPtr.Zero. The array passed in is never reused.
             // Callers hold eventHandlesLock while this walks the table.
@@ -1406,7 +1406,7 @@ namespace rfid.api
             count = 2;
             foreach (System.Collections.DictionaryEntry entry in eventHandles)
             {
-                if (((Events.EventHandle)entry.Value).isSignaled)
+                if (((Events.EventHandle)entry.Value).isRegistered)
                 {
                     handles[count] = ((Events.EventHandle)entry.Value).handle;
                     count++;
@@ -1658,7 +1658,7 @@ namespace rfid.api
                                                     break;
                                             }
                                             // Subscribers hear of a disconnection only through a
-                                            // disconnection handle with isPending set. Init
+                                            // disconnection handle with notifyApplication set. Init
                                             // registers one with pending false, so the event is
                                             // raised only after NotifyReaderDisconnectEvent is set
                                             // to true.
@@ -1669,7 +1669,7 @@ namespace rfid.api
                                             }
                                             foreach (System.Collections.DictionaryEntry entry in handlesSnapshot)
                                             {
-                                                if (((Events.EventHandle)entry.Value).eventType == RFID_EVENT_TYPE.DISCONNECTION_EVENT && ((Events.EventHandle)entry.Value).isPending)
+                                                if (((Events.EventHandle)entry.Value).eventType == RFID_EVENT_TYPE.DISCONNECTION_EVENT && ((Events.EventHandle)entry.Value).notifyApplication)
                                                 {
                                                     NotifyStatus(new rfid.api.Events.StatusEventArgs(statusData));
                                                 }

@@ -319,10 +319,10 @@ namespace rfid.api
             /// <summary>
             /// Members are copied one by one into the held struct rather than replacing it.
             /// </summary>
-            internal void SetExceptionData(ReaderExceptionEvent d)
+            internal void SetExceptionData(ReaderExceptionEvent exceptionEvent)
             {
-                this.eventInfo.exceptionType = d.exceptionType;
-                this.eventInfo.exceptionInfo = d.exceptionInfo;
+                this.eventInfo.exceptionType = exceptionEvent.exceptionType;
+                this.eventInfo.exceptionInfo = exceptionEvent.exceptionInfo;
             }
         }
 
@@ -342,9 +342,9 @@ namespace rfid.api
                 get { return eventInfo.eventInfo; }
             }
 
-            internal void SetEventInfo(DISCONNECTION_EVENT_TYPE d)
+            internal void SetEventInfo(DISCONNECTION_EVENT_TYPE disconnectType)
             {
-                this.eventInfo.eventInfo = d;
+                this.eventInfo.eventInfo = disconnectType;
             }
         }
         public class NXPEASAlarmEventData
@@ -432,9 +432,9 @@ namespace rfid.api
                 }
                 // The state flags are cleared so a late reader of this object sees no signaled,
                 // pending or reset event.
-                isSignaled = false;
-                isPending = false;
-                isReset = false;
+                isRegistered = false;
+                notifyApplication = false;
+                isEnabled = false;
             }
 
             // Internal use only
@@ -445,9 +445,9 @@ namespace rfid.api
                 // arguments are passed through to rfidUtils_CreateEvent unchanged.
                 handle = this.rfidApi4Abstract.rfidUtils_CreateEvent(IntPtr.Zero, 1, 0, null);
                 // A new handle starts with all three state flags cleared.
-                isSignaled = false;
-                isPending = false;
-                isReset = false;
+                isRegistered = false;
+                notifyApplication = false;
+                isEnabled = false;
             }
 
             /// <summary>
@@ -455,9 +455,9 @@ namespace rfid.api
             /// </summary>
             internal nint handle;
             internal RFID_EVENT_TYPE eventType;
-            internal bool isSignaled;
-            internal bool isPending;
-            internal bool isReset;
+            internal bool isRegistered;
+            internal bool notifyApplication;
+            internal bool isEnabled;
         }
 
         internal abstract void Init();

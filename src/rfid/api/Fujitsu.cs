@@ -863,7 +863,7 @@ namespace rfid.api
         /// assigned outside this class.
         /// </summary>
         internal IntPtr DataPointer;
-        internal bool EnableTrace;
+        internal bool IsUTCClockSupported;
         /// <summary>
         /// Every command goes through Api. It is not set by the constructor, so it must be assigned
         /// before any command method is called, otherwise the first call throws a
@@ -880,8 +880,8 @@ namespace rfid.api
             // reader until the owner sets ReaderHandle.
             this.ReaderHandle = IntPtr.Zero;
             this.DataPointer = IntPtr.Zero;
-            // Tracing is off unless the owner enables it. The flag is passed to every native call.
-            this.EnableTrace = false;
+            // UTC time stamps are off unless the owner enables them. The flag is passed to every native call.
+            this.IsUTCClockSupported = false;
         }
 
         /// <summary>
@@ -942,7 +942,7 @@ namespace rfid.api
                 null,
                 ref tagDataTmp,
                 IntPtr.Zero,
-                this.EnableTrace,
+                this.IsUTCClockSupported,
                 IntPtr.Zero);
 
             // Any result other than RFID_API_SUCCESS is passed to ResultChecker. The name string
@@ -992,7 +992,7 @@ namespace rfid.api
                 null,
                 ref tagDataTmp,
                 IntPtr.Zero,
-                this.EnableTrace,
+                this.IsUTCClockSupported,
                 IntPtr.Zero);
 
             if (ret != RFIDResults.RFID_API_SUCCESS)
@@ -1045,7 +1045,7 @@ namespace rfid.api
                 null,
                 ref tagDataTmp,
                 IntPtr.Zero,
-                this.EnableTrace,
+                this.IsUTCClockSupported,
                 IntPtr.Zero);
 
             if (ret != RFIDResults.RFID_API_SUCCESS)
@@ -1085,7 +1085,7 @@ namespace rfid.api
                 null,
                 ref tagDataTmp,
                 IntPtr.Zero,
-                this.EnableTrace,
+                this.IsUTCClockSupported,
                 IntPtr.Zero);
 
             // Success here means only that the command was handed over. The Event form returns
@@ -1148,7 +1148,7 @@ namespace rfid.api
                 null,
                 ref tagData,
                 this.DataPointer,
-                this.EnableTrace,
+                this.IsUTCClockSupported,
                 IntPtr.Zero);
 
             if (ret != RFIDResults.RFID_API_SUCCESS)
@@ -1196,7 +1196,7 @@ namespace rfid.api
                 null,
                 ref tagDataTmp,
                 IntPtr.Zero,
-                this.EnableTrace,
+                this.IsUTCClockSupported,
                 IntPtr.Zero);
 
             if (ret != RFIDResults.RFID_API_SUCCESS)
@@ -1265,7 +1265,7 @@ namespace rfid.api
                 null,
                 ref tagData,
                 this.DataPointer,
-                this.EnableTrace,
+                this.IsUTCClockSupported,
                 IntPtr.Zero);
 
             if (ret != RFIDResults.RFID_API_SUCCESS)
@@ -1321,7 +1321,7 @@ namespace rfid.api
                 null,
                 ref tagDataTmp,
                 IntPtr.Zero,
-                this.EnableTrace,
+                this.IsUTCClockSupported,
                 IntPtr.Zero);
 
             if (ret != RFIDResults.RFID_API_SUCCESS)
@@ -1379,7 +1379,7 @@ namespace rfid.api
                 null,
                 ref tagData,
                 this.DataPointer,
-                this.EnableTrace,
+                this.IsUTCClockSupported,
                 IntPtr.Zero);
             
             if (ret != RFIDResults.RFID_API_SUCCESS)
@@ -1424,7 +1424,7 @@ namespace rfid.api
                 null,
                 ref tagDataTmp,
                 IntPtr.Zero,
-                this.EnableTrace,
+                this.IsUTCClockSupported,
                 IntPtr.Zero);
 
             if (ret != RFIDResults.RFID_API_SUCCESS)
@@ -1477,7 +1477,7 @@ namespace rfid.api
                 null,
                 ref tagDataTmp,
                 IntPtr.Zero,
-                this.EnableTrace,
+                this.IsUTCClockSupported,
                 IntPtr.Zero);
 
             if (ret != RFIDResults.RFID_API_SUCCESS)
@@ -1517,7 +1517,7 @@ namespace rfid.api
                 null,
                 ref tagDataTmp,
                 IntPtr.Zero,
-                this.EnableTrace,
+                this.IsUTCClockSupported,
                 IntPtr.Zero);
 
             if (ret != RFIDResults.RFID_API_SUCCESS)
@@ -1570,7 +1570,7 @@ namespace rfid.api
                 null,
                 ref tagDataTmp,
                 IntPtr.Zero,
-                this.EnableTrace,
+                this.IsUTCClockSupported,
                 IntPtr.Zero);
 
             if (ret != RFIDResults.RFID_API_SUCCESS)
@@ -1610,7 +1610,7 @@ namespace rfid.api
                 null,
                 ref tagDataTmp,
                 IntPtr.Zero,
-                this.EnableTrace,
+                this.IsUTCClockSupported,
                 IntPtr.Zero);
 
             if (ret != RFIDResults.RFID_API_SUCCESS)
@@ -1665,7 +1665,7 @@ namespace rfid.api
                 null,
                 ref tagDataTmp,
                 IntPtr.Zero,
-                this.EnableTrace,
+                this.IsUTCClockSupported,
                 IntPtr.Zero);
 
             if (ret != RFIDResults.RFID_API_SUCCESS)
@@ -1705,7 +1705,7 @@ namespace rfid.api
                 null,
                 ref tagDataTmp,
                 IntPtr.Zero,
-                this.EnableTrace,
+                this.IsUTCClockSupported,
                 IntPtr.Zero);
 
             if (ret != RFIDResults.RFID_API_SUCCESS)
@@ -1760,7 +1760,7 @@ namespace rfid.api
                 null,
                 ref tagDataTmp,
                 IntPtr.Zero,
-                this.EnableTrace,
+                this.IsUTCClockSupported,
                 IntPtr.Zero);
 
             if (ret != RFIDResults.RFID_API_SUCCESS)
@@ -1800,7 +1800,7 @@ namespace rfid.api
                 null,
                 ref tagDataTmp,
                 IntPtr.Zero,
-                this.EnableTrace,
+                this.IsUTCClockSupported,
                 IntPtr.Zero);
 
             if (ret != RFIDResults.RFID_API_SUCCESS)

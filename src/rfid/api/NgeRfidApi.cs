@@ -21,7 +21,7 @@ namespace rfid.api
 		/// It holds the host name or COM port as passed in, and every lookup trims and lower-cases
 		/// it, so "COM3 " and "com3" name the same shared connection.
 		/// </summary>
-		private string RmHandlerSerialNo;
+		private string handlerKey;
 		/// <summary>
 		/// Process-wide map from normalized host or COM port to the open ReaderController. It is
 		/// static, so every NgeRfidApi instance for the same endpoint reuses the controller stored
@@ -92,7 +92,7 @@ namespace rfid.api
 			// A fresh controller is always built here, but it is only used if no shared controller
 			// for this host is already connected when Connect runs.
 			nGEAdapter = new ReaderController(host, port, timeOut);
-			RmHandlerSerialNo = host;
+			handlerKey = host;
 			// Lazily creates the shared map on first use. Two constructors running at once can
 			// each assign a new map, and the later assignment wins.
 			if (RFIDHandler == null)
@@ -108,7 +108,7 @@ namespace rfid.api
 		public NgeRfidApi(string comport, int baudrate)
 		{
 			nGEAdapter = new ReaderController(comport, baudrate);
-			RmHandlerSerialNo = comport;
+			handlerKey = comport;
 			if (RFIDHandler == null)
 			{
 				RFIDHandler = new ConcurrentDictionary<string, ReaderController>();
@@ -440,9 +440,9 @@ namespace rfid.api
 		/// Static, so ports can be enumerated before any instance or connection exists. The retry
 		/// count is passed through unchanged.
 		/// </summary>
-		internal static RFIDResults GetAvailableComPorts(ref List<string> nComPortList, int noOfTimesPingRetry)
+		internal static RFIDResults GetAvailableComPorts(ref List<string> comPorts, int baudrate)
 		{
-			return ReaderController.RFID_GetAvailableCOMPorts(ref nComPortList, noOfTimesPingRetry);
+			return ReaderController.RFID_GetAvailableCOMPorts(ref comPorts, baudrate);
 
 		}
 		/// <summary>
@@ -490,9 +490,9 @@ namespace rfid.api
 
 			// Reuse check. If a controller for this endpoint is already open and connected, this
 			// instance adopts it instead of opening a new connection.
-			if (RFIDHandler != null && RFIDHandler.Count > 0 && RFIDHandler.ContainsKey(RmHandlerSerialNo.Trim().ToLower()))
+			if (RFIDHandler != null && RFIDHandler.Count > 0 && RFIDHandler.ContainsKey(handlerKey.Trim().ToLower()))
 			{
-				RFIDHandler.TryGetValue(RmHandlerSerialNo.Trim().ToLower(), out ReaderController nGEAd);
+				RFIDHandler.TryGetValue(handlerKey.Trim().ToLower(), out ReaderController nGEAd);
 				// Adopts the shared controller even when it turns out not to be connected.
 				// Replacing this instance's own controller here means the open attempt below runs
 				// on the shared object.
@@ -518,7 +518,7 @@ namespace rfid.api
 			{
 				// TryAdd does not overwrite. If a stale entry is still under this key, the newly
 				// opened controller is not stored and the old entry stays.
-				RFIDHandler.TryAdd(RmHandlerSerialNo.Trim().ToLower(), nGEAdapter);
+				RFIDHandler.TryAdd(handlerKey.Trim().ToLower(), nGEAdapter);
 			}
 
 			// Marks this connection as not made through reader management, unlike Login.
@@ -547,9 +547,9 @@ namespace rfid.api
 
 			// Same reuse rule as Connect, but any connected shared controller counts as success,
 			// with no started check.
-			if (RFIDHandler != null && RFIDHandler.Count > 0 && RFIDHandler.ContainsKey(RmHandlerSerialNo.Trim().ToLower()))
+			if (RFIDHandler != null && RFIDHandler.Count > 0 && RFIDHandler.ContainsKey(handlerKey.Trim().ToLower()))
 			{
-				RFIDHandler.TryGetValue(RmHandlerSerialNo.Trim().ToLower(), out ReaderController nGEAd);
+				RFIDHandler.TryGetValue(handlerKey.Trim().ToLower(), out ReaderController nGEAd);
 				nGEAdapter = nGEAd;
 				if (nGEAdapter != null && nGEAdapter.ConnectionState == RfidConnectionState.CONNECTED)
 				{
@@ -562,7 +562,7 @@ namespace rfid.api
 			results = nGEAdapter.RFID_OpenConnectionToReaderManagement((int)loginInfo.Baudrate, loginInfo.Comport);
 			if (results == RFIDResults.RFID_API_SUCCESS)
 			{
-				RFIDHandler.TryAdd(RmHandlerSerialNo.Trim().ToLower(), nGEAdapter);
+				RFIDHandler.TryAdd(handlerKey.Trim().ToLower(), nGEAdapter);
 			}
 			else
 			{
@@ -603,9 +603,9 @@ namespace rfid.api
 			{
 				// The shared entry is dropped first, so later instances open a fresh connection.
 				// Other instances already holding this controller keep their reference.
-				if (RFIDHandler != null && RFIDHandler.Count > 0 && RFIDHandler.ContainsKey(RmHandlerSerialNo.Trim().ToLower()))
+				if (RFIDHandler != null && RFIDHandler.Count > 0 && RFIDHandler.ContainsKey(handlerKey.Trim().ToLower()))
 				{
-					RFIDHandler.TryRemove(RmHandlerSerialNo.Trim().ToLower(), out ReaderController nGEAd);
+					RFIDHandler.TryRemove(handlerKey.Trim().ToLower(), out ReaderController nGEAd);
 				}
 			}
 			catch
@@ -634,7 +634,7 @@ namespace rfid.api
 		/// <param name="lpTagData">The buffer pointer for the tag to deallocate.</param>
 		/// <?appdoc IsForEntireSystem?>
 		/// <remarks>Not supported for NGE product</remarks>
-		internal override RFIDResults DeallocateTag([In] IntPtr readerHandle, [In] IntPtr lpRFSurveyData)
+		internal override RFIDResults DeallocateTag([In] IntPtr readerHandle, [In] IntPtr lpTagData)
 		{
 			return RFIDResults.RFID_READER_FUNCTION_UNSUPPORTED;
 
@@ -1509,8 +1509,8 @@ namespace rfid.api
 		internal override RFIDResults PerformInventory([In] IntPtr readerHandle, [In] PostFilter postFilter, [In] AntennaInfo antennaInfo, [In] TriggerInfo triggerInfo, [In] IntPtr rsvd)
 		{
 			// Session number 0 is always passed, so no session override reaches the controller.
-			ushort nModifiedSessionNumber = 0;
-			return nGEAdapter.PerformInventory(postFilter, triggerInfo, antennaInfo, nModifiedSessionNumber);
+			ushort brandId = 0;
+			return nGEAdapter.PerformInventory(postFilter, triggerInfo, antennaInfo, brandId);
 		}
 
 		/// <summary>
@@ -2109,9 +2109,9 @@ namespace rfid.api
 			{
 				try
 				{
-					if (RFIDHandler != null && RFIDHandler.Count > 0 && RFIDHandler.ContainsKey(RmHandlerSerialNo.Trim().ToLower()))
+					if (RFIDHandler != null && RFIDHandler.Count > 0 && RFIDHandler.ContainsKey(handlerKey.Trim().ToLower()))
 					{
-						RFIDHandler.TryRemove(RmHandlerSerialNo.Trim().ToLower(), out ReaderController nGEAd);
+						RFIDHandler.TryRemove(handlerKey.Trim().ToLower(), out ReaderController nGEAd);
 					}
 				}
 				catch

@@ -307,7 +307,7 @@ namespace rfid.api {
             m_eventDriver.m_sHostName = m_sHostName;
 
             // Setup version info
-            m_VersionInfo.PortId = ReaderHandle;
+            m_VersionInfo.ReaderHandle = ReaderHandle;
             m_VersionInfo.rfidApi = m_rfidApi4Abstract;
 
             // setup tag Access
@@ -347,14 +347,14 @@ namespace rfid.api {
             AllocateRFSurveyStorage();
 
             // Every subsystem that stamps times reads the same UTC capability flag, taken from the
-            // capabilities just loaded. TagAccess, NXP, Fujitsu and Impinj hold it as retainTag,
-            // Blocking and EnableTrace, the flag each passes as isUTCClockSupported.
-            m_actions.ExtendedOutput = m_config.capabilities.IsUTCClockSupported;
-            m_actions.TagAccess.retainTag = m_config.capabilities.IsUTCClockSupported;
+            // capabilities just loaded. Each subsystem holds it as IsUTCClockSupported and passes
+            // it on as isUTCClockSupported.
+            m_actions.IsUTCClockSupported = m_config.capabilities.IsUTCClockSupported;
+            m_actions.TagAccess.isUTCClockSupported = m_config.capabilities.IsUTCClockSupported;
             m_eventDriver.m_IsUTCClockSupported = m_config.capabilities.IsUTCClockSupported;
-            m_actions.TagAccess.NXP.Blocking = m_config.capabilities.IsUTCClockSupported;
-            m_actions.TagAccess.Fujitsu.EnableTrace = m_config.capabilities.IsUTCClockSupported;
-            m_actions.TagAccess.Impinj.Blocking = m_config.capabilities.IsUTCClockSupported;
+            m_actions.TagAccess.NXP.IsUTCClockSupported = m_config.capabilities.IsUTCClockSupported;
+            m_actions.TagAccess.Fujitsu.IsUTCClockSupported = m_config.capabilities.IsUTCClockSupported;
+            m_actions.TagAccess.Impinj.IsUTCClockSupported = m_config.capabilities.IsUTCClockSupported;
             m_config.Zones.readerHandle = ReaderHandle;
         }
 

@@ -18,10 +18,10 @@ namespace rfid.api
         internal IntPtr ReaderHandle = IntPtr.Zero;
         internal TagAccess TagAccessor;
         /// <summary>
-        /// This flag is forwarded unchanged as the blocking argument of every access call on this
-        /// instance.
+        /// This flag is forwarded unchanged as the isUTCClockSupported argument of every access call
+        /// on this instance.
         /// </summary>
-        internal bool Blocking;
+        internal bool IsUTCClockSupported;
         internal IntPtr ResultPointer = IntPtr.Zero;
         internal RfidApi4Abstract Api = null;
 
@@ -76,7 +76,7 @@ namespace rfid.api
 
             // No filter and no result pointer are passed, because this operation returns no tag
             // data. tagData stays null.
-            RFIDResults result = Api.C1G2AccessOperation(ReaderHandle, tagID, ref accessOperationParams, null, antennaInfo, null, ref tagData, IntPtr.Zero, Blocking, IntPtr.Zero);
+            RFIDResults result = Api.C1G2AccessOperation(ReaderHandle, tagID, ref accessOperationParams, null, antennaInfo, null, ref tagData, IntPtr.Zero, IsUTCClockSupported, IntPtr.Zero);
 
             if (result != RFIDResults.RFID_API_SUCCESS)
             {
@@ -102,7 +102,7 @@ namespace rfid.api
 
             // An empty tag ID with accessFilter means the operation runs on each tag the filter
             // selects. A null filter is passed through unchanged.
-            RFIDResults result = Api.C1G2AccessOperation(ReaderHandle, string.Empty, ref accessOperationParams, accessFilter, antennaInfo, null, ref tagData, IntPtr.Zero, Blocking, IntPtr.Zero);
+            RFIDResults result = Api.C1G2AccessOperation(ReaderHandle, string.Empty, ref accessOperationParams, accessFilter, antennaInfo, null, ref tagData, IntPtr.Zero, IsUTCClockSupported, IntPtr.Zero);
 
             if (result != RFIDResults.RFID_API_SUCCESS)
             {
@@ -140,7 +140,7 @@ namespace rfid.api
 
             // The call mirrors SetEASWait, differing only in the operation code and the params
             // slot that is filled.
-            RFIDResults result = Api.C1G2AccessOperation(ReaderHandle, tagID, ref accessOperationParams, null, antennaInfo, null, ref tagData, IntPtr.Zero, Blocking, IntPtr.Zero);
+            RFIDResults result = Api.C1G2AccessOperation(ReaderHandle, tagID, ref accessOperationParams, null, antennaInfo, null, ref tagData, IntPtr.Zero, IsUTCClockSupported, IntPtr.Zero);
 
             if (result != RFIDResults.RFID_API_SUCCESS)
             {
@@ -164,7 +164,7 @@ namespace rfid.api
             accessOperationParams.m_AccessOperationCode = ACCESS_OPERATION_CODE.ACCESS_OPERATION_NXP_READ_PROTECT;
             accessOperationParams.m_ReadProtectParams = readProtectParams;
 
-            RFIDResults result = Api.C1G2AccessOperation(ReaderHandle, string.Empty, ref accessOperationParams, accessFilter, antennaInfo, null, ref tagData, IntPtr.Zero, Blocking, IntPtr.Zero);
+            RFIDResults result = Api.C1G2AccessOperation(ReaderHandle, string.Empty, ref accessOperationParams, accessFilter, antennaInfo, null, ref tagData, IntPtr.Zero, IsUTCClockSupported, IntPtr.Zero);
 
             if (result != RFIDResults.RFID_API_SUCCESS)
             {
@@ -190,7 +190,7 @@ namespace rfid.api
 
             // This Event variant takes no AccessFilter and passes null, along with an empty tag
             // ID. Which tags are affected is therefore left to the native layer.
-            RFIDResults result = Api.C1G2AccessOperation(ReaderHandle, string.Empty, ref accessOperationParams, null, antennaInfo, null, ref tagData, IntPtr.Zero, Blocking, IntPtr.Zero);
+            RFIDResults result = Api.C1G2AccessOperation(ReaderHandle, string.Empty, ref accessOperationParams, null, antennaInfo, null, ref tagData, IntPtr.Zero, IsUTCClockSupported, IntPtr.Zero);
 
             if (result != RFIDResults.RFID_API_SUCCESS)
             {
@@ -275,7 +275,7 @@ namespace rfid.api
 
             // Only the Wait variants that return data pass ResultPointer, so that the reply can be
             // written into tagData.
-            RFIDResults result = Api.C1G2AccessOperation(ReaderHandle, tagID, ref accessOperationParams, null, antennaInfo, null, ref tagData, ResultPointer, Blocking, IntPtr.Zero);
+            RFIDResults result = Api.C1G2AccessOperation(ReaderHandle, tagID, ref accessOperationParams, null, antennaInfo, null, ref tagData, ResultPointer, IsUTCClockSupported, IntPtr.Zero);
 
             if (result != RFIDResults.RFID_API_SUCCESS)
             {
@@ -306,7 +306,7 @@ namespace rfid.api
 
             // A null tagData and IntPtr.Zero are passed, so no per-tag result comes back to the
             // caller here.
-            RFIDResults result = Api.C1G2AccessOperation(ReaderHandle, string.Empty, ref accessOperationParams, accessFilter, antennaInfo, null, ref tagData, IntPtr.Zero, Blocking, IntPtr.Zero);
+            RFIDResults result = Api.C1G2AccessOperation(ReaderHandle, string.Empty, ref accessOperationParams, accessFilter, antennaInfo, null, ref tagData, IntPtr.Zero, IsUTCClockSupported, IntPtr.Zero);
 
             if (result != RFIDResults.RFID_API_SUCCESS)
             {
@@ -491,7 +491,7 @@ namespace rfid.api
         /// </summary>
         internal IntPtr ReaderHandle = IntPtr.Zero;
         internal IntPtr ResultPointer = IntPtr.Zero;
-        internal bool Blocking;
+        internal bool IsUTCClockSupported;
         internal RfidApi4Abstract Api = null;
 
         /// <summary>
@@ -501,7 +501,7 @@ namespace rfid.api
         {
             ReaderHandle = IntPtr.Zero;
             ResultPointer = IntPtr.Zero;
-            Blocking = false;
+            IsUTCClockSupported = false;
         }
 
         #region IMPINJ APIs
@@ -540,7 +540,7 @@ namespace rfid.api
             
             // Only the Wait read passes ResultPointer. QTReadEvent passes IntPtr.Zero and leaves
             // tagData null, so event reads deliver data elsewhere.
-            RFIDResults result = Api.C1G2AccessOperation(ReaderHandle, tagID, ref accessOperationParams, null, antennaInfo, null, ref tagData, ResultPointer, Blocking, IntPtr.Zero);
+            RFIDResults result = Api.C1G2AccessOperation(ReaderHandle, tagID, ref accessOperationParams, null, antennaInfo, null, ref tagData, ResultPointer, IsUTCClockSupported, IntPtr.Zero);
 
             if (result != RFIDResults.RFID_API_SUCCESS)
             {
@@ -580,7 +580,7 @@ namespace rfid.api
             accessOperationParams.m_AccessOperationCode = ACCESS_OPERATION_CODE.ACCESS_OPERATION_IMPINJ_QT_WRITE;
             accessOperationParams.m_ImpinjQTWriteParams = qtWriteAccessParams;
 
-            RFIDResults result = Api.C1G2AccessOperation(ReaderHandle, tagID, ref accessOperationParams, null, antennaInfo, null, ref tagData, IntPtr.Zero, Blocking, IntPtr.Zero);
+            RFIDResults result = Api.C1G2AccessOperation(ReaderHandle, tagID, ref accessOperationParams, null, antennaInfo, null, ref tagData, IntPtr.Zero, IsUTCClockSupported, IntPtr.Zero);
 
             if (result != RFIDResults.RFID_API_SUCCESS)
             {
@@ -606,7 +606,7 @@ namespace rfid.api
             accessOperationParams.m_AccessOperationCode = ACCESS_OPERATION_CODE.ACCESS_OPERATION_IMPINJ_QT_READ;
             accessOperationParams.m_ImpinjQTReadParams = qtReadAccessParams;
             
-            RFIDResults result = Api.C1G2AccessOperation(ReaderHandle, string.Empty, ref accessOperationParams, accessFilter, antennaInfo, null, ref tagData, IntPtr.Zero, Blocking, IntPtr.Zero);
+            RFIDResults result = Api.C1G2AccessOperation(ReaderHandle, string.Empty, ref accessOperationParams, accessFilter, antennaInfo, null, ref tagData, IntPtr.Zero, IsUTCClockSupported, IntPtr.Zero);
 
             if (result != RFIDResults.RFID_API_SUCCESS)
             {
@@ -630,7 +630,7 @@ namespace rfid.api
             accessOperationParams.m_AccessOperationCode = ACCESS_OPERATION_CODE.ACCESS_OPERATION_IMPINJ_QT_WRITE;
             accessOperationParams.m_ImpinjQTWriteParams = qtWriteAccessParams;
 
-            RFIDResults result = Api.C1G2AccessOperation(ReaderHandle, string.Empty, ref accessOperationParams, accessFilter, antennaInfo, null, ref tagData, IntPtr.Zero, Blocking, IntPtr.Zero);
+            RFIDResults result = Api.C1G2AccessOperation(ReaderHandle, string.Empty, ref accessOperationParams, accessFilter, antennaInfo, null, ref tagData, IntPtr.Zero, IsUTCClockSupported, IntPtr.Zero);
 
             if (result != RFIDResults.RFID_API_SUCCESS)
             {

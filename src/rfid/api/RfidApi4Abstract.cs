@@ -82,10 +82,10 @@ namespace rfid.api
 		}
 
 		/// <summary>
-		/// The parameter is named lpRFSurveyData but goes with AllocateTag, so it receives a tag
-		/// buffer handle.
+		/// Goes with AllocateTag, so lpTagData receives the tag buffer handle that AllocateTag
+		/// returned.
 		/// </summary>
-		internal virtual RFIDResults DeallocateTag(nint readerHandle, nint lpRFSurveyData)
+		internal virtual RFIDResults DeallocateTag(nint readerHandle, nint lpTagData)
 		{
 			return RFIDResults.RFID_READER_FUNCTION_UNSUPPORTED;
 		}

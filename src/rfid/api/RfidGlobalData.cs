@@ -15,15 +15,15 @@ namespace rfid.api
     public  class RfidGlobalData
     {
         /// <summary>
-        /// Backs OperationCounter; Init resets it to 0.
+        /// Backs GpiDebounceTime; Init resets it to 0.
         /// </summary>
-        uint hostToWifi;
-        SortedDictionary<ushort, global::AntennaConfig> hostConfigurableParams;         
+        uint gpiDebounceTime;
+        SortedDictionary<ushort, global::AntennaConfig> antennaRfConfigs;         
         /// <summary>
         /// Last running index handed out by GetNewIndex, shared by access operations and
         /// prefilters.
         /// </summary>
-        private int appintrplhoplastseq;             
+        private int lastIndex;             
         internal ActiveRegionInfo activeRegionInfo;
         internal CommunicationStandardInfo activeStandardInfo;
         private ReaderCapabilities readerCapabilities;
@@ -37,13 +37,13 @@ namespace rfid.api
         private ReportFilterRssi reportFilterRssi;
         private SortedDictionary<uint, Operation> mapOfOperations;
         private ushort[] antennaIDSupport;
-        private List<PortInfo> eventListeners;
-        private bool isReady;
+        private List<PortInfo> gpiPorts;
+        private bool isBrandIdCheckEnabled;
         private UserNVM userNVM;
-        internal uint OperationCounter
+        internal uint GpiDebounceTime
         {
-            get { return hostToWifi; }
-            set { hostToWifi = value; }
+            get { return gpiDebounceTime; }
+            set { gpiDebounceTime = value; }
         }
         internal ReaderCapabilities Capabilities
         {
@@ -90,15 +90,15 @@ namespace rfid.api
             get { return antennaIDSupport; }
             set { antennaIDSupport = value; }
         }
-        internal List<PortInfo> EventListeners
+        internal List<PortInfo> GpiPorts
         {
-            get { return eventListeners; }
-            set { eventListeners = value; }
+            get { return gpiPorts; }
+            set { gpiPorts = value; }
         }
-        internal bool IsReady
+        internal bool IsBrandIdCheckEnabled
         {
-            get { return isReady; }
-            set { isReady = value; }
+            get { return isBrandIdCheckEnabled; }
+            set { isBrandIdCheckEnabled = value; }
         }
         public ActiveRegionInfo ActiveRegionInfo
         {
@@ -132,7 +132,7 @@ namespace rfid.api
         /// </summary>
         void Init()
         {
-            hostConfigurableParams = new SortedDictionary<ushort, global::AntennaConfig>();
+            antennaRfConfigs = new SortedDictionary<ushort, global::AntennaConfig>();
             Capabilities = new ReaderCapabilities();
             AntennaEventTypes = new SortedDictionary<ushort, Zebra.NGE.API.ANTENNA_EVENT_TYPE>();
             AntennaSingulationStates = new List<AntennaSingulationState>();
@@ -140,7 +140,7 @@ namespace rfid.api
             accessOperationParams = new RfidNativeMethods.AccessOperationParams();
             AccessSequences = new SortedDictionary<uint, Operation>();
             Trigger = new TriggerInfo();
-            hostToWifi = 0;
+            gpiDebounceTime = 0;
         }
 
         /// <summary>
@@ -149,15 +149,15 @@ namespace rfid.api
         /// </summary>
         void DeInit()
         {
-            hostConfigurableParams = null;
+            antennaRfConfigs = null;
             Capabilities = null;
         }    
     
         /// <summary>
-        /// Appends an operation and returns its new sequence index through opCode. Fails without
+        /// Appends an operation and returns its new sequence index through operationIndex. Fails without
         /// side effects once the sequence holds MaxNumOperationsInAccessSequence entries.
         /// </summary>
-        internal RFIDResults AddAccessOperation(ref Operation op, ref uint opCode)
+        internal RFIDResults AddAccessOperation(ref Operation op, ref uint operationIndex)
         {
             RFIDResults ret = RFIDResults.RFID_API_SUCCESS;
             if (AccessSequences.Count >= Capabilities.MaxNumOperationsInAccessSequence)
@@ -170,22 +170,22 @@ namespace rfid.api
                 // The index comes from the running counter shared with prefilters, so an operation
                 // and a filter never get the same number until the counter wraps. After a wrap,
                 // Add throws if the reused index is still in the map.
-                operation.sequenceIndex = opCode = (uint)GetNewIndex();
+                operation.sequenceIndex = operationIndex = (uint)GetNewIndex();
                 // The dictionary stores op, not the local copy, so whether sequenceIndex lands on
                 // the stored entry depends on whether Operation is a class or a struct.
-                AccessSequences.Add(opCode, op);
+                AccessSequences.Add(operationIndex, op);
             }
             return ret;
         }
 
         /// <summary>
-        /// An opCode of 0 clears the whole sequence. Any other value must be an existing index, or
+        /// An operationIndex of 0 clears the whole sequence. Any other value must be an existing index, or
         /// RFID_API_PARAM_ERROR is returned.
         /// </summary>
-        internal RFIDResults RemoveAccessSequence(uint opCode)
+        internal RFIDResults RemoveAccessSequence(uint operationIndex)
         {
             RFIDResults ret = RFIDResults.RFID_API_SUCCESS;
-            if (opCode == 0)
+            if (operationIndex == 0)
             {
 
                 // A new dictionary is assigned rather than cleared, so callers holding the old
@@ -195,14 +195,14 @@ namespace rfid.api
             }
             else
             {
-                if (AccessSequences.Remove(opCode))
+                if (AccessSequences.Remove(operationIndex))
                 {
-                    logger.Error("Deleted access sequence " + opCode.ToString());
+                    logger.Error("Deleted access sequence " + operationIndex.ToString());
                 }
                 else
                 {
                     ret = RFIDResults.RFID_API_PARAM_ERROR;
-                    logger.Error("Invalid Index:" + opCode.ToString());
+                    logger.Error("Invalid Index:" + operationIndex.ToString());
                 }
             }
             return ret;
@@ -290,46 +290,46 @@ namespace rfid.api
         /// Inserts or replaces the parameter keyed by paramId. It always returns success and
         /// recreates the dictionary if DeInit cleared it.
         /// </summary>
-        internal RFIDResults SetAntennaConfig(ushort paramId, global::AntennaConfig configParam)
+        internal RFIDResults SetAntennaConfig(ushort antennaId, global::AntennaConfig antennaRfConfig)
         {
             int ret = (int)RFIDResults.RFID_API_SUCCESS;
 
-            if (hostConfigurableParams != null && hostConfigurableParams.Count > 0)
+            if (antennaRfConfigs != null && antennaRfConfigs.Count > 0)
             {
-                if (hostConfigurableParams.ContainsKey(paramId))
+                if (antennaRfConfigs.ContainsKey(antennaId))
                 {
-                    hostConfigurableParams[paramId] = configParam;
+                    antennaRfConfigs[antennaId] = antennaRfConfig;
                     return (RFIDResults)ret;
 
                 }
                 else
                 {
 
-                    hostConfigurableParams.Add(paramId, configParam);
+                    antennaRfConfigs.Add(antennaId, antennaRfConfig);
                     return (RFIDResults)ret;
 
                 }
             }
             else
             {
-                if (hostConfigurableParams == null)
+                if (antennaRfConfigs == null)
                 {
-                    hostConfigurableParams = new SortedDictionary<ushort, global::AntennaConfig>();
+                    antennaRfConfigs = new SortedDictionary<ushort, global::AntennaConfig>();
                 }
-                hostConfigurableParams.Add(paramId, configParam);
+                antennaRfConfigs.Add(antennaId, antennaRfConfig);
             }
             return (RFIDResults)ret;
         }
         /// <summary>
         /// A missing key, or a cleared or empty table, gives RFID_CONFIG_GET_FAILED and leaves
-        /// configParam unchanged.
+        /// antennaRfConfig unchanged.
         /// </summary>
-        internal RFIDResults GetAntennaConfig(ushort paramId, ref global::AntennaConfig configParam)
+        internal RFIDResults GetAntennaConfig(ushort antennaId, ref global::AntennaConfig antennaRfConfig)
         {
             RFIDResults ret = RFIDResults.RFID_API_SUCCESS;
-            if (hostConfigurableParams != null && hostConfigurableParams.Count > 0 && hostConfigurableParams.ContainsKey(paramId))
+            if (antennaRfConfigs != null && antennaRfConfigs.Count > 0 && antennaRfConfigs.ContainsKey(antennaId))
             {
-                configParam = hostConfigurableParams[paramId];
+                antennaRfConfig = antennaRfConfigs[antennaId];
             }
             else
             {
@@ -594,11 +594,11 @@ namespace rfid.api
         /// </summary>
         private int GetNewIndex()
         {
-            if (appintrplhoplastseq == 9999)
+            if (lastIndex == 9999)
             {
-                appintrplhoplastseq = 0;
+                lastIndex = 0;
             }
-            return ++appintrplhoplastseq;
+            return ++lastIndex;
         }
         internal void SetTagStorageSettings(TagStorageSettings tagSetting)
         {

@@ -27,13 +27,13 @@ namespace rfid.api
             // false. Setting retainTag later does not reach the Sequence, NXP, Fujitsu or Impinj
             // objects.
             OperationSequence = new Sequence(this);
-            OperationSequence.retainTag = retainTag;
+            OperationSequence.isUTCClockSupported = isUTCClockSupported;
             NXP = new NXP(this, api);
-            NXP.Blocking = retainTag;
+            NXP.IsUTCClockSupported = isUTCClockSupported;
             Fujitsu = new Fujitsu();
-            Fujitsu.EnableTrace = retainTag;
+            Fujitsu.IsUTCClockSupported = isUTCClockSupported;
             Impinj = new Impinj();
-            Impinj.Blocking = retainTag;
+            Impinj.IsUTCClockSupported = isUTCClockSupported;
         }
 
         /// <summary>
@@ -122,7 +122,7 @@ namespace rfid.api
             // The last three arguments carry the current tag handle, the retainTag flag and a zero
             // pointer.
             RFIDResults RetCode = api.C1G2AccessOperation(readerHandle, tagID, ref myAccessOperationParams,
-                                                null, antennaInfo, null, ref myTagData, tagHandle, retainTag, IntPtr.Zero);
+                                                null, antennaInfo, null, ref myTagData, tagHandle, isUTCClockSupported, IntPtr.Zero);
             
             if (RetCode != RFIDResults.RFID_API_SUCCESS)
             {
@@ -153,7 +153,7 @@ namespace rfid.api
             // An empty tag ID and a zero tag handle select filter-based access. accessFilter is
             // passed as given and may be null.
             RFIDResults RetCode = api.C1G2AccessOperation(readerHandle, String.Empty, ref myAccessOperationParams, 
-                                                 accessFilter, antennaInfo, null, ref myTagData, IntPtr.Zero, retainTag, IntPtr.Zero);
+                                                 accessFilter, antennaInfo, null, ref myTagData, IntPtr.Zero, isUTCClockSupported, IntPtr.Zero);
 
             if (RetCode != RFIDResults.RFID_API_SUCCESS)
                 ResultChecker.ThrowFailure(readerHandle, "ReadEvent", RetCode, true, api);
@@ -198,7 +198,7 @@ namespace rfid.api
             // update tagHandle.
             RFIDResults RetCode = api.C1G2AccessOperation(readerHandle, tagID, ref myAccessOperationParams, 
                                                 null, antennaInfo, null, ref myTagData,
-                                                IntPtr.Zero, retainTag, IntPtr.Zero);
+                                                IntPtr.Zero, isUTCClockSupported, IntPtr.Zero);
             if (RetCode != RFIDResults.RFID_API_SUCCESS)
                 ResultChecker.ThrowFailure(readerHandle, "WriteWait", RetCode, true, api);
             
@@ -335,7 +335,7 @@ namespace rfid.api
 
             RFIDResults RetCode = api.C1G2AccessOperation(readerHandle, String.Empty, ref myAccessOperationParams,
                                                 accessFilter, antennaInfo, null, ref myTagData,
-                                                IntPtr.Zero, retainTag, IntPtr.Zero);
+                                                IntPtr.Zero, isUTCClockSupported, IntPtr.Zero);
             if (RetCode != RFIDResults.RFID_API_SUCCESS)
                 ResultChecker.ThrowFailure(readerHandle, "WriteEvent", RetCode, true, api);
         }
@@ -367,7 +367,7 @@ namespace rfid.api
 
             RFIDResults RetCode = api.C1G2AccessOperation(readerHandle, tagID, ref myAccessOperationParams,
                                 null, antennaInfo, null, ref myTagData,
-                                IntPtr.Zero, retainTag, IntPtr.Zero);
+                                IntPtr.Zero, isUTCClockSupported, IntPtr.Zero);
 
              if (RetCode != RFIDResults.RFID_API_SUCCESS)
                  ResultChecker.ThrowFailure(readerHandle, "KillWait", RetCode, true, api);
@@ -392,7 +392,7 @@ namespace rfid.api
 
             RFIDResults RetCode = api.C1G2AccessOperation(readerHandle, String.Empty, ref myAccessOperationParams,
                                                 accessFilter, antennaInfo, null, ref myTagData,
-                                                IntPtr.Zero, retainTag, IntPtr.Zero);
+                                                IntPtr.Zero, isUTCClockSupported, IntPtr.Zero);
 
             if (RetCode != RFIDResults.RFID_API_SUCCESS)
                 ResultChecker.ThrowFailure(readerHandle, "KillEvent", RetCode, true, api);
@@ -424,7 +424,7 @@ namespace rfid.api
 
             RFIDResults RetCode = api.C1G2AccessOperation(readerHandle, tagID, ref myAccessOperationParams,
                                 null, antennaInfo, null, ref myTagData,
-                                IntPtr.Zero, retainTag, IntPtr.Zero);
+                                IntPtr.Zero, isUTCClockSupported, IntPtr.Zero);
 
             if (RetCode != RFIDResults.RFID_API_SUCCESS)
                 ResultChecker.ThrowFailure(readerHandle, "LockWait", RetCode, true, api);
@@ -448,7 +448,7 @@ namespace rfid.api
 
             RFIDResults RetCode = api.C1G2AccessOperation(readerHandle, String.Empty, ref myAccessOperationParams,
                                                  accessFilter, antennaInfo, null, ref myTagData,
-                                                 IntPtr.Zero, retainTag, IntPtr.Zero);
+                                                 IntPtr.Zero, isUTCClockSupported, IntPtr.Zero);
 
             if (RetCode != RFIDResults.RFID_API_SUCCESS)
                 ResultChecker.ThrowFailure(readerHandle, "LockEvent", RetCode, true, api);
@@ -485,7 +485,7 @@ namespace rfid.api
 
             RFIDResults RetCode = api.C1G2AccessOperation(readerHandle, tagID, ref myAccessOperationParams,
                                 null, antennaInfo, null, ref myTagData,
-                                IntPtr.Zero, retainTag, IntPtr.Zero);
+                                IntPtr.Zero, isUTCClockSupported, IntPtr.Zero);
 
             if (RetCode != RFIDResults.RFID_API_SUCCESS)
                 ResultChecker.ThrowFailure(readerHandle, "BlockWriteWait", RetCode, true, api);
@@ -507,7 +507,7 @@ namespace rfid.api
             myAccessOperationParams.m_WriteAccessParams = writeAccessParams;
 
             RFIDResults RetCode = api.C1G2AccessOperation(readerHandle, String.Empty, ref myAccessOperationParams, 
-                                       accessFilter, antennaInfo, null, ref myTagData, IntPtr.Zero, retainTag, IntPtr.Zero);
+                                       accessFilter, antennaInfo, null, ref myTagData, IntPtr.Zero, isUTCClockSupported, IntPtr.Zero);
 
             if (RetCode != RFIDResults.RFID_API_SUCCESS)
                 ResultChecker.ThrowFailure(readerHandle, "BlockWriteEvent", RetCode, true, api);
@@ -540,7 +540,7 @@ namespace rfid.api
 
             RFIDResults RetCode = api.C1G2AccessOperation(readerHandle, tagID, ref myAccessOperationParams,
                                 null, antennaInfo, null, ref myTagData,
-                                IntPtr.Zero, retainTag, IntPtr.Zero);
+                                IntPtr.Zero, isUTCClockSupported, IntPtr.Zero);
 
             if (RetCode != RFIDResults.RFID_API_SUCCESS)
                 ResultChecker.ThrowFailure(readerHandle, "BlockEraseWait", RetCode, true, api);
@@ -563,7 +563,7 @@ namespace rfid.api
 
             RFIDResults RetCode = api.C1G2AccessOperation(readerHandle, String.Empty, ref myAccessOperationParams,
                                                 accessFilter, antennaInfo, null, ref myTagData,
-                                                IntPtr.Zero, retainTag, IntPtr.Zero);
+                                                IntPtr.Zero, isUTCClockSupported, IntPtr.Zero);
 
             if (RetCode != RFIDResults.RFID_API_SUCCESS)
                 ResultChecker.ThrowFailure(readerHandle, "BlockEraseEvent", RetCode, true, api);
@@ -601,7 +601,7 @@ namespace rfid.api
 
             RFIDResults RetCode = api.C1G2AccessOperation(readerHandle, tagID, ref myAccessOperationParams,
                 null, antennaInfo, null, ref myTagData,
-                tagHandle, retainTag, IntPtr.Zero);
+                tagHandle, isUTCClockSupported, IntPtr.Zero);
 
             if (RetCode != RFIDResults.RFID_API_SUCCESS)
             {
@@ -631,7 +631,7 @@ namespace rfid.api
 
             RFIDResults RetCode = api.C1G2AccessOperation(readerHandle, String.Empty, ref myAccessOperationParams,
                                                  accessFilter, antennaInfo, null, ref myTagData,
-                                                 IntPtr.Zero, retainTag, IntPtr.Zero);
+                                                 IntPtr.Zero, isUTCClockSupported, IntPtr.Zero);
 
             if (RetCode != RFIDResults.RFID_API_SUCCESS)
                 ResultChecker.ThrowFailure(readerHandle, "BlockPermalockEvent", RetCode, true, api);
@@ -665,7 +665,7 @@ namespace rfid.api
 
             RFIDResults RetCode = api.C1G2AccessOperation(readerHandle, tagID, ref myAccessOperationParams,
                                 null, antennaInfo, null, ref myTagData,
-                                IntPtr.Zero, retainTag, IntPtr.Zero);
+                                IntPtr.Zero, isUTCClockSupported, IntPtr.Zero);
 
             if (RetCode != RFIDResults.RFID_API_SUCCESS)
                 ResultChecker.ThrowFailure(readerHandle, "RecommisionWait", RetCode, true, api);
@@ -687,7 +687,7 @@ namespace rfid.api
 
             RFIDResults RetCode = api.C1G2AccessOperation(readerHandle, string.Empty, ref myAccessOperationParams,
                                                 accessFilter, antennaInfo, null, ref myTagData,
-                                                IntPtr.Zero, retainTag, IntPtr.Zero);
+                                                IntPtr.Zero, isUTCClockSupported, IntPtr.Zero);
 
             if (RetCode != RFIDResults.RFID_API_SUCCESS)
                 ResultChecker.ThrowFailure(readerHandle, "RecommisionEvent", RetCode, true, api);
@@ -720,7 +720,7 @@ namespace rfid.api
         /// Passed to every access call. Its value at construction is what the nested objects
         /// received.
         /// </summary>
-        internal bool retainTag;
+        internal bool isUTCClockSupported;
         public Sequence OperationSequence;
         public NXP NXP;
         public Fujitsu Fujitsu;
@@ -785,7 +785,7 @@ namespace rfid.api
                 
                 // sequenceHandle is passed where the single-operation methods pass readerHandle.
                 RFIDResults RetCode = api.C1G2AccessOperation(sequenceHandle, String.Empty, ref myAccessOperationParams,
-                                                null, null, null, ref myTagData, IntPtr.Zero, retainTag, IntPtr.Zero);
+                                                null, null, null, ref myTagData, IntPtr.Zero, isUTCClockSupported, IntPtr.Zero);
 
                 if (RetCode != RFIDResults.RFID_API_SUCCESS)
                     ResultChecker.ThrowFailure(sequenceHandle, "PerformSequence", RetCode, true, api);
@@ -804,7 +804,7 @@ namespace rfid.api
                 myAccessOperationParams.isPerformingAccessSequence = true;
                 
                 RFIDResults RetCode = api.C1G2AccessOperation(sequenceHandle, String.Empty, ref myAccessOperationParams, 
-                                                accessFilterInfo, antennaInfo, triggerInfo, ref myTagData, IntPtr.Zero, retainTag, IntPtr.Zero);
+                                                accessFilterInfo, antennaInfo, triggerInfo, ref myTagData, IntPtr.Zero, isUTCClockSupported, IntPtr.Zero);
 
                 if (RetCode != RFIDResults.RFID_API_SUCCESS)
                     ResultChecker.ThrowFailure(sequenceHandle, "PerformSequence", RetCode, true, api);
@@ -1023,7 +1023,7 @@ namespace rfid.api
             System.Collections.ArrayList m_alOperationSequence;  
             internal IntPtr sequenceHandle;
             internal TagAccess owner;
-            internal bool retainTag;
+            internal bool isUTCClockSupported;
             internal RfidApi4Abstract api;
             #endregion private fieldmembers
         }
@@ -1372,7 +1372,7 @@ namespace rfid.api
 	        #region constructor KillAccessParams
 	        public KillAccessParams()
 	        {
-                hm_uiAccessPassword = 0;
+                hm_uiKillPassword = 0;
 	        }
 	        #endregion constructor KillAccessParams
 	        #region public properties
@@ -1381,17 +1381,17 @@ namespace rfid.api
                 {
                     get
                     {
-                        return hm_uiAccessPassword;
+                        return hm_uiKillPassword;
                     }
                     set
                     {
-                        hm_uiAccessPassword = value;
+                        hm_uiKillPassword = value;
                     }
                 }
 	        #endregion property KillPassword
             #endregion public properties
 	        #region privatefieldmembers
-            private uint hm_uiAccessPassword;
+            private uint hm_uiKillPassword;
 	        #endregion privatefieldmembers
         }
         #endregion public class KillAccessParams

@@ -10,7 +10,7 @@ namespace rfid.api
     /// </summary>
     public class VersionInfo
     {
-        internal IntPtr PortId;
+        internal IntPtr ReaderHandle;
         private string version;
         internal RfidApi4Abstract rfidApi;
 
@@ -37,11 +37,11 @@ namespace rfid.api
                     {
                         // Passing false as the fourth argument; execution continues to the
                         // assignments below only if ThrowFailure returns.
-                        ResultChecker.ThrowFailure(this.PortId, "Version", ret, false, this.rfidApi);
+                        ResultChecker.ThrowFailure(this.ReaderHandle, "Version", ret, false, this.rfidApi);
                     }
                     this.version = versionInfo.dllVersion + ", ";
-                    string str2 = FileVersionInfo.GetVersionInfo(Assembly.GetExecutingAssembly().Location).FileVersion;
-                    this.version = this.version + ".NET DLL: " + str2;
+                    string fileVersion = FileVersionInfo.GetVersionInfo(Assembly.GetExecutingAssembly().Location).FileVersion;
+                    this.version = this.version + ".NET DLL: " + fileVersion;
                 }
                 return this.version;
             }

@@ -12,7 +12,7 @@ namespace rfid.api
 		internal IntPtr ReaderHandle;
 		internal IntPtr TagBufferPointer;
 		internal IntPtr RFSurveyBufferPointer;
-		internal bool ExtendedOutput;
+		internal bool IsUTCClockSupported;
 		internal RfidApi4Abstract Api;
 		public Inventory Inventory;
 		public RFSurvey RFSurvey;
@@ -87,12 +87,12 @@ namespace rfid.api
 		}
 
 		/// <summary>
-		/// Returns whatever the native call returns for up to numberOfTags; ExtendedOutput is
+		/// Returns whatever the native call returns for up to numberOfTags; IsUTCClockSupported is
 		/// passed through unchanged.
 		/// </summary>
 		public TagData[] GetReadTags(int numberOfTags)
 		{
-			return Api.GetReadTags(ReaderHandle, numberOfTags, ExtendedOutput);
+			return Api.GetReadTags(ReaderHandle, numberOfTags, IsUTCClockSupported);
 		}
 
 		/// <summary>
@@ -112,12 +112,12 @@ namespace rfid.api
 			
 		public RFSurveyData[] GetRFSurveyData(int dataCount)
 		{
-			return Api.GetRFSurveyData(ReaderHandle, dataCount, ExtendedOutput);
+			return Api.GetRFSurveyData(ReaderHandle, dataCount, IsUTCClockSupported);
 		}
 
 		public RFSurveyData GetRFSurvey()
 		{
-			return Api.GetRFSurvey(ReaderHandle, ExtendedOutput);
+			return Api.GetRFSurvey(ReaderHandle, IsUTCClockSupported);
 		}
 
 		/// <summary>

@@ -12,7 +12,7 @@ namespace rfid.api
     /// <summary>
     /// Bridges the reader's event queue to the application's ReadNotify and StatusNotify handlers.
     /// Init must run before any Notify property or handler subscription, because m_eventInfoList is
-    /// only created there and DispatchEvent, UnregisterEvent and DeRegisterForNotification use it
+    /// only created there and RegisterEvent, UnregisterEvent and DeRegisterForNotification use it
     /// without a null check.
     /// </summary>
     public class PixieEvents : Events
@@ -201,7 +201,7 @@ namespace rfid.api
             }
         }
 
-        private bool m_bEndEventThread;
+        private bool m_bRunEventThread;
 
         #region Constructor
 
@@ -225,10 +225,10 @@ namespace rfid.api
             {
                 m_bEventThreadIdle = false;
                 Thread eventThread = new Thread(new ThreadStart(RunQueueThread));
-                // m_bEndEventThread is the loop's run flag despite its name: true keeps
+                // m_bRunEventThread is the loop's run flag: true keeps
                 // RunQueueThread running and false ends it. It is set before Start so the new
                 // thread does not see false on its first check and exit at once.
-                m_bEndEventThread = true;
+                m_bRunEventThread = true;
                 eventThread.IsBackground = true;
                 eventThread.Start();
             }
@@ -241,12 +241,12 @@ namespace rfid.api
             // the thread itself. A resume right after a pause can therefore overlap an exiting
             // thread.
             m_bEventThreadIdle = true;
-            m_bEndEventThread = false;
+            m_bRunEventThread = false;
             Thread.Sleep(100);
         }
 
         /// <summary>
-        /// Body of the background event thread. It runs while m_bEndEventThread is true, asks the
+        /// Body of the background event thread. It runs while m_bRunEventThread is true, asks the
         /// reader for one event type per pass and turns it into read or status callbacks. Callbacks
         /// run on this thread and under the handler lock, so a handler that blocks stalls all later
         /// events.
@@ -254,7 +254,7 @@ namespace rfid.api
         private void RunQueueThread()
         {
             NGE_EVENT_TYPE eNGEEventType;
-            while (m_bEndEventThread)
+            while (m_bRunEventThread)
             {
                 eNGEEventType = m_rfidApi4Abstract.GetNGEEvents();
 
@@ -457,7 +457,7 @@ namespace rfid.api
         #endregion
 
         #region Reader event notification
-        private void ChangeReadEvent(ref ReadNotifyHandler dstEvent, ReadNotifyHandler srcEvent)
+        private void AddReadHandler(ref ReadNotifyHandler dstEvent, ReadNotifyHandler srcEvent)
         {
             lock (m_syncChangeReadEvent)
             {
@@ -534,10 +534,10 @@ namespace rfid.api
             }
         }
         /// <summary>
-        /// Status counterpart of ChangeReadEvent. It uses the same rules: no duplicates, and null
+        /// Status counterpart of AddReadHandler. It uses the same rules: no duplicates, and null
         /// clears every handler.
         /// </summary>
-        private void ChangeStatusEvent(ref StatusNotifyHandler dstEvent, StatusNotifyHandler srcEvent)
+        private void AddStatusHandler(ref StatusNotifyHandler dstEvent, StatusNotifyHandler srcEvent)
         {
             lock (m_syncChangeStatusEvent)
             {
@@ -671,7 +671,7 @@ namespace rfid.api
         /// This API registers for read or status notifications
         /// and starts the event thread.
         /// </summary>
-        internal bool DispatchEvent(EVENT_TYPE eventType)
+        internal bool RegisterEvent(EVENT_TYPE eventType)
         {
             // For reads, the handle is registered with the reader before it is added to the list.
             // If registration throws, the list is left unchanged.
@@ -709,7 +709,7 @@ namespace rfid.api
                             // dispatches do not register the same handle twice. A registration
                             // failure throws out of the loop, and handles after it stay
                             // unregistered.
-                            if (!events.isSignaled)
+                            if (!events.isRegistered)
                             {
                                 EventHandle pendingEvent = events;
                                 RegisterForNotification(ref pendingEvent);
@@ -739,7 +739,7 @@ namespace rfid.api
                             // Only a registered read handle is removed, and only the first match.
                             // DeRegisterForNotification takes it out of the list, so the loop must
                             // break before enumerating again.
-                            if (events.eventType == rfidEventType && events.isSignaled)
+                            if (events.eventType == rfidEventType && events.isRegistered)
                             {
                                 EventHandle registeredEvent = events;
                                 DeRegisterForNotification(ref registeredEvent);
@@ -775,7 +775,7 @@ namespace rfid.api
                             // throw on the next step.
                             foreach (EventHandle events in m_eventInfoList.ToList())
                             {
-                                if (events.isSignaled && (events.eventType != RFID_EVENT_TYPE.TAG_READ_EVENT || m_iReadEventRefCount == 0))
+                                if (events.isRegistered && (events.eventType != RFID_EVENT_TYPE.TAG_READ_EVENT || m_iReadEventRefCount == 0))
                                 {
                                     EventHandle registeredEvent = events;
                                     DeRegisterForNotification(ref registeredEvent);
@@ -808,9 +808,9 @@ namespace rfid.api
             {
                 ResultChecker.ThrowFailure(m_hReaderHandle, "RegisterForNotification", eResult, true, m_rfidApi4Abstract);
             }
-            // isSignaled is set only after success. A failed registration throws before this line,
+            // isRegistered is set only after success. A failed registration throws before this line,
             // leaving the handle marked unregistered so a later dispatch retries it.
-            eventInfo.isSignaled = true;
+            eventInfo.isRegistered = true;
         }
 
         /// <summary>
@@ -826,7 +826,7 @@ namespace rfid.api
             }
             // The handle is dropped from the list only after the reader accepts deregistration. A
             // failure throws first and keeps it listed.
-            eventInfo.isSignaled = false;
+            eventInfo.isRegistered = false;
             m_eventInfoList.Remove(eventInfo);
         }
 
@@ -871,14 +871,14 @@ namespace rfid.api
         {
             add
             {
-                ChangeStatusEvent(ref m_statusNotifyHandler, value);
+                AddStatusHandler(ref m_statusNotifyHandler, value);
                 // The count tracks status subscriptions and the Notify flags together. Only the
                 // change from 0 to 1 dispatches; later subscribers share the existing
                 // registration.
                 m_iEventRefCount++;
                 if (m_iEventRefCount == 1)
                 {
-                    DispatchEvent(EVENT_TYPE.STATUS_EVENT);
+                    RegisterEvent(EVENT_TYPE.STATUS_EVENT);
                 }
             }
             remove
@@ -905,14 +905,14 @@ namespace rfid.api
         {
             add
             {
-                // Adding the same read handler twice is ignored by ChangeReadEvent, but the count
+                // Adding the same read handler twice is ignored by AddReadHandler, but the count
                 // still rises. Each add therefore needs its own remove before reads are
                 // unregistered.
-                ChangeReadEvent(ref m_readNotifyHandler, value);
+                AddReadHandler(ref m_readNotifyHandler, value);
                 m_iReadEventRefCount++;
                 if (m_iReadEventRefCount == 1)
                 {
-                    DispatchEvent(EVENT_TYPE.TAG_READ_EVENT);
+                    RegisterEvent(EVENT_TYPE.TAG_READ_EVENT);
                 }
             }
             remove
@@ -945,7 +945,7 @@ namespace rfid.api
                 if (value == true)
                 {
                     m_iEventRefCount++;
-                    DispatchEvent(EVENT_TYPE.HANDHELD_TRIGGER_EVENT);
+                    RegisterEvent(EVENT_TYPE.HANDHELD_TRIGGER_EVENT);
                 }
                 else
                 {
@@ -977,7 +977,7 @@ namespace rfid.api
                 if (value == true)
                 {
                     m_iEventRefCount++;
-                    DispatchEvent(EVENT_TYPE.GPI_EVENT);
+                    RegisterEvent(EVENT_TYPE.GPI_EVENT);
                 }
                 else
                 {
@@ -1001,7 +1001,7 @@ namespace rfid.api
                 if (value == true)
                 {
                     m_iEventRefCount++;
-                    DispatchEvent(EVENT_TYPE.BUFFER_FULL_WARNING_EVENT);
+                    RegisterEvent(EVENT_TYPE.BUFFER_FULL_WARNING_EVENT);
                 }
                 else
                 {
@@ -1027,7 +1027,7 @@ namespace rfid.api
                 if (value == true)
                 {
                     m_iEventRefCount++;
-                    DispatchEvent(EVENT_TYPE.BUFFER_FULL_EVENT);
+                    RegisterEvent(EVENT_TYPE.BUFFER_FULL_EVENT);
                 }
                 else
                 {
@@ -1053,7 +1053,7 @@ namespace rfid.api
                 if (value == true)
                 {
                     m_iEventRefCount++;
-                    DispatchEvent(EVENT_TYPE.ANTENNA_EVENT);
+                    RegisterEvent(EVENT_TYPE.ANTENNA_EVENT);
                 }
                 else
                 {
@@ -1080,7 +1080,7 @@ namespace rfid.api
                 if (value == true)
                 {
                     m_iEventRefCount++;
-                    DispatchEvent(EVENT_TYPE.INVENTORY_START_EVENT);
+                    RegisterEvent(EVENT_TYPE.INVENTORY_START_EVENT);
                 }
                 else
                 {
@@ -1107,7 +1107,7 @@ namespace rfid.api
                 if (value == true)
                 {
                     m_iEventRefCount++;
-                    DispatchEvent(EVENT_TYPE.INVENTORY_STOP_EVENT);
+                    RegisterEvent(EVENT_TYPE.INVENTORY_STOP_EVENT);
                 }
                 else
                 {
@@ -1134,7 +1134,7 @@ namespace rfid.api
                 if (value == true)
                 {
                     m_iEventRefCount++;
-                    DispatchEvent(EVENT_TYPE.RF_SURVEY_START_EVENT);
+                    RegisterEvent(EVENT_TYPE.RF_SURVEY_START_EVENT);
                 }
                 else
                 {
@@ -1161,7 +1161,7 @@ namespace rfid.api
                 if (value == true)
                 {
                     m_iEventRefCount++;
-                    DispatchEvent(EVENT_TYPE.RF_SURVEY_STOP_EVENT);
+                    RegisterEvent(EVENT_TYPE.RF_SURVEY_STOP_EVENT);
                 }
                 else
                 {
@@ -1189,7 +1189,7 @@ namespace rfid.api
                 if (value == true)
                 {
                     m_iEventRefCount++;
-                    DispatchEvent(EVENT_TYPE.ACCESS_START_EVENT);
+                    RegisterEvent(EVENT_TYPE.ACCESS_START_EVENT);
                 }
                 else
                 {
@@ -1215,7 +1215,7 @@ namespace rfid.api
                 if (value == true)
                 {
                     m_iEventRefCount++;
-                    DispatchEvent(EVENT_TYPE.NXP_EAS_ALARM_EVENT);
+                    RegisterEvent(EVENT_TYPE.NXP_EAS_ALARM_EVENT);
 
                 }
                 else
@@ -1243,7 +1243,7 @@ namespace rfid.api
                 if (value == true)
                 {
                     m_iEventRefCount++;
-                    DispatchEvent(EVENT_TYPE.DEBUG_INFO_EVENT);
+                    RegisterEvent(EVENT_TYPE.DEBUG_INFO_EVENT);
                 }
                 else
                 {
@@ -1270,7 +1270,7 @@ namespace rfid.api
                 if (value == true)
                 {
                     m_iEventRefCount++;
-                    DispatchEvent(EVENT_TYPE.ACCESS_STOP_EVENT);
+                    RegisterEvent(EVENT_TYPE.ACCESS_STOP_EVENT);
                 }
                 else
                 {
@@ -1296,7 +1296,7 @@ namespace rfid.api
                 if (value == true)
                 {
                     m_iEventRefCount++;
-                    DispatchEvent(EVENT_TYPE.READER_EXCEPTION_EVENT);
+                    RegisterEvent(EVENT_TYPE.READER_EXCEPTION_EVENT);
                 }
                 else
                 {
@@ -1323,7 +1323,7 @@ namespace rfid.api
                 if (value == true)
                 {
                     m_iEventRefCount++;
-                    DispatchEvent(EVENT_TYPE.DISCONNECTION_EVENT);
+                    RegisterEvent(EVENT_TYPE.DISCONNECTION_EVENT);
                 }
                 else
                 {
@@ -1390,7 +1390,7 @@ namespace rfid.api
                     // Unlike the other Notify flags, this one leaves m_iEventRefCount unchanged.
                     // It does not keep the thread running by itself, and turning it off can pause
                     // the thread if no other listener is counted.
-                    DispatchEvent(EVENT_TYPE.TEMPERATURE_ALARM_EVENT);
+                    RegisterEvent(EVENT_TYPE.TEMPERATURE_ALARM_EVENT);
                 }
                 else
                 {
@@ -1450,7 +1450,7 @@ namespace rfid.api
         internal override void Dispose()
         {
             //Wait for event thread to exit here
-            m_bEndEventThread = false;
+            m_bRunEventThread = false;
             // Same as PauseEventThread, except m_bEventThreadIdle is left false, so
             // ResumeEventThread will not start a new thread after Dispose.
             Thread.Sleep(100);
