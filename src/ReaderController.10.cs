@@ -50,7 +50,7 @@ internal partial class ReaderController {
       operationIndex++;
       usePassword = true;
     }
-    result = ConfigureReadAccessParams(qtWriteAccessParams, usePassword, criteriaIndex, 1);
+    result = ConfigureQTWriteAccessParams(qtWriteAccessParams, usePassword, criteriaIndex, 1);
     if (result != RFIDResults.RFID_API_SUCCESS) {
       logger.Error("QTWriteWait: Faild to ConfigureReadAccessParams :" + result.ToString("f"), null, null);
       return result;
@@ -63,13 +63,13 @@ internal partial class ReaderController {
     if (antennaInfo != null) {
       foreach (ushort antennaId in antennaInfo.AntennaID) {
         targetIndex = ConfigureInventoryTargetA(antennaId);
-        SetDefaultAntennaOlio(antennaId, targetIndex, selectIndex, BitArrayToUInt64(operationMask));
+        SetAccessAntennaOlio(antennaId, targetIndex, selectIndex, BitArrayToUInt64(operationMask));
       }
     } else {
       // With no antenna list, every antenna from 1 to NumAntennaSupported is configured.
       for (ushort antenna = 1; antenna <= globalData.Capabilities.NumAntennaSupported; antenna++) {
         targetIndex = ConfigureInventoryTargetA(antenna);
-        SetDefaultAntennaOlio(antenna, targetIndex, selectIndex, BitArrayToUInt64(operationMask));
+        SetAccessAntennaOlio(antenna, targetIndex, selectIndex, BitArrayToUInt64(operationMask));
       }
     }
     ConfigureTagPackets();
@@ -148,7 +148,7 @@ internal partial class ReaderController {
       operationIndex++;
       usePassword = true;
     }
-    result = ConfigureReadAccessParams(qtWriteAccessParams, usePassword, criteriaIndex, 0);
+    result = ConfigureQTWriteAccessParams(qtWriteAccessParams, usePassword, criteriaIndex, 0);
     if (result != RFIDResults.RFID_API_SUCCESS) {
       logger.Error("QTWriteWait: Faild to ConfigureReadAccessParams :" + result.ToString("f"), null, null);
       return result;
@@ -159,12 +159,12 @@ internal partial class ReaderController {
     if (antennaInfo != null) {
       foreach (ushort antennaId in antennaInfo.AntennaID) {
         targetIndex = ConfigureInventoryTargetB(antennaId);
-        SetDefaultAntennaOlio(antennaId, targetIndex, selectIndex, BitArrayToUInt64(operationMask));
+        SetAccessAntennaOlio(antennaId, targetIndex, selectIndex, BitArrayToUInt64(operationMask));
       }
     } else {
       for (ushort antenna = 1; antenna <= globalData.Capabilities.NumAntennaSupported; antenna++) {
         targetIndex = ConfigureInventoryTargetB(antenna);
-        SetDefaultAntennaOlio(antenna, targetIndex, selectIndex, BitArrayToUInt64(operationMask));
+        SetAccessAntennaOlio(antenna, targetIndex, selectIndex, BitArrayToUInt64(operationMask));
       }
     }
     ConfigureTagPackets();
@@ -184,7 +184,7 @@ internal partial class ReaderController {
     }
     return result;
   }
-  private RFIDResults ConfigureReadAccessParams(QTWriteAccessParams qtParams, bool hasPassword, uint criteriaIndex, ushort stopCount = 1) {
+  private RFIDResults ConfigureQTWriteAccessParams(QTWriteAccessParams qtParams, bool hasPassword, uint criteriaIndex, ushort stopCount = 1) {
     RFIDResults result = RFIDResults.RFID_API_SUCCESS;
     // ExpectedSeqCount is rebuilt from zero on every call. It ends at 1 without a password and at
     // 2 with one, matching the operations that were set.

@@ -410,8 +410,8 @@ partial class ReaderController
               Byte commStandardCodeByte = (Byte)commStandardCode;
               Byte regulatoryDomain = (Byte)regulatoryConfig.regulatoryDomain;
               regulatoryDomain <<= 5;
-              UInt32 channelTimingValue = BitArrayToUInt32(channelBits);
-              UInt32 userNVMValue = (UInt32)((commStandardCodeByte << 24) | (regulatoryDomain << 16) | channelTimingValue);
+              UInt32 channelMask = BitArrayToUInt32(channelBits);
+              UInt32 userNVMValue = (UInt32)((commStandardCodeByte << 24) | (regulatoryDomain << 16) | channelMask);
 
               try
               {
@@ -503,7 +503,7 @@ partial class ReaderController
 
   /// <exception>Raises Exception</exception>
   /// <returns>RFIDResults</returns>
-  private RFIDResults LoadRegionConfig2()
+  private RFIDResults LoadRegionConfig()
   {
     logger.Info("LoadRegionConfig.");
     RFIDResults RFID_ErrorCode = RFIDResults.RFID_API_SUCCESS;
@@ -561,7 +561,7 @@ partial class ReaderController
     if (RFIDResults.RFID_API_SUCCESS == RFID_ErrorCode)
     {
       // These are the low 21 bits, the per-channel mask written by ApplyActiveRegion.
-      UInt32 channelTiming = nvmRegion & 0x1FFFFF;
+      UInt32 channelMask = nvmRegion & 0x1FFFFF;
 
 
       try
@@ -593,11 +593,11 @@ partial class ReaderController
         // Bit i of the mask maps to channel i (0-based). Only set bits are programmed, packed into
         // consecutive slots. A zero mask enables all channels, which matches what
         // ApplyRegionStandard saves.
-        if (channelTiming != 0)
+        if (channelMask != 0)
         {
           for (int i = 0; i < regulatoryConfig.noOfChannels; ++i)
           {
-            if ((channelTiming & 0x0001) != 0)
+            if ((channelMask & 0x0001) != 0)
             {
               Zebra.NGE.API.Channel region_channel_params = new Zebra.NGE.API.Channel();
               try
@@ -616,7 +616,7 @@ partial class ReaderController
               }
             }
             // The loop stops after noOfChannels bits. Higher mask bits are ignored.
-            channelTiming >>= 1;
+            channelMask >>= 1;
           }
         }
         else
@@ -871,15 +871,15 @@ partial class ReaderController
               regulatoryDomain <<= 5;
               // This buffer is always zero here, so the stored channel mask is 0 and the standard
               // byte is not changed.
-              Byte[] channelTiming = new byte[3];
+              Byte[] channelMaskBytes = new byte[3];
 
-              UInt32 channelTimingValue = 0;
-              channelTimingValue = (UInt16)((channelTiming[0] & 0x00FF) | ((channelTiming[1] & 0xFF) << 8));
-              if (channelTiming[2] > 0)
+              UInt32 channelMask = 0;
+              channelMask = (UInt16)((channelMaskBytes[0] & 0x00FF) | ((channelMaskBytes[1] & 0xFF) << 8));
+              if (channelMaskBytes[2] > 0)
               {
-                commStandardCodeByte = (Byte)(commStandardCodeByte | channelTiming[2] & 0x1F);
+                commStandardCodeByte = (Byte)(commStandardCodeByte | channelMaskBytes[2] & 0x1F);
               }
-              UInt32 userNVMValue = (UInt32)((commStandardCodeByte << 24) | (regulatoryDomain << 16) | channelTimingValue);
+              UInt32 userNVMValue = (UInt32)((commStandardCodeByte << 24) | (regulatoryDomain << 16) | channelMask);
 
               try
               {
@@ -951,7 +951,7 @@ partial class ReaderController
   /// <summary>
   /// This always returns success. It only copies the operation counter from the global data.
   /// </summary>
-  internal RFIDResults GetCachedValue(ref uint value)
+  internal RFIDResults GetGpiDebounceTime(ref uint value)
   {
     value = globalData.GpiDebounceTime;
     return RFIDResults.RFID_API_SUCCESS;

@@ -56,7 +56,7 @@ partial class ReaderController
         RFIDResults result = RFIDResults.RFID_API_SUCCESS;
         try
         {
-            result = LoadRegionConfig2();
+            result = LoadRegionConfig();
         }
         catch (Exception ex)
         {

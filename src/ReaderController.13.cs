@@ -27,7 +27,7 @@ internal partial class ReaderController
         RFIDResults result = RFIDResults.RFID_INVALID_ERROR_CODE;
         // Cleared on every attempt, so this connection is not treated as one made through reader
         // management.
-        isStarted = false;
+        isConnectionFromRm = false;
 
         try
         {
@@ -67,7 +67,7 @@ internal partial class ReaderController
     {
         RFIDResults rfidStatus = RFIDResults.RFID_INVALID_ERROR_CODE;
         // Set before the try block, so it stays true even when connecting fails.
-        isStarted = true;
+        isConnectionFromRm = true;
         try
         {
             if (ngeApi == null)
@@ -707,7 +707,7 @@ internal partial class ReaderController
     /// Returns floor(log2(tagCount)) as the initial Q, by binary search over the bit positions. For
     /// example, 100 (0x64) gives 6 and 1024 gives 10. Both 0 and 1 return 0.
     /// </summary>
-    private byte InventoryQuery(uint tagCount)
+    private byte TagCountToQValue(uint tagCount)
     {
         if (tagCount == 1)
             return 0;
@@ -725,7 +725,7 @@ internal partial class ReaderController
     /// Converts the API select target to the value the reader expects. Targets that are not listed
     /// map to 0, the same as S0.
     /// </summary>
-    private int GetInventoryState(TARGET target)
+    private int ConvertActionTarget(TARGET target)
     {
         int result = 0;
         switch (target)

@@ -19,9 +19,9 @@ partial class ReaderController
         {
             throw new Exception("Connection lost due to device disconnection!");
         }
-        UInt64 postFilterOffset = 0;
+        UInt64 accessOpsBitMask = 0;
         this.ngeApi.IsGpiStart = false;
-        isAutoReadEnabled = false;
+        setTargetFromFilter = false;
 
         RFIDResults api_err = RFIDResults.RFID_API_SUCCESS;
 
@@ -41,7 +41,7 @@ partial class ReaderController
         }
 
         //Setting all params from API and TriggerInfo
-        UInt32 invOpIdx = 1;
+        UInt32 filterIndex = 1;
         // A null trigger keeps the trigger already stored in globalData. A trigger that fails
         // validation is not stored, and the failure skips all configuration below.
         if (triggerInfo != null)
@@ -56,7 +56,7 @@ partial class ReaderController
         if (postFilterInfo != null)
         {
             this.ngeApi.IsPostFilterEnabled = true;
-            postFilterOffset = ConfigurePostFilter(postFilterInfo);
+            accessOpsBitMask = ConfigurePostFilter(postFilterInfo);
             this.ngeApi.AccessOperationType = 1;//Used for POST filtering.
         }
         else
@@ -74,21 +74,21 @@ partial class ReaderController
                     rfid.api.Antennas.SingulationControl singulationInfo = new rfid.api.Antennas.SingulationControl();
                     UInt16 invIdx = 0;
                     this.globalData.GetAntennaSingulation(antennaId, ref singulationInfo);
-                    UInt32 selInvParamIdx = 0;
+                    UInt32 selectFilterFlags = 0;
                     if (!this.globalData.IsBrandIdCheckEnabled)
                     {
-                        selInvParamIdx = ApplyPreFilters(antennaId, ref invOpIdx, ref singulationInfo);
+                        selectFilterFlags = ApplyPreFilters(antennaId, ref filterIndex, ref singulationInfo);
                     }
                     else
                     {
                         // With IsBrandIdCheckEnabled set, pre-filters are skipped and only this nonzero value is
                         // passed on.
-                        selInvParamIdx = 1;   // this is a flag
+                        selectFilterFlags = 1;   // this is a flag
                     }
                     invIdx = SetInventoryQuery(antennaId, singulationInfo);
                     // Passing the list length lets SetAntennaOlio force a single attempt when only
                     // one antenna is listed. The per-antenna return codes are not checked.
-                    SetAntennaOlio(antennaId, invIdx, singulationInfo.Action.InventoryState, selInvParamIdx, postFilterOffset, antennaInfo.AntennaID.Length);
+                    SetAntennaOlio(antennaId, invIdx, singulationInfo.Action.InventoryState, selectFilterFlags, accessOpsBitMask, antennaInfo.AntennaID.Length);
                 }
             }
             else
@@ -97,17 +97,17 @@ partial class ReaderController
                 {
                     rfid.api.Antennas.SingulationControl singulationInfo = new rfid.api.Antennas.SingulationControl();
                     this.globalData.GetAntennaSingulation(a_ID, ref singulationInfo);
-                    UInt32 selInvParamIdx = 0;
+                    UInt32 selectFilterFlags = 0;
                     if (!this.globalData.IsBrandIdCheckEnabled)
                     {
-                        selInvParamIdx = ApplyPreFilters(a_ID, ref invOpIdx, ref singulationInfo);
+                        selectFilterFlags = ApplyPreFilters(a_ID, ref filterIndex, ref singulationInfo);
                     }
                     else
                     {
-                        selInvParamIdx = 1;   // this is a flag
+                        selectFilterFlags = 1;   // this is a flag
                     }
                     UInt16 invIdx = SetInventoryQuery(a_ID, singulationInfo);
-                    SetAntennaOlio(a_ID, invIdx, singulationInfo.Action.InventoryState, selInvParamIdx, postFilterOffset, 0);
+                    SetAntennaOlio(a_ID, invIdx, singulationInfo.Action.InventoryState, selectFilterFlags, accessOpsBitMask, 0);
                 }
             }
 
@@ -117,17 +117,17 @@ partial class ReaderController
                 // catch. An API failure only sets the error code, and the steps below still run.
                 this.ngeApi.Params.PacketTypeEnable.Set((byte)1, (ushort)0x0005);
 
-                UInt32 FW2380Band;
+                UInt32 customFlags;
                 if (this.globalData.IsBrandIdCheckEnabled)
                 {
-                    FW2380Band = 0x4A671;
+                    customFlags = 0x4A671;
                 }
                 else 
                 { 
-                    FW2380Band = 0x0A671;
+                    customFlags = 0x0A671;
                 }
                 {
-                    this.ngeApi.Commands.NGE_setParam(9, FW2380Band);
+                    this.ngeApi.Commands.NGE_setParam(9, customFlags);
                 }
             }
             catch (Zebra.NGE.API.OperationFailureException e)
@@ -200,24 +200,24 @@ partial class ReaderController
             // The RSSI filter stored in globalData is sent only once after the reader is opened.
             // Every outcome clears it, so later runs take the else branch and send a disabled
             // filter.
-            if (this.isReaderOpen && globalData.RssiReportFilter != null)
+            if (this.isRssiFilterApplied && globalData.RssiReportFilter != null)
             {
                 try
                 {
                     this.ngeApi.Commands.NGE_setParam(4349, globalData.RssiReportFilter);
-                    this.isReaderOpen = false;
+                    this.isRssiFilterApplied = false;
                     globalData.RssiReportFilter = null;
                 }
                 catch (Zebra.NGE.API.OperationFailureException e)
                 {
-                    this.isReaderOpen = false;
+                    this.isRssiFilterApplied = false;
                     globalData.RssiReportFilter = null;
                     api_err = MapConnectionStatus(e.Result);
                     logger.Error("Faild to set Rssi Filter: " + e.Result.ToString("f"));
                 }
                 catch (Exception e)
                 {
-                    this.isReaderOpen = false;
+                    this.isRssiFilterApplied = false;
                     globalData.RssiReportFilter = null;
                     api_err = RFIDResults.RFID_API_PARAM_ERROR;
                     logger.Error("Faild to set Rssi Filter: " + e.Message);
@@ -479,7 +479,7 @@ partial class ReaderController
                 stop.gpio2HoldTime = 0;
                 break;
             case STOP_TRIGGER_TYPE.STOP_TRIGGER_TYPE_GPI_WITH_TIMEOUT:
-                byte[] gpiBitToclear = new byte[1];
+                byte[] gpiBitMaskBytes = new byte[1];
                 int portNum = stopTriggerInfo.GPI.PortNumber;
                 PortInfo gpiPort = this.globalData.GpiPorts.FirstOrDefault(e => e.Index == portNum);
                 if (gpiPort != null && gpiPort.IsEnabled)
@@ -490,7 +490,7 @@ partial class ReaderController
                     // byte.
                     bits[portNum + 3] = true;
                     bits[portNum - 1] = stopTriggerInfo.GPI.GPIEvent;
-                    bits.CopyTo(gpiBitToclear, 0);
+                    bits.CopyTo(gpiBitMaskBytes, 0);
                 }
                 else
                 {
@@ -502,7 +502,7 @@ partial class ReaderController
                 stop.time = stopTriggerInfo.GPI.Timeout;
                 stop.olioLoops = 0;
                 stop.tagCount = 0;
-                stop.gpioBitMask = gpiBitToclear[0];
+                stop.gpioBitMask = gpiBitMaskBytes[0];
 
                 //gpio hold time
                 if (portNum == 1)
@@ -618,8 +618,8 @@ partial class ReaderController
         {
             // Automatic restart is always cleared first, so a previous GPI run cannot leave it on
             // for an immediate start.
-            byte isRestartAutomatically = 0;
-            ngeApi.Commands.NGE_setParam(4331, isRestartAutomatically);
+            byte restartAutomatically = 0;
+            ngeApi.Commands.NGE_setParam(4331, restartAutomatically);
         }
         catch (System.Exception se)
         {
@@ -683,8 +683,8 @@ partial class ReaderController
             {
                 try
                 {
-                    byte isGpoAutomatically = 1;
-                    ngeApi.Commands.NGE_setParam(4331, isGpoAutomatically);
+                    byte restartAutomatically = 1;
+                    ngeApi.Commands.NGE_setParam(4331, restartAutomatically);
                 }
                 catch (Exception e)
                 {
@@ -712,11 +712,11 @@ partial class ReaderController
     /// <param name="antennaID"></param>
     /// <param name="invIdx"></param>
     /// <param name="inventoryState"></param>
-    /// <param name="selInvParamIdx"></param>
-    /// <param name="u"></param>
+    /// <param name="selectOpsBitMask"></param>
+    /// <param name="accessOpsBitMask"></param>
     /// <param name="nAnt"></param>
     /// <returns></returns>
-    private RFIDResults SetAntennaOlio(UInt16 antennaID, UInt16 invIdx, INVENTORY_STATE inventoryState, UInt32 selInvParamIdx = 0, UInt64 u = 0, int nAnt = 0)
+    private RFIDResults SetAntennaOlio(UInt16 antennaID, UInt16 invIdx, INVENTORY_STATE inventoryState, UInt32 selectOpsBitMask = 0, UInt64 accessOpsBitMask = 0, int nAnt = 0)
     {
         RFIDResults api_err = RFIDResults.RFID_API_SUCCESS;
         AntennaConfig antennaPropertyList;
@@ -756,7 +756,7 @@ partial class ReaderController
                 ngeApi.Params.Olio.Set((int)antennaID, (ushort)1, antennaID, antennaID,
                     (UInt16)antennaStopTriggerType, antennaStopValue,
                     (ushort)(antennaPropertyList.transmitPowerIndex + 100),
-                    selInvParamIdx, invIdx, u,
+                    selectOpsBitMask, invIdx, accessOpsBitMask,
                     GetRadioLPStartId(antennaPropertyList.rfModeTableIndex)
                     );
             }
@@ -778,7 +778,7 @@ partial class ReaderController
                     (ushort)2,
                     (ushort)100,
                     (ushort)270,
-                    selInvParamIdx, invIdx, u, (ushort)908);
+                    selectOpsBitMask, invIdx, accessOpsBitMask, (ushort)908);
             }
             catch (Zebra.NGE.API.OperationFailureException e)
             {
@@ -791,10 +791,10 @@ partial class ReaderController
     }
     ushort GetRadioLPStartId(uint mode)
     {
-        RFModeTable redm = (RFModeTable)this.globalData.Capabilities.RFModes.modeTables[0];
+        RFModeTable rfModeTable = (RFModeTable)this.globalData.Capabilities.RFModes.modeTables[0];
         // Only the first supported mode table is consulted. ModeIdentifier is 1-based and indexes
-        // antennaConfigs, and an out-of-range mode throws.
-        return this.antennaConfigs[redm[(int)mode].ModeIdentifier - 1].radioLPStartId;//For Bug#1412
+        // linkProfiles, and an out-of-range mode throws.
+        return this.linkProfiles[rfModeTable[(int)mode].ModeIdentifier - 1].radioLPStartId;//For Bug#1412
     }
     
     /// <summary>
@@ -802,10 +802,10 @@ partial class ReaderController
     /// </summary>
     /// <param name="antennaID"></param>
     /// <param name="invIdx"></param>
-    /// <param name="searchFlags"></param>
-    /// <param name="u"></param>
+    /// <param name="selectOpsBitMask"></param>
+    /// <param name="accessOpsBitMask"></param>
     /// <returns></returns>
-    private RFIDResults SetDefaultAntennaOlio(UInt16 antennaID, UInt16 invIdx, UInt32 searchFlags = 0, UInt64 u = 0)
+    private RFIDResults SetAccessAntennaOlio(UInt16 antennaID, UInt16 invIdx, UInt32 selectOpsBitMask = 0, UInt64 accessOpsBitMask = 0)
     {
         RFIDResults api_err = RFIDResults.RFID_API_SUCCESS;
         AntennaConfig antennaPropertyList;
@@ -817,7 +817,7 @@ partial class ReaderController
 
             try
             {
-                ngeApi.Params.Olio.Set((int)antennaID, (ushort)1, antennaID, antennaID, (ushort)1, (ushort)1, (ushort)(antennaPropertyList.transmitPowerIndex + 100), searchFlags, invIdx, u, (ushort)202);
+                ngeApi.Params.Olio.Set((int)antennaID, (ushort)1, antennaID, antennaID, (ushort)1, (ushort)1, (ushort)(antennaPropertyList.transmitPowerIndex + 100), selectOpsBitMask, invIdx, accessOpsBitMask, (ushort)202);
             }
             catch (Zebra.NGE.API.OperationFailureException e)
             {
@@ -831,7 +831,7 @@ partial class ReaderController
             //Use Default Antenna Propeties
             try
             {
-                ngeApi.Params.Olio.Set((int)antennaID, (ushort)1, antennaID, antennaID, (ushort)1, (ushort)1, (ushort)270, searchFlags, invIdx, u, (ushort)202);
+                ngeApi.Params.Olio.Set((int)antennaID, (ushort)1, antennaID, antennaID, (ushort)1, (ushort)1, (ushort)270, selectOpsBitMask, invIdx, accessOpsBitMask, (ushort)202);
             }
             catch (Zebra.NGE.API.OperationFailureException e)
             {
@@ -880,7 +880,7 @@ partial class ReaderController
 
                 invOp.configInfo.target = Convert.ToByte(singulationInfo.Action.InventoryState);
             }
-            else if (this.isAutoReadEnabled)
+            else if (this.setTargetFromFilter)
             {
                 invOp.configInfo.target = 0;
                 invOp.configInfo.sel = 0x1; //all
@@ -896,7 +896,7 @@ partial class ReaderController
                 invOp.configInfo.sel = 0x1; //all
             }
 
-            invOp.configInfo.initQ = InventoryQuery(singulationInfo.TagPopulation);
+            invOp.configInfo.initQ = TagCountToQValue(singulationInfo.TagPopulation);
 
             //Postfilter
             if (ngeApi.IsPostFilterEnabled)
@@ -942,10 +942,10 @@ partial class ReaderController
     /// Inventory PRE filters.
     /// </summary>
     /// <param name="antennaID"></param>
-    /// <param name="invIdx"></param>
+    /// <param name="filterIndex"></param>
     /// <param name="singulationInfo"></param>
     /// <returns></returns>
-    private UInt32 ApplyPreFilters(UInt16 antennaID, ref UInt32 invIdx, ref rfid.api.Antennas.SingulationControl singulationInfo)
+    private UInt32 ApplyPreFilters(UInt16 antennaID, ref UInt32 filterIndex, ref rfid.api.Antennas.SingulationControl singulationInfo)
     {
         BitArray bits = new BitArray(32);
         // Pre-filter sets are stored per antenna at index antennaID-1. An antenna without a set,
@@ -961,9 +961,9 @@ partial class ReaderController
                     param.Enable = 1;
                     if (eachFilter.Value.FilterAction == FILTER_ACTION.FILTER_ACTION_STATE_AWARE)
                     {
-                        param.Target = Convert.ToByte(GetInventoryState(eachFilter.Value.StateAwareAction.Target));
+                        param.Target = Convert.ToByte(ConvertActionTarget(eachFilter.Value.StateAwareAction.Target));
                         param.Action = Convert.ToByte(eachFilter.Value.StateAwareAction.Action);
-                        this.isAutoReadEnabled = true;
+                        this.setTargetFromFilter = true;
                     }
                     else if (eachFilter.Value.FilterAction == FILTER_ACTION.FILTER_ACTION_STATE_UNAWARE)
                     {
@@ -982,7 +982,7 @@ partial class ReaderController
                         singulationInfo.Action.PerformStateAwareSingulationAction = true;
                         singulationInfo.Action.SLFlag = SL_FLAG.SL_ALL;
                         param.Target = (byte)singulationInfo.Session;
-                        this.isAutoReadEnabled = true;
+                        this.setTargetFromFilter = true;
                         param.Action = 0x0;
                     }
                     param.Membank = Convert.ToByte(eachFilter.Value.MemoryBank);
@@ -1045,11 +1045,11 @@ partial class ReaderController
                     }
                     try
                     {
-                        ngeApi.Params.SelectOPs.Set((UInt32)invIdx, param);
+                        ngeApi.Params.SelectOPs.Set((UInt32)filterIndex, param);
                         // A slot's bit is marked only when its select op was accepted. A failed
                         // slot is logged and reused by the next filter.
-                        bits[(int)invIdx - 1] = true;
-                        invIdx++;
+                        bits[(int)filterIndex - 1] = true;
+                        filterIndex++;
                     }
                     catch (Zebra.NGE.API.OperationFailureException e)
                     {
@@ -1058,7 +1058,7 @@ partial class ReaderController
                     // The mask holds 32 slots, indexed from 1 to 32, so filling the last slot
                     // stops further filters. The index is shared across antennas, so later
                     // antennas get fewer slots.
-                    if (invIdx == 33)
+                    if (filterIndex == 33)
                         break;
                 }
             }

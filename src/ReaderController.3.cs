@@ -14,21 +14,21 @@ internal partial class ReaderController
     /// Validates a full antenna radio configuration against the reader capabilities; checks stop at
     /// the first failure, so the result names only the first bad field.
     /// </summary>
-    internal RFIDResults ValidateRadioConfig(ushort d, AntennaConfig e)
+    internal RFIDResults ValidateRadioConfig(ushort antennaID, AntennaConfig antennaRfConfig)
     {
         RFIDResults result = RFIDResults.RFID_API_SUCCESS;
-        result = ValidateAntenna(d);
+        result = ValidateAntenna(antennaID);
         // Capabilities are refreshed before any index is checked against their arrays, so the
         // checks below use the current values.
         PushCapabilities();
         if (0 == result)
         {
-            if (e.receiveSensitivityIndex < 0 || e.receiveSensitivityIndex >= globalData.Capabilities.ReceiveSensitivityValues.Length)
+            if (antennaRfConfig.receiveSensitivityIndex < 0 || antennaRfConfig.receiveSensitivityIndex >= globalData.Capabilities.ReceiveSensitivityValues.Length)
                 result = RFIDResults.RFID_API_PARAM_OUT_OF_RANGE;
         }
         if (0 == result)
         {
-            if (e.transmitPowerIndex < 0 || e.transmitPowerIndex >= globalData.Capabilities.TransmitPowerLevelValues.Length)
+            if (antennaRfConfig.transmitPowerIndex < 0 || antennaRfConfig.transmitPowerIndex >= globalData.Capabilities.TransmitPowerLevelValues.Length)
                 result = RFIDResults.RFID_API_PARAM_OUT_OF_RANGE;
         }
         if (0 == result)
@@ -41,7 +41,7 @@ internal partial class ReaderController
                 result = RFIDResults.RFID_API_PARAM_OUT_OF_RANGE;
                 for (UInt32 ii = 0; ii < globalData.Capabilities.FrequencyHopInfo.Length; ii++)
                 {
-                    if (e.transmitFrequencyIndex == globalData.Capabilities.FrequencyHopInfo[(int)ii].HopTableID)
+                    if (antennaRfConfig.transmitFrequencyIndex == globalData.Capabilities.FrequencyHopInfo[(int)ii].HopTableID)
                     {
                         result = RFIDResults.RFID_API_SUCCESS;
                         break;
@@ -58,7 +58,7 @@ internal partial class ReaderController
                 // With fixed frequency the index is 1-based: valid values run from 1 to
                 // FixedFreqValues.Length, so with 4 fixed frequencies, 1 to 4 pass and 0 or 5
                 // fail.
-                if (e.transmitFrequencyIndex < 1 || e.transmitFrequencyIndex > globalData.Capabilities.FixedFreqValues.Length)
+                if (antennaRfConfig.transmitFrequencyIndex < 1 || antennaRfConfig.transmitFrequencyIndex > globalData.Capabilities.FixedFreqValues.Length)
                 {
                     result = RFIDResults.RFID_API_PARAM_OUT_OF_RANGE;
                 }
@@ -72,7 +72,7 @@ internal partial class ReaderController
         {
             // Only the first RF mode table is consulted; rfModeTableIndex must be below its
             // length.
-            if (e.rfModeTableIndex >= ((RFModeTable)globalData.Capabilities.RFModes[0]).Length)
+            if (antennaRfConfig.rfModeTableIndex >= ((RFModeTable)globalData.Capabilities.RFModes[0]).Length)
             {
                 result = RFIDResults.RFID_API_PARAM_OUT_OF_RANGE;
             }
@@ -82,12 +82,12 @@ internal partial class ReaderController
             RFModeTable rfMode = (RFModeTable)globalData.Capabilities.RFModes[0];
             // When a mode has a single tari value (maximum equals minimum), a nonzero tari must
             // equal it exactly, or this is a parameter error rather than out of range.
-            if (rfMode[(int)e.rfModeTableIndex].maxTariValue == rfMode[(int)e.rfModeTableIndex].minTariValue && e.tari != 0 && e.tari != rfMode[(int)e.rfModeTableIndex].maxTariValue)
+            if (rfMode[(int)antennaRfConfig.rfModeTableIndex].maxTariValue == rfMode[(int)antennaRfConfig.rfModeTableIndex].minTariValue && antennaRfConfig.tari != 0 && antennaRfConfig.tari != rfMode[(int)antennaRfConfig.rfModeTableIndex].maxTariValue)
             {
                 result = RFIDResults.RFID_API_PARAM_ERROR;
             }
-            else if (e.tari == 0 || e.tari >= rfMode[(int)e.rfModeTableIndex].maxTariValue ||
-                e.tari <= rfMode[(int)e.rfModeTableIndex].minTariValue) 
+            else if (antennaRfConfig.tari == 0 || antennaRfConfig.tari >= rfMode[(int)antennaRfConfig.rfModeTableIndex].maxTariValue ||
+                antennaRfConfig.tari <= rfMode[(int)antennaRfConfig.rfModeTableIndex].minTariValue) 
             {
                 result = RFIDResults.RFID_API_SUCCESS;
             }
@@ -102,38 +102,38 @@ internal partial class ReaderController
     /// Reads the receive sensitivity, transmit power and transmit frequency indexes for one antenna
     /// into e, i and n. The refs are left untouched when validation or the lookup fails.
     /// </summary>
-    internal RFIDResults GetRadioSettings(ushort d, ref ushort e, ref ushort i, ref ushort n)
+    internal RFIDResults RFID_GetAntennaConfig(ushort antennaID, ref ushort receiveSensitivityIndex, ref ushort transmitPowerIndex, ref ushort transmitFrequencyIndex)
     {
-        RFIDResults u = RFIDResults.RFID_API_SUCCESS;
+        RFIDResults result = RFIDResults.RFID_API_SUCCESS;
 
-        u = ValidateAntenna(d);
+        result = ValidateAntenna(antennaID);
                 
         // The config is created before the check, so the lookup always has a target even though it
         // runs only on success.
-        AntennaConfig x = new AntennaConfig();
-        if (0 == u)
+        AntennaConfig antennaRfConfig = new AntennaConfig();
+        if (0 == result)
         {
-            u = globalData.GetAntennaConfig(d, ref x);
+            result = globalData.GetAntennaConfig(antennaID, ref antennaRfConfig);
         }
-        if (0 == u)
+        if (0 == result)
         {
-            e = x.receiveSensitivityIndex;
-            i = x.transmitPowerIndex;
-            n = x.transmitFrequencyIndex;
+            receiveSensitivityIndex = antennaRfConfig.receiveSensitivityIndex;
+            transmitPowerIndex = antennaRfConfig.transmitPowerIndex;
+            transmitFrequencyIndex = antennaRfConfig.transmitFrequencyIndex;
         }        
-        return u;
+        return result;
     }
     /// <summary>
     /// Stores singulation control for an antenna. Antenna 0 skips antenna validation, so the value
     /// is passed to globalData unchecked.
     /// </summary>
-    internal RFIDResults ApplySingulation(ushort d, Antennas.SingulationControl e)
+    internal RFIDResults SetSingulationControl(ushort antennaID, Antennas.SingulationControl singulationControl)
     {
         RFIDResults result = RFIDResults.RFID_API_SUCCESS;
 
         // The AB flip state and the SL_ALL flag both depend on the same capability, and this check
         // runs before antenna validation, so an unsupported flag wins over a bad antenna.
-        if (e.Action.InventoryState == INVENTORY_STATE.INVENTORY_STATE_AB_FLIP || e.Action.SLFlag == SL_FLAG.SL_ALL)
+        if (singulationControl.Action.InventoryState == INVENTORY_STATE.INVENTORY_STATE_AB_FLIP || singulationControl.Action.SLFlag == SL_FLAG.SL_ALL)
         {
             if (!globalData.Capabilities.IsAntennaRFConfigSupported)
             {              
@@ -141,23 +141,23 @@ internal partial class ReaderController
                 return result;
             }
         }
-        if (d != 0)
+        if (antennaID != 0)
         {
-            result = ValidateAntenna(d);
+            result = ValidateAntenna(antennaID);
         }
 
         if (0 == result)
         {
-            bool sa = globalData.Capabilities.IsTagInventoryStateAwareSingulationSupported;
+            bool stateAwareSupported = globalData.Capabilities.IsTagInventoryStateAwareSingulationSupported;
             // State-aware actions are rejected as a parameter error when the reader lacks
             // state-aware profile selection.
-            if (e.Action.PerformStateAwareSingulationAction && !sa)
+            if (singulationControl.Action.PerformStateAwareSingulationAction && !stateAwareSupported)
             {
                 result = RFIDResults.RFID_API_PARAM_ERROR;
             }
             if (0 == result)
             {
-                result = globalData.SetAntennaSingulation(d, e);
+                result = globalData.SetAntennaSingulation(antennaID, singulationControl);
             }
         }
 
@@ -166,14 +166,14 @@ internal partial class ReaderController
     /// <summary>
     /// Reads singulation for one antenna; e is filled only when the antenna is valid.
     /// </summary>
-    internal RFIDResults GetSingulationControl(ushort d, ref Antennas.SingulationControl e)
+    internal RFIDResults GetSingulationControl(ushort antennaID, ref Antennas.SingulationControl singulationControl)
     {
         RFIDResults result = RFIDResults.RFID_API_SUCCESS;
-        result = ValidateAntenna(d);
+        result = ValidateAntenna(antennaID);
 
         if (0 == result)
         {
-            result = globalData.GetAntennaSingulation(d, ref e);
+            result = globalData.GetAntennaSingulation(antennaID, ref singulationControl);
         }
         return result;
     }
@@ -181,27 +181,27 @@ internal partial class ReaderController
     /// Adds a pre-filter after basic checks. A null pattern is allowed only when the pattern bit
     /// count is zero.
     /// </summary>
-    internal RFIDResults ApplyPreFilter(ushort d, ref PreFilters.PreFilter e)
+    internal RFIDResults AddPreFilter(ushort antennaID, ref PreFilters.PreFilter preFilter)
     {
         RFIDResults result = RFIDResults.RFID_API_SUCCESS;
-        if (e == null)
+        if (preFilter == null)
         {
             result = RFIDResults.RFID_API_PARAM_ERROR;
             logger.Error("Error Code:" + result.ToString("f") + "PreFilter is NULL");
         }
-        else if (e.TagPatternBitCount != 0 && e.TagPattern == null)
+        else if (preFilter.TagPatternBitCount != 0 && preFilter.TagPattern == null)
         {
             result = RFIDResults.RFID_API_PARAM_ERROR;
             logger.Error("Error Code:" + result.ToString("f") + "TagPattern is NULL");
         }
-        else if (e.FilterIndex < 0)
+        else if (preFilter.FilterIndex < 0)
         {
             result = RFIDResults.RFID_API_PARAM_ERROR;
             logger.Error("Error Code:" + result.ToString("f") + "FilterIndex is NULL");
         }
         else
         {
-            result = globalData.AddPreFilter(d, e);
+            result = globalData.AddPreFilter(antennaID, preFilter);
             return result;
         }
 
@@ -210,17 +210,17 @@ internal partial class ReaderController
     /// <summary>
     /// Deletes the pre-filter at index e for antenna d; no validation happens here.
     /// </summary>
-    internal RFIDResults SetAntennaParameter(ushort d, uint e)
+    internal RFIDResults DeletePreFilter(ushort antennaID, uint filterIndex)
     {
-        return globalData.DeletePreFilter(d, e);
+        return globalData.DeletePreFilter(antennaID, filterIndex);
     }
     /// <summary>
     /// Sets the enable flag on a 1-based GPI port. The port must be in range and also present in
     /// the listener list.
     /// </summary>
-    internal RFIDResults EnableGpiPort(UInt32 d, byte e)
+    internal RFIDResults EnableGpiPort(UInt32 port, byte gpiEnable)
     {
-        UInt32 portNumber = d;
+        UInt32 portNumber = port;
         RFIDResults result = RFIDResults.RFID_API_SUCCESS;
         if (portNumber <= 0 || portNumber > globalData.Capabilities.NumGPIPorts)
         {
@@ -236,7 +236,7 @@ internal partial class ReaderController
                     PortInfo gpiPort = globalData.GpiPorts.FirstOrDefault(i => i.Index == portNumber);
                     if (gpiPort != null)
                     {
-                        gpiPort.IsEnabled = Convert.ToBoolean(e);
+                        gpiPort.IsEnabled = Convert.ToBoolean(gpiEnable);
                         // Enabling or disabling resets the cached GPI state to unknown; the real
                         // level is read later from hardware.
                         gpiPort.PortState = Zebra.NGE.API.PORT_STATE.GPI_PORT_STATE_UNKNOWN;
@@ -268,9 +268,9 @@ internal partial class ReaderController
     /// is null or empty, success is returned and both refs stay unchanged. The result of
     /// ReadGpioPin is not propagated.
     /// </summary>
-    internal RFIDResults GetGpiPortState(UInt32 d, ref byte e, ref GPI_PORT_STATE i)
+    internal RFIDResults GetGpiPortState(UInt32 port, ref byte isGpiEnabled, ref GPI_PORT_STATE portState)
     {
-        UInt32 portNumber = d;
+        UInt32 portNumber = port;
         RFIDResults result = RFIDResults.RFID_API_SUCCESS;
        
         if (globalData.GpiPorts != null && globalData.GpiPorts.Count > 0)
@@ -278,8 +278,8 @@ internal partial class ReaderController
             PortInfo gpiPort = globalData.GpiPorts.FirstOrDefault(n => n.Index == portNumber);
             if (gpiPort != null)
             {
-                e = Convert.ToByte(gpiPort.IsEnabled ? 1 : 0);
-                ReadGpioPin((int)portNumber, ref i);
+                isGpiEnabled = Convert.ToByte(gpiPort.IsEnabled ? 1 : 0);
+                ReadGpioPin((int)portNumber, ref portState);
             }
             else
             {
@@ -293,20 +293,20 @@ internal partial class ReaderController
     /// Reads the shared GPIO register and tests the 1-based pin bit: pin 1 is bit 0, so pin 3 tests
     /// the mask 0x04.
     /// </summary>
-    private RFIDResults ReadGpioPin(int d, ref GPI_PORT_STATE e)
+    private RFIDResults ReadGpioPin(int gpioPin, ref GPI_PORT_STATE portState)
     {
         RFIDResults result = RFIDResults.RFID_API_SUCCESS;
         try
         {
             GpioReadWrite gpioReadWrite = new GpioReadWrite();
             ngeApi.Params.GpioReadWrite.Get(gpioReadWrite);
-            if ((byte)((gpioReadWrite.GpioRdWrt & (1 << (d - 1)))) > 0)
+            if ((byte)((gpioReadWrite.GpioRdWrt & (1 << (gpioPin - 1)))) > 0)
             {
-                e = GPI_PORT_STATE.GPI_PORT_STATE_HIGH;
+                portState = GPI_PORT_STATE.GPI_PORT_STATE_HIGH;
             }
             else
             {
-                e = GPI_PORT_STATE.GPI_PORT_STATE_LOW;
+                portState = GPI_PORT_STATE.GPI_PORT_STATE_LOW;
             }
         }
         catch (Zebra.NGE.API.OperationFailureException ex)
@@ -325,25 +325,25 @@ internal partial class ReaderController
     /// GPO ports are 1-based, and their pins sit two above GPI pin numbers, so GPO 1 reads pin 3
     /// (mask 0x04). A failed read leaves gpoState unknown, and e reports 0.
     /// </summary>
-    internal RFIDResults GetGpoPortState(UInt32 d, ref byte e)
+    internal RFIDResults GetGpoPortState(UInt32 portNumber, ref byte portState)
     {
         RFIDResults result = RFIDResults.RFID_API_SUCCESS;
-        if (d <= 0 || d > globalData.Capabilities.NumGPOPorts)
+        if (portNumber <= 0 || portNumber > globalData.Capabilities.NumGPOPorts)
         {
             result = RFIDResults.RFID_API_PARAM_OUT_OF_RANGE;
-            logger.Error("port: " + d + " is out of range [1-" + globalData.Capabilities.NumGPOPorts + "]");
+            logger.Error("port: " + portNumber + " is out of range [1-" + globalData.Capabilities.NumGPOPorts + "]");
         }
         if (RFIDResults.RFID_API_SUCCESS == result)
         {
             GPI_PORT_STATE gpoState = GPI_PORT_STATE.GPI_PORT_STATE_UNKNOWN;
-            result = ReadGpioPin((int)(d + 2), ref gpoState);
+            result = ReadGpioPin((int)(portNumber + 2), ref gpoState);
             if (gpoState == GPI_PORT_STATE.GPI_PORT_STATE_HIGH)
             {
-                e = 1;
+                portState = 1;
             }
             else
             {
-                e = 0;
+                portState = 0;
             }
         }
         return result;
@@ -352,33 +352,33 @@ internal partial class ReaderController
     /// Writes a GPO level. The port is checked while still 1-based, then shifted by two onto its
     /// GPIO pin before direction and value are written.
     /// </summary>
-    internal RFIDResults SetGpoPortState(int d, byte e)
+    internal RFIDResults SetGpoPortState(int portNumber, byte gpoState)
     {
         RFIDResults result = RFIDResults.RFID_API_SUCCESS;
-        if (d <= 0 || d > globalData.Capabilities.NumGPOPorts)
+        if (portNumber <= 0 || portNumber > globalData.Capabilities.NumGPOPorts)
         {
             result = RFIDResults.RFID_API_PARAM_OUT_OF_RANGE;
-            logger.Error("port: " + d + " is out of range [1-" + globalData.Capabilities.NumGPOPorts + "]");
+            logger.Error("port: " + portNumber + " is out of range [1-" + globalData.Capabilities.NumGPOPorts + "]");
         }
         // The shift happens even when the range check failed, but only the success path uses d
         // afterwards.
-        d = d + 2;
+        portNumber = portNumber + 2;
         if (RFIDResults.RFID_API_SUCCESS == result)
         {
-            result = SetGpioDirection(d);
+            result = SetGpioDirection(portNumber);
             if (RFIDResults.RFID_API_SUCCESS == result)
             {
                 byte gpo_mask = 0;
                 // The value goes in at bit (pin-1), and a write-enable bit at (pin+3). For GPO 1,
                 // pin 3 with e=1 gives 0x04 | 0x40 = 0x44. The byte casts drop any bit above 7, so
                 // pins above 4 lose their enable bit.
-                gpo_mask |= (byte)(e << (d - 1));
-                gpo_mask |= (byte)(1 << (d + 3));
-                GpioReadWrite serialMac = new GpioReadWrite();
+                gpo_mask |= (byte)(gpoState << (portNumber - 1));
+                gpo_mask |= (byte)(1 << (portNumber + 3));
+                GpioReadWrite gpioReadWrite = new GpioReadWrite();
                 try
                 {
-                    serialMac.GpioRdWrt = gpo_mask;
-                    ngeApi.Params.GpioReadWrite.Set(serialMac);
+                    gpioReadWrite.GpioRdWrt = gpo_mask;
+                    ngeApi.Params.GpioReadWrite.Set(gpioReadWrite);
                 }
                 catch (Zebra.NGE.API.OperationFailureException exc)
                 {
@@ -398,7 +398,7 @@ internal partial class ReaderController
     /// Marks a GPIO pin as output by setting bit (pin+3) in the direction mask, so pin 3 gives
     /// 0x40. Only this pin's bit is set in the value sent.
     /// </summary>
-    private RFIDResults SetGpioDirection(int d)
+    private RFIDResults SetGpioDirection(int gpioPin)
     {
         RFIDResults result = RFIDResults.RFID_API_SUCCESS;
         GpioDir gpioDir = new GpioDir();
@@ -406,7 +406,7 @@ internal partial class ReaderController
         try
         {
             gpo_mask = 0;
-            gpo_mask |= (byte)(1 << (d + 3));
+            gpo_mask |= (byte)(1 << (gpioPin + 3));
             gpioDir.gpioDir = gpo_mask;
             ngeApi.Commands.NGE_setParam(53249, gpioDir.gpioDir);
 
@@ -427,10 +427,10 @@ internal partial class ReaderController
     /// Maps the library port state onto the API enum; values outside the three cases fall back to
     /// high.
     /// </summary>
-    private GPI_PORT_STATE ConvertPortState(PORT_STATE d)
+    private GPI_PORT_STATE ConvertPortState(PORT_STATE portState)
     {
         GPI_PORT_STATE result = GPI_PORT_STATE.GPI_PORT_STATE_HIGH;
-        switch (d)
+        switch (portState)
         {
             case PORT_STATE.GPI_PORT_STATE_HIGH:
                 result = GPI_PORT_STATE.GPI_PORT_STATE_HIGH;
@@ -447,10 +447,10 @@ internal partial class ReaderController
     /// <summary>
     /// Copies the stored tag storage settings into d and always reports success.
     /// </summary>
-    internal RFIDResults GetTagStorageSettings(ref rfid.api.TagStorageSettings d)
+    internal RFIDResults GetTagStorageSettings(ref rfid.api.TagStorageSettings tagStorageSettings)
     {
         RFIDResults result = 0;
-        globalData.GetTagStorageSettings(ref d);
+        globalData.GetTagStorageSettings(ref tagStorageSettings);
         return result;
     }
     /// <summary>
@@ -458,39 +458,39 @@ internal partial class ReaderController
     /// only the first failure. Valid settings are stored locally and the tag count is pushed to the
     /// reader.
     /// </summary>
-    internal RFIDResults SetTagStorageSettings(rfid.api.TagStorageSettings d)
+    internal RFIDResults SetTagStorageSettings(rfid.api.TagStorageSettings tagStorageSettings)
     {
         RFIDResults result = RFIDResults.RFID_API_SUCCESS;
 
-        if (d == null)
+        if (tagStorageSettings == null)
         {
             result = RFIDResults.RFID_API_PARAM_ERROR;
             logger.Error("Error Code:" + result.ToString("f") + " TagStorageSettings is a null");
         }
-        else if (d.MaxTagCount <= 0)
+        else if (tagStorageSettings.MaxTagCount <= 0)
         {
             result = RFIDResults.RFID_API_PARAM_ERROR;
             logger.Error("Error Code:" + result.ToString("f") + " Max Tag count should be > 0");
         }
-        else if (d.MaxSizeMemoryBank <= 0)
+        else if (tagStorageSettings.MaxSizeMemoryBank <= 0)
         {
             result = RFIDResults.RFID_API_PARAM_ERROR;
             logger.Error("Error Code:" + result.ToString("f") + " Max size of the memory bank should be > 0");
         }
-        else if (d.MaxSizeMemoryBank % 2 != 0)
+        else if (tagStorageSettings.MaxSizeMemoryBank % 2 != 0)
         {
             result = RFIDResults.RFID_API_PARAM_ERROR;
             logger.Error("Error Code:" + result.ToString("f") + " Max size of the memory bank expected in multiples of 2");
         }
-        else if (d.MaxTagIDLength <= 0)
+        else if (tagStorageSettings.MaxTagIDLength <= 0)
         {
             result = RFIDResults.RFID_API_PARAM_ERROR;
             logger.Error("Error Code:" + result.ToString("f") + " Max size of the EPC bank should be > 0");
         }
         else
         {
-            globalData.SetTagStorageSettings(d);
-            ngeApi.SetTagStorageSettings(d.MaxTagCount);
+            globalData.SetTagStorageSettings(tagStorageSettings);
+            ngeApi.SetTagStorageSettings(tagStorageSettings.MaxTagCount);
         }
         return result;
     }
@@ -498,16 +498,16 @@ internal partial class ReaderController
     /// Reports the current duty cycle as an index into DutyCycleValues. When the reader's
     /// percentage is not in the list, IndexOf gives -1, which the ushort cast turns into 65535.
     /// </summary>
-    internal RFIDResults GetDutyCycle(out ushort d)
+    internal RFIDResults GetDutyCycle(out ushort dutyCycleIndex)
     {
         RFIDResults result = RFIDResults.RFID_API_SUCCESS;
-        d = 0;
+        dutyCycleIndex = 0;
         DutyCycle dutyCycle = new DutyCycle();
         if (globalData.Capabilities.DutyCycleValues == null || globalData.Capabilities.DutyCycleValues.Length == 0)
         {
             result = RFIDResults.RFID_READER_FUNCTION_UNSUPPORTED;
         }
-        else if (d < 0 || d > globalData.Capabilities.DutyCycleValues.Length)
+        else if (dutyCycleIndex < 0 || dutyCycleIndex > globalData.Capabilities.DutyCycleValues.Length)
         {
             result = RFIDResults.RFID_API_PARAM_ERROR;
         }
@@ -517,7 +517,7 @@ internal partial class ReaderController
             try
             {
                 ngeApi.Params.DutyCycle.Get(dutyCycle);
-                d = (ushort)globalData.Capabilities.DutyCycleValues.ToList().IndexOf((ushort)dutyCycle.Percentage);
+                dutyCycleIndex = (ushort)globalData.Capabilities.DutyCycleValues.ToList().IndexOf((ushort)dutyCycle.Percentage);
             }
             catch (Zebra.NGE.API.OperationFailureException e)
             {
@@ -538,24 +538,24 @@ internal partial class ReaderController
     /// d is an index into DutyCycleValues, not a percentage; the value found there is sent to the
     /// reader truncated to a byte.
     /// </summary>
-    internal RFIDResults SetDutyCycle(ushort d)
+    internal RFIDResults SetDutyCycle(ushort dutyCycleIndex)
     {
         RFIDResults result = RFIDResults.RFID_API_SUCCESS;
         if (globalData.Capabilities.DutyCycleValues == null || globalData.Capabilities.DutyCycleValues.Length == 0)
         {
             result = RFIDResults.RFID_READER_FUNCTION_UNSUPPORTED;
         }
-        else if (d < 0 || d >= globalData.Capabilities.DutyCycleValues.Length)
+        else if (dutyCycleIndex < 0 || dutyCycleIndex >= globalData.Capabilities.DutyCycleValues.Length)
         {
             result = RFIDResults.RFID_API_PARAM_ERROR;
         }
 
         if (RFIDResults.RFID_API_SUCCESS == result)
         {
-            ushort ix = globalData.Capabilities.DutyCycleValues[d];
+            ushort dutyCycleValue = globalData.Capabilities.DutyCycleValues[dutyCycleIndex];
             try
             {
-                byte dutyCycle = (byte)ix;
+                byte dutyCycle = (byte)dutyCycleValue;
                 ngeApi.Params.DutyCycle.Set(dutyCycle);
             }
             catch (Zebra.NGE.API.OperationFailureException e)
@@ -621,20 +621,20 @@ internal partial class ReaderController
     /// <summary>
     /// The progress value is truncated to a whole percent.
     /// </summary>
-    private void OnUpdateProgress(object d, double e)
+    private void OnUpdateProgress(object sender, double percentage)
     {
-        globalData.statusUpdate.percentComplete = (uint)e;
+        globalData.statusUpdate.percentComplete = (uint)percentage;
     }
     /// <summary>
     /// Completion code 0 means success and 19 means the image is already current. Both reconnect.
     /// Any other code marks the connection lost. Every path ends at 100 percent, which
     /// GetUpdateStatus relies on to surface errors.
     /// </summary>
-    private void OnUpdateCompleted(object d, byte e)
+    private void OnUpdateCompleted(object sender, byte updateStatus)
     {
         // The counter is reset so ReconnectReader gets its full retry budget.
-        lastEventIndex = 0;       
-        if (e == 0)
+        reconnectRetryCount = 0;       
+        if (updateStatus == 0)
         {
             ReconnectReader();
             Zebra.NGE.API.ReleaseVersion rv = new Zebra.NGE.API.ReleaseVersion();
@@ -658,7 +658,7 @@ internal partial class ReaderController
             }
 
         }
-        else if (e == 19)
+        else if (updateStatus == 19)
         {
             ReconnectReader();
             // The "Error:" prefix makes GetUpdateStatus throw, even though the device rebooted.
@@ -679,20 +679,20 @@ internal partial class ReaderController
     {
         try
         {
-            lastEventIndex++;
+            reconnectRetryCount++;
             ngeApi.TryReconnect(baudRate);
         }
         catch
         {
-            if (lastEventIndex <= 3)
+            if (reconnectRetryCount <= 3)
             {
                 ReconnectReader();
             }
         }
     }
-    private void OnUpdateMessage(object d, string e)
+    private void OnUpdateMessage(object sender, string message)
     {
-        globalData.statusUpdate.status = e;
+        globalData.statusUpdate.status = message;
     }
     /// <summary>
     /// Reads each statistic separately, so one failure does not stop the rest. Parameter ids are
@@ -967,35 +967,35 @@ internal partial class ReaderController
         return rs;
     }
     /// <summary>
-    /// Sets board-specific sizes. For this board type, majorFeatureCode comes from the port list
+    /// Sets board-specific sizes. For this board type, maxNumberOfAntennas comes from the port list
     /// built from the antenna count, with a single antenna when the query fails. The FX9600 types
     /// only set the port count, and other types leave all fields unchanged.
     /// </summary>
-    private void InitializeRadioBoard(NGEAPIAdapter.RADIO_BOARD_TYPE d)
+    private void InitializeRadioBoard(NGEAPIAdapter.RADIO_BOARD_TYPE boardType)
     {
-        switch (d)
+        switch (boardType)
         {
             case NGEAPIAdapter.RADIO_BOARD_TYPE.RADIO_BOARD_TYPE_PIXIE:
                 try
                 {
                     Zebra.NGE.API.PixieModelInfo pmi = new Zebra.NGE.API.PixieModelInfo();
                     ngeApi.Commands.NGE_getParam(17, pmi);                    
-                    majorFeatureCode = (UInt16)BuildPortList(pmi.NumOfAntennas);                    
+                    maxNumberOfAntennas = (UInt16)BuildPortList(pmi.NumOfAntennas);                    
                 }
                 catch
                 {                    
-                    majorFeatureCode = (UInt16)BuildPortList(1);
+                    maxNumberOfAntennas = (UInt16)BuildPortList(1);
                 }
-                dataWidth = 2;
-                addressWidth = 2;
-                memoryBankSize = 8;
-                rxPortCount = 32;
+                maxNumberOfGpi = 2;
+                maxNumberOfGpo = 2;
+                maxNumOperationsInAccessSequence = 8;
+                maxNumPreFilters = 32;
                 break;
             case NGEAPIAdapter.RADIO_BOARD_TYPE.RADIO_BOARD_TYPE_FX9600_PORT_4:
-                majorFeatureCode = 4;
+                maxNumberOfAntennas = 4;
                 break;
             case NGEAPIAdapter.RADIO_BOARD_TYPE.RADIO_BOARD_TYPE_FX9600_PORT_8:
-                majorFeatureCode = 8;
+                maxNumberOfAntennas = 8;
                 break;
             default:
                 break;

@@ -111,33 +111,33 @@ internal partial class ReaderController
     /// upward in steps of 10 and stop at the active region's maxRFPower times 10, or after 256
     /// entries. For example, maxRFPower 300 gives 1000, 1010, ... 3000, which is 201 entries.
     /// </summary>
-    private void BuildFrequencyTable()
+    private void BuildTransmitPowerTable()
     {
         int i = 0;
-        int frequency = 0;
+        int power = 0;
         ushort count = 0;
-        ushort baseFrequency = (ushort)(GetBaseFrequencyOffset() * 10);
-        ushort maxFrequency = (ushort)(GetMaxRfPower() * 10);
+        ushort powerMinIndex = (ushort)(GetMinPowerSupported() * 10);
+        ushort powerMaxIndex = (ushort)(GetMaxRfPower() * 10);
         ushort step = 10;
         // This assignment replaces the offset computed above, so the list always starts at 1000.
-        baseFrequency = 1000;
+        powerMinIndex = 1000;
         for (i = 0; i <= 255; i++)
         {
             // The short cast limits each value to the Int16 range before it is compared with the
             // maximum.
-            frequency = (short)(baseFrequency + i * step);
-            if (frequency > maxFrequency)
+            power = (short)(powerMinIndex + i * step);
+            if (power > powerMaxIndex)
             {
                 break;
             }
-            channelFrequencies.Add(frequency);
+            powerTableValues.Add(power);
             count = (ushort)(count + 1);
         }
-        // BuildCapabilityTables copies exactly this many entries from channelFrequencies.
-        frequencyCount = count;
+        // BuildCapabilityTables copies exactly this many entries from powerTableValues.
+        powerTableLength = count;
     }
 
-    private ushort GetBaseFrequencyOffset()
+    private ushort GetMinPowerSupported()
     {
         return 0;
     }
@@ -151,27 +151,27 @@ internal partial class ReaderController
 
     /// <summary>
     /// The range is snapped to whole steps above the minimum. With 1000, 2700, 10, 2400: stepCount
-    /// = 170, so the max stays 2700; powerSteps = 140, so the default stays 2400. A max of 2705
+    /// = 170, so the max stays 2700; defaultPowerIndex = 140, so the default stays 2400. A max of 2705
     /// would become 2700.
     /// </summary>
     private void SetPowerRange(short minimum, short maximum, short step, short defaultValue)
     {
         minPower = minimum;
         maxPower = maximum;
-        minFrequency = step;
+        powerStep = step;
         defaultPower = defaultValue;
-        powerSteps = 0;
+        defaultPowerIndex = 0;
         if (defaultPower == 0 && defaultPower > maxPower)
         {
             defaultPower = maxPower;
         }
-        // A step of zero or less skips snapping, and powerSteps stays 0.
-        if (minFrequency > 0)
+        // A step of zero or less skips snapping, and defaultPowerIndex stays 0.
+        if (powerStep > 0)
         {
-            short stepCount = Convert.ToInt16((maxPower - minPower) / minFrequency);
-            maxPower = Convert.ToInt16((int)minPower + (int)stepCount * (int)minFrequency);
-            powerSteps = Convert.ToInt16((defaultPower - minPower) / minFrequency);
-            defaultPower = Convert.ToInt16((int)minPower + (int)powerSteps * (int)minFrequency);
+            short stepCount = Convert.ToInt16((maxPower - minPower) / powerStep);
+            maxPower = Convert.ToInt16((int)minPower + (int)stepCount * (int)powerStep);
+            defaultPowerIndex = Convert.ToInt16((defaultPower - minPower) / powerStep);
+            defaultPower = Convert.ToInt16((int)minPower + (int)defaultPowerIndex * (int)powerStep);
         }
     }
 
@@ -188,85 +188,85 @@ internal partial class ReaderController
             {
                 if (regionIndex == 12 || regionIndex == 18)
                 {
-                    eventTimeoutMs = Convert.ToInt32(REG_REGION_DOMAIN.REG_REGION_ETSI_302_208_STD);
+                    regulatoryRegionDomain = Convert.ToInt32(REG_REGION_DOMAIN.REG_REGION_ETSI_302_208_STD);
                     // boardType is fixed at 6 here, so the Japan branch always takes the 9600
                     // table.
                     ushort boardType = Convert.ToUInt16(6u);
                     if (6 == boardType || 5 == boardType)
                     {
-                        antennaConfigs = LinkProfileTables.ngeLinkProfileData_Japan_9600;
+                        linkProfiles = LinkProfileTables.ngeLinkProfileData_Japan_9600;
                         linkProfileCount = LinkProfileTables.ngeLinkProfileData_Japan_9600.Length;
-                        inventoryRounds = 11;
+                        defaultLinkProfileIndex = 11;
                     }
                     else
                     {
-                        antennaConfigs = LinkProfileTables.ngeLinkProfileData_Japan_7500;
+                        linkProfiles = LinkProfileTables.ngeLinkProfileData_Japan_7500;
                         linkProfileCount = LinkProfileTables.ngeLinkProfileData_Japan_7500.Length;
-                        inventoryRounds = 5;
+                        defaultLinkProfileIndex = 5;
                     }
                 }
                 else
                 {
-                    eventTimeoutMs = 1;
-                    antennaConfigs = LinkProfileTables.ngeLinkProfileData_FCC_Part_15;
+                    regulatoryRegionDomain = 1;
+                    linkProfiles = LinkProfileTables.ngeLinkProfileData_FCC_Part_15;
                     linkProfileCount = LinkProfileTables.ngeLinkProfileData_FCC_Part_15.Length;
-                    inventoryRounds = 23;
+                    defaultLinkProfileIndex = 23;
                 }
                 return;
             }
-            eventTimeoutMs = Convert.ToInt32(REG_REGION_DOMAIN.REG_REGION_US_FCC_Part_15_STD);
-            antennaConfigs = LinkProfileTables.ngeLinkProfileData_ETSI_302_208;
+            regulatoryRegionDomain = Convert.ToInt32(REG_REGION_DOMAIN.REG_REGION_US_FCC_Part_15_STD);
+            linkProfiles = LinkProfileTables.ngeLinkProfileData_ETSI_302_208;
             linkProfileCount = LinkProfileTables.ngeLinkProfileData_ETSI_302_208.Length;
-            inventoryRounds = 21;
+            defaultLinkProfileIndex = 21;
             return;
         }
-        eventTimeoutMs = Convert.ToInt32(REG_REGION_DOMAIN.REG_REGION_ETSI_302_208_STD);
-        antennaConfigs = LinkProfileTables.ngeLinkProfileData_ETSI_302_208;
+        regulatoryRegionDomain = Convert.ToInt32(REG_REGION_DOMAIN.REG_REGION_ETSI_302_208_STD);
+        linkProfiles = LinkProfileTables.ngeLinkProfileData_ETSI_302_208;
         linkProfileCount = LinkProfileTables.ngeLinkProfileData_ETSI_302_208.Length;
-        inventoryRounds = 21;
+        defaultLinkProfileIndex = 21;
     }
 
     /// <summary>
     /// This turns the selected link profile table into RadioLinkSettings and sets the capability
-    /// flags that PushCapabilities reports. lastStatusCode ends up equal to
-    /// pendingOperations.Count, and BuildCapabilityTables relies on that.
+    /// flags that PushCapabilities reports. numRfModesSupported ends up equal to
+    /// rfModeEntries.Count, and BuildCapabilityTables relies on that.
     /// </summary>
     private void BuildRadioModes()
     {
         try
         {
-            lastStatusCode = 0u;
-            pendingOperations = new List<RadioLinkSettings>();
+            numRfModesSupported = 0u;
+            rfModeEntries = new List<RadioLinkSettings>();
             uint index = 0u;
             uint profileIndex = 0u;
-            isFilterEnabled = true;
-            isTagReportEnabled = true;
-            isAntennaConnected = true;
-            isGpiEnabled = true;
-            isSelectEnabled = false;
-            isAccessInProgress = true;
-            isBufferFull = false;
-            isLogEnabled = false;
-            isAutoReconnect = false;
-            isTriggerActive = false;
-            isTemperatureAlarm = true;
-            isDisconnectNotified = true;
-            isStopRequested = false;
-            isHoppingSet = false;
-            isEventPending = true;
-            isSingulationSet = false;
-            isAccessEnabled = true;
-            isTagStorageSet = true;
-            isBrandCheckRunning = false;
-            isPowerSaveOn = true;
-            isRadioReady = false;
+            isUtcClockSupported = true;
+            isBlockEraseSupported = true;
+            isBlockWriteSupported = true;
+            isStateAwareSingulationSupported = true;
+            isRecommissionSupported = false;
+            isBlockPermalockSupported = true;
+            isWriteUmiSupported = false;
+            isRadioPowerControlSupported = false;
+            isRadioTransmitDelaySupported = false;
+            isTagEventReportingSupported = false;
+            isRssiFilterSupported = true;
+            isNxpCommandSupported = true;
+            isTagLocationingSupported = false;
+            isFujitsuCommandSupported = false;
+            isImpinjCommandSupported = true;
+            isSledBatteryStatusSupported = false;
+            isPeriodicTagReportsSupported = true;
+            isTagPhaseReportingSupported = true;
+            isZoneSupported = false;
+            isAntennaRfConfigSupported = true;
+            isTagMovingStationarySupported = false;
             RadioLinkSettings preferredSettings = null;
             // index and profileIndex advance together, so both point at the same table row.
             for (index = 0u; index < linkProfileCount; index += 1)
             {
                 // Only rows whose radioLPStartId is 202, 808 or 908 are kept. Other rows are
                 // skipped, but they still use up an index.
-                if (antennaConfigs[(int)profileIndex].radioLPStartId == 202 || antennaConfigs[(int)profileIndex].radioLPStartId == 808 || antennaConfigs[(int)profileIndex].radioLPStartId == 908)
+                if (linkProfiles[(int)profileIndex].radioLPStartId == 202 || linkProfiles[(int)profileIndex].radioLPStartId == 808 || linkProfiles[(int)profileIndex].radioLPStartId == 908)
                 {
                     RadioLinkSettings linkSettings = new RadioLinkSettings();
                     if (index == 0)
@@ -280,32 +280,32 @@ internal partial class ReaderController
                         // Both branches yield index + 1.
                         linkSettings.linkFrequency = (uint)((ulong)index + 1uL);
                     }
-                    linkSettings.encoding = Convert.ToByte(antennaConfigs[(int)profileIndex].DRValue);
-                    linkSettings.minDwell = antennaConfigs[(int)profileIndex].BDRValue;
-                    linkSettings.session = Convert.ToByte(antennaConfigs[(int)profileIndex].MValue);
-                    linkSettings.searchMode = Convert.ToByte(antennaConfigs[(int)profileIndex].forwardLinkModulation);
-                    linkSettings.maxDwell = antennaConfigs[(int)profileIndex].PIEValue;
-                    linkSettings.threshold = antennaConfigs[(int)profileIndex].minTari;
-                    linkSettings.gain = antennaConfigs[(int)profileIndex].maxTari;
-                    linkSettings.timeout = antennaConfigs[(int)profileIndex].stepTari;
-                    linkSettings.dividerRatio = Convert.ToByte(antennaConfigs[(int)profileIndex].spectralMaskIndicator);
+                    linkSettings.encoding = Convert.ToByte(linkProfiles[(int)profileIndex].DRValue);
+                    linkSettings.minDwell = linkProfiles[(int)profileIndex].BDRValue;
+                    linkSettings.session = Convert.ToByte(linkProfiles[(int)profileIndex].MValue);
+                    linkSettings.searchMode = Convert.ToByte(linkProfiles[(int)profileIndex].forwardLinkModulation);
+                    linkSettings.maxDwell = linkProfiles[(int)profileIndex].PIEValue;
+                    linkSettings.threshold = linkProfiles[(int)profileIndex].minTari;
+                    linkSettings.gain = linkProfiles[(int)profileIndex].maxTari;
+                    linkSettings.timeout = linkProfiles[(int)profileIndex].stepTari;
+                    linkSettings.dividerRatio = Convert.ToByte(linkProfiles[(int)profileIndex].spectralMaskIndicator);
                     linkSettings.pilotTone = 1;
-                    pendingOperations.Add(linkSettings);
+                    rfModeEntries.Add(linkSettings);
                     // If several rows have 808, the last one wins.
-                    if (antennaConfigs[(int)profileIndex].radioLPStartId == 808)
+                    if (linkProfiles[(int)profileIndex].radioLPStartId == 808)
                     {
                         preferredSettings = linkSettings;
                     }
-                    lastStatusCode += 1u;
+                    numRfModesSupported += 1u;
                 }
                 profileIndex += 1u;
             }
             // The 808 entry is inserted again at the front, so it appears twice: first, and again
             // at its own place. The count is bumped to match.
-            if (pendingOperations.Count > 0 && preferredSettings != null)
+            if (rfModeEntries.Count > 0 && preferredSettings != null)
             {
-                pendingOperations.Insert(0, preferredSettings);
-                lastStatusCode += 1u;
+                rfModeEntries.Insert(0, preferredSettings);
+                numRfModesSupported += 1u;
             }
         }
         catch (Exception)
@@ -313,7 +313,7 @@ internal partial class ReaderController
         }
         // This runs even if building the profiles threw, because the catch block is empty. The
         // frequency list is therefore always rebuilt.
-        BuildFrequencyTable();
+        BuildTransmitPowerTable();
     }
 
     public void adjustLinkProfileTari(RadioLinkProfile pLinkProfile)
@@ -346,30 +346,30 @@ internal partial class ReaderController
                 throw new rfid.api.OperationFailureException("Failed to get Release Version", rfid.api.RFIDResults.RFID_API_PARAM_ERROR, false);
             }
         }
-        hostSettings = new IdentificationRequest();
-        hostSettings.identificationType = NGEAPIAdapter.EIdentificationTypeT.IdType_EPC;
+        readerId = new IdentificationRequest();
+        readerId.identificationType = NGEAPIAdapter.EIdentificationTypeT.IdType_EPC;
         try
         {
             PixieModelInfo pixieModelInfo2 = new PixieModelInfo();
             ngeApi.Commands.NGE_getParam(19, pixieModelInfo2);
-            hostSettings.identificationValue = pixieModelInfo2.SerialNumber;
+            readerId.identificationValue = pixieModelInfo2.SerialNumber;
         }
         catch
         {
             // A serial number that cannot be read becomes an empty identification value instead of
             // an error.
-            hostSettings.identificationValue = "";
+            readerId.identificationValue = "";
         }
-        isLogEnabled = false;
-        isAutoReconnect = false;
-        channelTable.antennaIds = new List<ushort>();
+        isRadioPowerControlSupported = false;
+        isRadioTransmitDelaySupported = false;
+        dutyCycleInfo.antennaIds = new List<ushort>();
         // This fills 17 values, 20, 25, ... 100, which BuildCapabilityTables later reports as
         // dutyCycleValues.
         for (int j = 20; j <= 100; j += 5)
         {
-            channelTable.antennaIds.Add((ushort)j);
+            dutyCycleInfo.antennaIds.Add((ushort)j);
         }
-        LoadRegionConfig();
+        PopulateRegionSettings();
     }
 
     /// <summary>
@@ -377,7 +377,7 @@ internal partial class ReaderController
     /// also resets activeRegionIndex to 0, so the SelectLinkProfiles call that follows in
     /// InitializeReader receives 0.
     /// </summary>
-    private void LoadRegionConfig()
+    private void PopulateRegionSettings()
     {
         RFID_GetActiveRegionInfo();
         activeRegionIndex = 0;
@@ -399,8 +399,8 @@ internal partial class ReaderController
                 communicationStandard = COMMUNICATION_STANDARD.UNSPECIFIED;
                 break;
         }
-        accessSpecId = (uint)regulatoryConfig.noOfChannels;
-        isDeviceReady = globalData.ActiveRegionInfo.IsHoppingOn;
+        numberOfChannels = (uint)regulatoryConfig.noOfChannels;
+        isHoppingEnabled = globalData.ActiveRegionInfo.IsHoppingOn;
         if (!regulatoryConfig.hop_channel_Configurable)
         {
             activeFrequencies = new List<uint>();
@@ -424,24 +424,24 @@ internal partial class ReaderController
         defaultPowerLevel = (ushort)defaultPower;
         // The table is rebuilt after the region is known because its upper bound depends on the
         // region's maxRFPower.
-        BuildFrequencyTable();
-        // When hopping is on, only filterState is filled and frequencyTable is left as it was;
+        BuildTransmitPowerTable();
+        // When hopping is on, only frequencyHopInfo is filled and frequencyTable is left as it was;
         // when it is off, only frequencyTable is filled. BuildCapabilityTables reports whichever
         // of the two is set.
-        if (isDeviceReady)
+        if (isHoppingEnabled)
         {
-            filterState.numTables = 1;
-            filterState.pFreqTables = new List<HopTableEntry2>();
-            for (int j = 0; j < filterState.numTables; j++)
+            frequencyHopInfo.numTables = 1;
+            frequencyHopInfo.pFreqTables = new List<HopTableEntry2>();
+            for (int j = 0; j < frequencyHopInfo.numTables; j++)
             {
                 HopTableEntry2 hopTable = new HopTableEntry2();
                 hopTable.hopTableID = 1;
-                hopTable.numFreq = (ushort)accessSpecId;
+                hopTable.numFreq = (ushort)numberOfChannels;
                 hopTable.FreqList = new List<uint>();
                 // The hop table holds the same list object as activeFrequencies, not a copy, so
                 // later changes to one show in the other.
                 hopTable.FreqList = activeFrequencies;
-                filterState.pFreqTables.Add(hopTable);
+                frequencyHopInfo.pFreqTables.Add(hopTable);
             }
         }
         else
@@ -506,36 +506,36 @@ internal partial class ReaderController
         }
         globalData.Capabilities.firmwareVersion = firmwareRevision;
         globalData.Capabilities.modelName = modelName;
-        globalData.Capabilities.numAntennaSupported = majorFeatureCode;
-        globalData.Capabilities.numGpiPorts = dataWidth;
-        globalData.Capabilities.numGpoPorts = addressWidth;
-        globalData.Capabilities.isUtcClockSupported = isFilterEnabled;
-        globalData.Capabilities.isBlockEraseSupported = isTagReportEnabled;
-        globalData.Capabilities.isBlockWriteSupported = isAntennaConnected;
-        globalData.Capabilities.isTagInventoryStateAwareSingulationSupported = isGpiEnabled;
-        globalData.Capabilities.isRssiFilterSupported = isTemperatureAlarm;
-        globalData.Capabilities.isTagEventReportingSupported = isTriggerActive;
-        globalData.Capabilities.isBlockPermalockSupported = isAccessInProgress;
-        globalData.Capabilities.isRecommissionSupported = isSelectEnabled;
-        globalData.Capabilities.isWriteUmiSupported = isBufferFull;
-        globalData.Capabilities.isRadioPowerControlSupported = isLogEnabled;
-        globalData.Capabilities.isRadioTransmitDelaySupported = isAutoReconnect;
-        globalData.Capabilities.isNxpCommandSupported = isDisconnectNotified;
-        globalData.Capabilities.isFujitsuCommandSupported = isHoppingSet;
-        globalData.Capabilities.isTagLocationingSupported = isStopRequested;
-        globalData.Capabilities.isImpinjCommandSupported = isEventPending;
-        globalData.Capabilities.isSledBatteryStatusSupported = isSingulationSet;
-        globalData.Capabilities.isPeriodicTagReportsSupported = isAccessEnabled;
-        globalData.Capabilities.isTagPhaseReportingSupported = isTagStorageSet;
-        globalData.Capabilities.isZoneSupported = isBrandCheckRunning;
-        globalData.Capabilities.isAntennaRfConfigSupported = isPowerSaveOn;
-        globalData.Capabilities.isTagMovingStationarySupported = isRadioReady;
-        globalData.Capabilities.ReaderID.identifierType = (READER_ID_TYPE)hostSettings.identificationType;
-        globalData.Capabilities.ReaderID.identifier = hostSettings.identificationValue;
-        globalData.Capabilities.maxNumOperationsInAccessSequence = memoryBankSize;
-        globalData.Capabilities.maxNumPreFilters = rxPortCount;
+        globalData.Capabilities.numAntennaSupported = maxNumberOfAntennas;
+        globalData.Capabilities.numGpiPorts = maxNumberOfGpi;
+        globalData.Capabilities.numGpoPorts = maxNumberOfGpo;
+        globalData.Capabilities.isUtcClockSupported = isUtcClockSupported;
+        globalData.Capabilities.isBlockEraseSupported = isBlockEraseSupported;
+        globalData.Capabilities.isBlockWriteSupported = isBlockWriteSupported;
+        globalData.Capabilities.isTagInventoryStateAwareSingulationSupported = isStateAwareSingulationSupported;
+        globalData.Capabilities.isRssiFilterSupported = isRssiFilterSupported;
+        globalData.Capabilities.isTagEventReportingSupported = isTagEventReportingSupported;
+        globalData.Capabilities.isBlockPermalockSupported = isBlockPermalockSupported;
+        globalData.Capabilities.isRecommissionSupported = isRecommissionSupported;
+        globalData.Capabilities.isWriteUmiSupported = isWriteUmiSupported;
+        globalData.Capabilities.isRadioPowerControlSupported = isRadioPowerControlSupported;
+        globalData.Capabilities.isRadioTransmitDelaySupported = isRadioTransmitDelaySupported;
+        globalData.Capabilities.isNxpCommandSupported = isNxpCommandSupported;
+        globalData.Capabilities.isFujitsuCommandSupported = isFujitsuCommandSupported;
+        globalData.Capabilities.isTagLocationingSupported = isTagLocationingSupported;
+        globalData.Capabilities.isImpinjCommandSupported = isImpinjCommandSupported;
+        globalData.Capabilities.isSledBatteryStatusSupported = isSledBatteryStatusSupported;
+        globalData.Capabilities.isPeriodicTagReportsSupported = isPeriodicTagReportsSupported;
+        globalData.Capabilities.isTagPhaseReportingSupported = isTagPhaseReportingSupported;
+        globalData.Capabilities.isZoneSupported = isZoneSupported;
+        globalData.Capabilities.isAntennaRfConfigSupported = isAntennaRfConfigSupported;
+        globalData.Capabilities.isTagMovingStationarySupported = isTagMovingStationarySupported;
+        globalData.Capabilities.ReaderID.identifierType = (READER_ID_TYPE)readerId.identificationType;
+        globalData.Capabilities.ReaderID.identifier = readerId.identificationValue;
+        globalData.Capabilities.maxNumOperationsInAccessSequence = maxNumOperationsInAccessSequence;
+        globalData.Capabilities.maxNumPreFilters = maxNumPreFilters;
         globalData.Capabilities.countryCode = countryCode;
-        globalData.Capabilities.isHoppingEnabled = isDeviceReady;
+        globalData.Capabilities.isHoppingEnabled = isHoppingEnabled;
         globalData.Capabilities.communicationStandard = communicationStandard;
         BuildCapabilityTables();
         return RFIDResults.RFID_API_SUCCESS;
@@ -551,13 +551,13 @@ internal partial class ReaderController
         RFIDResults result = RFIDResults.RFID_API_SUCCESS;
         uint profileCount = 0u;
         uint tableCount = 1u;
-        if (frequencyCount > 0)
+        if (powerTableLength > 0)
         {
-            globalData.Capabilities.transmitPowerLevelValues = new int[frequencyCount];
+            globalData.Capabilities.transmitPowerLevelValues = new int[powerTableLength];
             int i = 0;
-            for (i = 0; i < frequencyCount; i++)
+            for (i = 0; i < powerTableLength; i++)
             {
-                globalData.Capabilities.transmitPowerLevelValues[i] = channelFrequencies[i];
+                globalData.Capabilities.transmitPowerLevelValues[i] = powerTableValues[i];
             }
         }
         globalData.Capabilities.RFModes.modeTables.Clear();
@@ -565,9 +565,9 @@ internal partial class ReaderController
         {
             for (int j = 0; j < tableCount; j++)
             {
-                // profileCount comes from lastStatusCode, which equals pendingOperations.Count
+                // profileCount comes from numRfModesSupported, which equals rfModeEntries.Count
                 // after BuildRadioModes.
-                profileCount = lastStatusCode;
+                profileCount = numRfModesSupported;
                 RFModeTable modeTable = new RFModeTable();
                 if (profileCount == 0)
                 {
@@ -577,11 +577,11 @@ internal partial class ReaderController
                 for (int k = 0; k < profileCount; k++)
                 {
                     RFModeTableEntry modeEntry = new RFModeTableEntry();
-                    modeEntry.modeIdentifier = pendingOperations[k].linkFrequency;
+                    modeEntry.modeIdentifier = rfModeEntries[k].linkFrequency;
                     // The session, encoding and searchMode fields hold the table's M, DR and
                     // forward link modulation values as copied in BuildRadioModes. Any value
                     // outside the listed cases leaves the entry at its default.
-                    switch (pendingOperations[k].session)
+                    switch (rfModeEntries[k].session)
                     {
                         case 0:
                             modeEntry.modulation = MODULATION.MV_FM0;
@@ -596,7 +596,7 @@ internal partial class ReaderController
                             modeEntry.modulation = MODULATION.MV_8;
                             break;
                     }
-                    switch (pendingOperations[k].encoding)
+                    switch (rfModeEntries[k].encoding)
                     {
                         case 0:
                             modeEntry.divideRatio = DIVIDE_RATIO.DR_8;
@@ -605,7 +605,7 @@ internal partial class ReaderController
                             modeEntry.divideRatio = DIVIDE_RATIO.DR_64_3;
                             break;
                     }
-                    switch (pendingOperations[k].searchMode)
+                    switch (rfModeEntries[k].searchMode)
                     {
                         case 0:
                             modeEntry.forwardLinkModulation = FORWARD_LINK_MODULATION.FORWARD_LINK_MODULATION_PR_ASK;
@@ -617,13 +617,13 @@ internal partial class ReaderController
                             modeEntry.forwardLinkModulation = FORWARD_LINK_MODULATION.FORWARD_LINK_MODULATION_DSB_ASK;
                             break;
                     }
-                    modeEntry.pieValue = pendingOperations[k].maxDwell;
-                    modeEntry.minTariValue = pendingOperations[k].threshold;
-                    modeEntry.maxTariValue = pendingOperations[k].gain;
-                    modeEntry.stepTariValue = pendingOperations[k].timeout;
-                    modeEntry.bdrValue = pendingOperations[k].minDwell;
-                    modeEntry.epcHagtcConformance = Convert.ToBoolean(pendingOperations[k].pilotTone);
-                    modeEntry.spectralMaskIndicator = (SPECTRAL_MASK_INDICATOR)pendingOperations[k].dividerRatio;
+                    modeEntry.pieValue = rfModeEntries[k].maxDwell;
+                    modeEntry.minTariValue = rfModeEntries[k].threshold;
+                    modeEntry.maxTariValue = rfModeEntries[k].gain;
+                    modeEntry.stepTariValue = rfModeEntries[k].timeout;
+                    modeEntry.bdrValue = rfModeEntries[k].minDwell;
+                    modeEntry.epcHagtcConformance = Convert.ToBoolean(rfModeEntries[k].pilotTone);
+                    modeEntry.spectralMaskIndicator = (SPECTRAL_MASK_INDICATOR)rfModeEntries[k].dividerRatio;
                     modeTable.entries.Add(modeEntry);
                 }
                 globalData.Capabilities.RFModes.modeTables.Add(modeTable);
@@ -639,20 +639,20 @@ internal partial class ReaderController
         globalData.Capabilities.receiveSensitivityValues = new int[1];
         globalData.Capabilities.receiveSensitivityValues[0] = 0;
         globalData.Capabilities.FrequencyHopInfo.hopTables.Clear();
-        if (filterState != null && filterState.numTables > 0)
+        if (frequencyHopInfo != null && frequencyHopInfo.numTables > 0)
         {
-            uint numTables = filterState.numTables;
-            globalData.Capabilities.isHoppingEnabled = isDeviceReady;
+            uint numTables = frequencyHopInfo.numTables;
+            globalData.Capabilities.isHoppingEnabled = isHoppingEnabled;
             // Hop tables are added only when hopping is on and no hop info is present yet.
-            if (isDeviceReady && globalData.Capabilities.FrequencyHopInfo.Length == 0 && numTables > 0)
+            if (isHoppingEnabled && globalData.Capabilities.FrequencyHopInfo.Length == 0 && numTables > 0)
             {
                 for (int l = 0; l < numTables; l++)
                 {
                     FrequencyHopTable frequencyHopTable = new FrequencyHopTable();
-                    frequencyHopTable.hopTableId = filterState.pFreqTables[l].hopTableID;
-                    if (filterState.pFreqTables[l].numFreq > 0)
+                    frequencyHopTable.hopTableId = frequencyHopInfo.pFreqTables[l].hopTableID;
+                    if (frequencyHopInfo.pFreqTables[l].numFreq > 0)
                     {
-                        frequencyHopTable.hopFrequencies = filterState.pFreqTables[l].FreqList.ConvertAll((uint x) => (int)x).ToArray();
+                        frequencyHopTable.hopFrequencies = frequencyHopInfo.pFreqTables[l].FreqList.ConvertAll((uint x) => (int)x).ToArray();
                     }
                     globalData.Capabilities.FrequencyHopInfo.hopTables.Add(frequencyHopTable);
                 }
@@ -660,10 +660,10 @@ internal partial class ReaderController
         }
         if (globalData.Capabilities.dutyCycleValues == null || globalData.Capabilities.dutyCycleValues.Length == 0)
         {
-            ushort numAntennaSupported = channelTable.zoneId;
-            globalData.Capabilities.dutyCycleValues = new ushort[numAntennaSupported];
+            ushort numberOfDutyCycleValues = dutyCycleInfo.zoneId;
+            globalData.Capabilities.dutyCycleValues = new ushort[numberOfDutyCycleValues];
             // The array is replaced by antennaIds, so its length is the list count and not zoneId.
-            globalData.Capabilities.dutyCycleValues = channelTable.antennaIds.ToArray();
+            globalData.Capabilities.dutyCycleValues = dutyCycleInfo.antennaIds.ToArray();
         }
         return result;
     }
@@ -696,14 +696,14 @@ internal partial class ReaderController
         globalData.accessOperationParams.m_ReadAccessParams = new ReadAccessParams();
         globalData.accessOperationParams.m_ReadAccessParams = readAccessParams;
         bool hasPassword = false;
-        uint tagFilter = 1u;
-        uint selectOperation = 0u;
-        ushort inventoryTarget = 0;
+        uint accessCriteriaIndex = 1u;
+        uint selectOpsBitMask = 0u;
+        ushort inventoryParamIndex = 0;
         int operationIndex = 0;
         // Each set bit enables one access operation, in order. Bit 0 is the password operation
         // when a password is given, and the read follows it.
         BitArray operationMask = new BitArray(64);
-        tagFilter = SetTagIdCriteria(tagID);
+        accessCriteriaIndex = SetTagIdCriteria(tagID);
         if (readAccessParams.AccessPassword != 0)
         {
             result = ConfigureAccessPasswordParams(readAccessParams.AccessPassword, 1);
@@ -716,7 +716,7 @@ internal partial class ReaderController
             operationIndex++;
             hasPassword = true;
         }
-        result = ConfigureReadAccess(readAccessParams, hasPassword, tagFilter, 1);
+        result = ConfigureReadAccess(readAccessParams, hasPassword, accessCriteriaIndex, 1);
         if (result != RFIDResults.RFID_API_SUCCESS)
         {
             logger.Error("ReadWait: Faild to ConfigureReadAccessParams :" + result.ToString("f"), null, null);
@@ -729,18 +729,18 @@ internal partial class ReaderController
             ushort[] antennaID = antennaInfo.AntennaID;
             foreach (ushort antennaId in antennaID)
             {
-                inventoryTarget = ConfigureInventoryTargetA(antennaId);
-                selectOperation = ConfigureSelectOperation(tagID);
-                SetDefaultAntennaOlio(antennaId, inventoryTarget, selectOperation, BitArrayToUInt64(operationMask));
+                inventoryParamIndex = ConfigureInventoryTargetA(antennaId);
+                selectOpsBitMask = ConfigureSelectOperation(tagID);
+                SetAccessAntennaOlio(antennaId, inventoryParamIndex, selectOpsBitMask, BitArrayToUInt64(operationMask));
             }
         }
         else
         {
             for (ushort antenna = 1; antenna <= globalData.Capabilities.NumAntennaSupported; antenna++)
             {
-                inventoryTarget = ConfigureInventoryTargetA(antenna);
-                selectOperation = ConfigureSelectOperation(tagID);
-                SetDefaultAntennaOlio(antenna, inventoryTarget, selectOperation, BitArrayToUInt64(operationMask));
+                inventoryParamIndex = ConfigureInventoryTargetA(antenna);
+                selectOpsBitMask = ConfigureSelectOperation(tagID);
+                SetAccessAntennaOlio(antenna, inventoryParamIndex, selectOpsBitMask, BitArrayToUInt64(operationMask));
             }
         }
         ConfigureTagPackets();
@@ -859,12 +859,12 @@ internal partial class ReaderController
         globalData.accessOperationParams.m_ReadAccessParams = new ReadAccessParams();
         globalData.accessOperationParams.m_ReadAccessParams = readAccessParams;
         bool hasPassword = false;
-        uint accessFilterCount = 1u;
-        uint selectOperation = 0u;
-        ushort inventoryTarget = 1;
+        uint accessCriteriaIndex = 1u;
+        uint selectOpsBitMask = 0u;
+        ushort inventoryParamIndex = 1;
         int operationIndex = 0;
         BitArray operationMask = new BitArray(64);
-        accessFilterCount = ConfigureAccessFilter(accessFilter);
+        accessCriteriaIndex = ConfigureAccessFilter(accessFilter);
         if (readAccessParams.AccessPassword != 0)
         {
             result = ConfigureAccessPasswordParams(readAccessParams.AccessPassword, 1);
@@ -877,7 +877,7 @@ internal partial class ReaderController
             operationIndex++;
             hasPassword = true;
         }
-        result = ConfigureReadAccess(readAccessParams, hasPassword, accessFilterCount, 0);
+        result = ConfigureReadAccess(readAccessParams, hasPassword, accessCriteriaIndex, 0);
         if (result != RFIDResults.RFID_API_SUCCESS)
         {
             logger.Error("ReadWait: Faild to ConfigureReadAccessParams :" + result.ToString("f"), null, null);
@@ -890,16 +890,16 @@ internal partial class ReaderController
             ushort[] antennaID = antennaInfo.AntennaID;
             foreach (ushort antennaId in antennaID)
             {
-                inventoryTarget = ConfigureInventoryTargetA(antennaId);
-                SetDefaultAntennaOlio(antennaId, inventoryTarget, selectOperation, BitArrayToUInt64(operationMask));
+                inventoryParamIndex = ConfigureInventoryTargetA(antennaId);
+                SetAccessAntennaOlio(antennaId, inventoryParamIndex, selectOpsBitMask, BitArrayToUInt64(operationMask));
             }
         }
         else
         {
             for (ushort antenna = 1; antenna <= globalData.Capabilities.NumAntennaSupported; antenna++)
             {
-                inventoryTarget = ConfigureInventoryTargetA(antenna);
-                SetDefaultAntennaOlio(antenna, inventoryTarget, selectOperation, BitArrayToUInt64(operationMask));
+                inventoryParamIndex = ConfigureInventoryTargetA(antenna);
+                SetAccessAntennaOlio(antenna, inventoryParamIndex, selectOpsBitMask, BitArrayToUInt64(operationMask));
             }
         }
         ConfigureTagPackets();

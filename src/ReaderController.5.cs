@@ -483,7 +483,7 @@ internal partial class ReaderController {
 				// actually changed it. For a range of −70 to −30 with NONE, thresholdA is −30 &
 				// 0xFF = 226 and thresholdB is −70 & 0xFF = 186.
 				if (postFilter.UseRSSIRangeFilter && postFilter.RssiRangeFilter != null) {
-					isReaderOpen = true;
+					isRssiFilterApplied = true;
 					globalData.RssiReportFilter = new ReportFilterRssi();
 					int lowerLimit = -128;
 					int upperLimit = 127;
@@ -515,7 +515,7 @@ internal partial class ReaderController {
 						globalData.RssiReportFilter.RSSI_thresholdB = Convert.ToByte(128);
 					}
 				} else {
-					isReaderOpen = false;
+					isRssiFilterApplied = false;
 					globalData.RssiReportFilter = null;
 				}
 			} else {
@@ -680,14 +680,14 @@ internal partial class ReaderController {
 			if (antennaInfo != null) {
 				foreach (ushort antenna in antennaInfo.AntennaID) {
 					operationIndex = ConfigureInventoryTargetA(antenna);
-					SetDefaultAntennaOlio(antenna, operationIndex, selectIndex, BitArrayToUInt64(accessBits));
+					SetAccessAntennaOlio(antenna, operationIndex, selectIndex, BitArrayToUInt64(accessBits));
 				}
 			} else {
 				// With no antennas given, every antenna from 1 up to the supported count is
 				// configured.
 				for (ushort antenna = 1; antenna <= globalData.Capabilities.NumAntennaSupported; ++antenna) {
 					operationIndex = ConfigureInventoryTargetA(antenna);
-					SetDefaultAntennaOlio(antenna, operationIndex, selectIndex, BitArrayToUInt64(accessBits));
+					SetAccessAntennaOlio(antenna, operationIndex, selectIndex, BitArrayToUInt64(accessBits));
 				}
 			}
 			ConfigureTagPackets();

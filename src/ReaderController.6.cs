@@ -64,9 +64,9 @@ internal partial class ReaderController
             bool hasAccessPassword = false;
             UInt32 accessCriteria = 1;
             UInt32 tagSelectionCriteria = 1;
-            ushort antennaCount = 1;
+            ushort inventoryParamIndex = 1;
             int i = 0;
-            BitArray patternToSet = new BitArray(64);
+            BitArray accessOpsBitMask = new BitArray(64);
 
             accessCriteria = SetTagIdCriteria(tagID);
 
@@ -78,7 +78,7 @@ internal partial class ReaderController
                     logger.Error("WriteWait: Faild to ConfigureAccessPasswordParams :" + lret.ToString("f"));
                     return lret;
                 }
-                patternToSet[i] = true;
+                accessOpsBitMask[i] = true;
                 i++;
                 hasAccessPassword = true;
             }
@@ -89,7 +89,7 @@ internal partial class ReaderController
                 logger.Error("ReadWait: Faild to ConfigureWriteSpecificFieldAccessParams :" + lret.ToString("f"));
                 return lret;
             }
-            patternToSet[i] = true;
+            accessOpsBitMask[i] = true;
             i++;
 
             tagSelectionCriteria = ConfigureSelectOperation(tagID);
@@ -98,16 +98,16 @@ internal partial class ReaderController
             {
                 foreach (ushort antennaID in antennaInfo.AntennaID)
                 {
-                    antennaCount = ConfigureInventoryTargetA(antennaID);
-                    this.SetDefaultAntennaOlio(antennaID, antennaCount, tagSelectionCriteria, this.BitArrayToUInt64(patternToSet));
+                    inventoryParamIndex = ConfigureInventoryTargetA(antennaID);
+                    this.SetAccessAntennaOlio(antennaID, inventoryParamIndex, tagSelectionCriteria, this.BitArrayToUInt64(accessOpsBitMask));
                 }
             }
             else
             {
                 for (ushort antennaID = 1; antennaID <= this.globalData.Capabilities.NumAntennaSupported; ++antennaID)
                 {
-                    antennaCount = ConfigureInventoryTargetA(antennaID);
-                    this.SetDefaultAntennaOlio(antennaID, antennaCount, tagSelectionCriteria, this.BitArrayToUInt64(patternToSet));
+                    inventoryParamIndex = ConfigureInventoryTargetA(antennaID);
+                    this.SetAccessAntennaOlio(antennaID, inventoryParamIndex, tagSelectionCriteria, this.BitArrayToUInt64(accessOpsBitMask));
                 }
             }
 
@@ -172,10 +172,10 @@ internal partial class ReaderController
     /// <param name="writeSpecificFieldAccessParams">Write field data information</param>
     /// <param name="hasAccessPassword">true if AccessPassword is part of ACCESS pattern</param>
     /// <param name="accessCriteria">Access criteria index enabling MB and Mask</param>
-    /// <param name="antennaCount">Access stop count of the operation</param>
+    /// <param name="accessStopCount">Access stop count of the operation</param>
     /// <returns>RFID_API_SUCCESS: if operation is successful; Failure otherwise.</returns>
     private rfid.api.RFIDResults ConfigureWriteSpecificFieldAccessParams(rfid.api.WRITE_FIELD_CODE writeFieldCode, rfid.api.TagAccess.WriteSpecificFieldAccessParams writeSpecificFieldAccessParams,
-        bool hasAccessPassword, uint accessCriteria, ushort antennaCount = 1)
+        bool hasAccessPassword, uint accessCriteria, ushort accessStopCount = 1)
     {
         rfid.api.RFIDResults lret = rfid.api.RFIDResults.RFID_API_SUCCESS;
         int index = 1;
@@ -235,7 +235,7 @@ internal partial class ReaderController
         {
             writeOperation.multiWordWriteStruct.data = pData.ToList();
             writeOperation.AccessCriteriaIdx = Convert.ToByte(accessCriteria);
-            writeOperation.AccessStopCount = antennaCount;
+            writeOperation.AccessStopCount = accessStopCount;
 
             // Configure the WRITE operation
             ushort setParamCommand = (ushort)(768 + index);
@@ -301,9 +301,9 @@ internal partial class ReaderController
             bool hasAccessPassword = false;
             UInt32 accessCriteria = 1;
             UInt32 tagFilterCriteria = 0;
-            ushort antennaCount = 1;
+            ushort inventoryParamIndex = 1;
             int i = 0;
-            BitArray patternToSet = new BitArray(64);
+            BitArray accessOpsBitMask = new BitArray(64);
 
             accessCriteria = ConfigureAccessFilter(accessFilter);
 
@@ -315,7 +315,7 @@ internal partial class ReaderController
                     logger.Error("WriteWait: Faild to ConfigureAccessPasswordParams :" + lret.ToString("f"));
                     return lret;
                 }
-                patternToSet[i] = true;
+                accessOpsBitMask[i] = true;
                 i++;
                 hasAccessPassword = true;
             }
@@ -326,23 +326,23 @@ internal partial class ReaderController
                 logger.Error("ReadWait: Faild to ConfigureReadAccessParams :" + lret.ToString("f"));
                 return lret;
             }
-            patternToSet[i] = true;
+            accessOpsBitMask[i] = true;
             i++;
 
             if (antennaInfo != null)
             {
                 foreach (ushort antennaID in antennaInfo.AntennaID)
                 {
-                    antennaCount = ConfigureInventoryTargetA(antennaID);
-                    this.SetDefaultAntennaOlio(antennaID, antennaCount, tagFilterCriteria, this.BitArrayToUInt64(patternToSet));
+                    inventoryParamIndex = ConfigureInventoryTargetA(antennaID);
+                    this.SetAccessAntennaOlio(antennaID, inventoryParamIndex, tagFilterCriteria, this.BitArrayToUInt64(accessOpsBitMask));
                 }
             }
             else
             {
                 for (ushort antennaID = 1; antennaID <= this.globalData.Capabilities.NumAntennaSupported; ++antennaID)
                 {
-                    antennaCount = ConfigureInventoryTargetA(antennaID);
-                    this.SetDefaultAntennaOlio(antennaID, antennaCount, tagFilterCriteria, this.BitArrayToUInt64(patternToSet));
+                    inventoryParamIndex = ConfigureInventoryTargetA(antennaID);
+                    this.SetAccessAntennaOlio(antennaID, inventoryParamIndex, tagFilterCriteria, this.BitArrayToUInt64(accessOpsBitMask));
                 }
             }
 
@@ -493,7 +493,7 @@ internal partial class ReaderController
         }
 
         ngeApi.AccessOptInfo = new System.Collections.Generic.List<Zebra.NGE.API.AccessOperations>();
-        BitArray patternToSet = new BitArray(64);
+        BitArray accessOpsBitMask = new BitArray(64);
         int i = 0;
 
         if (triggerInfo != null)
@@ -510,14 +510,14 @@ internal partial class ReaderController
         {
             UInt32 accessCriteria = 0;
             UInt32 tagFilterCriteria = 0;
-            ushort antennaCount = 0;
+            ushort inventoryParamIndex = 0;
 
             accessCriteria = ConfigureAccessFilter(accessFilter);
 
             i = 0;
             foreach (KeyValuePair<UInt32, rfid.api.TagAccess.Sequence.Operation> op in globalData.AccessSequences)
             {
-                Zebra.NGE.API.AccessOperations writeOperation = null;
+                Zebra.NGE.API.AccessOperations accessOperation = null;
                 switch (op.Value.AccessOperationCode)
                 {
                     //*****************************
@@ -526,17 +526,17 @@ internal partial class ReaderController
                     case rfid.api.ACCESS_OPERATION_CODE.ACCESS_OPERATION_READ:
                         if (op.Value.ReadAccessParams.AccessPassword != 0)
                         {
-                            writeOperation = CreatePasswordOperation(op.Value.ReadAccessParams.AccessPassword);
-                            this.ngeApi.AccessOptInfo.Add(writeOperation);
-                            patternToSet[i] = true;
+                            accessOperation = CreatePasswordOperation(op.Value.ReadAccessParams.AccessPassword);
+                            this.ngeApi.AccessOptInfo.Add(accessOperation);
+                            accessOpsBitMask[i] = true;
                             i++;
                         }
 
-                        writeOperation = new Zebra.NGE.API.AccessOperations();
-                        writeOperation.Enabled = 1;
-                        writeOperation.AccessOpType = 1; // read
-                        writeOperation.ReadStruct.membank = Convert.ToByte(op.Value.ReadAccessParams.MemoryBank);
-                        writeOperation.ReadStruct.wordPointer = Convert.ToUInt16(op.Value.ReadAccessParams.ByteOffset / 2);
+                        accessOperation = new Zebra.NGE.API.AccessOperations();
+                        accessOperation.Enabled = 1;
+                        accessOperation.AccessOpType = 1; // read
+                        accessOperation.ReadStruct.membank = Convert.ToByte(op.Value.ReadAccessParams.MemoryBank);
+                        accessOperation.ReadStruct.wordPointer = Convert.ToUInt16(op.Value.ReadAccessParams.ByteOffset / 2);
 
                         if (op.Value.ReadAccessParams.ByteCount == 0)
                         {
@@ -558,15 +558,15 @@ internal partial class ReaderController
                             }
                         }
 
-                        writeOperation.ReadStruct.wordCount = Convert.ToByte(op.Value.ReadAccessParams.ByteCount / 2);
-                        writeOperation.ReadStruct.wordCountExpected = Convert.ToByte(op.Value.ReadAccessParams.ByteCount / 2);
-                        writeOperation.AccessCriteriaIdx = Convert.ToByte(accessCriteria);
-                        writeOperation.AccessStopCount = 0;
-                        writeOperation.accessStruct.password = op.Value.ReadAccessParams.AccessPassword;
+                        accessOperation.ReadStruct.wordCount = Convert.ToByte(op.Value.ReadAccessParams.ByteCount / 2);
+                        accessOperation.ReadStruct.wordCountExpected = Convert.ToByte(op.Value.ReadAccessParams.ByteCount / 2);
+                        accessOperation.AccessCriteriaIdx = Convert.ToByte(accessCriteria);
+                        accessOperation.AccessStopCount = 0;
+                        accessOperation.accessStruct.password = op.Value.ReadAccessParams.AccessPassword;
 
-                        patternToSet[i] = true;
+                        accessOpsBitMask[i] = true;
                         i++;
-                        this.ngeApi.AccessOptInfo.Add(writeOperation);
+                        this.ngeApi.AccessOptInfo.Add(accessOperation);
 
                         break;
 
@@ -576,32 +576,32 @@ internal partial class ReaderController
                     case rfid.api.ACCESS_OPERATION_CODE.ACCESS_OPERATION_WRITE:
                         if (op.Value.WriteAccessParams.AccessPassword != 0)
                         {
-                            writeOperation = CreatePasswordOperation(op.Value.WriteAccessParams.AccessPassword);
-                            this.ngeApi.AccessOptInfo.Add(writeOperation);
-                            patternToSet[i] = true;
+                            accessOperation = CreatePasswordOperation(op.Value.WriteAccessParams.AccessPassword);
+                            this.ngeApi.AccessOptInfo.Add(accessOperation);
+                            accessOpsBitMask[i] = true;
                             i++;
                         }
 
-                        writeOperation = new Zebra.NGE.API.AccessOperations();
-                        writeOperation.Enabled = 1;
-                        writeOperation.Enabled = 1;
-                        writeOperation.AccessOpType = 11; // write
-                        writeOperation.multiWordWriteStruct.membank = Convert.ToByte(op.Value.WriteAccessParams.MemoryBank);
-                        writeOperation.accessStruct.password = op.Value.WriteAccessParams.AccessPassword;
+                        accessOperation = new Zebra.NGE.API.AccessOperations();
+                        accessOperation.Enabled = 1;
+                        accessOperation.Enabled = 1;
+                        accessOperation.AccessOpType = 11; // write
+                        accessOperation.multiWordWriteStruct.membank = Convert.ToByte(op.Value.WriteAccessParams.MemoryBank);
+                        accessOperation.accessStruct.password = op.Value.WriteAccessParams.AccessPassword;
                         ushort[] pData = new ushort[op.Value.WriteAccessParams.WriteDataLength / 2];
                         int index = 0;
                         for (int j = 0; j < op.Value.WriteAccessParams.WriteDataLength; j += 2)
                         {
                             pData[index++] = ReadWord(op.Value.WriteAccessParams.WriteData, j, BitConverter.IsLittleEndian);
                         }
-                        writeOperation.multiWordWriteStruct.wordCount = Convert.ToByte(op.Value.WriteAccessParams.WriteDataLength / 2);
-                        writeOperation.multiWordWriteStruct.wordPointer = (UInt16)(op.Value.WriteAccessParams.ByteOffset / 2);
-                        writeOperation.multiWordWriteStruct.data = pData.ToList();
-                        writeOperation.AccessCriteriaIdx = Convert.ToByte(accessCriteria);
-                        writeOperation.AccessStopCount = 0;
+                        accessOperation.multiWordWriteStruct.wordCount = Convert.ToByte(op.Value.WriteAccessParams.WriteDataLength / 2);
+                        accessOperation.multiWordWriteStruct.wordPointer = (UInt16)(op.Value.WriteAccessParams.ByteOffset / 2);
+                        accessOperation.multiWordWriteStruct.data = pData.ToList();
+                        accessOperation.AccessCriteriaIdx = Convert.ToByte(accessCriteria);
+                        accessOperation.AccessStopCount = 0;
 
-                        patternToSet[i] = true;
-                        this.ngeApi.AccessOptInfo.Add(writeOperation);
+                        accessOpsBitMask[i] = true;
+                        this.ngeApi.AccessOptInfo.Add(accessOperation);
                         i++;
                         break;
 
@@ -611,16 +611,16 @@ internal partial class ReaderController
                     case rfid.api.ACCESS_OPERATION_CODE.ACCESS_OPERATION_LOCK:
                         if (op.Value.LockAccessParams.AccessPassword != 0)
                         {
-                            writeOperation = CreatePasswordOperation(op.Value.LockAccessParams.AccessPassword);
-                            this.ngeApi.AccessOptInfo.Add(writeOperation);
-                            patternToSet[i] = true;
+                            accessOperation = CreatePasswordOperation(op.Value.LockAccessParams.AccessPassword);
+                            this.ngeApi.AccessOptInfo.Add(accessOperation);
+                            accessOpsBitMask[i] = true;
                             i++;
                         }
-                        writeOperation = new Zebra.NGE.API.AccessOperations();
-                        writeOperation.Enabled = 1;
-                        writeOperation.AccessOpType = 4; // lock
-                        writeOperation.AccessCriteriaIdx = Convert.ToByte(accessCriteria);
-                        writeOperation.AccessStopCount = 0;
+                        accessOperation = new Zebra.NGE.API.AccessOperations();
+                        accessOperation.Enabled = 1;
+                        accessOperation.AccessOpType = 4; // lock
+                        accessOperation.AccessCriteriaIdx = Convert.ToByte(accessCriteria);
+                        accessOperation.AccessStopCount = 0;
 
                         UInt32 lockMask = 0;
                         for (int k = 0; k < 5; k++)
@@ -628,27 +628,27 @@ internal partial class ReaderController
                             lockMask = BuildLockMask(ref lockMask, (rfid.api.LOCK_DATA_FIELD)k, op.Value.LockAccessParams.LockPrivilege[k]);
                         }
 
-                        patternToSet[i] = true;
+                        accessOpsBitMask[i] = true;
                         i++;
-                        writeOperation.lockStruct.maskAction = lockMask;
-                        this.ngeApi.AccessOptInfo.Add(writeOperation);
+                        accessOperation.lockStruct.maskAction = lockMask;
+                        this.ngeApi.AccessOptInfo.Add(accessOperation);
                         break;
 
                     //*****************************
                     // KILL
                     //*****************************
                     case rfid.api.ACCESS_OPERATION_CODE.ACCESS_OPERATION_KILL:
-                        writeOperation = new Zebra.NGE.API.AccessOperations();
-                        writeOperation.Enabled = 1;
-                        writeOperation.AccessOpType = 3; // kill
-                        writeOperation.killStruct.password = op.Value.KillAccessParams.KillPassword;
-                        writeOperation.killStruct.recom = (int)rfid.api.KILL_OPERATION.KILL_OPERATION_RECOM_SUCCESS_FAIL_ARE_NOT_REPORTED;
-                        writeOperation.AccessCriteriaIdx = Convert.ToByte(accessCriteria);
-                        writeOperation.AccessStopCount = 0;
+                        accessOperation = new Zebra.NGE.API.AccessOperations();
+                        accessOperation.Enabled = 1;
+                        accessOperation.AccessOpType = 3; // kill
+                        accessOperation.killStruct.password = op.Value.KillAccessParams.KillPassword;
+                        accessOperation.killStruct.recom = (int)rfid.api.KILL_OPERATION.KILL_OPERATION_RECOM_SUCCESS_FAIL_ARE_NOT_REPORTED;
+                        accessOperation.AccessCriteriaIdx = Convert.ToByte(accessCriteria);
+                        accessOperation.AccessStopCount = 0;
 
-                        patternToSet[i] = true;
+                        accessOpsBitMask[i] = true;
                         i++;
-                        this.ngeApi.AccessOptInfo.Add(writeOperation);
+                        this.ngeApi.AccessOptInfo.Add(accessOperation);
                         break;
 
                     //*****************************
@@ -657,24 +657,24 @@ internal partial class ReaderController
                     case rfid.api.ACCESS_OPERATION_CODE.ACCESS_OPERATION_BLOCK_ERASE:
                         if (op.Value.BlockEraseAccessParams.AccessPassword != 0)
                         {
-                            writeOperation = CreatePasswordOperation(op.Value.BlockEraseAccessParams.AccessPassword);
-                            this.ngeApi.AccessOptInfo.Add(writeOperation);
-                            patternToSet[i] = true;
+                            accessOperation = CreatePasswordOperation(op.Value.BlockEraseAccessParams.AccessPassword);
+                            this.ngeApi.AccessOptInfo.Add(accessOperation);
+                            accessOpsBitMask[i] = true;
                             i++;
                         }
 
-                        writeOperation = new Zebra.NGE.API.AccessOperations();
-                        writeOperation.Enabled = 1;
-                        writeOperation.AccessOpType = 7; // block erase
-                        writeOperation.blockEraseStruct.membank = Convert.ToByte(op.Value.BlockEraseAccessParams.MemoryBank);
-                        writeOperation.blockEraseStruct.wordCount = Convert.ToByte(op.Value.BlockEraseAccessParams.ByteCount / 2);
-                        writeOperation.blockEraseStruct.wordPointer = (UInt16)(op.Value.BlockEraseAccessParams.ByteOffset / 2);
-                        writeOperation.AccessCriteriaIdx = Convert.ToByte(accessCriteria);
-                        writeOperation.AccessStopCount = 0;
+                        accessOperation = new Zebra.NGE.API.AccessOperations();
+                        accessOperation.Enabled = 1;
+                        accessOperation.AccessOpType = 7; // block erase
+                        accessOperation.blockEraseStruct.membank = Convert.ToByte(op.Value.BlockEraseAccessParams.MemoryBank);
+                        accessOperation.blockEraseStruct.wordCount = Convert.ToByte(op.Value.BlockEraseAccessParams.ByteCount / 2);
+                        accessOperation.blockEraseStruct.wordPointer = (UInt16)(op.Value.BlockEraseAccessParams.ByteOffset / 2);
+                        accessOperation.AccessCriteriaIdx = Convert.ToByte(accessCriteria);
+                        accessOperation.AccessStopCount = 0;
 
-                        patternToSet[i] = true;
+                        accessOpsBitMask[i] = true;
                         i++;
-                        this.ngeApi.AccessOptInfo.Add(writeOperation);
+                        this.ngeApi.AccessOptInfo.Add(accessOperation);
                         break;
 
                     //*****************************
@@ -683,17 +683,17 @@ internal partial class ReaderController
                     case rfid.api.ACCESS_OPERATION_CODE.ACCESS_OPERATION_BLOCK_WRITE:
                         if (op.Value.BlockWriteAccessParams.AccessPassword != 0)
                         {
-                            writeOperation = CreatePasswordOperation(op.Value.BlockWriteAccessParams.AccessPassword);
-                            this.ngeApi.AccessOptInfo.Add(writeOperation);
-                            patternToSet[i] = true;
+                            accessOperation = CreatePasswordOperation(op.Value.BlockWriteAccessParams.AccessPassword);
+                            this.ngeApi.AccessOptInfo.Add(accessOperation);
+                            accessOpsBitMask[i] = true;
                             i++;
                         }
 
-                        writeOperation = new Zebra.NGE.API.AccessOperations();
-                        writeOperation.Enabled = 1;
-                        writeOperation.AccessOpType = 6; // block write
-                        writeOperation.blockWriteStruct.membank = Convert.ToByte(op.Value.BlockWriteAccessParams.MemoryBank);
-                        writeOperation.accessStruct.password = op.Value.BlockWriteAccessParams.AccessPassword;
+                        accessOperation = new Zebra.NGE.API.AccessOperations();
+                        accessOperation.Enabled = 1;
+                        accessOperation.AccessOpType = 6; // block write
+                        accessOperation.blockWriteStruct.membank = Convert.ToByte(op.Value.BlockWriteAccessParams.MemoryBank);
+                        accessOperation.accessStruct.password = op.Value.BlockWriteAccessParams.AccessPassword;
                         UInt16[] pwData = new ushort[op.Value.BlockWriteAccessParams.WriteDataLength/2];
                         int indx = 0;
                         for (int j = 0; j < op.Value.BlockWriteAccessParams.WriteDataLength; j += 2)
@@ -701,15 +701,15 @@ internal partial class ReaderController
                             pwData[indx++] = ReadWord(op.Value.BlockWriteAccessParams.WriteData, j, BitConverter.IsLittleEndian);
                         }
 
-                        writeOperation.blockWriteStruct.wordCount = Convert.ToByte(op.Value.BlockWriteAccessParams.WriteDataLength / 2);
-                        writeOperation.blockWriteStruct.wordPointer = (UInt16)(op.Value.BlockWriteAccessParams.ByteOffset / 2);
-                        writeOperation.blockWriteStruct.data = pwData.ToList();
-                        writeOperation.AccessCriteriaIdx = Convert.ToByte(accessCriteria);
-                        writeOperation.AccessStopCount = 0;
+                        accessOperation.blockWriteStruct.wordCount = Convert.ToByte(op.Value.BlockWriteAccessParams.WriteDataLength / 2);
+                        accessOperation.blockWriteStruct.wordPointer = (UInt16)(op.Value.BlockWriteAccessParams.ByteOffset / 2);
+                        accessOperation.blockWriteStruct.data = pwData.ToList();
+                        accessOperation.AccessCriteriaIdx = Convert.ToByte(accessCriteria);
+                        accessOperation.AccessStopCount = 0;
 
-                        patternToSet[i] = true;
+                        accessOpsBitMask[i] = true;
                         i++;
-                        this.ngeApi.AccessOptInfo.Add(writeOperation);
+                        this.ngeApi.AccessOptInfo.Add(accessOperation);
                         break;
 
                     //*****************************
@@ -718,21 +718,21 @@ internal partial class ReaderController
                     case rfid.api.ACCESS_OPERATION_CODE.ACCESS_OPERATION_BLOCK_PERMALOCK:
                         if (op.Value.BlockPermaLockAccessParams.AccessPassword != 0)
                         {
-                            writeOperation = CreatePasswordOperation(op.Value.BlockPermaLockAccessParams.AccessPassword);
-                            this.ngeApi.AccessOptInfo.Add(writeOperation);
-                            patternToSet[i] = true;
+                            accessOperation = CreatePasswordOperation(op.Value.BlockPermaLockAccessParams.AccessPassword);
+                            this.ngeApi.AccessOptInfo.Add(accessOperation);
+                            accessOpsBitMask[i] = true;
                             i++;
                         }
 
-                        writeOperation = new Zebra.NGE.API.AccessOperations();
-                        writeOperation.Enabled = 1;
-                        writeOperation.AccessOpType = 8; // block permalock
+                        accessOperation = new Zebra.NGE.API.AccessOperations();
+                        accessOperation.Enabled = 1;
+                        accessOperation.AccessOpType = 8; // block permalock
 
-                        writeOperation.blockPermaLockStruct.membank = Convert.ToByte(op.Value.BlockPermaLockAccessParams.MemoryBank);
-                        writeOperation.blockPermaLockStruct.blockPointer = (UInt16)op.Value.BlockPermaLockAccessParams.ByteOffset;
-                        writeOperation.blockPermaLockStruct.blockRange = Convert.ToByte(op.Value.BlockPermaLockAccessParams.ByteCount);
-                        writeOperation.blockPermaLockStruct.readLock = Convert.ToByte(op.Value.BlockPermaLockAccessParams.ReadLock);
-                        writeOperation.accessStruct.password = op.Value.BlockPermaLockAccessParams.AccessPassword;
+                        accessOperation.blockPermaLockStruct.membank = Convert.ToByte(op.Value.BlockPermaLockAccessParams.MemoryBank);
+                        accessOperation.blockPermaLockStruct.blockPointer = (UInt16)op.Value.BlockPermaLockAccessParams.ByteOffset;
+                        accessOperation.blockPermaLockStruct.blockRange = Convert.ToByte(op.Value.BlockPermaLockAccessParams.ByteCount);
+                        accessOperation.blockPermaLockStruct.readLock = Convert.ToByte(op.Value.BlockPermaLockAccessParams.ReadLock);
+                        accessOperation.accessStruct.password = op.Value.BlockPermaLockAccessParams.AccessPassword;
                         ushort[] vData = new ushort[op.Value.BlockPermaLockAccessParams.MaskLength/2];
                         int index0 = 0;
                         for (int j = 0; j < op.Value.BlockPermaLockAccessParams.MaskLength; j += 2)
@@ -740,62 +740,62 @@ internal partial class ReaderController
                             vData[index0++] = ReadWord(op.Value.BlockPermaLockAccessParams.Mask, j, BitConverter.IsLittleEndian);
                         }
 
-                        writeOperation.blockPermaLockStruct.mask = vData.ToList() ;
-                        writeOperation.AccessCriteriaIdx = Convert.ToByte(accessCriteria);
-                        writeOperation.AccessStopCount = 0;
+                        accessOperation.blockPermaLockStruct.mask = vData.ToList() ;
+                        accessOperation.AccessCriteriaIdx = Convert.ToByte(accessCriteria);
+                        accessOperation.AccessStopCount = 0;
 
-                        patternToSet[i] = true;
+                        accessOpsBitMask[i] = true;
                         i++;
-                        this.ngeApi.AccessOptInfo.Add(writeOperation);
+                        this.ngeApi.AccessOptInfo.Add(accessOperation);
                         break;
 
                     case rfid.api.ACCESS_OPERATION_CODE.ACCESS_OPERATION_IMPINJ_QT_READ:
-                        writeOperation = new Zebra.NGE.API.AccessOperations();
+                        accessOperation = new Zebra.NGE.API.AccessOperations();
 
                         if (op.Value.QTReadParams.AccessPassword != 0)
                         {
-                            writeOperation = CreatePasswordOperation(op.Value.QTReadParams.AccessPassword);
-                            this.ngeApi.AccessOptInfo.Add(writeOperation);
-                            patternToSet[i] = true;
+                            accessOperation = CreatePasswordOperation(op.Value.QTReadParams.AccessPassword);
+                            this.ngeApi.AccessOptInfo.Add(accessOperation);
+                            accessOpsBitMask[i] = true;
                             i++;
                         }
 
-                        writeOperation = new Zebra.NGE.API.AccessOperations();
-                        writeOperation.Enabled = 1;
-                        writeOperation.AccessOpType = 65; // Impinj QT
-                        writeOperation.ImpinjQTStruct.readWrite = (byte)rfid.api.IMPINJ_QT_RW_MODE.IMPINJ_QT_READ;
-                        writeOperation.ImpinjQTStruct.persistence = (byte)rfid.api.IMPINJ_QT_PERSISTENCE.IMPINJ_QT_PERSIST_STATIC;
-                        writeOperation.ImpinjQTStruct.qtControl = 0;
-                        writeOperation.AccessCriteriaIdx = Convert.ToByte(accessCriteria);
-                        writeOperation.AccessStopCount = 0;
-                        writeOperation.accessStruct.password = op.Value.QTReadParams.AccessPassword;
+                        accessOperation = new Zebra.NGE.API.AccessOperations();
+                        accessOperation.Enabled = 1;
+                        accessOperation.AccessOpType = 65; // Impinj QT
+                        accessOperation.ImpinjQTStruct.readWrite = (byte)rfid.api.IMPINJ_QT_RW_MODE.IMPINJ_QT_READ;
+                        accessOperation.ImpinjQTStruct.persistence = (byte)rfid.api.IMPINJ_QT_PERSISTENCE.IMPINJ_QT_PERSIST_STATIC;
+                        accessOperation.ImpinjQTStruct.qtControl = 0;
+                        accessOperation.AccessCriteriaIdx = Convert.ToByte(accessCriteria);
+                        accessOperation.AccessStopCount = 0;
+                        accessOperation.accessStruct.password = op.Value.QTReadParams.AccessPassword;
 
-                        patternToSet[i] = true;
+                        accessOpsBitMask[i] = true;
                         i++;
-                        this.ngeApi.AccessOptInfo.Add(writeOperation);
+                        this.ngeApi.AccessOptInfo.Add(accessOperation);
                         break;
 
                     case rfid.api.ACCESS_OPERATION_CODE.ACCESS_OPERATION_IMPINJ_QT_WRITE:
                         if (op.Value.QTWriteParams.AccessPassword != 0)
                         {
-                            writeOperation = CreatePasswordOperation(op.Value.QTWriteParams.AccessPassword);
-                            this.ngeApi.AccessOptInfo.Add(writeOperation);
-                            patternToSet[i] = true;
+                            accessOperation = CreatePasswordOperation(op.Value.QTWriteParams.AccessPassword);
+                            this.ngeApi.AccessOptInfo.Add(accessOperation);
+                            accessOpsBitMask[i] = true;
                             i++;
                         }
 
-                        writeOperation = new Zebra.NGE.API.AccessOperations();
-                        writeOperation.Enabled = 1;
-                        writeOperation.AccessOpType = 65; // Impinj QT
-                        writeOperation.AccessCriteriaIdx = Convert.ToByte(accessCriteria);
-                        writeOperation.AccessStopCount = 0;
-                        writeOperation.ImpinjQTStruct.persistence = Convert.ToByte(op.Value.QTWriteParams.QTPersist);
-                        writeOperation.ImpinjQTStruct.readWrite = (byte)rfid.api.IMPINJ_QT_RW_MODE.IMPINJ_QT_WRITE;
-                        writeOperation.ImpinjQTStruct.qtControl = op.Value.QTWriteParams.QTControlData;
-                        writeOperation.accessStruct.password = op.Value.QTWriteParams.AccessPassword;
-                        patternToSet[i] = true;
+                        accessOperation = new Zebra.NGE.API.AccessOperations();
+                        accessOperation.Enabled = 1;
+                        accessOperation.AccessOpType = 65; // Impinj QT
+                        accessOperation.AccessCriteriaIdx = Convert.ToByte(accessCriteria);
+                        accessOperation.AccessStopCount = 0;
+                        accessOperation.ImpinjQTStruct.persistence = Convert.ToByte(op.Value.QTWriteParams.QTPersist);
+                        accessOperation.ImpinjQTStruct.readWrite = (byte)rfid.api.IMPINJ_QT_RW_MODE.IMPINJ_QT_WRITE;
+                        accessOperation.ImpinjQTStruct.qtControl = op.Value.QTWriteParams.QTControlData;
+                        accessOperation.accessStruct.password = op.Value.QTWriteParams.AccessPassword;
+                        accessOpsBitMask[i] = true;
                         i++;
-                        this.ngeApi.AccessOptInfo.Add(writeOperation);
+                        this.ngeApi.AccessOptInfo.Add(accessOperation);
                         break;
 
                     case rfid.api.ACCESS_OPERATION_CODE.ACCESS_OPERATION_RECOMMISSION:
@@ -835,16 +835,16 @@ internal partial class ReaderController
                 {
                     for (ushort antennaID = 1; antennaID <= this.globalData.Capabilities.NumAntennaSupported; ++antennaID)
                     {
-                        antennaCount = ConfigureInventoryTargetA(antennaID);
-                        this.SetDefaultAntennaOlio(antennaID, antennaCount, tagFilterCriteria, this.BitArrayToUInt64(patternToSet));
+                        inventoryParamIndex = ConfigureInventoryTargetA(antennaID);
+                        this.SetAccessAntennaOlio(antennaID, inventoryParamIndex, tagFilterCriteria, this.BitArrayToUInt64(accessOpsBitMask));
                     }
                 }
                 else
                 {
                     foreach (ushort antennaID in antennaInfo.AntennaID)
                     {
-                        antennaCount = ConfigureInventoryTargetA(antennaID);
-                        this.SetDefaultAntennaOlio(antennaID, antennaCount, tagFilterCriteria, this.BitArrayToUInt64(patternToSet));
+                        inventoryParamIndex = ConfigureInventoryTargetA(antennaID);
+                        this.SetAccessAntennaOlio(antennaID, inventoryParamIndex, tagFilterCriteria, this.BitArrayToUInt64(accessOpsBitMask));
                     }
                 }
                 this.ConfigureTagPackets();

@@ -41,14 +41,14 @@ internal partial class ReaderController
             globalData.accessOperationParams.m_WriteAccessParams = writeAccessParams;
 
             bool passwordFlag = false;
-            uint opsFlag = 1;
-            uint accessFilterFlag = 0;
-            ushort opIndex = 0;
-            int selectCriChanged = 0;
+            uint accessCriteriaIndex = 1;
+            uint selectOpsBitMask = 0;
+            ushort inventoryParamIndex = 0;
+            int accessOpCount = 0;
             /* BitArray to fine out which param block has are selected and configured -- SelectCriteria, AccessParams */
-            BitArray f = new BitArray(64);
+            BitArray accessOpsBitMask = new BitArray(64);
             /* Fill the Select Criteria */
-            opsFlag = ConfigureAccessFilter(accessFilter);
+            accessCriteriaIndex = ConfigureAccessFilter(accessFilter);
             /* Fill the Access Password */
             if (writeAccessParams.AccessPassword != 0)
             {
@@ -59,38 +59,38 @@ internal partial class ReaderController
                     return Result;
                 }
                 /* update the set flags now */
-                f[selectCriChanged] = true;
-                selectCriChanged++;
+                accessOpsBitMask[accessOpCount] = true;
+                accessOpCount++;
                 passwordFlag = true;
             }
             /* Configure Block Write Access Parameter */
-            Result = ConfigureBlockWriteAccessParams(writeAccessParams, passwordFlag, opsFlag, 0);
+            Result = ConfigureBlockWriteAccessParams(writeAccessParams, passwordFlag, accessCriteriaIndex, 0);
             if (Result != RFIDResults.RFID_API_SUCCESS)
             {
                 logger.Error("ReadWait: Faild to ConfigureReadAccessParams :" + Result.ToString("f"));
                 return Result;
             }
             /* update the set flags now */
-            f[selectCriChanged] = true;
-            selectCriChanged++;
+            accessOpsBitMask[accessOpCount] = true;
+            accessOpCount++;
             /* Fill Antenna Info */
             if (antennaInfo != null)    /* Antenna parameters are specified */
             {
                 foreach (ushort AntennaID in antennaInfo.AntennaID)
                 {
-                    opIndex = ConfigureInventoryTargetA(AntennaID);
-                    // accessFilterFlag stays 0 in this variant because only the wait variant
+                    inventoryParamIndex = ConfigureInventoryTargetA(AntennaID);
+                    // selectOpsBitMask stays 0 in this variant because only the wait variant
                     // builds a select operation for a tag ID.
-                    this.SetDefaultAntennaOlio(AntennaID, opIndex, accessFilterFlag, BitArrayToUInt64(f));
+                    this.SetAccessAntennaOlio(AntennaID, inventoryParamIndex, selectOpsBitMask, BitArrayToUInt64(accessOpsBitMask));
                 }
             }
             else    /* Use all the antennas, supported and connected */
             {
                 // Antenna numbers start at 1 and run to NumAntennaSupported inclusive.
-                for (ushort a = 1; a <= globalData.Capabilities.NumAntennaSupported; a++)
+                for (ushort antennaId = 1; antennaId <= globalData.Capabilities.NumAntennaSupported; antennaId++)
                 {
-                    opIndex = ConfigureInventoryTargetA(a);
-                    this.SetDefaultAntennaOlio(a, opIndex, accessFilterFlag, BitArrayToUInt64(f));
+                    inventoryParamIndex = ConfigureInventoryTargetA(antennaId);
+                    this.SetAccessAntennaOlio(antennaId, inventoryParamIndex, selectOpsBitMask, BitArrayToUInt64(accessOpsBitMask));
                 }
             }
             // Tag packet reporting is configured after the antennas and before the triggers, so
@@ -203,16 +203,16 @@ internal partial class ReaderController
                 globalData.accessOperationParams.m_WriteAccessParams = writeAccessParams;
 
                 bool passwordFlag = false;
-                uint opsFlag = 1;
+                uint accessCriteriaIndex = 1;
                 // Starts at 1, and is then replaced by the result of ConfigureSelectOperation for
                 // the tag ID.
-                uint accessFilterFlag = 1;
-                ushort opIndex = 0;
-                int selectCriChanged = 0;
+                uint selectOpsBitMask = 1;
+                ushort inventoryParamIndex = 0;
+                int accessOpCount = 0;
                 /* BitArray to fine out which param block has are selected and configured -- SelectCriteria, AccessParams */
-                BitArray f = new BitArray(64);
+                BitArray accessOpsBitMask = new BitArray(64);
                 /* Fill the Select Criteria */
-                opsFlag = SetTagIdCriteria(tagID);
+                accessCriteriaIndex = SetTagIdCriteria(tagID);
                 /* Fill the Access Password */
                 if (writeAccessParams.AccessPassword != 0)
                 {
@@ -223,44 +223,44 @@ internal partial class ReaderController
                         return Result;
                     }
                     /* update the set flags now */
-                    f[selectCriChanged] = true;
-                    selectCriChanged++;
+                    accessOpsBitMask[accessOpCount] = true;
+                    accessOpCount++;
                     passwordFlag = true;
                 }
                 /* Configure Block Write Access Parameter */
-                Result = ConfigureBlockWriteAccessParams(writeAccessParams, passwordFlag, opsFlag, 1);
+                Result = ConfigureBlockWriteAccessParams(writeAccessParams, passwordFlag, accessCriteriaIndex, 1);
                 if (Result != RFIDResults.RFID_API_SUCCESS)
                 {
                     logger.Error("ReadWait: Faild to ConfigureReadAccessParams :" + Result.ToString("f"));
                     return Result;
                 }
                 /* update the set flags now */
-                f[selectCriChanged] = true;
-                selectCriChanged++;
+                accessOpsBitMask[accessOpCount] = true;
+                accessOpCount++;
                 /* Configure Select Criteria */
-                accessFilterFlag = this.ConfigureSelectOperation(tagID);
+                selectOpsBitMask = this.ConfigureSelectOperation(tagID);
 
                 /* Fill Antenna Info */
                 if (antennaInfo != null)    /* Antenna parameters are specified */
                 {
                     foreach (ushort AntennaID in antennaInfo.AntennaID)
                     {
-                        opIndex = this.ConfigureInventoryTargetA(AntennaID);
+                        inventoryParamIndex = this.ConfigureInventoryTargetA(AntennaID);
                         // Recomputed for each antenna, so every antenna receives the value from
                         // its own call.
-                        accessFilterFlag = this.ConfigureSelectOperation(tagID);
+                        selectOpsBitMask = this.ConfigureSelectOperation(tagID);
 
-                        this.SetDefaultAntennaOlio(AntennaID, opIndex, accessFilterFlag, BitArrayToUInt64(f));
+                        this.SetAccessAntennaOlio(AntennaID, inventoryParamIndex, selectOpsBitMask, BitArrayToUInt64(accessOpsBitMask));
                     }
                 }
                 else    /* Use all the antennas, supported and connected */
                 {
-                    for (ushort a = 1; a <= globalData.Capabilities.NumAntennaSupported; a++)
+                    for (ushort antennaId = 1; antennaId <= globalData.Capabilities.NumAntennaSupported; antennaId++)
                     {
-                        opIndex = this.ConfigureInventoryTargetA(a);
-                        accessFilterFlag = this.ConfigureSelectOperation(tagID);
+                        inventoryParamIndex = this.ConfigureInventoryTargetA(antennaId);
+                        selectOpsBitMask = this.ConfigureSelectOperation(tagID);
 
-                        this.SetDefaultAntennaOlio(a, opIndex, accessFilterFlag, BitArrayToUInt64(f));
+                        this.SetAccessAntennaOlio(antennaId, inventoryParamIndex, selectOpsBitMask, BitArrayToUInt64(accessOpsBitMask));
                     }
                 }
                 ConfigureTagPackets();
@@ -334,7 +334,7 @@ internal partial class ReaderController
     /// Builds the block-write operation, type 6, and stores it in the reader's access-operation
     /// slot. It also sets how many sequence reports to expect.
     /// </summary>
-    private RFIDResults ConfigureBlockWriteAccessParams(TagAccess.WriteAccessParams writeAccessParams, bool bPassword, uint accessFilterFlag, ushort AccessCount = 1)
+    private RFIDResults ConfigureBlockWriteAccessParams(TagAccess.WriteAccessParams writeAccessParams, bool bPassword, uint accessCriteriaIndex, ushort accessStopCount = 1)
     {
         RFIDResults Result = RFIDResults.RFID_API_SUCCESS;
         // ExpectedSeqCount is rebuilt from zero for every operation. It counts one for the
@@ -391,13 +391,13 @@ internal partial class ReaderController
 
             accessMember.blockWriteStruct.data = writeData.ToList();
              
-            accessMember.AccessCriteriaIdx = Convert.ToByte(accessFilterFlag);
-            accessMember.AccessStopCount = AccessCount;
+            accessMember.AccessCriteriaIdx = Convert.ToByte(accessCriteriaIndex);
+            accessMember.AccessStopCount = accessStopCount;
             // The password block, when present, takes slot 768 + 1 = 769, so the write moves up to
             // 770. Without a password the write uses 769.
-            ushort opIndex = (ushort)(768 + index);
+            ushort paramId = (ushort)(768 + index);
             /* Set the parameter */
-            ngeApi.Commands.NGE_setParam(opIndex, accessMember);
+            ngeApi.Commands.NGE_setParam(paramId, accessMember);
         }
         catch (Zebra.NGE.API.OperationFailureException ex)
         {
@@ -462,32 +462,32 @@ internal partial class ReaderController
             {
                 foreach (ushort AntennaID in antennaInfo.AntennaID)
                 {
-                    uint accessFilterFlag = 0;
-                    uint opsFlag = 0;
-                    ushort opIndex = 0;
+                    uint selectOpsBitMask = 0;
+                    uint accessCriteriaIndex = 0;
+                    ushort inventoryParamIndex = 0;
                     /* Configure the SelectCriteria */
-                    opsFlag = this.ConfigureAccessFilter(accessFilter);
+                    accessCriteriaIndex = this.ConfigureAccessFilter(accessFilter);
                     /* Configure the Kill Command */
-                    ulong opcode = this.ConfigureKillAccessParams(killAccessParams, false, opsFlag, 0);
-                    opIndex = ConfigureInventoryTargetA(AntennaID);
-                    // accessFilterFlag stays 0 here. Only the wait variant passes a
+                    ulong accessOpsBitMask = this.ConfigureKillAccessParams(killAccessParams, false, accessCriteriaIndex, 0);
+                    inventoryParamIndex = ConfigureInventoryTargetA(AntennaID);
+                    // selectOpsBitMask stays 0 here. Only the wait variant passes a
                     // select-operation result.
-                    this.SetDefaultAntennaOlio(AntennaID, opIndex, accessFilterFlag, opcode);
+                    this.SetAccessAntennaOlio(AntennaID, inventoryParamIndex, selectOpsBitMask, accessOpsBitMask);
                 }
             }
             else    /* Use all the antennas, supported and connected */
             {
-                for (ushort a = 1; a <= globalData.Capabilities.NumAntennaSupported; a++)
+                for (ushort antennaId = 1; antennaId <= globalData.Capabilities.NumAntennaSupported; antennaId++)
                 {
-                    uint accessFilterFlag = 0;
-                    uint opsFlag = 0;
-                    ushort opIndex = 0;
+                    uint selectOpsBitMask = 0;
+                    uint accessCriteriaIndex = 0;
+                    ushort inventoryParamIndex = 0;
                     /* Configure the SelectCriteria */
-                    opsFlag = this.ConfigureAccessFilter(accessFilter);
+                    accessCriteriaIndex = this.ConfigureAccessFilter(accessFilter);
                     /* Configure the Kill Command */
-                    ulong opcode = this.ConfigureKillAccessParams(killAccessParams, false, opsFlag, 0);
-                    opIndex = ConfigureInventoryTargetA(a);
-                    this.SetDefaultAntennaOlio(a, opIndex, accessFilterFlag, opcode);
+                    ulong accessOpsBitMask = this.ConfigureKillAccessParams(killAccessParams, false, accessCriteriaIndex, 0);
+                    inventoryParamIndex = ConfigureInventoryTargetA(antennaId);
+                    this.SetAccessAntennaOlio(antennaId, inventoryParamIndex, selectOpsBitMask, accessOpsBitMask);
                 }
             }
 
@@ -578,36 +578,36 @@ internal partial class ReaderController
             {
                 foreach (ushort AntennaID in antennaInfo.AntennaID)
                 {
-                    uint accessFilterFlag = 0;
-                    uint opsFlag = 0;
-                    ushort opIndex = 0;
+                    uint selectOpsBitMask = 0;
+                    uint accessCriteriaIndex = 0;
+                    ushort inventoryParamIndex = 0;
                     /* Configure the SelectCriteria */
-                    opsFlag = this.SetTagIdCriteria(tagID);
+                    accessCriteriaIndex = this.SetTagIdCriteria(tagID);
                     /* Configure the Kill Command */
-                    ulong opcode = this.ConfigureKillAccessParams(killAccessParams, false, opsFlag, 1);
-                    opIndex = ConfigureInventoryTargetA(AntennaID);
+                    ulong accessOpsBitMask = this.ConfigureKillAccessParams(killAccessParams, false, accessCriteriaIndex, 1);
+                    inventoryParamIndex = ConfigureInventoryTargetA(AntennaID);
                     // The select operation is rebuilt for every antenna, and that antenna's own
                     // result is passed on.
-                    accessFilterFlag = this.ConfigureSelectOperation(tagID);
+                    selectOpsBitMask = this.ConfigureSelectOperation(tagID);
 
-                    this.SetDefaultAntennaOlio(AntennaID, opIndex, accessFilterFlag, opcode);
+                    this.SetAccessAntennaOlio(AntennaID, inventoryParamIndex, selectOpsBitMask, accessOpsBitMask);
                 }
             }
             else    /* Use all the antennas, supported and connected */
             {
-                for (ushort a = 1; a <= globalData.Capabilities.NumAntennaSupported; a++)
+                for (ushort antennaId = 1; antennaId <= globalData.Capabilities.NumAntennaSupported; antennaId++)
                 {
-                    uint accessFilterFlag = 0;
-                    uint opsFlag = 0;
-                    ushort opIndex = 0;
+                    uint selectOpsBitMask = 0;
+                    uint accessCriteriaIndex = 0;
+                    ushort inventoryParamIndex = 0;
                     /* Configure the SelectCriteria */
-                    opsFlag = this.SetTagIdCriteria(tagID);
+                    accessCriteriaIndex = this.SetTagIdCriteria(tagID);
                     /* Configure the Kill Command */
-                    ulong opcode = this.ConfigureKillAccessParams(killAccessParams, false, opsFlag, 1);
-                    opIndex = ConfigureInventoryTargetA(a);
-                    accessFilterFlag = this.ConfigureSelectOperation(tagID);
+                    ulong accessOpsBitMask = this.ConfigureKillAccessParams(killAccessParams, false, accessCriteriaIndex, 1);
+                    inventoryParamIndex = ConfigureInventoryTargetA(antennaId);
+                    selectOpsBitMask = this.ConfigureSelectOperation(tagID);
 
-                    this.SetDefaultAntennaOlio(a, opIndex, accessFilterFlag, opcode);
+                    this.SetAccessAntennaOlio(antennaId, inventoryParamIndex, selectOpsBitMask, accessOpsBitMask);
                 }
             }
 
@@ -674,17 +674,17 @@ internal partial class ReaderController
     /// Builds the kill operation, type 3, and returns a bit mask of the slots it filled, instead of
     /// a result code.
     /// </summary>
-    private ulong ConfigureKillAccessParams(TagAccess.KillAccessParams killAccessParams, bool bPassword, uint accessFilterFlag, ushort AccessCount = 1)
+    private ulong ConfigureKillAccessParams(TagAccess.KillAccessParams killAccessParams, bool bPassword, uint accessCriteriaIndex, ushort accessStopCount = 1)
     {
         // The bit array marks which access-operation slots are set. Bit 0 is set only after
         // NGE_setParam succeeds, and a failed set throws to the caller.
         ngeApi.ExpectedSeqCount = 0;
-        BitArray f = new BitArray(64);
+        BitArray accessOpsBits = new BitArray(64);
         int index = 1;
 
         if (bPassword == true)
         {
-            f[index - 1] = true;
+            accessOpsBits[index - 1] = true;
             index++;
             ngeApi.ExpectedSeqCount++;
         }
@@ -694,17 +694,17 @@ internal partial class ReaderController
         accessMember.killStruct.password = killAccessParams.KillPassword;
         accessMember.killStruct.recom = 0;
         // Fill the Select Critea
-        accessMember.AccessCriteriaIdx = Convert.ToByte(accessFilterFlag);
-        accessMember.AccessStopCount = AccessCount;
+        accessMember.AccessCriteriaIdx = Convert.ToByte(accessCriteriaIndex);
+        accessMember.AccessStopCount = accessStopCount;
         // Callers in this file always pass bPassword false, so the kill block always goes to slot
         // 769.
-        ushort opIndex = (ushort)(768 + index);
+        ushort paramId = (ushort)(768 + index);
         try
         {
             /* Set the parameter */
-            ngeApi.Commands.NGE_setParam(opIndex, accessMember);
+            ngeApi.Commands.NGE_setParam(paramId, accessMember);
             ngeApi.ExpectedSeqCount++;
-            f[index - 1] = true;
+            accessOpsBits[index - 1] = true;
         }
         catch (Zebra.NGE.API.InvalidUsageException ex)
         {
@@ -718,9 +718,9 @@ internal partial class ReaderController
             throw;
         }
         /* Construct the ops code */
-        ulong opcode = BitArrayToUInt64(f);
+        ulong accessOpsBitMask = BitArrayToUInt64(accessOpsBits);
 
-        return opcode;        
+        return accessOpsBitMask;        
     }
     /// <summary>
     /// Appends zeros on the right until the string is eight characters long. For example, 123
@@ -758,14 +758,14 @@ internal partial class ReaderController
             globalData.accessOperationParams.m_LockAccessParams = lockAccessParams;
 
             bool passwordFlag = false;
-            uint opsFlag = 1;
-            uint accessFilterFlag = 0;
-            ushort opIndex = 0;
-            int selectCriChanged = 0;
+            uint accessCriteriaIndex = 1;
+            uint selectOpsBitMask = 0;
+            ushort inventoryParamIndex = 0;
+            int accessOpCount = 0;
             /* BitArray to fine out which param block has are selected and configured -- SelectCriteria, AccessParams */
-            BitArray f = new BitArray(64);
+            BitArray accessOpsBitMask = new BitArray(64);
             /* Fill the Select Criteria */
-            opsFlag = this.ConfigureAccessFilter(accessFilter);
+            accessCriteriaIndex = this.ConfigureAccessFilter(accessFilter);
             /* Fill the Access Password */
             if (lockAccessParams.AccessPassword != 0)
             {
@@ -776,39 +776,39 @@ internal partial class ReaderController
                     return Result;
                 }
                 /* update the set flags now */
-                f[selectCriChanged] = true;
-                selectCriChanged++;
+                accessOpsBitMask[accessOpCount] = true;
+                accessOpCount++;
                 passwordFlag = true;
             }
 
             /* Configure Lock Access Parameter */
-            Result = ConfigureLockAccessParams(lockAccessParams, passwordFlag, opsFlag, 0);
+            Result = ConfigureLockAccessParams(lockAccessParams, passwordFlag, accessCriteriaIndex, 0);
             if (Result != RFIDResults.RFID_API_SUCCESS)
             {
                 logger.Error("LockWait: Faild to ConfigureReadAccessParams :" + Result.ToString("f"));
                 return Result;
             }
             /* update the set flags now */
-            f[selectCriChanged] = true;
-            selectCriChanged++;
+            accessOpsBitMask[accessOpCount] = true;
+            accessOpCount++;
 
             /* Fill Antenna Info */
             if (antennaInfo != null)    /* Antenna parameters are specified */
             {
                 foreach (ushort AntennaID in antennaInfo.AntennaID)
                 {
-                    opIndex = this.ConfigureInventoryTargetA(AntennaID);
+                    inventoryParamIndex = this.ConfigureInventoryTargetA(AntennaID);
 
-                    this.SetDefaultAntennaOlio(AntennaID, opIndex, accessFilterFlag, BitArrayToUInt64(f));
+                    this.SetAccessAntennaOlio(AntennaID, inventoryParamIndex, selectOpsBitMask, BitArrayToUInt64(accessOpsBitMask));
                 }
             }
             else    /* Use all the antennas, supported and connected */
             {
-                for (ushort a = 1; a <= globalData.Capabilities.NumAntennaSupported; a++)
+                for (ushort antennaId = 1; antennaId <= globalData.Capabilities.NumAntennaSupported; antennaId++)
                 {
-                    opIndex = ConfigureInventoryTargetA(a);
+                    inventoryParamIndex = ConfigureInventoryTargetA(antennaId);
                     
-                    this.SetDefaultAntennaOlio(a, opIndex, accessFilterFlag, BitArrayToUInt64(f));
+                    this.SetAccessAntennaOlio(antennaId, inventoryParamIndex, selectOpsBitMask, BitArrayToUInt64(accessOpsBitMask));
                 }
             }
             ConfigureTagPackets();
@@ -894,14 +894,14 @@ internal partial class ReaderController
             globalData.accessOperationParams.m_LockAccessParams = lockAccessParams;
 
             bool passwordFlag = false;
-            uint opsFlag = 1;
-            uint accessFilterFlag = 1;
-            ushort opIndex = 0;
-            int selectCriChanged = 0;
+            uint accessCriteriaIndex = 1;
+            uint selectOpsBitMask = 1;
+            ushort inventoryParamIndex = 0;
+            int accessOpCount = 0;
             /* BitArray to fine out which param block has are selected and configured -- SelectCriteria, AccessParams */
-            BitArray f = new BitArray(64);
+            BitArray accessOpsBitMask = new BitArray(64);
             /* Fill the Select Criteria */
-            opsFlag = this.SetTagIdCriteria(tagID);
+            accessCriteriaIndex = this.SetTagIdCriteria(tagID);
             /* Fill the Access Password */
             if (lockAccessParams.AccessPassword != 0)
             {
@@ -912,41 +912,41 @@ internal partial class ReaderController
                     return Result;
                 }
                 /* update the set flags now */
-                f[selectCriChanged] = true;
-                selectCriChanged++;
+                accessOpsBitMask[accessOpCount] = true;
+                accessOpCount++;
                 passwordFlag = true;
             }
 
             /* Configure Lock Access Parameter */
-            Result = ConfigureLockAccessParams(lockAccessParams, passwordFlag, opsFlag, 1);
+            Result = ConfigureLockAccessParams(lockAccessParams, passwordFlag, accessCriteriaIndex, 1);
             if (Result != RFIDResults.RFID_API_SUCCESS)
             {
                 logger.Error("LockWait: Faild to ConfigureReadAccessParams :" + Result.ToString("f"));
                 return Result;
             }
             /* update the set flags now */
-            f[selectCriChanged] = true;
-            selectCriChanged++;
+            accessOpsBitMask[accessOpCount] = true;
+            accessOpCount++;
 
             /* Configure Select Criteria */
-            accessFilterFlag = this.ConfigureSelectOperation(tagID);
+            selectOpsBitMask = this.ConfigureSelectOperation(tagID);
 
             /* Fill Antenna Info */
             if (antennaInfo != null)    /* Antenna parameters are specified */
             {
                 foreach (ushort AntennaID in antennaInfo.AntennaID)
                 {
-                    opIndex = this.ConfigureInventoryTargetA(AntennaID);
+                    inventoryParamIndex = this.ConfigureInventoryTargetA(AntennaID);
 
-                    this.SetDefaultAntennaOlio(AntennaID, opIndex, accessFilterFlag, BitArrayToUInt64(f));
+                    this.SetAccessAntennaOlio(AntennaID, inventoryParamIndex, selectOpsBitMask, BitArrayToUInt64(accessOpsBitMask));
                 }
             }
             else    /* Use all the antennas, supported and connected */
             {
-                for (ushort a = 1; a <= globalData.Capabilities.NumAntennaSupported; a++)
+                for (ushort antennaId = 1; antennaId <= globalData.Capabilities.NumAntennaSupported; antennaId++)
                 {
-                    opIndex = ConfigureInventoryTargetA(a);
-                    this.SetDefaultAntennaOlio(a, opIndex, accessFilterFlag, BitArrayToUInt64(f));
+                    inventoryParamIndex = ConfigureInventoryTargetA(antennaId);
+                    this.SetAccessAntennaOlio(antennaId, inventoryParamIndex, selectOpsBitMask, BitArrayToUInt64(accessOpsBitMask));
                 }
             }
             ConfigureTagPackets();
@@ -1015,7 +1015,7 @@ internal partial class ReaderController
     /// Builds the lock operation, type 4, from the five lock privileges and stores it in the next
     /// free slot after an optional password block.
     /// </summary>
-    private RFIDResults ConfigureLockAccessParams(TagAccess.LockAccessParams lockAccessParams, bool bPassword, uint accessFilterFlag, ushort AccessCount = 1)
+    private RFIDResults ConfigureLockAccessParams(TagAccess.LockAccessParams lockAccessParams, bool bPassword, uint accessCriteriaIndex, ushort accessStopCount = 1)
     {
 
         RFIDResults Result = RFIDResults.RFID_API_SUCCESS;
@@ -1032,8 +1032,8 @@ internal partial class ReaderController
         accessMember.AccessOpType = 4; // Lock operation
 
         // Fill the Select Critea
-        accessMember.AccessCriteriaIdx = Convert.ToByte(accessFilterFlag);
-        accessMember.AccessStopCount = AccessCount;
+        accessMember.AccessCriteriaIdx = Convert.ToByte(accessCriteriaIndex);
+        accessMember.AccessStopCount = accessStopCount;
         accessMember.killStruct.password = lockAccessParams.AccessPassword;
 
 
@@ -1049,9 +1049,9 @@ internal partial class ReaderController
             accessMember.lockStruct.maskAction = lockMask;
             // Like the write, this uses slot 769 without a password and 770 when
             // ConfigureAccessPasswordParams has already filled 769.
-            ushort opIndex = (ushort)(768 + index);
+            ushort paramId = (ushort)(768 + index);
             /* Set the parameter */
-            ngeApi.Commands.NGE_setParam(opIndex, accessMember);
+            ngeApi.Commands.NGE_setParam(paramId, accessMember);
             // Counted only after the set succeeds, so a failed set leaves ExpectedSeqCount at the
             // password count alone.
             ngeApi.ExpectedSeqCount++;
@@ -1081,10 +1081,10 @@ internal partial class ReaderController
         // caller chose.
         accessMember.AccessCriteriaIdx = 1;
         accessMember.AccessStopCount = 1;
-        ushort opIndex = (ushort)(768 + index);
+        ushort paramId = (ushort)(768 + index);
         try
         {
-            ngeApi.Commands.NGE_setParam(opIndex, accessMember);
+            ngeApi.Commands.NGE_setParam(paramId, accessMember);
             Result = RFIDResults.RFID_API_SUCCESS;
         }
         catch (Zebra.NGE.API.InvalidUsageException ex)

@@ -50,15 +50,15 @@ internal partial class ReaderController
 
             bool AccPasswordSet = false;
             BitArray specFlags = new BitArray(64);
-            uint accessCriteriaMask = 0x1;
+            uint accessCriteriaIndex = 0x1;
             int specIndex = 0;
             // A value of 0 is passed to the antenna setup here, because the filtered erase sets no
             // select criteria, unlike the waiting variant.
-            uint accessCriteriaIndex = 0;
-            ushort antIndex = 1;
+            uint selectOpsBitMask = 0;
+            ushort inventoryParamIndex = 1;
 
             // Build Access Filter for the selected tag
-            accessCriteriaMask = ConfigureAccessFilter(accessFilter);
+            accessCriteriaIndex = ConfigureAccessFilter(accessFilter);
 
             // A password of 0 is treated as no password. The erase spec then takes slot 0 and spec
             // ID 769 instead of 770.
@@ -77,7 +77,7 @@ internal partial class ReaderController
             }
 
             // Configure BlockErase Access Parameter
-            ret = ConfigureBlockEraseParams(blockEraseAccessParams, AccPasswordSet, accessCriteriaMask, 0);
+            ret = ConfigureBlockEraseParams(blockEraseAccessParams, AccPasswordSet, accessCriteriaIndex, 0);
             if (ret != RFIDResults.RFID_API_SUCCESS)
             {
                 logger.Error("BlockErase: Faild to ConfigureBlockEraseAccessParams :" + ret.ToString("f"));
@@ -96,16 +96,16 @@ internal partial class ReaderController
                 // error.
                 for (int i = 0; i < antennaInfo.AntennaID.Length; i++)
                 {
-                    antIndex = ConfigureInventoryTargetA(antennaInfo.AntennaID[i]);
-                    SetDefaultAntennaOlio(antennaInfo.AntennaID[i], antIndex, accessCriteriaIndex, BitArrayToUInt64(specFlags));
+                    inventoryParamIndex = ConfigureInventoryTargetA(antennaInfo.AntennaID[i]);
+                    SetAccessAntennaOlio(antennaInfo.AntennaID[i], inventoryParamIndex, selectOpsBitMask, BitArrayToUInt64(specFlags));
                 }
             }
             else
             {
                 for (ushort antNum = 1; antNum <= globalData.Capabilities.NumAntennaSupported; antNum++)
                 {
-                    antIndex = ConfigureInventoryTargetA(antNum);
-                    SetDefaultAntennaOlio(antNum, antIndex, accessCriteriaIndex, BitArrayToUInt64(specFlags));
+                    inventoryParamIndex = ConfigureInventoryTargetA(antNum);
+                    SetAccessAntennaOlio(antNum, inventoryParamIndex, selectOpsBitMask, BitArrayToUInt64(specFlags));
                 }
             }
 
@@ -214,13 +214,13 @@ internal partial class ReaderController
 
             bool AccPasswordSet = false;
             BitArray specFlags = new BitArray(64);
-            uint accessCriteriaMask = 0x1;
+            uint accessCriteriaIndex = 0x1;
             int specIndex = 0;
-            uint accessCriteriaIndex = 1;
-            ushort antIndex = 1;
+            uint selectOpsBitMask = 1;
+            ushort inventoryParamIndex = 1;
 
             // Build Access Filter for the selected tag
-            accessCriteriaMask = SetTagIdCriteria(tagID);
+            accessCriteriaIndex = SetTagIdCriteria(tagID);
 
             if (blockEraseAccessParams.AccessPassword != 0)
             {
@@ -237,7 +237,7 @@ internal partial class ReaderController
             }
 
             // Configure BlockErase Access Parameter
-            ret = ConfigureBlockEraseParams(blockEraseAccessParams, AccPasswordSet, accessCriteriaMask, 1);
+            ret = ConfigureBlockEraseParams(blockEraseAccessParams, AccPasswordSet, accessCriteriaIndex, 1);
             if (ret != RFIDResults.RFID_API_SUCCESS)
             {
                 logger.Error("BlockErase: Faild to ConfigureBlockEraseAccessParams :" + ret.ToString("f"));
@@ -247,23 +247,23 @@ internal partial class ReaderController
             specIndex++;
 
             // Build Access Criteria for the subsequent tag singulation
-            accessCriteriaIndex = ConfigureSelectOperation(tagID);
+            selectOpsBitMask = ConfigureSelectOperation(tagID);
 
             // Check for custom antenna info is present
             if (antennaInfo != null)
             {
                 for (int i = 0; i < antennaInfo.AntennaID.Length; i++)
                 {
-                    antIndex = ConfigureInventoryTargetA(antennaInfo.AntennaID[i]);
-                    SetDefaultAntennaOlio(antennaInfo.AntennaID[i], antIndex, accessCriteriaIndex, BitArrayToUInt64(specFlags));
+                    inventoryParamIndex = ConfigureInventoryTargetA(antennaInfo.AntennaID[i]);
+                    SetAccessAntennaOlio(antennaInfo.AntennaID[i], inventoryParamIndex, selectOpsBitMask, BitArrayToUInt64(specFlags));
                 }
             }
             else
             {
                 for (ushort antNum = 1; antNum <= globalData.Capabilities.NumAntennaSupported; antNum++)
                 {
-                    antIndex = ConfigureInventoryTargetA(antNum);
-                    SetDefaultAntennaOlio(antNum, antIndex, accessCriteriaIndex, BitArrayToUInt64(specFlags));
+                    inventoryParamIndex = ConfigureInventoryTargetA(antNum);
+                    SetAccessAntennaOlio(antNum, inventoryParamIndex, selectOpsBitMask, BitArrayToUInt64(specFlags));
                 }
             }
 
@@ -339,14 +339,14 @@ internal partial class ReaderController
     /// </summary>
     /// <param name="blockEraseAccessParams">BlockErase Parameters</param>
     /// <param name="AccPasswordSet">Specifies if Access Password parameter is set</param>
-    /// <param name="accessCriteriaMask">Access Criteria Mask</param>
-    /// <param name="specIndex">Specification Index</param>
-    private RFIDResults ConfigureBlockEraseParams(TagAccess.BlockEraseAccessParams blockEraseAccessParams, bool AccPasswordSet, uint accessCriteriaMask, ushort specIndex = 1)
+    /// <param name="accessCriteriaIndex">Access Criteria Mask</param>
+    /// <param name="accessStopCount">Specification Index</param>
+    private RFIDResults ConfigureBlockEraseParams(TagAccess.BlockEraseAccessParams blockEraseAccessParams, bool AccPasswordSet, uint accessCriteriaIndex, ushort accessStopCount = 1)
     {
         // Writes one access operation for a block erase under spec ID 768 + index, where index is
         // 1, or 2 when an access password already occupies the first spec slot. It also adds this
         // operation's share to ngeApi.ExpectedSeqCount and never resets that count first, so the
-        // caller's earlier value carries over. The specIndex argument ends up as the operation's
+        // caller's earlier value carries over. The accessStopCount argument ends up as the operation's
         // AccessStopCount. Failures from the reader come back as a mapped result and are not
         // thrown.
         RFIDResults ret = RFIDResults.RFID_API_SUCCESS;
@@ -393,10 +393,10 @@ internal partial class ReaderController
         accessSpec1.blockEraseStruct.wordPointer = (ushort)(blockEraseAccessParams.ByteOffset / 2);
 
         /* Set Access Criteria Spec Index */
-        accessSpec1.AccessCriteriaIdx = Convert.ToByte(accessCriteriaMask);
+        accessSpec1.AccessCriteriaIdx = Convert.ToByte(accessCriteriaIndex);
 
         //set admin parameters
-        accessSpec1.AccessStopCount = specIndex;
+        accessSpec1.AccessStopCount = accessStopCount;
 
         // Specification Id
         ushort specId = (ushort)(768 + index);
@@ -472,13 +472,13 @@ internal partial class ReaderController
 
             bool AccPasswordSet = false;
             BitArray specFlags = new BitArray(64);
-            uint accessCriteriaMask = 0x1;
+            uint accessCriteriaIndex = 0x1;
             int specIndex = 0;
-            uint accessCriteriaIndex = 1;
-            ushort antIndex = 1;
+            uint selectOpsBitMask = 1;
+            ushort inventoryParamIndex = 1;
 
             // Build Access Filter for the selected tag
-            accessCriteriaMask = ConfigureAccessFilter(accessFilter);
+            accessCriteriaIndex = ConfigureAccessFilter(accessFilter);
 
             if (blockPermalockAccessParams.AccessPassword != 0)
             {
@@ -495,7 +495,7 @@ internal partial class ReaderController
             }
 
             // Configure BlockPermalock Access Parameter
-            ret = ConfigureBlockPermalockParams(blockPermalockAccessParams, AccPasswordSet, accessCriteriaMask, 0);
+            ret = ConfigureBlockPermalockParams(blockPermalockAccessParams, AccPasswordSet, accessCriteriaIndex, 0);
             if (ret != RFIDResults.RFID_API_SUCCESS)
             {
                 logger.Error("BlockErase: Faild to ConfigureBlockEraseAccessParams :" + ret.ToString("f"));
@@ -511,16 +511,16 @@ internal partial class ReaderController
                 {
                     // Filtered permalock uses inventory target B, while the tag-ID variant uses
                     // target A.
-                    antIndex = ConfigureInventoryTargetB(antennaInfo.AntennaID[i]);
-                    SetDefaultAntennaOlio(antennaInfo.AntennaID[i], antIndex, accessCriteriaIndex, BitArrayToUInt64(specFlags));
+                    inventoryParamIndex = ConfigureInventoryTargetB(antennaInfo.AntennaID[i]);
+                    SetAccessAntennaOlio(antennaInfo.AntennaID[i], inventoryParamIndex, selectOpsBitMask, BitArrayToUInt64(specFlags));
                 }
             }
             else
             {
                 for (ushort antNum = 1; antNum <= globalData.Capabilities.NumAntennaSupported; antNum++)
                 {
-                    antIndex = ConfigureInventoryTargetB(antNum);
-                    SetDefaultAntennaOlio(antNum, antIndex, accessCriteriaIndex, BitArrayToUInt64(specFlags));
+                    inventoryParamIndex = ConfigureInventoryTargetB(antNum);
+                    SetAccessAntennaOlio(antNum, inventoryParamIndex, selectOpsBitMask, BitArrayToUInt64(specFlags));
                 }
             }
 
@@ -637,13 +637,13 @@ internal partial class ReaderController
 
             bool AccPasswordSet = false;
             BitArray specFlags = new BitArray(64);
-            uint accessCriteriaMask = 0x1;
+            uint accessCriteriaIndex = 0x1;
             int specIndex = 0;
-            uint accessCriteriaIndex = 1;
-            ushort antIndex = 1;
+            uint selectOpsBitMask = 1;
+            ushort inventoryParamIndex = 1;
 
             // Build Access Filter for the selected tag
-            accessCriteriaMask = SetTagIdCriteria(tagID);
+            accessCriteriaIndex = SetTagIdCriteria(tagID);
 
             if (blockPermalockAccessParams.AccessPassword != 0)
             {
@@ -660,7 +660,7 @@ internal partial class ReaderController
             }
 
             // Configure BlockPermalock Access Parameter
-            ret = ConfigureBlockPermalockParams(blockPermalockAccessParams, AccPasswordSet, accessCriteriaMask, 0);
+            ret = ConfigureBlockPermalockParams(blockPermalockAccessParams, AccPasswordSet, accessCriteriaIndex, 0);
             if (ret != RFIDResults.RFID_API_SUCCESS)
             {
                 logger.Error("BlockErase: Faild to ConfigureBlockEraseAccessParams :" + ret.ToString("f"));
@@ -670,23 +670,23 @@ internal partial class ReaderController
             specIndex++;
 
             // Build Access Criteria for the subsequent tag singulation
-            accessCriteriaIndex = ConfigureSelectOperation(tagID);
+            selectOpsBitMask = ConfigureSelectOperation(tagID);
 
             // Check for custom antenna info is present
             if (antennaInfo != null)
             {
                 for (int i = 0; i < antennaInfo.AntennaID.Length; i++)
                 {
-                    antIndex = ConfigureInventoryTargetA(antennaInfo.AntennaID[i]);
-                    SetDefaultAntennaOlio(antennaInfo.AntennaID[i], antIndex, accessCriteriaIndex, BitArrayToUInt64(specFlags));
+                    inventoryParamIndex = ConfigureInventoryTargetA(antennaInfo.AntennaID[i]);
+                    SetAccessAntennaOlio(antennaInfo.AntennaID[i], inventoryParamIndex, selectOpsBitMask, BitArrayToUInt64(specFlags));
                 }
             }
             else
             {
                 for (ushort antNum = 1; antNum <= globalData.Capabilities.NumAntennaSupported; antNum++)
                 {
-                    antIndex = ConfigureInventoryTargetA(antNum);
-                    SetDefaultAntennaOlio(antNum, antIndex, accessCriteriaIndex, BitArrayToUInt64(specFlags));
+                    inventoryParamIndex = ConfigureInventoryTargetA(antNum);
+                    SetAccessAntennaOlio(antNum, inventoryParamIndex, selectOpsBitMask, BitArrayToUInt64(specFlags));
                 }
             }
 
@@ -765,9 +765,9 @@ internal partial class ReaderController
     /// </summary>
     /// <param name="blockPermalockAccessParams">BlockPermalock Access Parameters</param>
     /// <param name="AccPasswordSet">Sets to true, if Access Password is set</param>
-    /// <param name="accessCriteriaMask">Access Criteria Mask</param>
-    /// <param name="specIndex">Specification Index</param>
-    private RFIDResults ConfigureBlockPermalockParams(TagAccess.BlockPermalockAccessParams blockPermalockAccessParams, bool AccPasswordSet, uint accessCriteriaMask, ushort specIndex = 1)
+    /// <param name="accessCriteriaIndex">Access Criteria Mask</param>
+    /// <param name="accessStopCount">Specification Index</param>
+    private RFIDResults ConfigureBlockPermalockParams(TagAccess.BlockPermalockAccessParams blockPermalockAccessParams, bool AccPasswordSet, uint accessCriteriaIndex, ushort accessStopCount = 1)
     {
         // Writes one block permalock access operation under spec ID 768 + index. Unlike the block
         // erase helper, it resets ngeApi.ExpectedSeqCount to 0 first, so the count ends at 1
@@ -815,10 +815,10 @@ internal partial class ReaderController
             accessSpec1.blockPermaLockStruct.mask = mask.ToList();
 
             /* Set Access Criteria Spec Index */
-            accessSpec1.AccessCriteriaIdx = Convert.ToByte(accessCriteriaMask);
+            accessSpec1.AccessCriteriaIdx = Convert.ToByte(accessCriteriaIndex);
 
             //set admin parameters
-            accessSpec1.AccessStopCount = specIndex;
+            accessSpec1.AccessStopCount = accessStopCount;
 
             // Specification ID
             ushort specId = (ushort)(768 + index);
@@ -888,10 +888,10 @@ internal partial class ReaderController
         {
             foreach (ushort antennaID in antennaInfo.AntennaID)
             {
-                uint accessCriteriaMask = 0x1;
-                uint accessCriteriaIndex = 0;
-                ushort antIndex = 1;
-                accessCriteriaMask = SetTagIdCriteria(tagID);
+                uint accessCriteriaIndex = 0x1;
+                uint selectOpsBitMask = 0;
+                ushort inventoryParamIndex = 1;
+                accessCriteriaIndex = SetTagIdCriteria(tagID);
                 if (changeConfigParams.AccessPassword != 0)
                 {
                     if (ConfigureAccessPasswordParams(changeConfigParams.AccessPassword, 1) != RFIDResults.RFID_API_SUCCESS)
@@ -901,25 +901,25 @@ internal partial class ReaderController
                     }
                     AccPasswordSet = true;
                 }
-                ulong specFlags = ConfigureChangeConfigParams(changeConfigParams, AccPasswordSet, accessCriteriaMask);
+                ulong specFlags = ConfigureChangeConfigParams(changeConfigParams, AccPasswordSet, accessCriteriaIndex);
                 if ((specFlags & (1UL << (AccPasswordSet ? 1 : 0))) == 0)
                 {
                     /// Zebra.NGE.API Error. So exit
                     return RFIDResults.RFID_ACCESS_NXP_CHANGE_CONFIG_FAILED;
                 }
-                antIndex = ConfigureInventoryTargetA(antennaID);
-                accessCriteriaIndex = ConfigureSelectOperation(tagID);
-                SetDefaultAntennaOlio(antennaID, antIndex, accessCriteriaIndex, specFlags);
+                inventoryParamIndex = ConfigureInventoryTargetA(antennaID);
+                selectOpsBitMask = ConfigureSelectOperation(tagID);
+                SetAccessAntennaOlio(antennaID, inventoryParamIndex, selectOpsBitMask, specFlags);
             }
         }
         else
         {
             for (ushort antNum = 1; antNum <= globalData.Capabilities.NumAntennaSupported; antNum++)
             {
-                uint accessCriteriaMask = 0x1;
-                uint accessCriteriaIndex = 0;
-                ushort antIndex = 1;
-                accessCriteriaMask = SetTagIdCriteria(tagID);
+                uint accessCriteriaIndex = 0x1;
+                uint selectOpsBitMask = 0;
+                ushort inventoryParamIndex = 1;
+                accessCriteriaIndex = SetTagIdCriteria(tagID);
                 if (changeConfigParams.AccessPassword != 0)
                 {
                     if (ConfigureAccessPasswordParams(changeConfigParams.AccessPassword, 1) != RFIDResults.RFID_API_SUCCESS)
@@ -929,15 +929,15 @@ internal partial class ReaderController
                     }
                     AccPasswordSet = true;
                 }
-                ulong specFlags = ConfigureChangeConfigParams(changeConfigParams, AccPasswordSet, accessCriteriaMask);
+                ulong specFlags = ConfigureChangeConfigParams(changeConfigParams, AccPasswordSet, accessCriteriaIndex);
                 if ((specFlags & (1UL << (AccPasswordSet ? 1 : 0))) == 0)
                 {
                     /// Zebra.NGE.API Error. So exit
                     return RFIDResults.RFID_ACCESS_NXP_CHANGE_CONFIG_FAILED;
                 }
-                antIndex = ConfigureInventoryTargetA(antNum);
-                accessCriteriaIndex = ConfigureSelectOperation(tagID);
-                SetDefaultAntennaOlio(antNum, antIndex, accessCriteriaIndex, specFlags);
+                inventoryParamIndex = ConfigureInventoryTargetA(antNum);
+                selectOpsBitMask = ConfigureSelectOperation(tagID);
+                SetAccessAntennaOlio(antNum, inventoryParamIndex, selectOpsBitMask, specFlags);
             }
         }
 
@@ -1030,11 +1030,11 @@ internal partial class ReaderController
         {
             foreach (ushort antennaID in antennaInfo.AntennaID)
             {
-                uint accessCriteriaMask = 0x1;
+                uint accessCriteriaIndex = 0x1;
                 // A criteria index of 0 means no select operation is used for the filtered path.
-                uint accessCriteriaIndex = 0;
-                ushort antIndex = 1;
-                accessCriteriaMask = ConfigureAccessFilter(accessFilter);
+                uint selectOpsBitMask = 0;
+                ushort inventoryParamIndex = 1;
+                accessCriteriaIndex = ConfigureAccessFilter(accessFilter);
                 if (changeConfigParams.AccessPassword != 0)
                 {
                     if (ConfigureAccessPasswordParams(changeConfigParams.AccessPassword, 1) != RFIDResults.RFID_API_SUCCESS)
@@ -1046,24 +1046,24 @@ internal partial class ReaderController
                 }
                 // Passing 0 sets an AccessStopCount of 0, unlike the waiting variant, which uses
                 // the default of 1.
-                ulong specFlags = ConfigureChangeConfigParams(changeConfigParams, AccPasswordSet, accessCriteriaMask, 0);
+                ulong specFlags = ConfigureChangeConfigParams(changeConfigParams, AccPasswordSet, accessCriteriaIndex, 0);
                 if ((specFlags & (1UL << (AccPasswordSet ? 1 : 0))) == 0)
                 {
                     /// Zebra.NGE.API Error. So exit
                     return RFIDResults.RFID_ACCESS_NXP_CHANGE_CONFIG_FAILED;
                 }
-                antIndex = ConfigureInventoryTargetB(antennaID);
-                SetDefaultAntennaOlio(antennaID, antIndex, accessCriteriaIndex, specFlags);
+                inventoryParamIndex = ConfigureInventoryTargetB(antennaID);
+                SetAccessAntennaOlio(antennaID, inventoryParamIndex, selectOpsBitMask, specFlags);
             }
         }
         else
         {
             for (ushort antNum = 1; antNum <= globalData.Capabilities.NumAntennaSupported; antNum++)
             {
-                uint accessCriteriaMask = 0x1;
-                uint accessCriteriaIndex = 0;
-                ushort antIndex = 1;
-                accessCriteriaMask = ConfigureAccessFilter(accessFilter);
+                uint accessCriteriaIndex = 0x1;
+                uint selectOpsBitMask = 0;
+                ushort inventoryParamIndex = 1;
+                accessCriteriaIndex = ConfigureAccessFilter(accessFilter);
                 if (changeConfigParams.AccessPassword != 0)
                 {
                     if (ConfigureAccessPasswordParams(changeConfigParams.AccessPassword, 1) != RFIDResults.RFID_API_SUCCESS)
@@ -1073,14 +1073,14 @@ internal partial class ReaderController
                     }
                     AccPasswordSet = true;
                 }
-                ulong specFlags = ConfigureChangeConfigParams(changeConfigParams, AccPasswordSet, accessCriteriaMask, 0);
+                ulong specFlags = ConfigureChangeConfigParams(changeConfigParams, AccPasswordSet, accessCriteriaIndex, 0);
                 if ((specFlags & (1UL << (AccPasswordSet ? 1 : 0))) == 0)
                 {
                     /// Zebra.NGE.API Error. So exit
                     return RFIDResults.RFID_ACCESS_NXP_CHANGE_CONFIG_FAILED;
                 }
-                antIndex = ConfigureInventoryTargetB(antNum);
-                SetDefaultAntennaOlio(antNum, antIndex, accessCriteriaIndex, specFlags);
+                inventoryParamIndex = ConfigureInventoryTargetB(antNum);
+                SetAccessAntennaOlio(antNum, inventoryParamIndex, selectOpsBitMask, specFlags);
             }
         }
 
@@ -1113,9 +1113,9 @@ internal partial class ReaderController
     /// </summary>
     /// <param name="changeConfigParams">ChangeConfig commmand Parameters</param>
     /// <param name="AccPasswordSet">Specifies if Access Password parameter is set</param>
-    /// <param name="accessCriteriaMask">Access Criteria Mask</param>
-    /// <param name="specIndex">Specification Index</param>
-    private ulong ConfigureChangeConfigParams(NXP.ChangeConfigParams changeConfigParams, bool AccPasswordSet, uint accessCriteriaMask, ushort specIndex = 1)
+    /// <param name="accessCriteriaIndex">Access Criteria Mask</param>
+    /// <param name="accessStopCount">Specification Index</param>
+    private ulong ConfigureChangeConfigParams(NXP.ChangeConfigParams changeConfigParams, bool AccPasswordSet, uint accessCriteriaIndex, ushort accessStopCount = 1)
     {
         // Builds the change-config access operation and returns a 64-bit mask of the spec slots in
         // use. Bit 0 marks the password spec when one is set. The next bit marks this operation,
@@ -1145,10 +1145,10 @@ internal partial class ReaderController
         // Convert.ToByte throws when the criteria mask is over 255, and this is outside the try
         // block. The calling methods have no catch around this, so the exception reaches their
         // callers.
-        accessSpec1.AccessCriteriaIdx = Convert.ToByte(accessCriteriaMask);
+        accessSpec1.AccessCriteriaIdx = Convert.ToByte(accessCriteriaIndex);
 
         //set admin parameters
-        accessSpec1.AccessStopCount = specIndex;
+        accessSpec1.AccessStopCount = accessStopCount;
         accessSpec1.accessStruct.password = changeConfigParams.AccessPassword;
 
         // Specification Id

@@ -45,13 +45,13 @@ internal partial class ReaderController
         bool passwordConfigured = false;
         uint AccessCriteriaIdx = 0;
         uint selectIndex = 0;
-        ushort ruleIndex = 0;
+        ushort inventoryParamIndex = 0;
         int ExpectedResponses = 0;
         // One bit per access operation loaded on the reader, in load order. Bit 0 is the password
         // operation when present, and the next bit is the main operation. With a password, bits 0
         // and 1 are set; without one, only bit 0 is set. The same 64-bit value is passed to every
         // antenna.
-        BitArray NgeControlArray = new BitArray(64);
+        BitArray accessOpsBitMask = new BitArray(64);
         // SetTagIdCriteria returns the criteria index. The Convert.ToByte in the configure step
         // later requires it to fit in a byte.
         AccessCriteriaIdx = SetTagIdCriteria(tagID);
@@ -66,7 +66,7 @@ internal partial class ReaderController
                 return result;
             }
             passwordConfigured = true;
-            NgeControlArray[ExpectedResponses] = true;
+            accessOpsBitMask[ExpectedResponses] = true;
             ExpectedResponses++;
         }
         result = ConfigureSetEASParams(setEASParams, passwordConfigured, AccessCriteriaIdx, 1);
@@ -75,7 +75,7 @@ internal partial class ReaderController
             logger.Error("SetEASWait: Faild to set ConfigureSetEASParams :" + result.ToString("f"));
             return result;
         }
-        NgeControlArray[ExpectedResponses] = true;
+        accessOpsBitMask[ExpectedResponses] = true;
         ExpectedResponses++;
         // Wait calls add a select operation built from the tag ID, and they use inventory target
         // A. Event calls rely on the access filter instead, use target B, and pass selectIndex as
@@ -85,20 +85,20 @@ internal partial class ReaderController
         {
             foreach (ushort antennaID in antennaInfo.AntennaID)
             {
-                ruleIndex = ConfigureInventoryTargetA(antennaID);
-                SetDefaultAntennaOlio(antennaID, ruleIndex, selectIndex, BitArrayToUInt64(NgeControlArray));
+                inventoryParamIndex = ConfigureInventoryTargetA(antennaID);
+                SetAccessAntennaOlio(antennaID, inventoryParamIndex, selectIndex, BitArrayToUInt64(accessOpsBitMask));
             }
         }
         else
         {
-            ushort key = 1;
+            ushort antennaId = 1;
             // With no antenna list, every antenna from 1 up to NumAntennaSupported is set up. If
             // NumAntennaSupported is 0, no antenna is configured.
-            while (key <= globalData.Capabilities.NumAntennaSupported)
+            while (antennaId <= globalData.Capabilities.NumAntennaSupported)
             {
-                ruleIndex = ConfigureInventoryTargetA(key);
-                SetDefaultAntennaOlio(key, ruleIndex, selectIndex, BitArrayToUInt64(NgeControlArray));
-                key = (ushort)(key + 1);
+                inventoryParamIndex = ConfigureInventoryTargetA(antennaId);
+                SetAccessAntennaOlio(antennaId, inventoryParamIndex, selectIndex, BitArrayToUInt64(accessOpsBitMask));
+                antennaId = (ushort)(antennaId + 1);
             }
         }
         ConfigureTagPackets();
@@ -168,9 +168,9 @@ internal partial class ReaderController
         bool passwordConfigured = false;
         uint AccessCriteriaIdx = 0;
         uint selectIndex = 0;
-        ushort ruleIndex = 0;
+        ushort inventoryParamIndex = 0;
         int ExpectedResponses = 0;
-        BitArray NgeControlArray = new BitArray(64);
+        BitArray accessOpsBitMask = new BitArray(64);
         AccessCriteriaIdx = ConfigureAccessFilter(accessFilter);
         if (setEASParams.AccessPassword != 0)
         {
@@ -181,7 +181,7 @@ internal partial class ReaderController
                 return result;
             }
             passwordConfigured = true;
-            NgeControlArray[ExpectedResponses] = true;
+            accessOpsBitMask[ExpectedResponses] = true;
             ExpectedResponses++;
         }
         result = ConfigureSetEASParams(setEASParams, passwordConfigured, AccessCriteriaIdx, 1);
@@ -190,24 +190,24 @@ internal partial class ReaderController
             logger.Error("SetEASEvent: Faild to set ConfigureSetEASParams :" + result.ToString("f"));
             return result;
         }
-        NgeControlArray[ExpectedResponses] = true;
+        accessOpsBitMask[ExpectedResponses] = true;
         ExpectedResponses++;
         if (antennaInfo != null)
         {
             foreach (ushort antennaID in antennaInfo.AntennaID)
             {
-                ruleIndex = ConfigureInventoryTargetB(antennaID);
-                SetDefaultAntennaOlio(antennaID, ruleIndex, selectIndex, BitArrayToUInt64(NgeControlArray));
+                inventoryParamIndex = ConfigureInventoryTargetB(antennaID);
+                SetAccessAntennaOlio(antennaID, inventoryParamIndex, selectIndex, BitArrayToUInt64(accessOpsBitMask));
             }
         }
         else
         {
-            ushort key = 1;
-            while (key <= globalData.Capabilities.NumAntennaSupported)
+            ushort antennaId = 1;
+            while (antennaId <= globalData.Capabilities.NumAntennaSupported)
             {
-                ruleIndex = ConfigureInventoryTargetB(key);
-                SetDefaultAntennaOlio(key, ruleIndex, selectIndex, BitArrayToUInt64(NgeControlArray));
-                key = (ushort)(key + 1);
+                inventoryParamIndex = ConfigureInventoryTargetB(antennaId);
+                SetAccessAntennaOlio(antennaId, inventoryParamIndex, selectIndex, BitArrayToUInt64(accessOpsBitMask));
+                antennaId = (ushort)(antennaId + 1);
             }
         }
 
@@ -239,7 +239,7 @@ internal partial class ReaderController
     /// </summary>
     private RFIDResults ConfigureSetEASParams(SetEASParams inputParams, bool bAccessPasswordDone, uint AccessCriteriaIdx, ushort AccessStopCount = 1)
     {
-        RFIDResults StopAccessResponse = RFIDResults.RFID_API_SUCCESS;
+        RFIDResults result = RFIDResults.RFID_API_SUCCESS;
         int opIndex = 1;
         // ExpectedSeqCount is reset here and counts one per access operation loaded for this run.
         // That gives 1 without a password operation and 2 with one. It is only incremented after
@@ -250,35 +250,35 @@ internal partial class ReaderController
             opIndex++;
             ngeApi.ExpectedSeqCount++;
         }
-        Zebra.NGE.API.AccessOperations data = new Zebra.NGE.API.AccessOperations();
-        data.Enabled = 1;
-        data.AccessOpType = 0x34;
+        Zebra.NGE.API.AccessOperations accessOperation = new Zebra.NGE.API.AccessOperations();
+        accessOperation.Enabled = 1;
+        accessOperation.AccessOpType = 0x34;
         // Convert.ToByte on a bool gives 1 when SetEAS is true and 0 when it is false.
-        data.NXPChangeEASStruct.setReset = Convert.ToByte(inputParams.SetEAS);
+        accessOperation.NXPChangeEASStruct.setReset = Convert.ToByte(inputParams.SetEAS);
         // Convert.ToByte throws OverflowException for an index above 255. This conversion sits
         // outside the try block, so that exception reaches the caller rather than being mapped to
         // a result.
-        data.AccessCriteriaIdx = Convert.ToByte(AccessCriteriaIdx);
-        data.AccessStopCount = AccessStopCount;
-        data.accessStruct.password = inputParams.AccessPassword;
+        accessOperation.AccessCriteriaIdx = Convert.ToByte(AccessCriteriaIdx);
+        accessOperation.AccessStopCount = AccessStopCount;
+        accessOperation.accessStruct.password = inputParams.AccessPassword;
         // The operation follows the password operation when one was configured.
-        ushort InstanceId = (ushort)(0x300 + opIndex);
+        ushort paramId = (ushort)(0x300 + opIndex);
         try
         {
-            ngeApi.Commands.NGE_setParam(InstanceId, data);
+            ngeApi.Commands.NGE_setParam(paramId, accessOperation);
             ngeApi.ExpectedSeqCount++;
         }
         catch (Zebra.NGE.API.OperationFailureException oFException)
         {
-            StopAccessResponse = MapConnectionStatus(oFException.Result);
-            logger.Error("Failed to set ConfigureSetEASParams params: " + StopAccessResponse.ToString("f"));
+            result = MapConnectionStatus(oFException.Result);
+            logger.Error("Failed to set ConfigureSetEASParams params: " + result.ToString("f"));
         }
         catch (Zebra.NGE.API.InvalidUsageException iEx)
         {
-            StopAccessResponse = MapConnectionStatus(iEx.Result);
-            logger.Error("Failed to set ConfigureSetEASParams params: " + StopAccessResponse.ToString("f"));
+            result = MapConnectionStatus(iEx.Result);
+            logger.Error("Failed to set ConfigureSetEASParams params: " + result.ToString("f"));
         }
-        return StopAccessResponse;
+        return result;
     }
 
 
@@ -310,9 +310,9 @@ internal partial class ReaderController
         bool passwordConfigured = false;
         uint AccessCriteriaIdx = 0;
         uint selectIndex = 0;
-        ushort ruleIndex = 0;
+        ushort inventoryParamIndex = 0;
         int ExpectedResponses = 0;
-        BitArray NgeControlArray = new BitArray(64);
+        BitArray accessOpsBitMask = new BitArray(64);
         AccessCriteriaIdx = SetTagIdCriteria(tagID);
         if (readProtectParams.AccessPassword != 0)
         {
@@ -324,7 +324,7 @@ internal partial class ReaderController
                 throw new rfid.api.OperationFailureException("ReadProtectWait - ConfigureAccessPasswordParams", result, false);
             }
             passwordConfigured = true;
-            NgeControlArray[ExpectedResponses] = true;
+            accessOpsBitMask[ExpectedResponses] = true;
             ExpectedResponses++;
         }
         result = ConfigureReadProtectParams(readProtectParams, passwordConfigured, AccessCriteriaIdx, 1);
@@ -332,25 +332,25 @@ internal partial class ReaderController
         {
             throw new rfid.api.OperationFailureException("ReadProtectWait - ReadProtectParams", result, false);
         }
-        NgeControlArray[ExpectedResponses] = true;
+        accessOpsBitMask[ExpectedResponses] = true;
         ExpectedResponses++;
         selectIndex = ConfigureSelectOperation(tagID);
         if (antennaInfo != null)
         {
             foreach (ushort antennaID in antennaInfo.AntennaID)
             {
-                ruleIndex = ConfigureInventoryTargetA(antennaID);
-                SetDefaultAntennaOlio(antennaID, ruleIndex, selectIndex, BitArrayToUInt64(NgeControlArray));
+                inventoryParamIndex = ConfigureInventoryTargetA(antennaID);
+                SetAccessAntennaOlio(antennaID, inventoryParamIndex, selectIndex, BitArrayToUInt64(accessOpsBitMask));
             }
         }
         else
         {
-            ushort key = 1;
-            while (key <= globalData.Capabilities.NumAntennaSupported)
+            ushort antennaId = 1;
+            while (antennaId <= globalData.Capabilities.NumAntennaSupported)
             {
-                ruleIndex = ConfigureInventoryTargetA(key);
-                SetDefaultAntennaOlio(key, ruleIndex, selectIndex, BitArrayToUInt64(NgeControlArray));
-                key = (ushort)(key + 1);
+                inventoryParamIndex = ConfigureInventoryTargetA(antennaId);
+                SetAccessAntennaOlio(antennaId, inventoryParamIndex, selectIndex, BitArrayToUInt64(accessOpsBitMask));
+                antennaId = (ushort)(antennaId + 1);
             }
         }
 
@@ -416,8 +416,8 @@ internal partial class ReaderController
         int ExpectedResponses = 0;
         uint AccessCriteriaIdx = 0;
         uint selectIndex = 0;
-        ushort ruleIndex = 0;
-        BitArray NgeControlArray = new BitArray(64);
+        ushort inventoryParamIndex = 0;
+        BitArray accessOpsBitMask = new BitArray(64);
         AccessCriteriaIdx = ConfigureAccessFilter(accessFilter);
         if (readProtectParams.AccessPassword != 0)
         {
@@ -427,7 +427,7 @@ internal partial class ReaderController
                 throw new rfid.api.OperationFailureException("ReadProtectWait - ConfigureAccessPasswordParams", result, false);
             }
             passwordConfigured = true;
-            NgeControlArray[ExpectedResponses] = true;
+            accessOpsBitMask[ExpectedResponses] = true;
             ExpectedResponses++;
         }
         // The stop count here is 0, whereas every other call in this file passes 1.
@@ -436,24 +436,24 @@ internal partial class ReaderController
         {
             throw new rfid.api.OperationFailureException("ReadProtectWait - ReadProtectParams", result, false);
         }
-        NgeControlArray[ExpectedResponses] = true;
+        accessOpsBitMask[ExpectedResponses] = true;
         ExpectedResponses++;
         if (antennaInfo != null)
         {
             foreach (ushort antennaID in antennaInfo.AntennaID)
             {
-                ruleIndex = ConfigureInventoryTargetA(antennaID);
-                SetDefaultAntennaOlio(antennaID, ruleIndex, selectIndex, BitArrayToUInt64(NgeControlArray));
+                inventoryParamIndex = ConfigureInventoryTargetA(antennaID);
+                SetAccessAntennaOlio(antennaID, inventoryParamIndex, selectIndex, BitArrayToUInt64(accessOpsBitMask));
             }
         }
         else
         {
-            ushort key = 1;
-            while (key <= globalData.Capabilities.NumAntennaSupported)
+            ushort antennaId = 1;
+            while (antennaId <= globalData.Capabilities.NumAntennaSupported)
             {
-                ruleIndex = ConfigureInventoryTargetA(key);
-                SetDefaultAntennaOlio(key, ruleIndex, selectIndex, BitArrayToUInt64(NgeControlArray));
-                key = (ushort)(key + 1);
+                inventoryParamIndex = ConfigureInventoryTargetA(antennaId);
+                SetAccessAntennaOlio(antennaId, inventoryParamIndex, selectIndex, BitArrayToUInt64(accessOpsBitMask));
+                antennaId = (ushort)(antennaId + 1);
             }
         }
 
@@ -483,38 +483,38 @@ internal partial class ReaderController
     /// </summary>
     private RFIDResults ConfigureReadProtectParams(ReadProtectParams inputParams, bool bAccessPasswordDone, uint AccessCriteriaIdx, ushort AccessStopCount = 1)
     {
-        RFIDResults StopAccessResponse = RFIDResults.RFID_API_SUCCESS;
+        RFIDResults result = RFIDResults.RFID_API_SUCCESS;
         int opIndex = 1;
         if (bAccessPasswordDone)
         {
             opIndex++;
         }
         ngeApi.ExpectedSeqCount = opIndex;
-        Zebra.NGE.API.AccessOperations data = new Zebra.NGE.API.AccessOperations();
-        data.Enabled = 1;
-        data.AccessOpType = 50;
-        data.AccessCriteriaIdx = Convert.ToByte(AccessCriteriaIdx);
-        data.AccessStopCount = AccessStopCount;
-        data.NXPResetReadProtectStruct.password = inputParams.AccessPassword;
-        data.accessStruct.password = inputParams.AccessPassword;
-        // Worked example: with bAccessPasswordDone true, opIndex becomes 2 and InstanceId becomes
+        Zebra.NGE.API.AccessOperations accessOperation = new Zebra.NGE.API.AccessOperations();
+        accessOperation.Enabled = 1;
+        accessOperation.AccessOpType = 50;
+        accessOperation.AccessCriteriaIdx = Convert.ToByte(AccessCriteriaIdx);
+        accessOperation.AccessStopCount = AccessStopCount;
+        accessOperation.NXPResetReadProtectStruct.password = inputParams.AccessPassword;
+        accessOperation.accessStruct.password = inputParams.AccessPassword;
+        // Worked example: with bAccessPasswordDone true, opIndex becomes 2 and paramId becomes
         // 0x300 + 2 = 0x302.
-        ushort InstanceId = (ushort)(0x300 + opIndex);
+        ushort paramId = (ushort)(0x300 + opIndex);
         try
         {
-            ngeApi.Commands.NGE_setParam(InstanceId, data);
+            ngeApi.Commands.NGE_setParam(paramId, accessOperation);
         }
         catch (Zebra.NGE.API.OperationFailureException oFException)
         {
-            StopAccessResponse = MapConnectionStatus(oFException.Result);
-            logger.Error("Failed to set ReadProtectParams:" + StopAccessResponse.ToString("f"));
+            result = MapConnectionStatus(oFException.Result);
+            logger.Error("Failed to set ReadProtectParams:" + result.ToString("f"));
         }
         catch (Exception)
         {
-            StopAccessResponse = RFIDResults.RFID_API_PARAM_ERROR;
-            logger.Error("Failed to set ReadProtectParams:" + StopAccessResponse.ToString("f"));
+            result = RFIDResults.RFID_API_PARAM_ERROR;
+            logger.Error("Failed to set ReadProtectParams:" + result.ToString("f"));
         }
-        return StopAccessResponse;
+        return result;
     }
 
     /// <summary>
@@ -544,9 +544,9 @@ internal partial class ReaderController
         bool passwordConfigured = false;
         uint AccessCriteriaIdx = 0;
         uint selectIndex = 0;
-        ushort ruleIndex = 0;
+        ushort inventoryParamIndex = 0;
         int ExpectedResponses = 0;
-        BitArray NgeControlArray = new BitArray(64);
+        BitArray accessOpsBitMask = new BitArray(64);
         AccessCriteriaIdx = SetTagIdCriteria(tagID);
         if (resetReadProtectParams.AccessPassword != 0)
         {
@@ -556,7 +556,7 @@ internal partial class ReaderController
                 return result;
             }
             passwordConfigured = true;
-            NgeControlArray[ExpectedResponses] = true;
+            accessOpsBitMask[ExpectedResponses] = true;
             ExpectedResponses++;
         }
         result = ConfigureResetReadProtectParams(resetReadProtectParams, passwordConfigured, AccessCriteriaIdx, 1);
@@ -564,25 +564,25 @@ internal partial class ReaderController
         {
             return result;
         }
-        NgeControlArray[ExpectedResponses] = true;
+        accessOpsBitMask[ExpectedResponses] = true;
         ExpectedResponses++;
         selectIndex = ConfigureSelectOperation(tagID);
         if (antennaInfo != null)
         {
             foreach (ushort antennaID in antennaInfo.AntennaID)
             {
-                ruleIndex = ConfigureInventoryTargetA(antennaID);
-                SetDefaultAntennaOlio(antennaID, ruleIndex, selectIndex, BitArrayToUInt64(NgeControlArray));
+                inventoryParamIndex = ConfigureInventoryTargetA(antennaID);
+                SetAccessAntennaOlio(antennaID, inventoryParamIndex, selectIndex, BitArrayToUInt64(accessOpsBitMask));
             }
         }
         else
         {
-            ushort key = 1;
-            while (key <= globalData.Capabilities.NumAntennaSupported)
+            ushort antennaId = 1;
+            while (antennaId <= globalData.Capabilities.NumAntennaSupported)
             {
-                ruleIndex = ConfigureInventoryTargetA(key);
-                SetDefaultAntennaOlio(key, ruleIndex, selectIndex, BitArrayToUInt64(NgeControlArray));
-                key = (ushort)(key + 1);
+                inventoryParamIndex = ConfigureInventoryTargetA(antennaId);
+                SetAccessAntennaOlio(antennaId, inventoryParamIndex, selectIndex, BitArrayToUInt64(accessOpsBitMask));
+                antennaId = (ushort)(antennaId + 1);
             }
         }
 
@@ -644,9 +644,9 @@ internal partial class ReaderController
         bool passwordConfigured = false;
         uint AccessCriteriaIdx = 0;
         uint selectIndex = 0;
-        ushort ruleIndex = 0;
+        ushort inventoryParamIndex = 0;
         int ExpectedResponses = 0;
-        BitArray NgeControlArray = new BitArray(64);
+        BitArray accessOpsBitMask = new BitArray(64);
         AccessCriteriaIdx = ConfigureAccessFilter(accessFilter);
         if (resetReadProtectParams.AccessPassword != 0)
         {
@@ -656,7 +656,7 @@ internal partial class ReaderController
                 return result;
             }
             passwordConfigured = true;
-            NgeControlArray[ExpectedResponses] = true;
+            accessOpsBitMask[ExpectedResponses] = true;
             ExpectedResponses++;
         }
         result = ConfigureResetReadProtectParams(resetReadProtectParams, passwordConfigured, AccessCriteriaIdx, 1);
@@ -664,24 +664,24 @@ internal partial class ReaderController
         {
             return result;
         }
-        NgeControlArray[ExpectedResponses] = true;
+        accessOpsBitMask[ExpectedResponses] = true;
         ExpectedResponses++;
         if (antennaInfo != null)
         {
             foreach (ushort antennaID in antennaInfo.AntennaID)
             {
-                ruleIndex = ConfigureInventoryTargetB(antennaID);
-                SetDefaultAntennaOlio(antennaID, ruleIndex, selectIndex, BitArrayToUInt64(NgeControlArray));
+                inventoryParamIndex = ConfigureInventoryTargetB(antennaID);
+                SetAccessAntennaOlio(antennaID, inventoryParamIndex, selectIndex, BitArrayToUInt64(accessOpsBitMask));
             }
         }
         else
         {
-            ushort key = 1;
-            while (key <= globalData.Capabilities.NumAntennaSupported)
+            ushort antennaId = 1;
+            while (antennaId <= globalData.Capabilities.NumAntennaSupported)
             {
-                ruleIndex = ConfigureInventoryTargetB(key);
-                SetDefaultAntennaOlio(key, ruleIndex, selectIndex, BitArrayToUInt64(NgeControlArray));
-                key = (ushort)(key + 1);
+                inventoryParamIndex = ConfigureInventoryTargetB(antennaId);
+                SetAccessAntennaOlio(antennaId, inventoryParamIndex, selectIndex, BitArrayToUInt64(accessOpsBitMask));
+                antennaId = (ushort)(antennaId + 1);
             }
         }
         ConfigureTagPackets();
@@ -708,7 +708,7 @@ internal partial class ReaderController
     /// </summary>
     private RFIDResults ConfigureResetReadProtectParams(ResetReadProtectParams inputParams, bool bAccessPasswordDone, uint AccessCriteriaIdx, ushort AccessStopCount = 1)
     {
-        RFIDResults StopAccessResponse = RFIDResults.RFID_API_SUCCESS;
+        RFIDResults result = RFIDResults.RFID_API_SUCCESS;
         ngeApi.ExpectedSeqCount = 0;
         int opIndex = 1;
         if (bAccessPasswordDone)
@@ -716,30 +716,30 @@ internal partial class ReaderController
             opIndex++;
             ngeApi.ExpectedSeqCount++;
         }
-        Zebra.NGE.API.AccessOperations data = new Zebra.NGE.API.AccessOperations();
-        data.Enabled = 1;
-        data.AccessOpType = 0x33;
-        data.AccessCriteriaIdx = Convert.ToByte(AccessCriteriaIdx);
-        data.AccessStopCount = AccessStopCount;
-        data.NXPResetReadProtectStruct.password = inputParams.AccessPassword;
-        data.accessStruct.password = inputParams.AccessPassword;
-        ushort InstanceId = (ushort)(0x300 + opIndex);
+        Zebra.NGE.API.AccessOperations accessOperation = new Zebra.NGE.API.AccessOperations();
+        accessOperation.Enabled = 1;
+        accessOperation.AccessOpType = 0x33;
+        accessOperation.AccessCriteriaIdx = Convert.ToByte(AccessCriteriaIdx);
+        accessOperation.AccessStopCount = AccessStopCount;
+        accessOperation.NXPResetReadProtectStruct.password = inputParams.AccessPassword;
+        accessOperation.accessStruct.password = inputParams.AccessPassword;
+        ushort paramId = (ushort)(0x300 + opIndex);
         try
         {
-            ngeApi.Commands.NGE_setParam(InstanceId, data);
+            ngeApi.Commands.NGE_setParam(paramId, accessOperation);
             ngeApi.ExpectedSeqCount++;
         }
         catch (Zebra.NGE.API.OperationFailureException oFException)
         {
-            StopAccessResponse = MapConnectionStatus(oFException.Result);
-            logger.Error("Failed to set ConfigureResetReadProtectParams params: " + StopAccessResponse.ToString("f"));
+            result = MapConnectionStatus(oFException.Result);
+            logger.Error("Failed to set ConfigureResetReadProtectParams params: " + result.ToString("f"));
         }
         catch (Zebra.NGE.API.InvalidUsageException iEx)
         {
-            StopAccessResponse = MapConnectionStatus(iEx.Result);
-            logger.Error("Failed to set ConfigureResetReadProtectParams params: " + StopAccessResponse.ToString("f"));
+            result = MapConnectionStatus(iEx.Result);
+            logger.Error("Failed to set ConfigureResetReadProtectParams params: " + result.ToString("f"));
         }
-        return StopAccessResponse;
+        return result;
     }
 
     /// <summary>
@@ -770,9 +770,9 @@ internal partial class ReaderController
         bool passwordConfigured = false;
         uint AccessCriteriaIdx = 0;
         uint selectIndex = 0;
-        ushort ruleIndex = 0;
+        ushort inventoryParamIndex = 0;
         int ExpectedResponses = 0;
-        BitArray NgeControlArray = new BitArray(64);
+        BitArray accessOpsBitMask = new BitArray(64);
         AccessCriteriaIdx = SetTagIdCriteria(tagID);
         if (qtReadAccessParams.AccessPassword != 0)
         {
@@ -782,7 +782,7 @@ internal partial class ReaderController
                 return result;
             }
             passwordConfigured = true;
-            NgeControlArray[ExpectedResponses] = true;
+            accessOpsBitMask[ExpectedResponses] = true;
             ExpectedResponses++;
         }
         result = ConfigureQTReadAccessParams(qtReadAccessParams, passwordConfigured, AccessCriteriaIdx, 1);
@@ -790,25 +790,25 @@ internal partial class ReaderController
         {
             return result;
         }
-        NgeControlArray[ExpectedResponses] = true;
+        accessOpsBitMask[ExpectedResponses] = true;
         ExpectedResponses++;
         selectIndex = ConfigureSelectOperation(tagID);
         if (antennaInfo != null)
         {
             foreach (ushort antennaID in antennaInfo.AntennaID)
             {
-                ruleIndex = ConfigureInventoryTargetA(antennaID);
-                SetDefaultAntennaOlio(antennaID, ruleIndex, selectIndex, BitArrayToUInt64(NgeControlArray));
+                inventoryParamIndex = ConfigureInventoryTargetA(antennaID);
+                SetAccessAntennaOlio(antennaID, inventoryParamIndex, selectIndex, BitArrayToUInt64(accessOpsBitMask));
             }
         }
         else
         {
-            ushort key = 1;
-            while (key <= globalData.Capabilities.NumAntennaSupported)
+            ushort antennaId = 1;
+            while (antennaId <= globalData.Capabilities.NumAntennaSupported)
             {
-                ruleIndex = ConfigureInventoryTargetA(key);
-                SetDefaultAntennaOlio(key, ruleIndex, selectIndex, BitArrayToUInt64(NgeControlArray));
-                key = (ushort)(key + 1);
+                inventoryParamIndex = ConfigureInventoryTargetA(antennaId);
+                SetAccessAntennaOlio(antennaId, inventoryParamIndex, selectIndex, BitArrayToUInt64(accessOpsBitMask));
+                antennaId = (ushort)(antennaId + 1);
             }
         }
 
@@ -884,8 +884,8 @@ internal partial class ReaderController
         bool passwordConfigured = false;
         uint AccessCriteriaIdx = 0;
         uint selectIndex = 0;
-        ushort ruleIndex = 0;
-        BitArray NgeControlArray = new BitArray(64);
+        ushort inventoryParamIndex = 0;
+        BitArray accessOpsBitMask = new BitArray(64);
         AccessCriteriaIdx = ConfigureAccessFilter(accessFilter);
         if (qtReadAccessParams.AccessPassword != 0)
         {
@@ -897,30 +897,30 @@ internal partial class ReaderController
             passwordConfigured = true;
             // Control bits are set by fixed position here rather than through a counter. Bit 1 is
             // always set for the QT operation, even when no password operation occupies bit 0.
-            NgeControlArray[0] = true;
+            accessOpsBitMask[0] = true;
         }
         result = ConfigureQTReadAccessParams(qtReadAccessParams, passwordConfigured, AccessCriteriaIdx, 1);
         if (result != RFIDResults.RFID_API_SUCCESS)
         {
             return result;
         }
-        NgeControlArray[1] = true;
+        accessOpsBitMask[1] = true;
         if (antennaInfo != null)
         {
             foreach (ushort antennaID in antennaInfo.AntennaID)
             {
-                ruleIndex = ConfigureInventoryTargetB(antennaID);
-                SetDefaultAntennaOlio(antennaID, ruleIndex, selectIndex, BitArrayToUInt64(NgeControlArray));
+                inventoryParamIndex = ConfigureInventoryTargetB(antennaID);
+                SetAccessAntennaOlio(antennaID, inventoryParamIndex, selectIndex, BitArrayToUInt64(accessOpsBitMask));
             }
         }
         else
         {
-            ushort key = 1;
-            while (key <= globalData.Capabilities.NumAntennaSupported)
+            ushort antennaId = 1;
+            while (antennaId <= globalData.Capabilities.NumAntennaSupported)
             {
-                ruleIndex = ConfigureInventoryTargetB(key);
-                SetDefaultAntennaOlio(key, ruleIndex, selectIndex, BitArrayToUInt64(NgeControlArray));
-                key = (ushort)(key + 1);
+                inventoryParamIndex = ConfigureInventoryTargetB(antennaId);
+                SetAccessAntennaOlio(antennaId, inventoryParamIndex, selectIndex, BitArrayToUInt64(accessOpsBitMask));
+                antennaId = (ushort)(antennaId + 1);
             }
         }
 
@@ -952,7 +952,7 @@ internal partial class ReaderController
     /// </summary>
     private RFIDResults ConfigureQTReadAccessParams(QTReadAccessParams inputParams, bool bAccessPasswordDone, uint AccessCriteriaIdx, ushort AccessStopCount = 1)
     {
-        RFIDResults StopAccessResponse = RFIDResults.RFID_API_SUCCESS;
+        RFIDResults result = RFIDResults.RFID_API_SUCCESS;
         ngeApi.ExpectedSeqCount = 0;
         // ImpinjQTRead is raised before the send and is not lowered here if NGE_setParam fails.
         ngeApi.ImpinjQTRead = true;
@@ -962,32 +962,32 @@ internal partial class ReaderController
             opIndex++;
             ngeApi.ExpectedSeqCount++;
         }
-        Zebra.NGE.API.AccessOperations data = new Zebra.NGE.API.AccessOperations();
-        data.Enabled = 1;
-        data.AccessOpType = 0x41;
-        data.ImpinjQTStruct.readWrite = Convert.ToByte(0);
-        data.ImpinjQTStruct.persistence = Convert.ToByte(0);
-        data.ImpinjQTStruct.qtControl = Convert.ToByte(0);
-        data.AccessCriteriaIdx = Convert.ToByte(AccessCriteriaIdx);
-        data.AccessStopCount = AccessStopCount;
-        data.accessStruct.password = inputParams.AccessPassword;
-        ushort InstanceId = (ushort)(0x300 + opIndex);
+        Zebra.NGE.API.AccessOperations accessOperation = new Zebra.NGE.API.AccessOperations();
+        accessOperation.Enabled = 1;
+        accessOperation.AccessOpType = 0x41;
+        accessOperation.ImpinjQTStruct.readWrite = Convert.ToByte(0);
+        accessOperation.ImpinjQTStruct.persistence = Convert.ToByte(0);
+        accessOperation.ImpinjQTStruct.qtControl = Convert.ToByte(0);
+        accessOperation.AccessCriteriaIdx = Convert.ToByte(AccessCriteriaIdx);
+        accessOperation.AccessStopCount = AccessStopCount;
+        accessOperation.accessStruct.password = inputParams.AccessPassword;
+        ushort paramId = (ushort)(0x300 + opIndex);
         try
         {
-            ngeApi.Commands.NGE_setParam(InstanceId, data);
+            ngeApi.Commands.NGE_setParam(paramId, accessOperation);
             ngeApi.ExpectedSeqCount++;
         }
         catch (Zebra.NGE.API.OperationFailureException oFException)
         {
-            StopAccessResponse = MapConnectionStatus(oFException.Result);
-            logger.Error("Failed to set impinj QT read access params: " + StopAccessResponse.ToString("f"));
+            result = MapConnectionStatus(oFException.Result);
+            logger.Error("Failed to set impinj QT read access params: " + result.ToString("f"));
         }
         catch (Exception exp)
         {
-            StopAccessResponse = RFIDResults.RFID_API_PARAM_ERROR;
+            result = RFIDResults.RFID_API_PARAM_ERROR;
             logger.Error("Failed to set impinj QT read access params: " + exp.Message);
         }
-        return StopAccessResponse;
+        return result;
     }
 
 

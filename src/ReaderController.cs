@@ -22,45 +22,45 @@ internal partial class ReaderController
 
     private const int bufferSize = 260;
 
-    private ushort majorFeatureCode;
-    private ushort dataWidth;
-    private ushort addressWidth;
-    private ushort memoryBankSize;
-    private ushort rxPortCount;
+    private ushort maxNumberOfAntennas;
+    private ushort maxNumberOfGpi;
+    private ushort maxNumberOfGpo;
+    private ushort maxNumOperationsInAccessSequence;
+    private ushort maxNumPreFilters;
     private uint hardwareId;
 
     private string firmwareRevision = bufferSize.ToString();
     private string modelName = bufferSize.ToString();
 
-    private bool isFilterEnabled;
-    private bool isTagReportEnabled;
-    private bool isAntennaConnected;
-    private bool isGpiEnabled;
-    private bool isSelectEnabled;
-    private bool isAccessInProgress;
-    private bool isBufferFull;
-    private bool isLogEnabled;
-    private bool isAutoReconnect;
-    private bool isTriggerActive;
-    private bool isTemperatureAlarm;
-    private bool isDisconnectNotified;
-    private bool isStopRequested;
-    private bool isHoppingSet;
-    private bool isEventPending;
-    private bool isSingulationSet;
-    private bool isAccessEnabled;
-    private bool isTagStorageSet;
-    private bool isBrandCheckRunning;
-    private bool isPowerSaveOn;
-    private bool isRadioReady;
+    private bool isUtcClockSupported;
+    private bool isBlockEraseSupported;
+    private bool isBlockWriteSupported;
+    private bool isStateAwareSingulationSupported;
+    private bool isRecommissionSupported;
+    private bool isBlockPermalockSupported;
+    private bool isWriteUmiSupported;
+    private bool isRadioPowerControlSupported;
+    private bool isRadioTransmitDelaySupported;
+    private bool isTagEventReportingSupported;
+    private bool isRssiFilterSupported;
+    private bool isNxpCommandSupported;
+    private bool isTagLocationingSupported;
+    private bool isFujitsuCommandSupported;
+    private bool isImpinjCommandSupported;
+    private bool isSledBatteryStatusSupported;
+    private bool isPeriodicTagReportsSupported;
+    private bool isTagPhaseReportingSupported;
+    private bool isZoneSupported;
+    private bool isAntennaRfConfigSupported;
+    private bool isTagMovingStationarySupported;
     private rfid.api.NGEAPIAdapter.RADIO_BOARD_TYPE radioBoardType;
-    private IdentificationRequest hostSettings;
-    private bool isDeviceReady;
+    private IdentificationRequest readerId;
+    private bool isHoppingEnabled;
     private ushort countryCode;
     private COMMUNICATION_STANDARD communicationStandard;
-    private FrequencyTableSet filterState;
+    private FrequencyTableSet frequencyHopInfo;
     private FrequencyList frequencyTable;
-    private AntennaSelection channelTable;
+    private AntennaSelection dutyCycleInfo;
     private ChannelList antennaSet;
 
     private const int defaultRetryLimit = 50;
@@ -68,25 +68,25 @@ internal partial class ReaderController
     private const int maxTagCount = 256;
     private const int defaultSessionId = 1;
 
-    private uint lastStatusCode;
-    private List<RadioLinkSettings> pendingOperations = new List<RadioLinkSettings>();
-    private ushort frequencyCount;
-    private List<int> channelFrequencies = new List<int>();
+    private uint numRfModesSupported;
+    private List<RadioLinkSettings> rfModeEntries = new List<RadioLinkSettings>();
+    private ushort powerTableLength;
+    private List<int> powerTableValues = new List<int>();
 
     private short minPower;
     private short maxPower;
-    private short minFrequency;
+    private short powerStep;
     private short defaultPower;
-    private short powerSteps;
+    private short defaultPowerIndex;
     private rfid.api.NGEAPIAdapter.CONNECTION_STATE connectionState;
 
     private ConcurrentQueue<ReaderEvent> eventQueue = new ConcurrentQueue<ReaderEvent>();
-    private int eventTimeoutMs;
-    private RadioLinkProfile[] antennaConfigs;
+    private int regulatoryRegionDomain;
+    private RadioLinkProfile[] linkProfiles;
     private int linkProfileCount;
-    private int inventoryRounds;
+    private int defaultLinkProfileIndex;
     private List<uint> activeFrequencies = new List<uint>();
-    private uint accessSpecId;
+    private uint numberOfChannels;
     private ushort activeRegionIndex;
     private ushort defaultPowerLevel;
     private Zebra.NGE.API.AccessOperations accessOperations;
@@ -99,9 +99,9 @@ internal partial class ReaderController
     private const int maxPasswordWords = 16;
     private const int eventLogSize = 21;
     private READER_TYPE readerType;
-    private bool isReaderOpen;
-    private RfidConnectionState connectionState2;
-    internal bool isStarted;
+    private bool isRssiFilterApplied;
+    private RfidConnectionState rfidConnectionState;
+    internal bool isConnectionFromRm;
     public ReaderEvent Events;
     private const int retryDelayMs = 4;
     private const int defaultMode = 0;
@@ -109,9 +109,9 @@ internal partial class ReaderController
     private readonly object eventLock = new object();
     private const int antennaPortCount = 3;
     private const int defaultAntennaCount = 1;
-    private bool isAutoReadEnabled = true;
+    private bool setTargetFromFilter = true;
     private int readerEventCount;
-    private int lastEventIndex;
+    private int reconnectRetryCount;
     private const int maxParallelOps = 2;
     private const int maxAccessRetries = 2;
     private const int eventQueueLimit = 50;
@@ -121,9 +121,9 @@ internal partial class ReaderController
     /// disconnection.
     /// </summary>
     internal RfidConnectionState ConnectionState {get {
-            return connectionState2;
+            return rfidConnectionState;
         }
-        set { connectionState2 = value; }
+        set { rfidConnectionState = value; }
     }
     #endregion
 
@@ -131,7 +131,7 @@ internal partial class ReaderController
 
     /// <summary>
     /// Network (FX) reader. Both constructors give the same default state, except that logging and
-    /// auto-reconnect start off here and on for the serial reader. majorFeatureCode starts at 2 in
+    /// auto-reconnect start off here and on for the serial reader. maxNumberOfAntennas starts at 2 in
     /// both.
     /// </summary>
     public ReaderController(string host, int port, int timeOut = 500)
@@ -143,52 +143,52 @@ internal partial class ReaderController
         accessOperations = new Zebra.NGE.API.AccessOperations();
         hardwareId = 0;
 
-        majorFeatureCode = 2;
-        dataWidth = 0;
-        addressWidth = 0;
-        memoryBankSize = 0;
-        rxPortCount = 0;
+        maxNumberOfAntennas = 2;
+        maxNumberOfGpi = 0;
+        maxNumberOfGpo = 0;
+        maxNumOperationsInAccessSequence = 0;
+        maxNumPreFilters = 0;
 
         modelName = "";
         firmwareRevision = "";
 
         #region inventory related params
 
-        isFilterEnabled = false;
-        isTagReportEnabled = false;
-        isAntennaConnected = false;
-        isGpiEnabled = false;
-        isSelectEnabled = false;
-        isAccessInProgress = false;
-        isBufferFull = false;
-        isLogEnabled = false;
-        isAutoReconnect = false;
-        isTriggerActive = false;
-        isTemperatureAlarm = false;
-        isDisconnectNotified = false;
-        isStopRequested = false;
-        isHoppingSet = false;
-        isEventPending = false;
-        isSingulationSet = false;
-        isAccessEnabled = false;
-        isTagStorageSet = false;
-        isBrandCheckRunning = false;
-        isPowerSaveOn = false;
-        isRadioReady = false;
+        isUtcClockSupported = false;
+        isBlockEraseSupported = false;
+        isBlockWriteSupported = false;
+        isStateAwareSingulationSupported = false;
+        isRecommissionSupported = false;
+        isBlockPermalockSupported = false;
+        isWriteUmiSupported = false;
+        isRadioPowerControlSupported = false;
+        isRadioTransmitDelaySupported = false;
+        isTagEventReportingSupported = false;
+        isRssiFilterSupported = false;
+        isNxpCommandSupported = false;
+        isTagLocationingSupported = false;
+        isFujitsuCommandSupported = false;
+        isImpinjCommandSupported = false;
+        isSledBatteryStatusSupported = false;
+        isPeriodicTagReportsSupported = false;
+        isTagPhaseReportingSupported = false;
+        isZoneSupported = false;
+        isAntennaRfConfigSupported = false;
+        isTagMovingStationarySupported = false;
 
-        hostSettings = new IdentificationRequest();
-        filterState = new FrequencyTableSet();
-        isDeviceReady = false;
+        readerId = new IdentificationRequest();
+        frequencyHopInfo = new FrequencyTableSet();
+        isHoppingEnabled = false;
         countryCode = 0;
         communicationStandard = COMMUNICATION_STANDARD.UNSPECIFIED;
-        channelTable = new AntennaSelection();
+        dutyCycleInfo = new AntennaSelection();
         antennaSet = new ChannelList();
 
         minPower = 0;
         maxPower = 0;
-        minFrequency = 0;
+        powerStep = 0;
         defaultPower = 0;
-        powerSteps = 0;
+        defaultPowerIndex = 0;
         connectionState = rfid.api.NGEAPIAdapter.CONNECTION_STATE.CONNECTION_IDLE;
         ConnectionState = rfid.api.RfidConnectionState.CONNECTION_IDLE;
         activeRegionIndex = 0;
@@ -212,52 +212,52 @@ internal partial class ReaderController
 
         hardwareId = 0;
 
-        majorFeatureCode = 2;
-        dataWidth = 0;
-        addressWidth = 0;
-        memoryBankSize = 0;
-        rxPortCount = 0;
+        maxNumberOfAntennas = 2;
+        maxNumberOfGpi = 0;
+        maxNumberOfGpo = 0;
+        maxNumOperationsInAccessSequence = 0;
+        maxNumPreFilters = 0;
 
         modelName = "";
         firmwareRevision = "";
 
         #region Inventory related params
 
-        isFilterEnabled = false;
-        isTagReportEnabled = false;
-        isAntennaConnected = false;
-        isGpiEnabled = false;
-        isSelectEnabled = false;
-        isAccessInProgress = false;
-        isBufferFull = false;
-        isLogEnabled = true;
-        isAutoReconnect = true;
-        isTriggerActive = false;
-        isTemperatureAlarm = false;
-        isDisconnectNotified = false;
-        isStopRequested = false;
-        isHoppingSet = false;
-        isEventPending = false;
-        isSingulationSet = false;
-        isAccessEnabled = false;
-        isTagStorageSet = false;
-        isBrandCheckRunning = false;
-        isPowerSaveOn = false;
-        isRadioReady = false;
+        isUtcClockSupported = false;
+        isBlockEraseSupported = false;
+        isBlockWriteSupported = false;
+        isStateAwareSingulationSupported = false;
+        isRecommissionSupported = false;
+        isBlockPermalockSupported = false;
+        isWriteUmiSupported = false;
+        isRadioPowerControlSupported = true;
+        isRadioTransmitDelaySupported = true;
+        isTagEventReportingSupported = false;
+        isRssiFilterSupported = false;
+        isNxpCommandSupported = false;
+        isTagLocationingSupported = false;
+        isFujitsuCommandSupported = false;
+        isImpinjCommandSupported = false;
+        isSledBatteryStatusSupported = false;
+        isPeriodicTagReportsSupported = false;
+        isTagPhaseReportingSupported = false;
+        isZoneSupported = false;
+        isAntennaRfConfigSupported = false;
+        isTagMovingStationarySupported = false;
 
-        hostSettings = new IdentificationRequest();
-        filterState = new FrequencyTableSet();
-        isDeviceReady = false;
+        readerId = new IdentificationRequest();
+        frequencyHopInfo = new FrequencyTableSet();
+        isHoppingEnabled = false;
         countryCode = 0;
         communicationStandard = COMMUNICATION_STANDARD.UNSPECIFIED;
-        channelTable = new AntennaSelection();
+        dutyCycleInfo = new AntennaSelection();
         antennaSet = new ChannelList();
 
         minPower = 0;
         maxPower = 0;
-        minFrequency = 0;
+        powerStep = 0;
         defaultPower = 0;
-        powerSteps = 0;
+        defaultPowerIndex = 0;
 
         connectionState = rfid.api.NGEAPIAdapter.CONNECTION_STATE.CONNECTION_IDLE;
         ConnectionState = rfid.api.RfidConnectionState.CONNECTION_IDLE;
@@ -287,10 +287,10 @@ internal partial class ReaderController
             globalData.GpiPorts = new List<PortInfo>();
             globalData.Trigger = new TriggerInfo();
 
-            // One GPI port entry per unit of dataWidth, numbered from 1 and starting in the high
-            // state. dataWidth is 0 after either constructor, so this loop adds nothing unless the
+            // One GPI port entry per unit of maxNumberOfGpi, numbered from 1 and starting in the high
+            // state. maxNumberOfGpi is 0 after either constructor, so this loop adds nothing unless the
             // value has been set elsewhere first.
-            for (int i = 1; i <= dataWidth; i++)
+            for (int i = 1; i <= maxNumberOfGpi; i++)
             {
                 globalData.GpiPorts.Add(new PortInfo(i, true, Zebra.NGE.API.PORT_STATE.GPI_PORT_STATE_HIGH));
             }
@@ -300,11 +300,11 @@ internal partial class ReaderController
             // keyed by that number, so running this loop twice on the same dictionary would throw
             // on a duplicate key. That is why the dictionary is recreated above. With a
             // numAntennaSupported of 0 every per-antenna list stays empty.
-            for (ushort isx = 1; isx <= globalData.Capabilities.numAntennaSupported; isx++)
+            for (ushort antennaId = 1; antennaId <= globalData.Capabilities.numAntennaSupported; antennaId++)
             {
 
                 globalData.FilterActions.Add(FILTER_ACTION.FILTER_ACTION_DEFAULT);
-                globalData.AntennaEventTypes.Add(isx, Zebra.NGE.API.ANTENNA_EVENT_TYPE.ANTENNA_CONNECTED);
+                globalData.AntennaEventTypes.Add(antennaId, Zebra.NGE.API.ANTENNA_EVENT_TYPE.ANTENNA_CONNECTED);
                 globalData.PreFilterSets.Add(new SortedDictionary<uint, rfid.api.PreFilters.PreFilter>());
                 globalData.AntennaSingulationStates.Add(new AntennaSingulationState());
 
@@ -317,7 +317,7 @@ internal partial class ReaderController
                 singulationControl.Action.InventoryState = INVENTORY_STATE.INVENTORY_STATE_AB_FLIP;
                 singulationControl.Action.SLFlag = SL_FLAG.SL_ALL;
 
-                globalData.SetAntennaSingulation(isx, singulationControl);
+                globalData.SetAntennaSingulation(antennaId, singulationControl);
 
                 Antennas.Config config = new Antennas.Config();
                 config.ReceiveSensitivityIndex = 0;
@@ -351,7 +351,7 @@ internal partial class ReaderController
                 antennaConfiguration.tari = 0;
                 antennaConfiguration.transmitFrequencyIndex = 1;
 
-                RFID_SetAntennaRfConfig(isx, antennaConfiguration);
+                RFID_SetAntennaRfConfig(antennaId, antennaConfiguration);
 
                 if (globalData.Capabilities.IsHoppingEnabled)
                 {
@@ -362,14 +362,14 @@ internal partial class ReaderController
                     // starts at the top table entry. For example, a power table of 300 entries
                     // gives index 299. An empty table would give -1 cast to ushort, which is
                     // 65535.
-                    RFIDResults res = RFID_SetAntennaConfig(isx, (ushort)(globalData.Capabilities.receiveSensitivityValues.Length - 1), (ushort)(globalData.Capabilities.transmitPowerLevelValues.Length - 1), 1);
+                    RFIDResults res = RFID_SetAntennaConfig(antennaId, (ushort)(globalData.Capabilities.receiveSensitivityValues.Length - 1), (ushort)(globalData.Capabilities.transmitPowerLevelValues.Length - 1), 1);
                 }
                 else
                 {
                     // Without hopping, the frequency index passed is the count of fixed
                     // frequencies. For example, 4 fixed values give index 4. With hopping, the
                     // index passed is always 1.
-                    RFIDResults res = RFID_SetAntennaConfig(isx, (ushort)(globalData.Capabilities.receiveSensitivityValues.Length - 1), (ushort)(globalData.Capabilities.transmitPowerLevelValues.Length - 1), (ushort)globalData.Capabilities.FixedFreqValues.Length);
+                    RFIDResults res = RFID_SetAntennaConfig(antennaId, (ushort)(globalData.Capabilities.receiveSensitivityValues.Length - 1), (ushort)(globalData.Capabilities.transmitPowerLevelValues.Length - 1), (ushort)globalData.Capabilities.FixedFreqValues.Length);
                 }
             }
 

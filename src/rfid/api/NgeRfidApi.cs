@@ -140,7 +140,7 @@ namespace rfid.api
 		{
 			// The antenna is taken from the filter itself, so the filter is applied to whatever
 			// antenna its AntennaID names.
-			return nGEAdapter.ApplyPreFilter(preFilter.AntennaID, ref preFilter);
+			return nGEAdapter.AddPreFilter(preFilter.AntennaID, ref preFilter);
 
 		}
 
@@ -501,7 +501,7 @@ namespace rfid.api
 				{
 					// A connected controller that has already been started counts as this caller's
 					// success. A connected one that was not started is reported as ALREADY_EXISTS.
-					if (nGEAdapter.isStarted)
+					if (nGEAdapter.isConnectionFromRm)
 					{
 						return RFIDResults.RFID_API_SUCCESS;
 					}
@@ -711,10 +711,10 @@ namespace rfid.api
 			// A null filter clears all filters. It passes antenna 0 and index 0 to the controller.
 			if (preFilter == null)
 			{
-				return nGEAdapter.SetAntennaParameter(0, 0u);
+				return nGEAdapter.DeletePreFilter(0, 0u);
 			}
 
-			return nGEAdapter.SetAntennaParameter(preFilter.AntennaID, preFilter.FilterIndex);
+			return nGEAdapter.DeletePreFilter(preFilter.AntennaID, preFilter.FilterIndex);
 		}
 
 		/// <summary>
@@ -822,7 +822,7 @@ namespace rfid.api
 		{
 			// The values stay 0 and antennaConfig stays unchanged unless the reader call succeeds.
 			UInt16 receiveSensitivityIndex = 0, transmitPowerIndex = 0, transmitFrequencyIndex = 0;
-			RFIDResults results = nGEAdapter.GetRadioSettings(antennaID, ref receiveSensitivityIndex,
+			RFIDResults results = nGEAdapter.RFID_GetAntennaConfig(antennaID, ref receiveSensitivityIndex,
 				ref transmitPowerIndex, ref transmitFrequencyIndex);
 
 
@@ -1370,7 +1370,7 @@ namespace rfid.api
 		internal override RFIDResults GetGPIDebounceTime([In] IntPtr readerHandleManagementHandle, [In, Out] ref UInt32 pDebounceTime, [In] IntPtr rsvd)
 		{
 			// Returns the debounce time the controller has cached, with no query to the device.
-			return nGEAdapter.GetCachedValue(ref pDebounceTime);
+			return nGEAdapter.GetGpiDebounceTime(ref pDebounceTime);
 		}
 
 		/// <summary>
@@ -1808,7 +1808,7 @@ namespace rfid.api
 		/// <?appdoc IsForEntireSystem?>
 		internal override RFIDResults SetSingulationControl([In] IntPtr readerHandle, [In] ushort antennaID, [In] SingulationControl pSingulationControl)
 		{
-			return nGEAdapter.ApplySingulation(antennaID, pSingulationControl);
+			return nGEAdapter.SetSingulationControl(antennaID, pSingulationControl);
 		}
 
 		/// <summary>
