@@ -1,10 +1,10 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// Pairs one zone ID with the antennas chosen in it; the list starts empty, never null.
+/// The reader's duty cycle values and their count; the list starts empty, never null.
 /// </summary>
-internal class AntennaSelection
+internal class DutyCycleList
 {
-    internal ushort zoneId;
-    internal List<ushort> antennaIds = new List<ushort>();
+    internal ushort numValues;
+    internal List<ushort> dutyCycleValues = new List<ushort>();
 }

@@ -1,18 +1,18 @@
 using System.Collections.Generic;
 
-internal class ChannelList
+internal class TransmitPowerLevelTable
 {
     #region internal members
 
-    public ChannelList()
+    public TransmitPowerLevelTable()
     {
 
     }
 
-    ushort channel;
+    ushort numValues;
     /// <summary>
     /// Starts as an empty list, not null.
     /// </summary>
-    List<ushort> channels = new List<ushort>();
+    List<ushort> powerValues = new List<ushort>();
     #endregion
 }

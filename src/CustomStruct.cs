@@ -107,7 +107,7 @@ internal struct TagEventReportConfig
 }
 
 [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
-internal struct InventoryStartConfig
+internal struct TriggerInfoNative
 {
     [MarshalAs(UnmanagedType.Struct)]
     public StartTriggerConfig startTrigger;
@@ -132,7 +132,7 @@ internal struct StopTriggerConfig
 /// Has the same layout as StopTriggerConfig.
 /// </summary>
 [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
-internal struct StopTriggerSpec
+internal struct RfSurveyStopTriggerNative
 {
     public STOP_TRIGGER_TYPE type;
     [MarshalAs(UnmanagedType.Struct)]
@@ -140,7 +140,7 @@ internal struct StopTriggerSpec
 }
 
 [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
-internal struct OperationStatistics
+internal struct ReaderStatsNative
 {
     /// <summary>
     /// The 48 counters in success and failure pairs plus 26 reserved uints make 74 uints, or 296
@@ -214,12 +214,12 @@ internal struct TagFirstSeen
 }
 
 [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
-internal struct TagFilterSpec
+internal struct AccessFilterNative
 {
     /// <summary>
     /// Embedded by value at offset 0, not held through a pointer.
     /// </summary>
-    public MemoryUsageInfo structInfo;
+    public StructInfoNative structInfo;
     public IntPtr lpTagPatternA;
     public IntPtr lpTagPatternB;
     public FILTER_MATCH_PATTERN matchPattern;
@@ -236,7 +236,7 @@ internal struct DisconnectionInfo
 }
 
 [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
-internal struct MemoryUsageInfo
+internal struct StructInfoNative
 {
     public UInt32 memoryAllocated;
     public UInt32 memoryUsed;
@@ -261,7 +261,7 @@ internal struct SecureConnectionSettings
 }
 
 [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
-internal struct SecureConnectionParams
+internal struct ConnectionInfoNative
 {
     public RFID_VERSION version;
     public IntPtr secureConnectionInfo;
@@ -321,7 +321,7 @@ internal struct RelativeDistanceData
 }
 
 [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
-internal struct DistanceValueWrapper
+internal struct LocationInfoNative
 {
     public RelativeDistanceInfo value;
     [MarshalAs(UnmanagedType.ByValArray, SizeConst = 4)]

@@ -15,7 +15,7 @@ internal class ConfigPlaceholder
     #endregion
 }
 
-internal class IdentificationRequest
+internal class ReaderId
 {
     #region internal members
 
@@ -26,7 +26,7 @@ internal class IdentificationRequest
 
     #region public methods
 
-    public IdentificationRequest ()
+    public ReaderId ()
     {
     }
 

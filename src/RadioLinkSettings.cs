@@ -3,24 +3,24 @@ using rfid.api;
 /// <summary>
 /// Every field starts at zero; the constructor assigns nothing.
 /// </summary>
-internal class RadioLinkSettings
+internal class UhfC1G2RfModeEntry
 {
     #region internal members
 
-    internal uint linkFrequency;
-    internal byte encoding;
-    internal byte pilotTone;
-    internal byte dividerRatio;
-    internal byte searchMode;
-    internal byte session;
-    internal uint minDwell;
-    internal uint maxDwell;
-    internal uint threshold;
-    internal uint gain;
-    internal uint timeout;
+    internal uint modeId;
+    internal byte drValue;
+    internal byte epcHagConformance;
+    internal byte spectralMaskIndicator;
+    internal byte forwardLinkModulation;
+    internal byte mValue;
+    internal uint bdr;
+    internal uint pie;
+    internal uint minTari;
+    internal uint maxTari;
+    internal uint stepTari;
 
     #endregion
-    public RadioLinkSettings()
+    public UhfC1G2RfModeEntry()
     {
     }
 }

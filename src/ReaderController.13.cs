@@ -490,7 +490,7 @@ internal partial class ReaderController
 
         if (rfidStatus == RFIDResults.RFID_API_SUCCESS)
         {
-            AntennaConfig antennaRfConfig = new AntennaConfig();
+            AntennaRfConfigNative antennaRfConfig = new AntennaRfConfigNative();
 
             if (antennaID != 0)
             {
@@ -506,7 +506,7 @@ internal partial class ReaderController
                 }
                 else
                 {
-                    AntennaConfig uhfConfigDefault = new AntennaConfig();
+                    AntennaRfConfigNative uhfConfigDefault = new AntennaRfConfigNative();
                     uhfConfigDefault.transmitPowerIndex = transmitPowerIndex;
                     uhfConfigDefault.receiveSensitivityIndex = receiveSensitivityIndex;
                     uhfConfigDefault.transmitFrequencyIndex = transmitFrequencyIndex;
@@ -519,7 +519,7 @@ internal partial class ReaderController
             {
                 for (ushort i = 1; i <= globalData.Capabilities.numAntennaSupported; i++)
                 {
-                    AntennaConfig uhfConfig = new AntennaConfig();
+                    AntennaRfConfigNative uhfConfig = new AntennaRfConfigNative();
                     uhfConfig.transmitPowerIndex = transmitPowerIndex;
                     uhfConfig.receiveSensitivityIndex = receiveSensitivityIndex;
                     uhfConfig.transmitFrequencyIndex = transmitFrequencyIndex;
@@ -542,7 +542,7 @@ internal partial class ReaderController
 
         if (rfidStatus == RFIDResults.RFID_API_SUCCESS)
         {
-            AntennaConfig antennaRfConfig = new AntennaConfig();
+            AntennaRfConfigNative antennaRfConfig = new AntennaRfConfigNative();
             rfidStatus = globalData.GetAntennaConfig(antennaID, ref antennaRfConfig);
             if (rfidStatus == RFIDResults.RFID_API_SUCCESS)
             {
@@ -600,7 +600,7 @@ internal partial class ReaderController
 
         if (rfidStatus == RFIDResults.RFID_API_SUCCESS)
         {
-            AntennaConfig antennaRfConfig = new AntennaConfig();
+            AntennaRfConfigNative antennaRfConfig = new AntennaRfConfigNative();
 
             if (antennaID != 0)
             {
@@ -618,7 +618,7 @@ internal partial class ReaderController
             {
                 for (ushort i = 1; i <= globalData.Capabilities.numAntennaSupported; i++)
                 {
-                    antennaRfConfig = new AntennaConfig();
+                    antennaRfConfig = new AntennaRfConfigNative();
                     globalData.GetAntennaConfig(i, ref antennaRfConfig);
                     antennaRfConfig.rfModeTableIndex = rfModeTableIndex;
                     antennaRfConfig.tari = tari;
@@ -634,7 +634,7 @@ internal partial class ReaderController
     /// Only the antenna check decides the returned status. If no config is stored for a valid
     /// antenna, the ref argument is left as the lookup leaves it.
     /// </summary>
-    internal RFIDResults RFID_GetAntennaRfConfig(ushort antennaID, ref AntennaConfig antennaRfConfig)
+    internal RFIDResults RFID_GetAntennaRfConfig(ushort antennaID, ref AntennaRfConfigNative antennaRfConfig)
     {
         RFIDResults status = ValidateAntenna(antennaID);
 
@@ -649,7 +649,7 @@ internal partial class ReaderController
     /// Validates the whole config first and stores nothing if any field fails. With antennaID 0 the
     /// same config is written to every antenna, and the status from the last write is returned.
     /// </summary>
-    internal RFIDResults RFID_SetAntennaRfConfig(ushort antennaID, AntennaConfig antennaRfConfig)
+    internal RFIDResults RFID_SetAntennaRfConfig(ushort antennaID, AntennaRfConfigNative antennaRfConfig)
     {
         RFIDResults rfidStatus = ValidateRadioConfig(antennaID, antennaRfConfig);
         if (rfidStatus == RFIDResults.RFID_API_SUCCESS)

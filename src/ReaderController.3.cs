@@ -14,7 +14,7 @@ internal partial class ReaderController
     /// Validates a full antenna radio configuration against the reader capabilities; checks stop at
     /// the first failure, so the result names only the first bad field.
     /// </summary>
-    internal RFIDResults ValidateRadioConfig(ushort antennaID, AntennaConfig antennaRfConfig)
+    internal RFIDResults ValidateRadioConfig(ushort antennaID, AntennaRfConfigNative antennaRfConfig)
     {
         RFIDResults result = RFIDResults.RFID_API_SUCCESS;
         result = ValidateAntenna(antennaID);
@@ -110,7 +110,7 @@ internal partial class ReaderController
                 
         // The config is created before the check, so the lookup always has a target even though it
         // runs only on success.
-        AntennaConfig antennaRfConfig = new AntennaConfig();
+        AntennaRfConfigNative antennaRfConfig = new AntennaRfConfigNative();
         if (0 == result)
         {
             result = globalData.GetAntennaConfig(antennaID, ref antennaRfConfig);

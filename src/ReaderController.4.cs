@@ -227,7 +227,7 @@ internal partial class ReaderController
     }
 
     /// <summary>
-    /// This turns the selected link profile table into RadioLinkSettings and sets the capability
+    /// This turns the selected link profile table into UhfC1G2RfModeEntry items and sets the capability
     /// flags that PushCapabilities reports. numRfModesSupported ends up equal to
     /// rfModeEntries.Count, and BuildCapabilityTables relies on that.
     /// </summary>
@@ -236,7 +236,7 @@ internal partial class ReaderController
         try
         {
             numRfModesSupported = 0u;
-            rfModeEntries = new List<RadioLinkSettings>();
+            rfModeEntries = new List<UhfC1G2RfModeEntry>();
             uint index = 0u;
             uint profileIndex = 0u;
             isUtcClockSupported = true;
@@ -260,7 +260,7 @@ internal partial class ReaderController
             isZoneSupported = false;
             isAntennaRfConfigSupported = true;
             isTagMovingStationarySupported = false;
-            RadioLinkSettings preferredSettings = null;
+            UhfC1G2RfModeEntry preferredSettings = null;
             // index and profileIndex advance together, so both point at the same table row.
             for (index = 0u; index < linkProfileCount; index += 1)
             {
@@ -268,28 +268,28 @@ internal partial class ReaderController
                 // skipped, but they still use up an index.
                 if (linkProfiles[(int)profileIndex].radioLPStartId == 202 || linkProfiles[(int)profileIndex].radioLPStartId == 808 || linkProfiles[(int)profileIndex].radioLPStartId == 908)
                 {
-                    RadioLinkSettings linkSettings = new RadioLinkSettings();
+                    UhfC1G2RfModeEntry linkSettings = new UhfC1G2RfModeEntry();
                     if (index == 0)
                     {
-                        linkSettings.linkFrequency = 1u;
+                        linkSettings.modeId = 1u;
                     }
                     else
                     {
                         // The mode identifier is the 1-based position in the full table, not in
                         // the filtered list. For example, a kept row at index 3 gets identifier 4.
                         // Both branches yield index + 1.
-                        linkSettings.linkFrequency = (uint)((ulong)index + 1uL);
+                        linkSettings.modeId = (uint)((ulong)index + 1uL);
                     }
-                    linkSettings.encoding = Convert.ToByte(linkProfiles[(int)profileIndex].DRValue);
-                    linkSettings.minDwell = linkProfiles[(int)profileIndex].BDRValue;
-                    linkSettings.session = Convert.ToByte(linkProfiles[(int)profileIndex].MValue);
-                    linkSettings.searchMode = Convert.ToByte(linkProfiles[(int)profileIndex].forwardLinkModulation);
-                    linkSettings.maxDwell = linkProfiles[(int)profileIndex].PIEValue;
-                    linkSettings.threshold = linkProfiles[(int)profileIndex].minTari;
-                    linkSettings.gain = linkProfiles[(int)profileIndex].maxTari;
-                    linkSettings.timeout = linkProfiles[(int)profileIndex].stepTari;
-                    linkSettings.dividerRatio = Convert.ToByte(linkProfiles[(int)profileIndex].spectralMaskIndicator);
-                    linkSettings.pilotTone = 1;
+                    linkSettings.drValue = Convert.ToByte(linkProfiles[(int)profileIndex].DRValue);
+                    linkSettings.bdr = linkProfiles[(int)profileIndex].BDRValue;
+                    linkSettings.mValue = Convert.ToByte(linkProfiles[(int)profileIndex].MValue);
+                    linkSettings.forwardLinkModulation = Convert.ToByte(linkProfiles[(int)profileIndex].forwardLinkModulation);
+                    linkSettings.pie = linkProfiles[(int)profileIndex].PIEValue;
+                    linkSettings.minTari = linkProfiles[(int)profileIndex].minTari;
+                    linkSettings.maxTari = linkProfiles[(int)profileIndex].maxTari;
+                    linkSettings.stepTari = linkProfiles[(int)profileIndex].stepTari;
+                    linkSettings.spectralMaskIndicator = Convert.ToByte(linkProfiles[(int)profileIndex].spectralMaskIndicator);
+                    linkSettings.epcHagConformance = 1;
                     rfModeEntries.Add(linkSettings);
                     // If several rows have 808, the last one wins.
                     if (linkProfiles[(int)profileIndex].radioLPStartId == 808)
@@ -346,7 +346,7 @@ internal partial class ReaderController
                 throw new rfid.api.OperationFailureException("Failed to get Release Version", rfid.api.RFIDResults.RFID_API_PARAM_ERROR, false);
             }
         }
-        readerId = new IdentificationRequest();
+        readerId = new ReaderId();
         readerId.identificationType = NGEAPIAdapter.EIdentificationTypeT.IdType_EPC;
         try
         {
@@ -362,12 +362,12 @@ internal partial class ReaderController
         }
         isRadioPowerControlSupported = false;
         isRadioTransmitDelaySupported = false;
-        dutyCycleInfo.antennaIds = new List<ushort>();
+        dutyCycleInfo.dutyCycleValues = new List<ushort>();
         // This fills 17 values, 20, 25, ... 100, which BuildCapabilityTables later reports as
         // dutyCycleValues.
         for (int j = 20; j <= 100; j += 5)
         {
-            dutyCycleInfo.antennaIds.Add((ushort)j);
+            dutyCycleInfo.dutyCycleValues.Add((ushort)j);
         }
         PopulateRegionSettings();
     }
@@ -431,10 +431,10 @@ internal partial class ReaderController
         if (isHoppingEnabled)
         {
             frequencyHopInfo.numTables = 1;
-            frequencyHopInfo.pFreqTables = new List<HopTableEntry2>();
+            frequencyHopInfo.pFreqTables = new List<FreqHopTable>();
             for (int j = 0; j < frequencyHopInfo.numTables; j++)
             {
-                HopTableEntry2 hopTable = new HopTableEntry2();
+                FreqHopTable hopTable = new FreqHopTable();
                 hopTable.hopTableID = 1;
                 hopTable.numFreq = (ushort)numberOfChannels;
                 hopTable.FreqList = new List<uint>();
@@ -446,7 +446,7 @@ internal partial class ReaderController
         }
         else
         {
-            frequencyTable = new FrequencyList();
+            frequencyTable = new FixedFrequencyList();
             frequencyTable.numFreq = 1;
             frequencyTable.pFreqList = new List<uint>();
             frequencyTable.pFreqList = activeFrequencies;
@@ -577,11 +577,11 @@ internal partial class ReaderController
                 for (int k = 0; k < profileCount; k++)
                 {
                     RFModeTableEntry modeEntry = new RFModeTableEntry();
-                    modeEntry.modeIdentifier = rfModeEntries[k].linkFrequency;
-                    // The session, encoding and searchMode fields hold the table's M, DR and
-                    // forward link modulation values as copied in BuildRadioModes. Any value
+                    modeEntry.modeIdentifier = rfModeEntries[k].modeId;
+                    // The mValue, drValue and forwardLinkModulation fields hold the table's M, DR
+                    // and forward link modulation values as copied in BuildRadioModes. Any value
                     // outside the listed cases leaves the entry at its default.
-                    switch (rfModeEntries[k].session)
+                    switch (rfModeEntries[k].mValue)
                     {
                         case 0:
                             modeEntry.modulation = MODULATION.MV_FM0;
@@ -596,7 +596,7 @@ internal partial class ReaderController
                             modeEntry.modulation = MODULATION.MV_8;
                             break;
                     }
-                    switch (rfModeEntries[k].encoding)
+                    switch (rfModeEntries[k].drValue)
                     {
                         case 0:
                             modeEntry.divideRatio = DIVIDE_RATIO.DR_8;
@@ -605,7 +605,7 @@ internal partial class ReaderController
                             modeEntry.divideRatio = DIVIDE_RATIO.DR_64_3;
                             break;
                     }
-                    switch (rfModeEntries[k].searchMode)
+                    switch (rfModeEntries[k].forwardLinkModulation)
                     {
                         case 0:
                             modeEntry.forwardLinkModulation = FORWARD_LINK_MODULATION.FORWARD_LINK_MODULATION_PR_ASK;
@@ -617,13 +617,13 @@ internal partial class ReaderController
                             modeEntry.forwardLinkModulation = FORWARD_LINK_MODULATION.FORWARD_LINK_MODULATION_DSB_ASK;
                             break;
                     }
-                    modeEntry.pieValue = rfModeEntries[k].maxDwell;
-                    modeEntry.minTariValue = rfModeEntries[k].threshold;
-                    modeEntry.maxTariValue = rfModeEntries[k].gain;
-                    modeEntry.stepTariValue = rfModeEntries[k].timeout;
-                    modeEntry.bdrValue = rfModeEntries[k].minDwell;
-                    modeEntry.epcHagtcConformance = Convert.ToBoolean(rfModeEntries[k].pilotTone);
-                    modeEntry.spectralMaskIndicator = (SPECTRAL_MASK_INDICATOR)rfModeEntries[k].dividerRatio;
+                    modeEntry.pieValue = rfModeEntries[k].pie;
+                    modeEntry.minTariValue = rfModeEntries[k].minTari;
+                    modeEntry.maxTariValue = rfModeEntries[k].maxTari;
+                    modeEntry.stepTariValue = rfModeEntries[k].stepTari;
+                    modeEntry.bdrValue = rfModeEntries[k].bdr;
+                    modeEntry.epcHagtcConformance = Convert.ToBoolean(rfModeEntries[k].epcHagConformance);
+                    modeEntry.spectralMaskIndicator = (SPECTRAL_MASK_INDICATOR)rfModeEntries[k].spectralMaskIndicator;
                     modeTable.entries.Add(modeEntry);
                 }
                 globalData.Capabilities.RFModes.modeTables.Add(modeTable);
@@ -660,10 +660,10 @@ internal partial class ReaderController
         }
         if (globalData.Capabilities.dutyCycleValues == null || globalData.Capabilities.dutyCycleValues.Length == 0)
         {
-            ushort numberOfDutyCycleValues = dutyCycleInfo.zoneId;
+            ushort numberOfDutyCycleValues = dutyCycleInfo.numValues;
             globalData.Capabilities.dutyCycleValues = new ushort[numberOfDutyCycleValues];
-            // The array is replaced by antennaIds, so its length is the list count and not zoneId.
-            globalData.Capabilities.dutyCycleValues = dutyCycleInfo.antennaIds.ToArray();
+            // The array is replaced by dutyCycleValues, so its length is the list count and not numValues.
+            globalData.Capabilities.dutyCycleValues = dutyCycleInfo.dutyCycleValues.ToArray();
         }
         return result;
     }

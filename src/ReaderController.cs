@@ -54,14 +54,14 @@ internal partial class ReaderController
     private bool isAntennaRfConfigSupported;
     private bool isTagMovingStationarySupported;
     private rfid.api.NGEAPIAdapter.RADIO_BOARD_TYPE radioBoardType;
-    private IdentificationRequest readerId;
+    private ReaderId readerId;
     private bool isHoppingEnabled;
     private ushort countryCode;
     private COMMUNICATION_STANDARD communicationStandard;
     private FrequencyTableSet frequencyHopInfo;
-    private FrequencyList frequencyTable;
-    private AntennaSelection dutyCycleInfo;
-    private ChannelList antennaSet;
+    private FixedFrequencyList frequencyTable;
+    private DutyCycleList dutyCycleInfo;
+    private TransmitPowerLevelTable antennaSet;
 
     private const int defaultRetryLimit = 50;
     private const int maxFilterCount = 16;
@@ -69,7 +69,7 @@ internal partial class ReaderController
     private const int defaultSessionId = 1;
 
     private uint numRfModesSupported;
-    private List<RadioLinkSettings> rfModeEntries = new List<RadioLinkSettings>();
+    private List<UhfC1G2RfModeEntry> rfModeEntries = new List<UhfC1G2RfModeEntry>();
     private ushort powerTableLength;
     private List<int> powerTableValues = new List<int>();
 
@@ -176,13 +176,13 @@ internal partial class ReaderController
         isAntennaRfConfigSupported = false;
         isTagMovingStationarySupported = false;
 
-        readerId = new IdentificationRequest();
+        readerId = new ReaderId();
         frequencyHopInfo = new FrequencyTableSet();
         isHoppingEnabled = false;
         countryCode = 0;
         communicationStandard = COMMUNICATION_STANDARD.UNSPECIFIED;
-        dutyCycleInfo = new AntennaSelection();
-        antennaSet = new ChannelList();
+        dutyCycleInfo = new DutyCycleList();
+        antennaSet = new TransmitPowerLevelTable();
 
         minPower = 0;
         maxPower = 0;
@@ -245,13 +245,13 @@ internal partial class ReaderController
         isAntennaRfConfigSupported = false;
         isTagMovingStationarySupported = false;
 
-        readerId = new IdentificationRequest();
+        readerId = new ReaderId();
         frequencyHopInfo = new FrequencyTableSet();
         isHoppingEnabled = false;
         countryCode = 0;
         communicationStandard = COMMUNICATION_STANDARD.UNSPECIFIED;
-        dutyCycleInfo = new AntennaSelection();
-        antennaSet = new ChannelList();
+        dutyCycleInfo = new DutyCycleList();
+        antennaSet = new TransmitPowerLevelTable();
 
         minPower = 0;
         maxPower = 0;
@@ -324,8 +324,8 @@ internal partial class ReaderController
                 config.TransmitFrequencyIndex = 1;
                 config.TransmitPowerIndex = 270;
 
-                AntennaConfig antennaConfiguration;
-                antennaConfiguration = new AntennaConfig();
+                AntennaRfConfigNative antennaConfiguration;
+                antennaConfiguration = new AntennaRfConfigNative();
 
                 AntennaStopTriggerInfo antennaStopTrigger;
                 antennaStopTrigger = new AntennaStopTriggerInfo();

@@ -41,15 +41,15 @@ internal class ReaderEvent
     {
     }
 
-    public ReaderEvent(NGE_EVENT_TYPE eVENT_TYPE, StatusEventArgs statusEventArgs)
+    public ReaderEvent(NGE_EVENT_TYPE eventType, StatusEventArgs statusEventArgs)
 	{
-		this.EventType = eVENT_TYPE;
+		this.EventType = eventType;
 		this.StatusEventArgs = statusEventArgs;
 	}
 
-    public ReaderEvent(NGE_EVENT_TYPE eVENT_TYPE, ReadEventArgs readEventArgs)
+    public ReaderEvent(NGE_EVENT_TYPE eventType, ReadEventArgs readEventArgs)
     {
-		this.EventType = eVENT_TYPE;
+		this.EventType = eventType;
 		this.ReadEventArgs = readEventArgs;
 	}
 }

@@ -12,7 +12,7 @@ internal partial class RfidNativeMethods
     { 
         // opCode is copied before the switch so the native side can tell which parameter layout
         // opParams points to. Each case must marshal the struct that matches this code.
-        CustomOperation accessOperation = new CustomOperation();
+        OpCodeParams accessOperation = new OpCodeParams();
         accessOperation.opCode = operation.AccessOperationCode;
         ReadAccess readParams;
         // This is created up front, not inside a case, so the free after the switch compiles under
@@ -21,27 +21,27 @@ internal partial class RfidNativeMethods
         WriteAccess writeParams = new WriteAccess();
         LockAccess lockParams;
         KillAccess killParams;
-        BlockReadAccess blockEraseParams;
+        BlockEraseAccess blockEraseParams;
         // Pre-initialised for the same reason as writeParams. The pMask check after the switch
         // relies on pMask staying IntPtr.Zero when no mask is allocated.
-        ReadLockMaskAccess permalockParams = new ReadLockMaskAccess();
+        BlockPermalockAccess permalockParams = new BlockPermalockAccess();
         EasStateAccess easParams;
-        AccessPasswordParams readProtectParams;
-        AuthenticationParams resetReadProtectParams;
+        NxpReadProtectAccess readProtectParams;
+        NxpResetReadProtectAccess resetReadProtectParams;
         ChangeConfigAccess changeConfigParams;
-        AreaGroupPermalock areaReadLockParams;
-        AreaGroupPermalockWrite areaWriteLockParams;
-        AreaGroupPermalockRead areaWriteLockWoPasswordParams;
+        FujitsuAreaReadLockAccess areaReadLockParams;
+        FujitsuAreaWriteLockAccess areaWriteLockParams;
+        FujitsuAreaWriteLockWoPasswordAccess areaWriteLockWoPasswordParams;
         BurstEraseAccess burstEraseParams;
         // Pre-initialised so the pBurstWriteData check after the switch compiles and reads
         // IntPtr.Zero when this case is not taken.
         BurstWriteAccess burstWriteParams = new BurstWriteAccess();
         ChangePasswordAccess changePasswordParams;
-        BlockGroupPermalockWrite blockLockParams;
-        BlockGroupPermalock wordLockParams;
-        BlockGroupPermalockRead readBlockLockParams;
-        BurstCountInfo qtReadParams;
-        QtAccess qtWriteParams;
+        FujitsuChangeBlockLockAccess blockLockParams;
+        FujitsuChangeWordLockAccess wordLockParams;
+        FujitsuReadBlockLockAccess readBlockLockParams;
+        QtReadAccess qtReadParams;
+        QtWriteAccess qtWriteParams;
         RecommissionOperation recommissionParams;
         switch (operation.AccessOperationCode)
         {
@@ -112,7 +112,7 @@ internal partial class RfidNativeMethods
                 Marshal.StructureToPtr(writeParams, accessOperation.opParams, false);
                 break;
             case ACCESS_OPERATION_CODE.ACCESS_OPERATION_BLOCK_ERASE:
-                blockEraseParams = new BlockReadAccess();
+                blockEraseParams = new BlockEraseAccess();
                 blockEraseParams.memoryBank = operation.BlockEraseAccessParams.MemoryBank;
                 blockEraseParams.length = (ushort) operation.BlockEraseAccessParams.ByteCount;
                 blockEraseParams.offset = (ushort)operation.BlockEraseAccessParams.ByteOffset;
@@ -121,7 +121,7 @@ internal partial class RfidNativeMethods
                 Marshal.StructureToPtr(blockEraseParams, accessOperation.opParams, false);
                 break;
             case ACCESS_OPERATION_CODE.ACCESS_OPERATION_BLOCK_PERMALOCK:
-                permalockParams = new ReadLockMaskAccess();
+                permalockParams = new BlockPermalockAccess();
                 permalockParams.accessPassword = operation.BlockPermaLockAccessParams.AccessPassword;
                 permalockParams.byteCount = (ushort)operation.BlockPermaLockAccessParams.ByteCount;
                 permalockParams.maskLength = (ushort)operation.BlockPermaLockAccessParams.MaskLength;
@@ -153,13 +153,13 @@ internal partial class RfidNativeMethods
                 Marshal.StructureToPtr(easParams, accessOperation.opParams, false);
                 break;
             case ACCESS_OPERATION_CODE.ACCESS_OPERATION_NXP_READ_PROTECT:
-                readProtectParams = new AccessPasswordParams();
+                readProtectParams = new NxpReadProtectAccess();
                 readProtectParams.accessPassword = operation.ReadProtectParams.AccessPassword;
                 accessOperation.opParams = Marshal.AllocHGlobal(Marshal.SizeOf(readProtectParams));
                 Marshal.StructureToPtr(readProtectParams, accessOperation.opParams, false);
                 break;
             case ACCESS_OPERATION_CODE.ACCESS_OPERATION_NXP_RESET_READ_PROTECT:
-                resetReadProtectParams = new AuthenticationParams();
+                resetReadProtectParams = new NxpResetReadProtectAccess();
                 resetReadProtectParams.accessPassword = operation.ResetReadProtectParams.AccessPassword;
                 accessOperation.opParams = Marshal.AllocHGlobal(Marshal.SizeOf(resetReadProtectParams));
                 Marshal.StructureToPtr(resetReadProtectParams, accessOperation.opParams, false);
@@ -172,7 +172,7 @@ internal partial class RfidNativeMethods
                 Marshal.StructureToPtr(changeConfigParams, accessOperation.opParams, false);
                 break;
             case ACCESS_OPERATION_CODE.ACCESS_OPERATION_FUJITSU_AREA_READLOCK:
-                areaReadLockParams = new AreaGroupPermalock();
+                areaReadLockParams = new FujitsuAreaReadLockAccess();
                 areaReadLockParams.areaGroupOffset = operation.AreaReadLockParams.AreaGroupOffset;
                 areaReadLockParams.areaGroupPassword = operation.AreaReadLockParams.AreaGroupPassword;
                 areaReadLockParams.payloadAction = operation.AreaReadLockParams.PayloadAction;
@@ -181,7 +181,7 @@ internal partial class RfidNativeMethods
                 Marshal.StructureToPtr(areaReadLockParams, accessOperation.opParams, false);
                 break;
             case ACCESS_OPERATION_CODE.ACCESS_OPERATION_FUJITSU_AREA_WRITELOCK:
-                areaWriteLockParams = new AreaGroupPermalockWrite();
+                areaWriteLockParams = new FujitsuAreaWriteLockAccess();
                 areaWriteLockParams.areaGroupOffset = operation.AreaWriteLockParams.AreaGroupOffset;
                 areaWriteLockParams.areaGroupPassword = operation.AreaWriteLockParams.AreaGroupPassword;
                 areaWriteLockParams.payloadAction = operation.AreaWriteLockParams.PayloadAction;
@@ -190,7 +190,7 @@ internal partial class RfidNativeMethods
                 Marshal.StructureToPtr(areaWriteLockParams, accessOperation.opParams, false);
                 break;
             case ACCESS_OPERATION_CODE.ACCESS_OPERATION_FUJITSU_AREA_WRITELOCK_WOPASSWORD:
-                areaWriteLockWoPasswordParams = new AreaGroupPermalockRead();
+                areaWriteLockWoPasswordParams = new FujitsuAreaWriteLockWoPasswordAccess();
                 areaWriteLockWoPasswordParams.areaGroupOffset = operation.AreaWriteLockWOPasswordParams.AreaGroupOffset;
                 areaWriteLockWoPasswordParams.payloadAction = operation.AreaWriteLockWOPasswordParams.PayloadAction;
                 accessOperation.opParams = Marshal.AllocHGlobal(Marshal.SizeOf(areaWriteLockWoPasswordParams));
@@ -228,7 +228,7 @@ internal partial class RfidNativeMethods
                 Marshal.StructureToPtr(changePasswordParams, accessOperation.opParams, false);
                 break;
             case ACCESS_OPERATION_CODE.ACCESS_OPERATION_FUJITSU_CHANGE_BLOCKLOCK:
-                blockLockParams = new BlockGroupPermalockWrite();
+                blockLockParams = new FujitsuChangeBlockLockAccess();
                 blockLockParams.blockGroupOffset = operation.ChangeBlockLockParams.BlockGroupOffset;
                 blockLockParams.blockGroupPassword = operation.ChangeBlockLockParams.BlockGroupPassword;
                 blockLockParams.payloadAction = operation.ChangeBlockLockParams.PayloadAction;
@@ -237,7 +237,7 @@ internal partial class RfidNativeMethods
                 Marshal.StructureToPtr(blockLockParams, accessOperation.opParams, false);
                 break;
             case ACCESS_OPERATION_CODE.ACCESS_OPERATION_FUJITSU_CHANGE_WORDLOCK:
-                wordLockParams = new BlockGroupPermalock();
+                wordLockParams = new FujitsuChangeWordLockAccess();
                 wordLockParams.memoryBankName = operation.ChangeWordLockParams.MemoryBank;
                 wordLockParams.byteOffset = operation.ChangeWordLockParams.ByteOffset;
                 wordLockParams.blockGroupPassword = operation.ChangeWordLockParams.BlockGroupPassword;
@@ -247,13 +247,13 @@ internal partial class RfidNativeMethods
                 Marshal.StructureToPtr(wordLockParams, accessOperation.opParams, false);
                 break;
             case ACCESS_OPERATION_CODE.ACCESS_OPERATION_FUJITSU_READ_BLOCKLOCK:
-                readBlockLockParams = new BlockGroupPermalockRead();
+                readBlockLockParams = new FujitsuReadBlockLockAccess();
                 readBlockLockParams.blockGroupOffset = operation.ReadBlockLockParams.BlockGroupOffset;
                 accessOperation.opParams = Marshal.AllocHGlobal(Marshal.SizeOf(readBlockLockParams));
                 Marshal.StructureToPtr(readBlockLockParams, accessOperation.opParams, false);
                 break;
             case ACCESS_OPERATION_CODE.ACCESS_OPERATION_IMPINJ_QT_WRITE:
-                qtWriteParams = new QtAccess();
+                qtWriteParams = new QtWriteAccess();
                 qtWriteParams.accessPassword = operation.QTWriteParams.PasswordValue;
                 // The boolean persist flag is stored as 1 or 0 in a single byte.
                 qtWriteParams.qtPersist = Convert.ToByte(operation.QTWriteParams.PersistValue);
@@ -264,8 +264,8 @@ internal partial class RfidNativeMethods
                 Marshal.StructureToPtr(qtWriteParams, accessOperation.opParams, false);
                 break;
             case ACCESS_OPERATION_CODE.ACCESS_OPERATION_IMPINJ_QT_READ:
-                qtReadParams = new BurstCountInfo();
-                qtReadParams.BurstCount = operation.QTReadParams.AccessPassword;
+                qtReadParams = new QtReadAccess();
+                qtReadParams.accessPassword = operation.QTReadParams.AccessPassword;
                 accessOperation.opParams = Marshal.AllocHGlobal(Marshal.SizeOf(qtReadParams));
                 Marshal.StructureToPtr(qtReadParams, accessOperation.opParams, false);
                 break;

@@ -13,44 +13,44 @@ internal partial class RfidNativeMethods
 	/// native function, copies result data back for single-tag reads, and frees the shared blocks.
 	/// It returns the native result code, or RFID_API_PARAM_ERROR for an unknown operation code.
 	/// </summary>
-	internal static RFIDResults ExecuteAccess([In] IntPtr readerHandle, string tagId, ref AccessOperationParams accessParams, AccessFilter accessFilter, AntennaInfo antennaInfo, [In] TriggerInfo triggerInfo, ref TagData tagData, [Out] [In] IntPtr tagDataPtr, [In] bool tagDataOption, [In] IntPtr reserved)
+	internal static RFIDResults ExecuteAccess([In] IntPtr readerHandle, string tagId, ref AccessOperationParams accessParams, AccessFilter accessFilter, AntennaInfo antennaInfo, [In] TriggerInfo triggerInfo, ref TagData tagData, [Out] [In] IntPtr tagDataPtr, [In] bool isUtcClockSupported, [In] IntPtr reserved)
 	{
 		RFIDResults result = RFIDResults.RFID_API_SUCCESS;
 		IntPtr lpAccessFilter = IntPtr.Zero;
 		IntPtr lpAntennaInfo = IntPtr.Zero;
-		IntPtr lpTargetTag = IntPtr.Zero;
+		IntPtr pTagId = IntPtr.Zero;
 		IntPtr lpTriggerInfo = IntPtr.Zero;
-		TagFilterSpec accessFilterStruct = default(TagFilterSpec);
+		AccessFilterNative accessFilterStruct = default(AccessFilterNative);
 		AntennaList antennaInfoStruct = default(AntennaList);
-		InventoryStartConfig triggerInfoStruct = default(InventoryStartConfig);
-		TagSelectMask tagPatternAStruct = default(TagSelectMask);
-		TagSelectMask tagPatternBStruct = default(TagSelectMask);
+		TriggerInfoNative triggerInfoStruct = default(TriggerInfoNative);
+		TagPatternNative tagPatternAStruct = default(TagPatternNative);
+		TagPatternNative tagPatternBStruct = default(TagPatternNative);
 		// The filter, trigger and antenna blocks are marshalled before the operation switch. The
 		// frees after the switch release them for every handled operation code and for the
 		// access-sequence path.
 		RfidNativeMethods.MarshalAccessFilter(accessFilter, ref lpAccessFilter, ref accessFilterStruct, ref tagPatternAStruct, ref tagPatternBStruct);
 		RfidNativeMethods.MarshalTriggerInfo(triggerInfo, ref triggerInfoStruct, ref lpTriggerInfo);
 		RfidNativeMethods.MarshalAntennaInfo(antennaInfo, ref antennaInfoStruct, ref lpAntennaInfo);
-		byte[] tags = null;
-		uint noOfTags = 0U;
-		// An empty tagId means "any tag". lpTargetTag stays zero, noOfTags stays 0, and nothing is
+		byte[] tagIdBytes = null;
+		uint tagIdLength = 0U;
+		// An empty tagId means "any tag". pTagId stays zero, tagIdLength stays 0, and nothing is
 		// freed for it at the end.
 		if (tagId != string.Empty)
 		{
 			// The hex tag ID is packed into bytes, four hex characters (one 16-bit word) per loop
-			// step. For example, "3000ABCD" gives 30 00 AB CD, and noOfTags becomes 4. The value
-			// passed as noOfTags is this byte count, not a tag count.
-			tags = new byte[tagId.Length / 2];
+			// step. For example, "3000ABCD" gives 30 00 AB CD, and tagIdLength becomes 4. The value
+			// passed as tagIdLength is this byte count, not a tag count.
+			tagIdBytes = new byte[tagId.Length / 2];
 			// The loop runs tagId.Length / 4 times. Any trailing characters beyond a whole
 			// multiple of four stay zero in the byte array.
 			for (int tagIndex = 0; tagIndex < tagId.Length / 4; tagIndex++)
 			{
-				tags[2 * tagIndex] = Convert.ToByte(tagId.Substring(tagIndex * 4, 2), 16);
-				tags[2 * tagIndex + 1] = Convert.ToByte(tagId.Substring(tagIndex * 4 + 2, 2), 16);
+				tagIdBytes[2 * tagIndex] = Convert.ToByte(tagId.Substring(tagIndex * 4, 2), 16);
+				tagIdBytes[2 * tagIndex + 1] = Convert.ToByte(tagId.Substring(tagIndex * 4 + 2, 2), 16);
 			}
-			lpTargetTag = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(byte)) * tags.Length);
-			Marshal.Copy(tags, 0, lpTargetTag, tags.Length);
-			noOfTags = (uint)tags.Length;
+			pTagId = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(byte)) * tagIdBytes.Length);
+			Marshal.Copy(tagIdBytes, 0, pTagId, tagIdBytes.Length);
+			tagIdLength = (uint)tagIdBytes.Length;
 		}
 		// Outside an access sequence, exactly one native call is made for the operation code.
 		// Inside a sequence, the operations are already queued on the reader, and only the filter,
@@ -61,284 +61,284 @@ internal partial class RfidNativeMethods
 			{
 			case ACCESS_OPERATION_CODE.ACCESS_OPERATION_BLOCK_ERASE:
 			{
-				BlockReadAccess lpParams = default(BlockReadAccess);
-				lpParams.memoryBank = accessParams.m_BlockEraseAccessParams.MemoryBank;
-				lpParams.length = (ushort)accessParams.m_BlockEraseAccessParams.ByteCount;
-				lpParams.offset = (ushort)accessParams.m_BlockEraseAccessParams.ByteOffset;
-				lpParams.accessPassword = accessParams.m_BlockEraseAccessParams.AccessPassword;
-				result = RfidNativeMethods.RFID_BlockErase(readerHandle, lpTargetTag, noOfTags, ref lpParams, lpAccessFilter, lpAntennaInfo, reserved);
+				BlockEraseAccess blockEraseParams = default(BlockEraseAccess);
+				blockEraseParams.memoryBank = accessParams.m_BlockEraseAccessParams.MemoryBank;
+				blockEraseParams.length = (ushort)accessParams.m_BlockEraseAccessParams.ByteCount;
+				blockEraseParams.offset = (ushort)accessParams.m_BlockEraseAccessParams.ByteOffset;
+				blockEraseParams.accessPassword = accessParams.m_BlockEraseAccessParams.AccessPassword;
+				result = RfidNativeMethods.RFID_BlockErase(readerHandle, pTagId, tagIdLength, ref blockEraseParams, lpAccessFilter, lpAntennaInfo, reserved);
 				break;
 			}
 			case ACCESS_OPERATION_CODE.ACCESS_OPERATION_WRITE:
 			case ACCESS_OPERATION_CODE.ACCESS_OPERATION_BLOCK_WRITE:
 			{
-				WriteAccess lpParams2 = default(WriteAccess);
-				lpParams2.memoryBank = accessParams.m_WriteAccessParams.MemoryBank;
+				WriteAccess writeParams = default(WriteAccess);
+				writeParams.memoryBank = accessParams.m_WriteAccessParams.MemoryBank;
 				// Lengths and offsets are narrowed to ushort. Values above 65535 wrap silently.
-				lpParams2.length = (ushort)accessParams.m_WriteAccessParams.WriteDataLength;
-				lpParams2.offset = (ushort)accessParams.m_WriteAccessParams.ByteOffset;
-				lpParams2.accessPassword = accessParams.m_WriteAccessParams.AccessPassword;
+				writeParams.length = (ushort)accessParams.m_WriteAccessParams.WriteDataLength;
+				writeParams.offset = (ushort)accessParams.m_WriteAccessParams.ByteOffset;
+				writeParams.accessPassword = accessParams.m_WriteAccessParams.AccessPassword;
 				// Only WriteDataLength bytes are copied, so WriteData may be longer. A shorter
 				// WriteData makes Buffer.BlockCopy throw.
-				byte[] writeData = new byte[lpParams2.length];
-				Buffer.BlockCopy(accessParams.m_WriteAccessParams.WriteData, 0, writeData, 0, (int)lpParams2.length);
-				lpParams2.pWriteData = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(byte)) * (int)accessParams.m_WriteAccessParams.WriteDataLength);
-				Marshal.Copy(writeData, 0, lpParams2.pWriteData, (int)lpParams2.length);
+				byte[] writeData = new byte[writeParams.length];
+				Buffer.BlockCopy(accessParams.m_WriteAccessParams.WriteData, 0, writeData, 0, (int)writeParams.length);
+				writeParams.pWriteData = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(byte)) * (int)accessParams.m_WriteAccessParams.WriteDataLength);
+				Marshal.Copy(writeData, 0, writeParams.pWriteData, (int)writeParams.length);
 				if (accessParams.m_AccessOperationCode == ACCESS_OPERATION_CODE.ACCESS_OPERATION_BLOCK_WRITE)
 				{
-					result = RfidNativeMethods.RFID_BlockWrite(readerHandle, lpTargetTag, noOfTags, ref lpParams2, lpAccessFilter, lpAntennaInfo, reserved);
-					Marshal.FreeHGlobal(lpParams2.pWriteData);
+					result = RfidNativeMethods.RFID_BlockWrite(readerHandle, pTagId, tagIdLength, ref writeParams, lpAccessFilter, lpAntennaInfo, reserved);
+					Marshal.FreeHGlobal(writeParams.pWriteData);
 					break;
 				}
-				result = RfidNativeMethods.RFID_Write(readerHandle, lpTargetTag, noOfTags, ref lpParams2, lpAccessFilter, lpAntennaInfo, reserved);
-				Marshal.FreeHGlobal(lpParams2.pWriteData);
+				result = RfidNativeMethods.RFID_Write(readerHandle, pTagId, tagIdLength, ref writeParams, lpAccessFilter, lpAntennaInfo, reserved);
+				Marshal.FreeHGlobal(writeParams.pWriteData);
 				break;
 			}
 			case ACCESS_OPERATION_CODE.ACCESS_OPERATION_KILL:
 			{
-				KillAccess lpParams3 = default(KillAccess);
-				lpParams3.kilPassword = accessParams.m_KillAccessParams.KillPassword;
-				result = RfidNativeMethods.RFID_Kill(readerHandle, lpTargetTag, noOfTags, ref lpParams3, lpAccessFilter, lpAntennaInfo, reserved);
+				KillAccess killParams = default(KillAccess);
+				killParams.kilPassword = accessParams.m_KillAccessParams.KillPassword;
+				result = RfidNativeMethods.RFID_Kill(readerHandle, pTagId, tagIdLength, ref killParams, lpAccessFilter, lpAntennaInfo, reserved);
 				break;
 			}
 			case ACCESS_OPERATION_CODE.ACCESS_OPERATION_LOCK:
 			{
-				LockAccess lpParams4 = default(LockAccess);
-				lpParams4.accessPassword = accessParams.m_LockAccessParams.AccessPassword;
+				LockAccess lockParams = default(LockAccess);
+				lockParams.accessPassword = accessParams.m_LockAccessParams.AccessPassword;
 				// The native lock structure carries exactly five privilege entries, one per
 				// lockable field. LockPrivilege must hold at least five.
-				lpParams4.privilege = new LOCK_PRIVILEGE[5];
+				lockParams.privilege = new LOCK_PRIVILEGE[5];
 				for (int j = 0; j < 5; j++)
 				{
-					lpParams4.privilege[j] = accessParams.m_LockAccessParams.LockPrivilege[j];
+					lockParams.privilege[j] = accessParams.m_LockAccessParams.LockPrivilege[j];
 				}
-				result = RfidNativeMethods.RFID_Lock(readerHandle, lpTargetTag, noOfTags, ref lpParams4, lpAccessFilter, lpAntennaInfo, reserved);
+				result = RfidNativeMethods.RFID_Lock(readerHandle, pTagId, tagIdLength, ref lockParams, lpAccessFilter, lpAntennaInfo, reserved);
 				break;
 			}
 			case ACCESS_OPERATION_CODE.ACCESS_OPERATION_READ:
 			{
-				ReadAccess lpParams5 = default(ReadAccess);
+				ReadAccess readParams = default(ReadAccess);
 				// A null parameter object sends zeroed fields to the native call rather than
 				// failing here.
 				if (accessParams.m_ReadAccessParams != null)
 				{
-					lpParams5.memoryBank = accessParams.m_ReadAccessParams.MemoryBank;
-					lpParams5.length = (ushort)accessParams.m_ReadAccessParams.ByteCount;
-					lpParams5.offset = (ushort)accessParams.m_ReadAccessParams.ByteOffset;
-					lpParams5.accessPassword = accessParams.m_ReadAccessParams.AccessPassword;
+					readParams.memoryBank = accessParams.m_ReadAccessParams.MemoryBank;
+					readParams.length = (ushort)accessParams.m_ReadAccessParams.ByteCount;
+					readParams.offset = (ushort)accessParams.m_ReadAccessParams.ByteOffset;
+					readParams.accessPassword = accessParams.m_ReadAccessParams.AccessPassword;
 				}
-				result = RfidNativeMethods.RFID_Read(readerHandle, lpTargetTag, noOfTags, ref lpParams5, lpAccessFilter, lpAntennaInfo, tagDataPtr, reserved);
+				result = RfidNativeMethods.RFID_Read(readerHandle, pTagId, tagIdLength, ref readParams, lpAccessFilter, lpAntennaInfo, tagDataPtr, reserved);
 				// tagDataPtr is copied into tagData only for a single targeted tag that succeeded.
 				// With an empty tagId, results reach the caller by other means.
 				if (string.Empty != tagId && result == RFIDResults.RFID_API_SUCCESS)
 				{
-					RfidNativeMethods.FillTagData(tagDataPtr, tagData, tagDataOption);
+					RfidNativeMethods.FillTagData(tagDataPtr, tagData, isUtcClockSupported);
 				}
 				break;
 			}
 			case ACCESS_OPERATION_CODE.ACCESS_OPERATION_RECOMMISSION:
 			{
-				RecommissionOperation lpParams6 = default(RecommissionOperation);
+				RecommissionOperation recommissionParams = default(RecommissionOperation);
 				if (accessParams.m_RecommisionAccessParams != null)
 				{
-					lpParams6.killPassword = accessParams.m_RecommisionAccessParams.KillPassword;
-					lpParams6.opCode = accessParams.m_RecommisionAccessParams.OpCode;
+					recommissionParams.killPassword = accessParams.m_RecommisionAccessParams.KillPassword;
+					recommissionParams.opCode = accessParams.m_RecommisionAccessParams.OpCode;
 				}
-				result = RfidNativeMethods.RFID_Recommission(readerHandle, lpTargetTag, noOfTags, ref lpParams6, lpAccessFilter, lpAntennaInfo, reserved);
+				result = RfidNativeMethods.RFID_Recommission(readerHandle, pTagId, tagIdLength, ref recommissionParams, lpAccessFilter, lpAntennaInfo, reserved);
 				break;
 			}
 			case ACCESS_OPERATION_CODE.ACCESS_OPERATION_BLOCK_PERMALOCK:
 			{
-				ReadLockMaskAccess lpParams7 = default(ReadLockMaskAccess);
+				BlockPermalockAccess blockPermalockParams = default(BlockPermalockAccess);
 				if (accessParams.m_BlockPermalockAccessParams != null)
 				{
-					lpParams7.accessPassword = accessParams.m_BlockPermalockAccessParams.AccessPassword;
-					lpParams7.byteCount = (ushort)accessParams.m_BlockPermalockAccessParams.ByteCount;
-					lpParams7.maskLength = (ushort)accessParams.m_BlockPermalockAccessParams.MaskLength;
-					lpParams7.memoryBank = accessParams.m_BlockPermalockAccessParams.MemoryBank;
-					lpParams7.byteOffset = (ushort)accessParams.m_BlockPermalockAccessParams.ByteOffset;
-					lpParams7.readLock = Convert.ToByte(accessParams.m_BlockPermalockAccessParams.ReadLock);
+					blockPermalockParams.accessPassword = accessParams.m_BlockPermalockAccessParams.AccessPassword;
+					blockPermalockParams.byteCount = (ushort)accessParams.m_BlockPermalockAccessParams.ByteCount;
+					blockPermalockParams.maskLength = (ushort)accessParams.m_BlockPermalockAccessParams.MaskLength;
+					blockPermalockParams.memoryBank = accessParams.m_BlockPermalockAccessParams.MemoryBank;
+					blockPermalockParams.byteOffset = (ushort)accessParams.m_BlockPermalockAccessParams.ByteOffset;
+					blockPermalockParams.readLock = Convert.ToByte(accessParams.m_BlockPermalockAccessParams.ReadLock);
 					// The mask is marshalled only when maskLength is non-zero. Otherwise pMask
 					// stays zero.
-					if (lpParams7.maskLength != 0)
+					if (blockPermalockParams.maskLength != 0)
 					{
-						byte[] mask = new byte[lpParams7.maskLength];
-						Buffer.BlockCopy(accessParams.m_BlockPermalockAccessParams.Mask, 0, mask, 0, (int)lpParams7.maskLength);
-						lpParams7.pMask = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(byte)) * (int)accessParams.m_BlockPermalockAccessParams.MaskLength);
-						Marshal.Copy(mask, 0, lpParams7.pMask, (int)lpParams7.maskLength);
+						byte[] mask = new byte[blockPermalockParams.maskLength];
+						Buffer.BlockCopy(accessParams.m_BlockPermalockAccessParams.Mask, 0, mask, 0, (int)blockPermalockParams.maskLength);
+						blockPermalockParams.pMask = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(byte)) * (int)accessParams.m_BlockPermalockAccessParams.MaskLength);
+						Marshal.Copy(mask, 0, blockPermalockParams.pMask, (int)blockPermalockParams.maskLength);
 					}
 				}
-				result = RfidNativeMethods.RFID_BlockPermalock(readerHandle, lpTargetTag, noOfTags, ref lpParams7, lpAccessFilter, lpAntennaInfo, tagDataPtr, reserved);
-				Marshal.FreeHGlobal(lpParams7.pMask);
+				result = RfidNativeMethods.RFID_BlockPermalock(readerHandle, pTagId, tagIdLength, ref blockPermalockParams, lpAccessFilter, lpAntennaInfo, tagDataPtr, reserved);
+				Marshal.FreeHGlobal(blockPermalockParams.pMask);
 				if (string.Empty != tagId && result == RFIDResults.RFID_API_SUCCESS)
 				{
-					RfidNativeMethods.FillTagData(tagDataPtr, tagData, tagDataOption);
+					RfidNativeMethods.FillTagData(tagDataPtr, tagData, isUtcClockSupported);
 				}
 				break;
 			}
 			case ACCESS_OPERATION_CODE.ACCESS_OPERATION_NXP_SET_EAS:
 			{
-				EasStateAccess lpParams8 = default(EasStateAccess);
+				EasStateAccess setEASParams = default(EasStateAccess);
 				if (accessParams.m_SetEASParams != null)
 				{
-					lpParams8.accessPassword = accessParams.m_SetEASParams.AccessPassword;
-					lpParams8.EASState = Convert.ToByte(accessParams.m_SetEASParams.SetEAS);
+					setEASParams.accessPassword = accessParams.m_SetEASParams.AccessPassword;
+					setEASParams.EASState = Convert.ToByte(accessParams.m_SetEASParams.SetEAS);
 				}
-				result = RfidNativeMethods.RFID_NXPSetEAS(readerHandle, lpTargetTag, noOfTags, ref lpParams8, lpAccessFilter, lpAntennaInfo, reserved);
+				result = RfidNativeMethods.RFID_NXPSetEAS(readerHandle, pTagId, tagIdLength, ref setEASParams, lpAccessFilter, lpAntennaInfo, reserved);
 				break;
 			}
 			case ACCESS_OPERATION_CODE.ACCESS_OPERATION_NXP_READ_PROTECT:
 			{
-				AccessPasswordParams lpParams9 = default(AccessPasswordParams);
+				NxpReadProtectAccess readProtectParams = default(NxpReadProtectAccess);
 				if (accessParams.m_ReadProtectParams != null)
 				{
-					lpParams9.accessPassword = accessParams.m_ReadProtectParams.AccessPassword;
+					readProtectParams.accessPassword = accessParams.m_ReadProtectParams.AccessPassword;
 				}
-				result = RfidNativeMethods.RFID_NXPReadProtect(readerHandle, lpTargetTag, noOfTags, ref lpParams9, lpAccessFilter, lpAntennaInfo, reserved);
+				result = RfidNativeMethods.RFID_NXPReadProtect(readerHandle, pTagId, tagIdLength, ref readProtectParams, lpAccessFilter, lpAntennaInfo, reserved);
 				break;
 			}
 			case ACCESS_OPERATION_CODE.ACCESS_OPERATION_NXP_RESET_READ_PROTECT:
 			{
-				AuthenticationParams lpParams10 = default(AuthenticationParams);
+				NxpResetReadProtectAccess resetReadProtectParams = default(NxpResetReadProtectAccess);
 				if (accessParams.m_ResetReadProtectParams != null)
 				{
-					lpParams10.accessPassword = accessParams.m_ResetReadProtectParams.AccessPassword;
+					resetReadProtectParams.accessPassword = accessParams.m_ResetReadProtectParams.AccessPassword;
 				}
 				// This command takes no target tag or access filter, only the antenna list.
-				result = RfidNativeMethods.RFID_NXPResetReadProtect(readerHandle, ref lpParams10, lpAntennaInfo, reserved);
+				result = RfidNativeMethods.RFID_NXPResetReadProtect(readerHandle, ref resetReadProtectParams, lpAntennaInfo, reserved);
 				break;
 			}
 			case ACCESS_OPERATION_CODE.ACCESS_OPERATION_NXP_CHANGE_CONFIG:
 			{
-				ChangeConfigAccess lpParams11 = default(ChangeConfigAccess);
-				lpParams11.accessPassword = accessParams.m_NXPChangeConfigParams.AccessPassword;
-				lpParams11.ChangeConfigWord = accessParams.m_NXPChangeConfigParams.NXPChangeConfigWord;
-				result = RfidNativeMethods.RFID_NXPChangeConfig(readerHandle, lpTargetTag, noOfTags, ref lpParams11, lpAccessFilter, lpAntennaInfo, tagDataPtr, reserved);
+				ChangeConfigAccess changeConfigWordParams = default(ChangeConfigAccess);
+				changeConfigWordParams.accessPassword = accessParams.m_NXPChangeConfigParams.AccessPassword;
+				changeConfigWordParams.ChangeConfigWord = accessParams.m_NXPChangeConfigParams.NXPChangeConfigWord;
+				result = RfidNativeMethods.RFID_NXPChangeConfig(readerHandle, pTagId, tagIdLength, ref changeConfigWordParams, lpAccessFilter, lpAntennaInfo, tagDataPtr, reserved);
 				if (string.Empty != tagId && result == RFIDResults.RFID_API_SUCCESS)
 				{
-					RfidNativeMethods.FillTagData(tagDataPtr, tagData, tagDataOption);
+					RfidNativeMethods.FillTagData(tagDataPtr, tagData, isUtcClockSupported);
 				}
 				break;
 			}
 			case ACCESS_OPERATION_CODE.ACCESS_OPERATION_FUJITSU_CHANGE_WORDLOCK:
 			{
-				BlockGroupPermalock lpParams12 = default(BlockGroupPermalock);
-				lpParams12.memoryBankName = accessParams.m_ChangeWordLockParams.MemoryBank;
-				lpParams12.payloadAction = accessParams.m_ChangeWordLockParams.PayloadAction;
-				lpParams12.payloadMask = accessParams.m_ChangeWordLockParams.PayloadMask;
-				lpParams12.blockGroupPassword = accessParams.m_ChangeWordLockParams.BlockGroupPassword;
-				lpParams12.byteOffset = accessParams.m_ChangeWordLockParams.ByteOffset;
-				result = RfidNativeMethods.RFID_FujitsuChangeWordLock(readerHandle, lpTargetTag, noOfTags, ref lpParams12, lpAccessFilter, lpAntennaInfo, reserved);
+				FujitsuChangeWordLockAccess changeWordLockParams = default(FujitsuChangeWordLockAccess);
+				changeWordLockParams.memoryBankName = accessParams.m_ChangeWordLockParams.MemoryBank;
+				changeWordLockParams.payloadAction = accessParams.m_ChangeWordLockParams.PayloadAction;
+				changeWordLockParams.payloadMask = accessParams.m_ChangeWordLockParams.PayloadMask;
+				changeWordLockParams.blockGroupPassword = accessParams.m_ChangeWordLockParams.BlockGroupPassword;
+				changeWordLockParams.byteOffset = accessParams.m_ChangeWordLockParams.ByteOffset;
+				result = RfidNativeMethods.RFID_FujitsuChangeWordLock(readerHandle, pTagId, tagIdLength, ref changeWordLockParams, lpAccessFilter, lpAntennaInfo, reserved);
 				break;
 			}
 			case ACCESS_OPERATION_CODE.ACCESS_OPERATION_FUJITSU_CHANGE_BLOCKLOCK:
 			{
-				BlockGroupPermalockWrite lpParams13 = default(BlockGroupPermalockWrite);
-				lpParams13.blockGroupOffset = accessParams.m_ChangeBlockLockParams.BlockGroupOffset;
-				lpParams13.blockGroupPassword = accessParams.m_ChangeBlockLockParams.BlockGroupPassword;
-				lpParams13.payloadAction = accessParams.m_ChangeBlockLockParams.PayloadAction;
-				lpParams13.payloadMask = accessParams.m_ChangeBlockLockParams.PayloadMask;
-				result = RfidNativeMethods.RFID_FujitsuChangeBlockLock(readerHandle, lpTargetTag, noOfTags, ref lpParams13, lpAccessFilter, lpAntennaInfo, reserved);
+				FujitsuChangeBlockLockAccess changeBlockLockParams = default(FujitsuChangeBlockLockAccess);
+				changeBlockLockParams.blockGroupOffset = accessParams.m_ChangeBlockLockParams.BlockGroupOffset;
+				changeBlockLockParams.blockGroupPassword = accessParams.m_ChangeBlockLockParams.BlockGroupPassword;
+				changeBlockLockParams.payloadAction = accessParams.m_ChangeBlockLockParams.PayloadAction;
+				changeBlockLockParams.payloadMask = accessParams.m_ChangeBlockLockParams.PayloadMask;
+				result = RfidNativeMethods.RFID_FujitsuChangeBlockLock(readerHandle, pTagId, tagIdLength, ref changeBlockLockParams, lpAccessFilter, lpAntennaInfo, reserved);
 				break;
 			}
 			case ACCESS_OPERATION_CODE.ACCESS_OPERATION_FUJITSU_READ_BLOCKLOCK:
 			{
-				BlockGroupPermalockRead lpParams14 = default(BlockGroupPermalockRead);
-				lpParams14.blockGroupOffset = accessParams.m_ReadBlockLockParams.BlockGroupOffset;
-				result = RfidNativeMethods.RFID_FujitsuReadBlockLock(readerHandle, lpTargetTag, noOfTags, ref lpParams14, lpAccessFilter, lpAntennaInfo, tagDataPtr, reserved);
+				FujitsuReadBlockLockAccess readBlockLockParams = default(FujitsuReadBlockLockAccess);
+				readBlockLockParams.blockGroupOffset = accessParams.m_ReadBlockLockParams.BlockGroupOffset;
+				result = RfidNativeMethods.RFID_FujitsuReadBlockLock(readerHandle, pTagId, tagIdLength, ref readBlockLockParams, lpAccessFilter, lpAntennaInfo, tagDataPtr, reserved);
 				if (tagId != string.Empty && result == RFIDResults.RFID_API_SUCCESS)
 				{
-					RfidNativeMethods.FillTagData(tagDataPtr, tagData, tagDataOption);
+					RfidNativeMethods.FillTagData(tagDataPtr, tagData, isUtcClockSupported);
 				}
 				break;
 			}
 			case ACCESS_OPERATION_CODE.ACCESS_OPERATION_FUJITSU_CHANGE_BLOCK_OR_AREA_GROUPPASSWORD:
 			{
-				ChangePasswordAccess lpParams15 = default(ChangePasswordAccess);
-				lpParams15.blockOrAreaGroupOffset = accessParams.m_ChangeBlockOrAreaGroupPasswordParams.BlockOrAreaGroupOffset;
-				lpParams15.currentPassword = accessParams.m_ChangeBlockOrAreaGroupPasswordParams.CurrentPassword;
-				lpParams15.newPassword = accessParams.m_ChangeBlockOrAreaGroupPasswordParams.NewPassword;
-				result = RfidNativeMethods.RFID_FujitsuChangeBlockOrAreaGroupPassword(readerHandle, lpTargetTag, noOfTags, ref lpParams15, lpAccessFilter, lpAntennaInfo, reserved);
+				ChangePasswordAccess changeBlockOrAreaGroupPasswordParams = default(ChangePasswordAccess);
+				changeBlockOrAreaGroupPasswordParams.blockOrAreaGroupOffset = accessParams.m_ChangeBlockOrAreaGroupPasswordParams.BlockOrAreaGroupOffset;
+				changeBlockOrAreaGroupPasswordParams.currentPassword = accessParams.m_ChangeBlockOrAreaGroupPasswordParams.CurrentPassword;
+				changeBlockOrAreaGroupPasswordParams.newPassword = accessParams.m_ChangeBlockOrAreaGroupPasswordParams.NewPassword;
+				result = RfidNativeMethods.RFID_FujitsuChangeBlockOrAreaGroupPassword(readerHandle, pTagId, tagIdLength, ref changeBlockOrAreaGroupPasswordParams, lpAccessFilter, lpAntennaInfo, reserved);
 				break;
 			}
 			case ACCESS_OPERATION_CODE.ACCESS_OPERATION_FUJITSU_BURST_WRITE:
 			{
-				BurstWriteAccess lpParams16 = default(BurstWriteAccess);
-				lpParams16.accessPassword = accessParams.m_BurstWriteParams.AccessPassword;
-				lpParams16.burstWriteDataLength = accessParams.m_BurstWriteParams.BurstWriteDataLength;
-				lpParams16.byteOffset = accessParams.m_BurstWriteParams.ByteOffset;
-				lpParams16.memoryBank = accessParams.m_BurstWriteParams.MemoryBank;
-				lpParams16.pBurstWriteData = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(byte)) * (int)lpParams16.burstWriteDataLength);
-				Marshal.Copy(accessParams.m_BurstWriteParams.BurstWriteData, 0, lpParams16.pBurstWriteData, (int)lpParams16.burstWriteDataLength);
-				result = RfidNativeMethods.RFID_FujitsuBurstWrite(readerHandle, lpTargetTag, noOfTags, ref lpParams16, lpAccessFilter, lpAntennaInfo, tagDataPtr, reserved);
-				Marshal.FreeHGlobal(lpParams16.pBurstWriteData);
+				BurstWriteAccess burstWriteParams = default(BurstWriteAccess);
+				burstWriteParams.accessPassword = accessParams.m_BurstWriteParams.AccessPassword;
+				burstWriteParams.burstWriteDataLength = accessParams.m_BurstWriteParams.BurstWriteDataLength;
+				burstWriteParams.byteOffset = accessParams.m_BurstWriteParams.ByteOffset;
+				burstWriteParams.memoryBank = accessParams.m_BurstWriteParams.MemoryBank;
+				burstWriteParams.pBurstWriteData = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(byte)) * (int)burstWriteParams.burstWriteDataLength);
+				Marshal.Copy(accessParams.m_BurstWriteParams.BurstWriteData, 0, burstWriteParams.pBurstWriteData, (int)burstWriteParams.burstWriteDataLength);
+				result = RfidNativeMethods.RFID_FujitsuBurstWrite(readerHandle, pTagId, tagIdLength, ref burstWriteParams, lpAccessFilter, lpAntennaInfo, tagDataPtr, reserved);
+				Marshal.FreeHGlobal(burstWriteParams.pBurstWriteData);
 				if (tagId != string.Empty && result == RFIDResults.RFID_API_SUCCESS)
 				{
-					RfidNativeMethods.FillTagData(tagDataPtr, tagData, tagDataOption);
+					RfidNativeMethods.FillTagData(tagDataPtr, tagData, isUtcClockSupported);
 				}
 				break;
 			}
 			case ACCESS_OPERATION_CODE.ACCESS_OPERATION_FUJITSU_BURST_ERASE:
 			{
-				BurstEraseAccess lpParams17 = default(BurstEraseAccess);
-				lpParams17.accessPassword = accessParams.m_BurstEraseParams.AccessPassword;
-				lpParams17.burstEraseLength = accessParams.m_BurstEraseParams.BurstEraseLength;
-				lpParams17.byteOffset = accessParams.m_BurstEraseParams.ByteOffset;
-				lpParams17.memoryBank = accessParams.m_BurstEraseParams.MemoryBank;
-				result = RfidNativeMethods.RFID_FujitsuBurstErase(readerHandle, lpTargetTag, noOfTags, ref lpParams17, lpAccessFilter, lpAntennaInfo, tagDataPtr, reserved);
+				BurstEraseAccess burstEraseParams = default(BurstEraseAccess);
+				burstEraseParams.accessPassword = accessParams.m_BurstEraseParams.AccessPassword;
+				burstEraseParams.burstEraseLength = accessParams.m_BurstEraseParams.BurstEraseLength;
+				burstEraseParams.byteOffset = accessParams.m_BurstEraseParams.ByteOffset;
+				burstEraseParams.memoryBank = accessParams.m_BurstEraseParams.MemoryBank;
+				result = RfidNativeMethods.RFID_FujitsuBurstErase(readerHandle, pTagId, tagIdLength, ref burstEraseParams, lpAccessFilter, lpAntennaInfo, tagDataPtr, reserved);
 				if (result == RFIDResults.RFID_API_SUCCESS && tagId != string.Empty)
 				{
-					RfidNativeMethods.FillTagData(tagDataPtr, tagData, tagDataOption);
+					RfidNativeMethods.FillTagData(tagDataPtr, tagData, isUtcClockSupported);
 				}
 				break;
 			}
 			case ACCESS_OPERATION_CODE.ACCESS_OPERATION_FUJITSU_AREA_READLOCK:
 			{
-				AreaGroupPermalock lpParams18 = default(AreaGroupPermalock);
-				lpParams18.areaGroupOffset = accessParams.m_AreaReadLockParams.AreaGroupOffset;
-				lpParams18.areaGroupPassword = accessParams.m_AreaReadLockParams.AreaGroupPassword;
-				lpParams18.payloadAction = accessParams.m_AreaReadLockParams.PayloadAction;
-				lpParams18.payloadMask = accessParams.m_AreaReadLockParams.PayloadMask;
-				result = RfidNativeMethods.RFID_FujitsuAreaReadLock(readerHandle, lpTargetTag, noOfTags, ref lpParams18, lpAccessFilter, lpAntennaInfo, reserved);
+				FujitsuAreaReadLockAccess areaReadLockParams = default(FujitsuAreaReadLockAccess);
+				areaReadLockParams.areaGroupOffset = accessParams.m_AreaReadLockParams.AreaGroupOffset;
+				areaReadLockParams.areaGroupPassword = accessParams.m_AreaReadLockParams.AreaGroupPassword;
+				areaReadLockParams.payloadAction = accessParams.m_AreaReadLockParams.PayloadAction;
+				areaReadLockParams.payloadMask = accessParams.m_AreaReadLockParams.PayloadMask;
+				result = RfidNativeMethods.RFID_FujitsuAreaReadLock(readerHandle, pTagId, tagIdLength, ref areaReadLockParams, lpAccessFilter, lpAntennaInfo, reserved);
 				break;
 			}
 			case ACCESS_OPERATION_CODE.ACCESS_OPERATION_FUJITSU_AREA_WRITELOCK:
 			{
-				AreaGroupPermalockWrite lpParams19 = default(AreaGroupPermalockWrite);
-				lpParams19.areaGroupOffset = accessParams.m_AreaWriteLockParams.AreaGroupOffset;
-				lpParams19.areaGroupPassword = accessParams.m_AreaWriteLockParams.AreaGroupPassword;
-				lpParams19.payloadAction = accessParams.m_AreaWriteLockParams.PayloadAction;
-				lpParams19.payloadMask = accessParams.m_AreaWriteLockParams.PayloadMask;
-				result = RfidNativeMethods.RFID_FujitsuAreaWriteLock(readerHandle, lpTargetTag, noOfTags, ref lpParams19, lpAccessFilter, lpAntennaInfo, reserved);
+				FujitsuAreaWriteLockAccess areaWriteLockParams = default(FujitsuAreaWriteLockAccess);
+				areaWriteLockParams.areaGroupOffset = accessParams.m_AreaWriteLockParams.AreaGroupOffset;
+				areaWriteLockParams.areaGroupPassword = accessParams.m_AreaWriteLockParams.AreaGroupPassword;
+				areaWriteLockParams.payloadAction = accessParams.m_AreaWriteLockParams.PayloadAction;
+				areaWriteLockParams.payloadMask = accessParams.m_AreaWriteLockParams.PayloadMask;
+				result = RfidNativeMethods.RFID_FujitsuAreaWriteLock(readerHandle, pTagId, tagIdLength, ref areaWriteLockParams, lpAccessFilter, lpAntennaInfo, reserved);
 				break;
 			}
 			case ACCESS_OPERATION_CODE.ACCESS_OPERATION_FUJITSU_AREA_WRITELOCK_WOPASSWORD:
 			{
-				AreaGroupPermalockRead lpParams20 = default(AreaGroupPermalockRead);
-				lpParams20.areaGroupOffset = accessParams.m_AreaWriteLockWOPasswordParams.AreaGroupOffset;
-				lpParams20.payloadAction = accessParams.m_AreaWriteLockWOPasswordParams.PayloadAction;
-				result = RfidNativeMethods.RFID_FujitsuAreaWriteLockWOPassword(readerHandle, lpTargetTag, noOfTags, ref lpParams20, lpAccessFilter, lpAntennaInfo, reserved);
+				FujitsuAreaWriteLockWoPasswordAccess areaWriteLockWOPasswordParams = default(FujitsuAreaWriteLockWoPasswordAccess);
+				areaWriteLockWOPasswordParams.areaGroupOffset = accessParams.m_AreaWriteLockWOPasswordParams.AreaGroupOffset;
+				areaWriteLockWOPasswordParams.payloadAction = accessParams.m_AreaWriteLockWOPasswordParams.PayloadAction;
+				result = RfidNativeMethods.RFID_FujitsuAreaWriteLockWOPassword(readerHandle, pTagId, tagIdLength, ref areaWriteLockWOPasswordParams, lpAccessFilter, lpAntennaInfo, reserved);
 				break;
 			}
 			case ACCESS_OPERATION_CODE.ACCESS_OPERATION_IMPINJ_QT_READ:
 			{
-				BurstCountInfo lpParams21 = default(BurstCountInfo);
-				// The native burst count field is taken from the AccessPassword property.
-				lpParams21.BurstCount = accessParams.m_ImpinjQTReadParams.AccessPassword;
-				result = RfidNativeMethods.RFID_ImpinjQTRead(readerHandle, lpTargetTag, noOfTags, ref lpParams21, lpAccessFilter, lpAntennaInfo, tagDataPtr, reserved);
+				QtReadAccess qtReadParams = default(QtReadAccess);
+				// The native access password field is taken from the AccessPassword property.
+				qtReadParams.accessPassword = accessParams.m_ImpinjQTReadParams.AccessPassword;
+				result = RfidNativeMethods.RFID_ImpinjQTRead(readerHandle, pTagId, tagIdLength, ref qtReadParams, lpAccessFilter, lpAntennaInfo, tagDataPtr, reserved);
 				if (result == RFIDResults.RFID_API_SUCCESS && tagId != string.Empty)
 				{
-					RfidNativeMethods.FillTagData(tagDataPtr, tagData, tagDataOption);
+					RfidNativeMethods.FillTagData(tagDataPtr, tagData, isUtcClockSupported);
 				}
 				break;
 			}
 			case ACCESS_OPERATION_CODE.ACCESS_OPERATION_IMPINJ_QT_WRITE:
 			{
-				QtAccess lpParams22 = default(QtAccess);
-				lpParams22.accessPassword = accessParams.m_ImpinjQTWriteParams.AccessPassword;
-				lpParams22.qtPersist = Convert.ToByte(accessParams.m_ImpinjQTWriteParams.QTPersist);
-				lpParams22.qtData.qtControlData = accessParams.m_ImpinjQTWriteParams.QTControlData;
-				result = RfidNativeMethods.RFID_ImpinjQTWrite(readerHandle, lpTargetTag, noOfTags, ref lpParams22, lpAccessFilter, lpAntennaInfo, reserved);
+				QtWriteAccess qtWriteParams = default(QtWriteAccess);
+				qtWriteParams.accessPassword = accessParams.m_ImpinjQTWriteParams.AccessPassword;
+				qtWriteParams.qtPersist = Convert.ToByte(accessParams.m_ImpinjQTWriteParams.QTPersist);
+				qtWriteParams.qtData.qtControlData = accessParams.m_ImpinjQTWriteParams.QTControlData;
+				result = RfidNativeMethods.RFID_ImpinjQTWrite(readerHandle, pTagId, tagIdLength, ref qtWriteParams, lpAccessFilter, lpAntennaInfo, reserved);
 				break;
 			}
 			default:
@@ -403,7 +403,7 @@ internal partial class RfidNativeMethods
 		}
 		if (tagId != string.Empty)
 		{
-			Marshal.FreeHGlobal(lpTargetTag);
+			Marshal.FreeHGlobal(pTagId);
 		}
 		return result;
 	}
@@ -416,48 +416,48 @@ internal partial class RfidNativeMethods
 	{
 		RFIDResults result = RFIDResults.RFID_API_SUCCESS;
 		IntPtr lpAntennaInfo = IntPtr.Zero;
-		IntPtr lpTargetTag = IntPtr.Zero;
+		IntPtr pTagId = IntPtr.Zero;
 		AntennaList antennaInfoStruct = default(AntennaList);
 		RfidNativeMethods.MarshalAntennaInfo(antennaInfo, ref antennaInfoStruct, ref lpAntennaInfo);
-		byte[] tags = null;
-		uint noOfTags = 0U;
+		byte[] tagIdBytes = null;
+		uint tagIdLength = 0U;
 		if (tagId != string.Empty)
 		{
-			tags = new byte[tagId.Length / 2];
+			tagIdBytes = new byte[tagId.Length / 2];
 			for (int tagIndex = 0; tagIndex < tagId.Length / 4; tagIndex++)
 			{
-				tags[2 * tagIndex] = Convert.ToByte(tagId.Substring(tagIndex * 4, 2), 16);
-				tags[2 * tagIndex + 1] = Convert.ToByte(tagId.Substring(tagIndex * 4 + 2, 2), 16);
+				tagIdBytes[2 * tagIndex] = Convert.ToByte(tagId.Substring(tagIndex * 4, 2), 16);
+				tagIdBytes[2 * tagIndex + 1] = Convert.ToByte(tagId.Substring(tagIndex * 4 + 2, 2), 16);
 			}
-			lpTargetTag = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(byte)) * tags.Length);
-			Marshal.Copy(tags, 0, lpTargetTag, tags.Length);
-			noOfTags = (uint)tags.Length;
+			pTagId = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(byte)) * tagIdBytes.Length);
+			Marshal.Copy(tagIdBytes, 0, pTagId, tagIdBytes.Length);
+			tagIdLength = (uint)tagIdBytes.Length;
 		}
-		WriteDataAccess lpParams = new WriteDataAccess
+		WriteDataAccess writeFieldParams = new WriteDataAccess
 		{
 			length = (ushort)writeParams.WriteDataLength,
 			accessPassword = writeParams.AccessPassword
 		};
-		byte[] writeData = new byte[lpParams.length];
-		Buffer.BlockCopy(writeParams.WriteData, 0, writeData, 0, (int)lpParams.length);
-		lpParams.pWriteData = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(byte)) * lpParams.length);
-		Marshal.Copy(writeData, 0, lpParams.pWriteData, (int)lpParams.length);
+		byte[] writeData = new byte[writeFieldParams.length];
+		Buffer.BlockCopy(writeParams.WriteData, 0, writeData, 0, (int)writeFieldParams.length);
+		writeFieldParams.pWriteData = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(byte)) * writeFieldParams.length);
+		Marshal.Copy(writeData, 0, writeFieldParams.pWriteData, (int)writeFieldParams.length);
 		// An unrecognised field code returns RFID_API_PARAM_ERROR before any freeing takes place.
 		switch (fieldCode)
 		{
 		case WRITE_FIELD_CODE.WRITE_FIELD_TAGID:
-			result = RfidNativeMethods.RFID_WriteTagID(readerHandle, lpTargetTag, noOfTags, ref lpParams, lpAntennaInfo, reserved);
+			result = RfidNativeMethods.RFID_WriteTagID(readerHandle, pTagId, tagIdLength, ref writeFieldParams, lpAntennaInfo, reserved);
 			break;
 		case WRITE_FIELD_CODE.WRITE_FIELD_KILLPASSWORD:
-			result = RfidNativeMethods.RFID_WriteKillPassword(readerHandle, lpTargetTag, noOfTags, ref lpParams, lpAntennaInfo, reserved);
+			result = RfidNativeMethods.RFID_WriteKillPassword(readerHandle, pTagId, tagIdLength, ref writeFieldParams, lpAntennaInfo, reserved);
 			break;
 		case WRITE_FIELD_CODE.WRITE_FIELD_ACCESSPASSWORD:
-			result = RfidNativeMethods.RFID_WriteAccessPassword(readerHandle, lpTargetTag, noOfTags, ref lpParams, lpAntennaInfo, reserved);
+			result = RfidNativeMethods.RFID_WriteAccessPassword(readerHandle, pTagId, tagIdLength, ref writeFieldParams, lpAntennaInfo, reserved);
 			break;
 		default:
 			return RFIDResults.RFID_API_PARAM_ERROR;
 		}
-		Marshal.FreeHGlobal(lpParams.pWriteData);
+		Marshal.FreeHGlobal(writeFieldParams.pWriteData);
 		if (antennaInfo != null)
 		{
 			Marshal.FreeHGlobal(antennaInfoStruct.pAntennaList);
@@ -466,18 +466,18 @@ internal partial class RfidNativeMethods
 		}
 		if (tagId != string.Empty)
 		{
-			Marshal.FreeHGlobal(lpTargetTag);
+			Marshal.FreeHGlobal(pTagId);
 		}
 		return result;
 	}
 
 	/// <summary>
-	/// Builds the unmanaged TagFilterSpec for an access filter. On a null filter it returns with
+	/// Builds the unmanaged AccessFilterNative for an access filter. On a null filter it returns with
 	/// lpAccessFilter still zero, and the native calls receive zero for "no filter". Every pointer
 	/// written into the ref structs is later freed by ExecuteAccess, so the allocation conditions
 	/// here and the free conditions there must stay in step.
 	/// </summary>
-	private static void MarshalAccessFilter(AccessFilter accessFilter, ref IntPtr lpAccessFilter, ref TagFilterSpec filterStruct, ref TagSelectMask tagPatternA, ref TagSelectMask tagPatternB)
+	private static void MarshalAccessFilter(AccessFilter accessFilter, ref IntPtr lpAccessFilter, ref AccessFilterNative filterStruct, ref TagPatternNative tagPatternA, ref TagPatternNative tagPatternB)
 	{
 		if (accessFilter == null)
 		{
@@ -552,15 +552,15 @@ internal partial class RfidNativeMethods
 		// Pattern A is always marshalled, even with no pattern bytes, so the native filter always
 		// gets a non-null pattern A pointer. The caller frees this pointer and the filter block on
 		// the same condition: accessFilter is non-null.
-		filterStruct.lpTagPatternA = Marshal.AllocHGlobal(Marshal.SizeOf<TagSelectMask>(tagPatternA));
-		Marshal.StructureToPtr<TagSelectMask>(tagPatternA, filterStruct.lpTagPatternA, false);
+		filterStruct.lpTagPatternA = Marshal.AllocHGlobal(Marshal.SizeOf<TagPatternNative>(tagPatternA));
+		Marshal.StructureToPtr<TagPatternNative>(tagPatternA, filterStruct.lpTagPatternA, false);
 		if (accessFilter.MatchPattern != MATCH_PATTERN.A)
 		{
-			filterStruct.lpTagPatternB = Marshal.AllocHGlobal(Marshal.SizeOf<TagSelectMask>(tagPatternB));
-			Marshal.StructureToPtr<TagSelectMask>(tagPatternB, filterStruct.lpTagPatternB, false);
+			filterStruct.lpTagPatternB = Marshal.AllocHGlobal(Marshal.SizeOf<TagPatternNative>(tagPatternB));
+			Marshal.StructureToPtr<TagPatternNative>(tagPatternB, filterStruct.lpTagPatternB, false);
 		}
 		// The RSSI range block is allocated only when UseRSSIRangeFilter is set. Otherwise the
-		// pointer stays zero from default(TagFilterSpec).
+		// pointer stays zero from default(AccessFilterNative).
 		if (accessFilter.UseRSSIRangeFilter)
 		{
 			PeakRssiRange rssiRange = default(PeakRssiRange);
@@ -573,11 +573,11 @@ internal partial class RfidNativeMethods
 		// StructureToPtr copies filterStruct by value. Every pointer field must therefore be set
 		// before this call, and the caller's copy in filterStruct keeps the same pointers for
 		// freeing.
-		lpAccessFilter = Marshal.AllocHGlobal(Marshal.SizeOf<TagFilterSpec>(filterStruct));
-		Marshal.StructureToPtr<TagFilterSpec>(filterStruct, lpAccessFilter, false);
+		lpAccessFilter = Marshal.AllocHGlobal(Marshal.SizeOf<AccessFilterNative>(filterStruct));
+		Marshal.StructureToPtr<AccessFilterNative>(filterStruct, lpAccessFilter, false);
 	}
 
-	internal static RFIDResults ReleaseHandle([In] IntPtr readerHandle)
+	internal static RFIDResults ClearReaderStats([In] IntPtr readerHandle)
 	{
 		return RfidNativeMethods.RFID_ClearReaderStats(readerHandle);
 	}
@@ -598,10 +598,10 @@ internal partial class RfidNativeMethods
 	/// secureConnectionInfo is non-null and SecureMode is set. Otherwise the native connect
 	/// receives connection parameters with a zero secure pointer, which gives a plain connection.
 	/// </summary>
-	internal static RFIDResults ConnectSecure([In] ref IntPtr readerHandle, [In] string hostName, [In] uint port, [In] uint timeout, [In] IntPtr reserved, [In] ref SecureConnectionInfo secureConnectionInfo)
+	internal static RFIDResults Connect([In] ref IntPtr readerHandle, [In] string hostName, [In] uint port, [In] uint timeout, [In] IntPtr reserved, [In] ref SecureConnectionInfo secureConnectionInfo)
 	{
 		IntPtr lpConnInfo = IntPtr.Zero;
-		SecureConnectionParams connInfoStruct = default(SecureConnectionParams);
+		ConnectionInfoNative connInfoStruct = default(ConnectionInfoNative);
 		SecureConnectionSettings secureConnectionInfoStruct = default(SecureConnectionSettings);
 		connInfoStruct.version = RFID_VERSION.RFID_API3_5_5;
 		if (secureConnectionInfo != null && secureConnectionInfo.SecureMode)
@@ -630,8 +630,8 @@ internal partial class RfidNativeMethods
 		}
 		// The native connect call only reads these blocks during the call, so all of them are
 		// freed straight after it returns, whatever the result.
-		lpConnInfo = Marshal.AllocHGlobal(Marshal.SizeOf<SecureConnectionParams>(connInfoStruct));
-		Marshal.StructureToPtr<SecureConnectionParams>(connInfoStruct, lpConnInfo, false);
+		lpConnInfo = Marshal.AllocHGlobal(Marshal.SizeOf<ConnectionInfoNative>(connInfoStruct));
+		Marshal.StructureToPtr<ConnectionInfoNative>(connInfoStruct, lpConnInfo, false);
 		RFIDResults result = RfidNativeMethods.RFID_Connect(ref readerHandle, hostName, port, timeout, lpConnInfo);
 		// This check must match the allocation condition above, so that only allocated buffers are
 		// freed.
@@ -647,7 +647,7 @@ internal partial class RfidNativeMethods
 		return result;
 	}
 
-	internal static RFIDResults Disconnect([In] IntPtr readerHandle)
+	internal static RFIDResults Reconnect([In] IntPtr readerHandle)
 	{
 		return RfidNativeMethods.RFID_Reconnect(readerHandle);
 	}

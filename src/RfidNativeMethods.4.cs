@@ -22,87 +22,87 @@ internal partial class RfidNativeMethods
     ///                          handle is returned. This handle should be used in all subsequent Reader specific API calls.</param>
     /// <param name="socket">[IN] Socket used to connect.</param>
     /// <param name="timeout">[IN] timeout value in milliseconds.</param>
-    /// <param name="pWriteNotification">[IN] Not used.</param>
-    /// <param name="u">Secure Connection Parameters.</param>
+    /// <param name="reserved">[IN] Not used.</param>
+    /// <param name="secureConnectionInfo">Secure Connection Parameters.</param>
     /// <returns> Error code <seealso cref="rfid.api.RFIDResults"/></returns>
-    internal static RFIDResults ConnectReader([In] ref IntPtr phReader, [In] Socket socket, [In] uint timeout, [In] IntPtr pWriteNotification, [In] ref SecureConnectionInfo u)
+    internal static RFIDResults AcceptConnection([In] ref IntPtr phReader, [In] Socket socket, [In] uint timeout, [In] IntPtr reserved, [In] ref SecureConnectionInfo secureConnectionInfo)
     {
         // The secure settings are built in a separate struct and then copied to unmanaged memory.
         // The native side only ever sees them through the pointer stored in rfidInfo.secConnInfo.
-        SecureConnectionSettings s12000Struct = new SecureConnectionSettings();
-        SecureConnectionInfo2 rfidInfo = new SecureConnectionInfo2();
+        SecureConnectionSettings secureConnectionInfoStruct = new SecureConnectionSettings();
+        ServerInfoNative serverInfo = new ServerInfoNative();
 
         // The certificate, key and phrase buffers are built only when secure mode is requested.
         // Otherwise secConnInfo keeps its default value, and the native call gets no secure
         // settings.
-        if ((u != null) && (u.SecureMode == true))
+        if ((secureConnectionInfo != null) && (secureConnectionInfo.SecureMode == true))
         {
             // Booleans travel as single bytes, 1 or 0, matching the byte fields of the native
             // struct.
-            s12000Struct.secureMode = u.SecureMode ? (byte)(1) : (byte)(0);
-            s12000Struct.validatePeerCert = u.ValidatePeerCert ? (byte)(1) : (byte)(0);
+            secureConnectionInfoStruct.secureMode = secureConnectionInfo.SecureMode ? (byte)(1) : (byte)(0);
+            secureConnectionInfoStruct.validatePeerCert = secureConnectionInfo.ValidatePeerCert ? (byte)(1) : (byte)(0);
             // ASCII encoding gives one byte per character, so the string length is also the byte
             // count. For example, a 1200-character PEM string becomes a 1200-byte buffer.
-            s12000Struct.sizeCertBuff = (uint)u.ClientCertBuff.Length;
+            secureConnectionInfoStruct.sizeCertBuff = (uint)secureConnectionInfo.ClientCertBuff.Length;
             // Each buffer is unmanaged so that its address stays fixed while the native call reads
             // it. It stays allocated until the matching free after RFID_AcceptConnection.
-            s12000Struct.clientCertBuff = Marshal.AllocHGlobal(u.ClientCertBuff.Length);
+            secureConnectionInfoStruct.clientCertBuff = Marshal.AllocHGlobal(secureConnectionInfo.ClientCertBuff.Length);
             System.Text.ASCIIEncoding encoding = new System.Text.ASCIIEncoding();
             // Marshal.SizeOf(byte) is 1, so the copy length equals the character count and fills
             // the buffer exactly.
-            Marshal.Copy(encoding.GetBytes(u.ClientCertBuff), 0, s12000Struct.clientCertBuff, Marshal.SizeOf(typeof(byte)) * u.ClientCertBuff.Length);
-            s12000Struct.sizeKeyBuff = (uint)u.ClientKeyBuff.Length;
-            s12000Struct.clientKeyBuff = Marshal.AllocHGlobal(u.ClientKeyBuff.Length);
-            Marshal.Copy(encoding.GetBytes(u.ClientKeyBuff), 0, s12000Struct.clientKeyBuff, Marshal.SizeOf(typeof(byte)) * u.ClientKeyBuff.Length);
-            s12000Struct.sizePhraseBuff = (uint)u.PhraseBuff.Length;
-            s12000Struct.phraseBuff = Marshal.AllocHGlobal(u.PhraseBuff.Length);
-            Marshal.Copy(encoding.GetBytes(u.PhraseBuff), 0, s12000Struct.phraseBuff, Marshal.SizeOf(typeof(byte)) * u.PhraseBuff.Length);
-            s12000Struct.sizeRootCertBuff = (uint)u.RootCertBuff.Length;
-            s12000Struct.rootCertBuff = Marshal.AllocHGlobal(u.RootCertBuff.Length);
-            Marshal.Copy(encoding.GetBytes(u.RootCertBuff), 0, s12000Struct.rootCertBuff, Marshal.SizeOf(typeof(byte)) * u.RootCertBuff.Length);
+            Marshal.Copy(encoding.GetBytes(secureConnectionInfo.ClientCertBuff), 0, secureConnectionInfoStruct.clientCertBuff, Marshal.SizeOf(typeof(byte)) * secureConnectionInfo.ClientCertBuff.Length);
+            secureConnectionInfoStruct.sizeKeyBuff = (uint)secureConnectionInfo.ClientKeyBuff.Length;
+            secureConnectionInfoStruct.clientKeyBuff = Marshal.AllocHGlobal(secureConnectionInfo.ClientKeyBuff.Length);
+            Marshal.Copy(encoding.GetBytes(secureConnectionInfo.ClientKeyBuff), 0, secureConnectionInfoStruct.clientKeyBuff, Marshal.SizeOf(typeof(byte)) * secureConnectionInfo.ClientKeyBuff.Length);
+            secureConnectionInfoStruct.sizePhraseBuff = (uint)secureConnectionInfo.PhraseBuff.Length;
+            secureConnectionInfoStruct.phraseBuff = Marshal.AllocHGlobal(secureConnectionInfo.PhraseBuff.Length);
+            Marshal.Copy(encoding.GetBytes(secureConnectionInfo.PhraseBuff), 0, secureConnectionInfoStruct.phraseBuff, Marshal.SizeOf(typeof(byte)) * secureConnectionInfo.PhraseBuff.Length);
+            secureConnectionInfoStruct.sizeRootCertBuff = (uint)secureConnectionInfo.RootCertBuff.Length;
+            secureConnectionInfoStruct.rootCertBuff = Marshal.AllocHGlobal(secureConnectionInfo.RootCertBuff.Length);
+            Marshal.Copy(encoding.GetBytes(secureConnectionInfo.RootCertBuff), 0, secureConnectionInfoStruct.rootCertBuff, Marshal.SizeOf(typeof(byte)) * secureConnectionInfo.RootCertBuff.Length);
             // Every buffer pointer must be set before the struct is copied out, because
             // StructureToPtr copies the pointer values as they are at that moment.
-            s12000Struct.connStatus = u.ConnStatus;
+            secureConnectionInfoStruct.connStatus = secureConnectionInfo.ConnStatus;
 
             // The secure struct gets its own unmanaged block, and only its address is placed in
             // rfidInfo.
-            rfidInfo.secConnInfo = Marshal.AllocHGlobal(Marshal.SizeOf(s12000Struct));
+            serverInfo.secConnInfo = Marshal.AllocHGlobal(Marshal.SizeOf(secureConnectionInfoStruct));
             // fDeleteOld is false because the target block was just allocated and holds no earlier
             // structure to release.
-            Marshal.StructureToPtr(s12000Struct, rfidInfo.secConnInfo, false);
+            Marshal.StructureToPtr(secureConnectionInfoStruct, serverInfo.secConnInfo, false);
         }
 
         // The version field tells the native side which layout of the connection info it is
         // receiving.
-        rfidInfo.version = RFID_VERSION.RFID_API3_5_5;
+        serverInfo.version = RFID_VERSION.RFID_API3_5_5;
         // The timeout is in milliseconds and is passed through unchanged.
-        rfidInfo.timeout = timeout;
-        IntPtr pRFIDInfo = IntPtr.Zero;
+        serverInfo.timeout = timeout;
+        IntPtr pServerInfo = IntPtr.Zero;
 
         // The connection info is copied to unmanaged memory after all its fields are set,
         // including secConnInfo.
-        pRFIDInfo = Marshal.AllocHGlobal(Marshal.SizeOf(rfidInfo));
-        Marshal.StructureToPtr(rfidInfo, pRFIDInfo, false);
+        pServerInfo = Marshal.AllocHGlobal(Marshal.SizeOf(serverInfo));
+        Marshal.StructureToPtr(serverInfo, pServerInfo, false);
 
         // The native side uses the socket the caller already holds, so that socket must be open
         // for the whole call. Its handle is widened to 64 bits for the native parameter.
-        RFIDResults retValue = RFID_AcceptConnection(ref phReader, (UInt64)(socket.Handle.ToInt64()), pRFIDInfo, IntPtr.Zero);
+        RFIDResults retValue = RFID_AcceptConnection(ref phReader, (UInt64)(socket.Handle.ToInt64()), pServerInfo, IntPtr.Zero);
 
         // The frees use the same condition as the allocations, so a blocks are freed only when
         // they were actually allocated.
-        if ((u != null) && (u.SecureMode == true))
+        if ((secureConnectionInfo != null) && (secureConnectionInfo.SecureMode == true))
         {
             // The unmanaged buffers are freed only after the native call has returned, because the
             // native side reads them during the call.
-            Marshal.FreeHGlobal(s12000Struct.clientCertBuff);
-            Marshal.FreeHGlobal(s12000Struct.clientKeyBuff);
-            Marshal.FreeHGlobal(s12000Struct.phraseBuff);
-            Marshal.FreeHGlobal(s12000Struct.rootCertBuff);
-            Marshal.FreeHGlobal(rfidInfo.secConnInfo);
+            Marshal.FreeHGlobal(secureConnectionInfoStruct.clientCertBuff);
+            Marshal.FreeHGlobal(secureConnectionInfoStruct.clientKeyBuff);
+            Marshal.FreeHGlobal(secureConnectionInfoStruct.phraseBuff);
+            Marshal.FreeHGlobal(secureConnectionInfoStruct.rootCertBuff);
+            Marshal.FreeHGlobal(serverInfo.secConnInfo);
         }
 
         // The outer info block is allocated on every path, so it is freed on every path.
-        Marshal.FreeHGlobal(pRFIDInfo);
+        Marshal.FreeHGlobal(pServerInfo);
 
         return retValue;
     }
@@ -113,7 +113,7 @@ internal partial class RfidNativeMethods
     /// <param name="hReader">[IN] Reader handle obtained from RFID_Connect()</param>
     /// <param name="pTag">[IN] Tag pointer to free.</param>
     /// <returns> Error code <seealso cref="rfid.api.RFIDResults"/></returns>
-    internal static RFIDResults ExecuteWithHandlePair(
+    internal static RFIDResults DeallocateTag(
     [In] IntPtr hReader, [In] IntPtr pTag
 ){
         return RFID_DeallocateTag(hReader, pTag);
@@ -125,7 +125,7 @@ internal partial class RfidNativeMethods
     /// <param name="hReader">[IN] Reader handle obtained from RFID_Connect()</param>
     /// <param name="pSurvey">[IN] RF survey pointer to free.</param>
     /// <returns> Error code <seealso cref="rfid.api.RFIDResults"/></returns>
-    internal static RFIDResults ExecuteWithHandlePairAlt(
+    internal static RFIDResults DeallocateRFSurvey(
     [In] IntPtr hReader, [In] IntPtr pSurvey
 ){
         return RFID_DeallocateRFSurvey(hReader, pSurvey);
@@ -136,7 +136,7 @@ internal partial class RfidNativeMethods
     /// </summary>
     /// <param name="hReader">[IN] Reader handle obtained from RFID_Connect()</param>
     /// <returns> Error code <seealso cref="rfid.api.RFIDResults"/></returns>
-    internal static RFIDResults ExecuteWithHandle(
+    internal static RFIDResults DeinitializeAccessSequence(
     [In] IntPtr hReader
 ){
         return RFID_DeinitializeAccessSequence(hReader);
@@ -242,7 +242,7 @@ internal partial class RfidNativeMethods
     /// <param name="hReader">[IN] Reader handle obtained from RFID_Connect()</param>
     /// <param name="opIndex">[IN] Index of the operation.</param>
     /// <returns> Error code <seealso cref="rfid.api.RFIDResults"/></returns>
-    internal static RFIDResults SetTimeoutValue(
+    internal static RFIDResults DeleteOperationFromAccessSequence(
     [In] IntPtr hReader, [In] uint opIndex
 ){
         return RFID_DeleteOperationFromAccessSequence(hReader, opIndex);
@@ -256,7 +256,7 @@ internal partial class RfidNativeMethods
     /// <param name="hReader">[IN] Reader handle obtained from RFID_Connect()</param>
     /// <param name="filter">[IN] PreFilter object.</param>
     /// <returns> Error code <seealso cref="rfid.api.RFIDResults"/></returns>
-    internal static RFIDResults SetPreFilter(
+    internal static RFIDResults DeletePreFilter(
     [In] IntPtr hReader, rfid.api.PreFilters.PreFilter filter
 ){
         // A null filter is sent as antenna 0 and index 0, which this method uses to remove all
@@ -277,7 +277,7 @@ internal partial class RfidNativeMethods
     /// <param name="hReader">[IN] Reader handle obtained from RFID_Connect()</param>
     /// <param name="eventSub">[IN] Event object to unsubscribe from.</param>
     /// <returns> Error code <seealso cref="rfid.api.RFIDResults"/></returns>
-    internal static RFIDResults SetEventNotification(
+    internal static RFIDResults DeregisterEventNotification(
     [In] IntPtr hReader, rfid.api.Events.EventHandle eventSub
 ){
         // Deregistration is by event type only, so it affects every notification of that type on
@@ -292,7 +292,7 @@ internal partial class RfidNativeMethods
     /// </summary>
     /// <param name="hReader">[IN] Reader handle obtained from RFID_Connect()</param>
     /// <returns> Error code <seealso cref="rfid.api.RFIDResults"/></returns>
-    internal static RFIDResults ResetReaderState(
+    internal static RFIDResults Disconnect(
     [In] IntPtr hReader
 ){
         return RFID_Disconnect(hReader);
@@ -303,12 +303,12 @@ internal partial class RfidNativeMethods
     /// </summary>
     /// <param name="hReader">[IN] Reader handle obtained from RFID_Connect()</param>
     /// <param name="profileName">[IN] Profile name.</param>
-    /// <param name="profOps">[IN] Second profile argument.</param>
+    /// <param name="profilePath">[IN] Second profile argument.</param>
     /// <returns> Error code <seealso cref="rfid.api.RFIDResults"/></returns>
-    internal static RFIDResults SetReaderCredentials(
-    [In] IntPtr hReader, [In] string profileName, [In] string profOps
+    internal static RFIDResults ImportProfileFromReader(
+    [In] IntPtr hReader, [In] string profileName, [In] string profilePath
 ){
-        return RFID_ImportProfileFromReader(hReader, profileName, profOps);
+        return RFID_ImportProfileFromReader(hReader, profileName, profilePath);
     }
 
     /// <summary>
@@ -360,7 +360,7 @@ internal partial class RfidNativeMethods
     /// <param name="hReader">[IN] Reader handle obtained from RFID_Connect()</param>
     /// <param name="pProfileName">[IN] Profile name string.</param>
     /// <returns> Error code <seealso cref="rfid.api.RFIDResults"/></returns>
-    internal static RFIDResults SetReaderName(
+    internal static RFIDResults SetActiveProfile(
     [In] IntPtr hReader, [In] string pProfileName
 ){
         return RFID_SetActiveProfile(hReader, pProfileName);
@@ -374,7 +374,7 @@ internal partial class RfidNativeMethods
     /// <param name="hReader">[IN] Reader handle obtained from RFID_Connect()</param>
     /// <param name="pProfileName">[IN] Profile name string.</param>
     /// <returns> Error code <seealso cref="rfid.api.RFIDResults"/></returns>
-    internal static RFIDResults SetReaderLabel(
+    internal static RFIDResults DeleteProfile(
     [In] IntPtr hReader, [In] string pProfileName
 ){
         return RFID_DeleteProfile(hReader, pProfileName);
@@ -387,7 +387,7 @@ internal partial class RfidNativeMethods
     /// <param name="port">[IN] Port number.</param>
     /// <param name="enable">[IN] Enable flag.</param>
     /// <returns> Error code <seealso cref="rfid.api.RFIDResults"/></returns>
-    internal static RFIDResults SetBlockOption(
+    internal static RFIDResults EnableGPIPort(
     [In] IntPtr hReader, [In] uint port, [In] byte enable
 ){
         return RFID_EnableGPIPort(hReader, port, enable);
@@ -456,7 +456,7 @@ internal partial class RfidNativeMethods
     /// <param name="hReader">[IN] Reader handle obtained from RFID_Connect()</param>
     /// <param name="timeout">[IN] Idle timeout.</param>
     /// <returns> Error code <seealso cref="rfid.api.RFIDResults"/></returns>
-    internal static RFIDResults SetIntParameter(
+    internal static RFIDResults TurnOffRadioWhenIdle(
     [In] IntPtr hReader, [In] int timeout
 ){
         return RFID_TurnOffRadioWhenIdle(hReader, timeout);
@@ -468,7 +468,7 @@ internal partial class RfidNativeMethods
     /// <param name="hReader">[IN] Reader handle obtained from RFID_Connect()</param>
     /// <param name="timeout">[IN/OUT] Idle timeout.</param>
     /// <returns> Error code <seealso cref="rfid.api.RFIDResults"/></returns>
-    internal static RFIDResults GetIntParameter(
+    internal static RFIDResults GetRadioIdleTimeout(
     [In] IntPtr hReader, [In, Out] ref int timeout
 ){
         return RFID_GetRadioIdleTimeout(hReader, ref timeout);
@@ -478,12 +478,12 @@ internal partial class RfidNativeMethods
     /// Installs a user application.
     /// </summary>
     /// <param name="hReader">[IN] Reader handle obtained from RFID_Connect()</param>
-    /// <param name="pAppName">[IN] User application name string.</param>
+    /// <param name="packagePath">[IN] User application name string.</param>
     /// <returns> Error code <seealso cref="rfid.api.RFIDResults"/></returns>
-    internal static RFIDResults SetReaderAlias(
-    [In] IntPtr hReader, [In] string pAppName
+    internal static RFIDResults InstallUserApp(
+    [In] IntPtr hReader, [In] string packagePath
 ){
-        return RFID_InstallUserApp(hReader, pAppName);
+        return RFID_InstallUserApp(hReader, packagePath);
     }
 
     /// <summary>
@@ -492,7 +492,7 @@ internal partial class RfidNativeMethods
     /// <param name="hReader">[IN] Reader handle obtained from RFID_Connect()</param>
     /// <param name="pAppName">[IN] User application name string.</param>
     /// <returns> Error code <seealso cref="rfid.api.RFIDResults"/></returns>
-    internal static RFIDResults SetReaderTag(
+    internal static RFIDResults UninstallUserApp(
     [In] IntPtr hReader, [In] string pAppName
 ){
         return RFID_UninstallUserApp(hReader, pAppName);
@@ -506,7 +506,7 @@ internal partial class RfidNativeMethods
     /// <param name="hReader">[IN] Reader handle obtained from RFID_Connect()</param>
     /// <param name="pAppName">[IN] User application name string.</param>
     /// <returns> Error code <seealso cref="rfid.api.RFIDResults"/></returns>
-    internal static RFIDResults SetStartupScript(
+    internal static RFIDResults StartUserApp(
     [In] IntPtr hReader, [In] string pAppName
 ){
         return RFID_StartUserApp(hReader, pAppName);
@@ -520,7 +520,7 @@ internal partial class RfidNativeMethods
     /// <param name="hReader">[IN] Reader handle obtained from RFID_Connect()</param>
     /// <param name="pAppName">[IN] User application name string.</param>
     /// <returns> Error code <seealso cref="rfid.api.RFIDResults"/></returns>
-    internal static RFIDResults SetFirmwareUpdateUrl(
+    internal static RFIDResults StopUserApp(
     [In] IntPtr hReader, [In] string pAppName
 ){
         return RFID_StopUserApp(hReader, pAppName);
@@ -531,12 +531,12 @@ internal partial class RfidNativeMethods
     /// </summary>
     /// <param name="hReader">[IN] Reader handle obtained from RFID_Connect()</param>
     /// <param name="pAppName">[IN] User application name string.</param>
-    /// <param name="start">[IN] Auto start flag.</param>
+    /// <param name="autoStart">[IN] Auto start flag.</param>
     /// <returns> Error code <seealso cref="rfid.api.RFIDResults"/></returns>
-    internal static RFIDResults SetStringBoolOption(
-    [In] IntPtr hReader, [In] string pAppName, [In] bool start
+    internal static RFIDResults SetAutoStartUserApp(
+    [In] IntPtr hReader, [In] string pAppName, [In] bool autoStart
 ){
-        return RFID_SetUserAppAutoStart(hReader, pAppName, start);
+        return RFID_SetUserAppAutoStart(hReader, pAppName, autoStart);
     }
 
     /// <summary>
@@ -544,12 +544,12 @@ internal partial class RfidNativeMethods
     /// </summary>
     /// <param name="hReader">[IN] Reader handle obtained from RFID_Connect()</param>
     /// <param name="pAppName">[IN] User application name string.</param>
-    /// <param name="start">[IN/OUT] Run status.</param>
+    /// <param name="runStatus">[IN/OUT] Run status.</param>
     /// <returns> Error code <seealso cref="rfid.api.RFIDResults"/></returns>
-    internal static RFIDResults SetStringBoolRef(
-    [In] IntPtr hReader, [In] string pAppName, [In] ref bool start
+    internal static RFIDResults GetUserAppRunStatus(
+    [In] IntPtr hReader, [In] string pAppName, [In] ref bool runStatus
 ){
-        return RFID_GetUserAppRunStatus(hReader, pAppName, ref start);
+        return RFID_GetUserAppRunStatus(hReader, pAppName, ref runStatus);
     }
 
     /// <summary>
@@ -605,12 +605,12 @@ internal partial class RfidNativeMethods
     /// Gets number of installed user applications in the reader.
     /// </summary>
     /// <param name="hReader">[IN] Reader handle obtained from RFID_Connect()</param>
-    /// <param name="max">[IN/OUT]Application count.</param>
+    /// <param name="appCount">[IN/OUT]Application count.</param>
     /// <returns> Error code <seealso cref="rfid.api.RFIDResults"/></returns>
-    internal static RFIDResults GetMaxAppCount(
-    [In] IntPtr hReader, [In, Out] ref uint max
+    internal static RFIDResults GetNumInstalledApps(
+    [In] IntPtr hReader, [In, Out] ref uint appCount
 ){
-        return rfid_GetNumInstalledApps(hReader, ref max);
+        return rfid_GetNumInstalledApps(hReader, ref appCount);
     }
 
     /// <summary>
@@ -618,7 +618,7 @@ internal partial class RfidNativeMethods
     /// </summary>
     /// <param name="info">[IN/OUT] Version information populated by the function call.</param>
     /// <returns> Error code <seealso cref="rfid.api.RFIDResults"/></returns>
-    internal static RFIDResults GetRawStatus(
+    internal static RFIDResults GetDllVersionInfo(
     [In, Out] ref DllVersionInfo info
 ){
         return RFID_GetDllVersionInfo(ref info);
@@ -656,10 +656,10 @@ internal partial class RfidNativeMethods
     /// </summary>
     /// <param name="hReader">[IN] Reader handle obtained from RFID_Connect()</param>
     /// <param name="type">[IN] Event type known by the library <seealso cref="rfid.api.RFID_EVENT_TYPE"/>.</param>
-    /// <param name="dataPtr">[IN/OUT]Object for the event data.</param>
+    /// <param name="eventData">[IN/OUT]Object for the event data.</param>
     /// <returns> Error code <seealso cref="rfid.api.RFIDResults"/></returns>
     internal static RFIDResults ReadEventData(
-    [In] IntPtr hReader, [In] RFID_EVENT_TYPE type, object dataPtr
+    [In] IntPtr hReader, [In] RFID_EVENT_TYPE type, object eventData
 ){
         // Each event type gets a buffer sized to its own native struct. It is filled by
         // RFID_GetEventData, copied out, and freed in the same case.
@@ -669,7 +669,7 @@ internal partial class RfidNativeMethods
         // calling the native side.
         RFIDResults retVal = RFIDResults.RFID_API_UNKNOWN_ERROR;
 
-        // dataPtr must be the data class that matches the event type. A mismatched object causes
+        // eventData must be the data class that matches the event type. A mismatched object causes
         // an InvalidCastException at the cast.
         switch (type)
         {
@@ -682,7 +682,7 @@ internal partial class RfidNativeMethods
                 if (retVal == RFIDResults.RFID_API_SUCCESS)
                 {
                     AntennaEvent e = (AntennaEvent)Marshal.PtrToStructure(pointer, typeof(AntennaEvent));
-                    ((rfid.api.Events.AntennaEventData)(dataPtr)).SetData(e.antennaID, e.antennaEvent);
+                    ((rfid.api.Events.AntennaEventData)(eventData)).SetData(e.antennaID, e.antennaEvent);
                 }
                 Marshal.FreeHGlobal(pointer);
                 break;
@@ -696,11 +696,11 @@ internal partial class RfidNativeMethods
                     // reported as false.
                     if (e.eventInfo == 1)
                     {
-                        ((rfid.api.Events.GPIEventData)(dataPtr)).SetData(e.port, true);
+                        ((rfid.api.Events.GPIEventData)(eventData)).SetData(e.port, true);
                     }
                     else
                     {
-                        ((rfid.api.Events.GPIEventData)(dataPtr)).SetData(e.port, false);
+                        ((rfid.api.Events.GPIEventData)(eventData)).SetData(e.port, false);
                     }
                 }
                 Marshal.FreeHGlobal(pointer);
@@ -712,7 +712,7 @@ internal partial class RfidNativeMethods
                 {
                     HandheldTriggerEvent e = (HandheldTriggerEvent)Marshal.PtrToStructure(pointer, typeof(HandheldTriggerEvent));
 
-                    ((rfid.api.Events.HandheldTriggerEventData)(dataPtr)).SetHandheldTriggerEvent(e.eventInfo);
+                    ((rfid.api.Events.HandheldTriggerEventData)(eventData)).SetHandheldTriggerEvent(e.eventInfo);
                 }
                 Marshal.FreeHGlobal(pointer);
                 break;
@@ -723,7 +723,7 @@ internal partial class RfidNativeMethods
                 {
                     ReaderExceptionEvent e = (ReaderExceptionEvent)Marshal.PtrToStructure(pointer, typeof(ReaderExceptionEvent));
 
-                    ((rfid.api.Events.ReaderExceptionEventData)(dataPtr)).SetExceptionData(e);
+                    ((rfid.api.Events.ReaderExceptionEventData)(eventData)).SetExceptionData(e);
                 }
                 Marshal.FreeHGlobal(pointer);
                 break;
@@ -734,7 +734,7 @@ internal partial class RfidNativeMethods
                 {
                     DisconnectionEvent e = (DisconnectionEvent)Marshal.PtrToStructure(pointer, typeof(DisconnectionEvent));
 
-                    ((rfid.api.Events.DisconnectionEventData)(dataPtr)).SetEventInfo(e.eventInfo);
+                    ((rfid.api.Events.DisconnectionEventData)(eventData)).SetEventInfo(e.eventInfo);
                 }
                 Marshal.FreeHGlobal(pointer);
                 break;
@@ -745,7 +745,7 @@ internal partial class RfidNativeMethods
                 {
                     AlarmEvent e = (AlarmEvent)Marshal.PtrToStructure(pointer, typeof(AlarmEvent));
 
-                    ((rfid.api.Events.NXPEASAlarmEventData)(dataPtr)).SetData(e.alarmcode, e.antennaID);
+                    ((rfid.api.Events.NXPEASAlarmEventData)(eventData)).SetData(e.alarmcode, e.antennaID);
                 }
                 Marshal.FreeHGlobal(pointer);
                 break;
@@ -756,7 +756,7 @@ internal partial class RfidNativeMethods
                 {
                     DebugInfoNative e = (DebugInfoNative)Marshal.PtrToStructure(pointer, typeof(DebugInfoNative));
 
-                    ((rfid.api.Events.DebugInfoEventData)(dataPtr)).SetDebugInfo(e.szDebugInfo);
+                    ((rfid.api.Events.DebugInfoEventData)(eventData)).SetDebugInfo(e.szDebugInfo);
                 }
                 Marshal.FreeHGlobal(pointer);
                 break;
@@ -766,9 +766,9 @@ internal partial class RfidNativeMethods
                 if (retVal == RFIDResults.RFID_API_SUCCESS)
                 {
                     TemperatureAlarm e = (TemperatureAlarm)Marshal.PtrToStructure(pointer, typeof(TemperatureAlarm));
-                    ((rfid.api.Events.TemperatureAlarmData)(dataPtr)).SetSourceName(e.sourceName);
-                    ((rfid.api.Events.TemperatureAlarmData)(dataPtr)).SetAlarmLevel(e.alarmLevel);
-                    ((rfid.api.Events.TemperatureAlarmData)(dataPtr)).SetCurrentTemperature(e.currentTemperature);
+                    ((rfid.api.Events.TemperatureAlarmData)(eventData)).SetSourceName(e.sourceName);
+                    ((rfid.api.Events.TemperatureAlarmData)(eventData)).SetAlarmLevel(e.alarmLevel);
+                    ((rfid.api.Events.TemperatureAlarmData)(eventData)).SetCurrentTemperature(e.currentTemperature);
                 }
                 Marshal.FreeHGlobal(pointer);
                 break;
@@ -794,13 +794,13 @@ internal partial class RfidNativeMethods
     /// </summary>
     /// <param name="hReader">[IN] Reader handle obtained from RFID_Connect()</param>
     /// <param name="port">[IN] Port number.</param>
-    /// <param name="state">[IN/OUT] State the specified port.</param>
-    /// <param name="info">[IN/OUT] PortInfo of the specified port.</param>
+    /// <param name="enabled">[IN/OUT] Whether the specified port is enabled.</param>
+    /// <param name="portState">[IN/OUT] State of the specified port.</param>
     /// <returns> Error code <seealso cref="rfid.api.RFIDResults"/></returns>
     internal static RFIDResults GetGpiPortState(
-    [In] IntPtr hReader, [In] uint port, [In, Out] ref byte state, [In, Out] ref GPI_PORT_STATE info
+    [In] IntPtr hReader, [In] uint port, [In, Out] ref byte enabled, [In, Out] ref GPI_PORT_STATE portState
 ){
-        return RFID_GetGPIState(hReader, port, ref state, ref info);
+        return RFID_GetGPIState(hReader, port, ref enabled, ref portState);
     }
 
     /// <summary>
@@ -812,7 +812,7 @@ internal partial class RfidNativeMethods
     /// <param name="port">[IN] Port number.</param>
     /// <param name="state">[IN/OUT] State the specified port.</param>
     /// <returns> Error code <seealso cref="rfid.api.RFIDResults"/></returns>
-    internal static RFIDResults GetGpiPinValue(
+    internal static RFIDResults GetGPOState(
     [In] IntPtr hReader, [In] uint port, [In, Out] ref byte state
 ){
         return RFID_GetGPOState(hReader, port, ref state);
@@ -825,7 +825,7 @@ internal partial class RfidNativeMethods
     /// <param name="successCount">[IN/OUT] First result count.</param>
     /// <param name="failureCount">[IN/OUT] Second result count.</param>
     /// <returns> Error code <seealso cref="rfid.api.RFIDResults"/></returns>
-    internal static RFIDResults GetTimeouts(
+    internal static RFIDResults GetLastAccessResult(
     [In] IntPtr hReader, [In, Out] ref uint successCount, [In, Out] ref uint failureCount
 ){
         return RFID_GetLastAccessResult(hReader, ref successCount, ref failureCount);
@@ -837,7 +837,7 @@ internal partial class RfidNativeMethods
     /// <param name="hReader">[IN] Reader handle obtained from RFID_Connect()</param>
     /// <param name="info">[IN/OUT] Error information populated by the function call.</param>
     /// <returns> Error code <seealso cref="rfid.api.RFIDResults"/></returns>
-    internal static RFIDResults GetReaderStatus(
+    internal static RFIDResults GetLastErrorInfo(
     [In] IntPtr hReader, [In, Out] ref ErrorInfo info
 ){
         return RFID_GetLastErrorInfo(hReader, ref info);
@@ -848,13 +848,13 @@ internal partial class RfidNativeMethods
     /// </summary>
     /// <param name="hReader">[IN] Reader handle obtained from RFID_Connect()</param>
     /// <param name="antennaID">[IN] Antenna identifier.</param>
-    /// <param name="pStatus">[IN/OUT] Antenna status.</param>
-    /// <param name="pValue">[IN/OUT] Antenna property value.</param>
+    /// <param name="isConnected">[IN/OUT] Antenna status.</param>
+    /// <param name="antennaGain">[IN/OUT] Antenna property value.</param>
     /// <returns> Error code <seealso cref="rfid.api.RFIDResults"/></returns>
-    internal static RFIDResults GetEpcStatus(
-    [In] IntPtr hReader, [In] ushort antennaID, [In, Out] ref bool pStatus, [In, Out] ref uint pValue
+    internal static RFIDResults GetPhysicalAntennaProperties(
+    [In] IntPtr hReader, [In] ushort antennaID, [In, Out] ref bool isConnected, [In, Out] ref uint antennaGain
 ){
-        return RFID_GetPhysicalAntennaProperties(hReader, antennaID, ref pStatus, ref pValue);
+        return RFID_GetPhysicalAntennaProperties(hReader, antennaID, ref isConnected, ref antennaGain);
     }
 
     /// <summary>
@@ -892,7 +892,7 @@ internal partial class RfidNativeMethods
     /// <param name="hReader">[IN] Reader handle obtained from RFID_Connect()</param>
     /// <param name="info">[IN/OUT] Battery information populated by the function call.</param>
     /// <returns> Error code <seealso cref="rfid.api.RFIDResults"/></returns>
-    internal static RFIDResults GetReaderConfig(
+    internal static RFIDResults GetSledBatteryStatus(
     [In] IntPtr hReader, ref SledBatteryInfo info
 ){
         return RFID_GetSledBatteryStatus(hReader, ref info);
@@ -910,7 +910,7 @@ internal partial class RfidNativeMethods
     {
         // The native struct holds counts and pointers into memory owned by the native side.
         // Everything is copied into managed objects before returning.
-        ReaderCapabilities2 caps = new ReaderCapabilities2();
+        ReaderCapsNative caps = new ReaderCapsNative();
 
         RFIDResults retValue = RFID_GetReaderCaps(hReader, ref caps);
 

@@ -10,7 +10,7 @@ internal partial class RfidNativeMethods
 
     internal static RFIDResults GetReaderStatistics(IntPtr handle, ushort antennaID, ref ReaderStatistics stats)
     {
-        OperationStatistics statsParams = new OperationStatistics();
+        ReaderStatsNative statsParams = new ReaderStatsNative();
         RFIDResults res = RFID_GetReaderStats(handle, antennaID, ref statsParams);
         // Counters are copied only on success. On failure the caller's structure keeps its
         // previous values.
@@ -87,114 +87,114 @@ internal partial class RfidNativeMethods
         return res;
     }
 
-    internal static void FillTagData(IntPtr pTagData, TagData data, bool time_as_utc)
+    internal static void FillTagData(IntPtr pTagData, TagData data, bool isUtcClockSupported)
     {
-        TagReport adiTagData = new TagReport();
-        adiTagData = (TagReport)Marshal.PtrToStructure(pTagData, typeof(TagReport));
+        TagReport nativeTagData = new TagReport();
+        nativeTagData = (TagReport)Marshal.PtrToStructure(pTagData, typeof(TagReport));
 
         // The tag ID is built as upper-case hex, two characters per byte, so bytes E2 00 3A give
         // "E2003A". A length of zero leaves an empty string.
         data.tagId = string.Empty;          // Convert the Tag Id bytes into a Hex string
-        for (int i = 0; i < adiTagData.tagIDLength; i++)
+        for (int i = 0; i < nativeTagData.tagIDLength; i++)
         {
-            data.tagId += Marshal.ReadByte(adiTagData.pTagID, i).ToString("X2");
+            data.tagId += Marshal.ReadByte(nativeTagData.pTagID, i).ToString("X2");
         }
 
-        data.tagIdAllocated = adiTagData.tagIDAllocated;
-        data.pc = adiTagData.PC;
-        data.xpcWord = adiTagData.XPC;
-        data.crc = adiTagData.CRC;
-        data.antennaId = (UInt16)adiTagData.antennaID;
+        data.tagIdAllocated = nativeTagData.tagIDAllocated;
+        data.pc = nativeTagData.PC;
+        data.xpcWord = nativeTagData.XPC;
+        data.crc = nativeTagData.CRC;
+        data.antennaId = (UInt16)nativeTagData.antennaID;
         // Only one of the two time representations is filled, chosen by time_as_utc. The other
         // keeps its default.
-        if (!time_as_utc)
+        if (!isUtcClockSupported)
         {
-            data.SeenTime.UpTime.firstSeenTimeStamp = adiTagData.seenTime.upTime.firstSeenTimeStamp;
-            data.SeenTime.UpTime.lastSeenTimeStamp = adiTagData.seenTime.upTime.lastSeenTimeStamp;
+            data.SeenTime.UpTime.firstSeenTimeStamp = nativeTagData.seenTime.upTime.firstSeenTimeStamp;
+            data.SeenTime.UpTime.lastSeenTimeStamp = nativeTagData.seenTime.upTime.lastSeenTimeStamp;
         }
         else
         {
             // A zero year, month or day marks an unset time stamp. DateTime's constructor throws
             // on such values, so the field is left at its default instead.
-            if ((adiTagData.seenTime.utcTime.firstSeenTimeStamp.Year != 0) && (adiTagData.seenTime.utcTime.firstSeenTimeStamp.Month != 0) && (adiTagData.seenTime.utcTime.firstSeenTimeStamp.Day != 0))
+            if ((nativeTagData.seenTime.utcTime.firstSeenTimeStamp.Year != 0) && (nativeTagData.seenTime.utcTime.firstSeenTimeStamp.Month != 0) && (nativeTagData.seenTime.utcTime.firstSeenTimeStamp.Day != 0))
             {
-                DateTime event_time = new DateTime((Int32)(adiTagData.seenTime.utcTime.firstSeenTimeStamp.Year), (Int32)(adiTagData.seenTime.utcTime.firstSeenTimeStamp.Month), (Int32)(adiTagData.seenTime.utcTime.firstSeenTimeStamp.Day), (Int32)(adiTagData.seenTime.utcTime.firstSeenTimeStamp.Hour), (Int32)(adiTagData.seenTime.utcTime.firstSeenTimeStamp.Minute), (Int32)(adiTagData.seenTime.utcTime.firstSeenTimeStamp.Second), (Int32)(adiTagData.seenTime.utcTime.firstSeenTimeStamp.Milliseconds));
+                DateTime event_time = new DateTime((Int32)(nativeTagData.seenTime.utcTime.firstSeenTimeStamp.Year), (Int32)(nativeTagData.seenTime.utcTime.firstSeenTimeStamp.Month), (Int32)(nativeTagData.seenTime.utcTime.firstSeenTimeStamp.Day), (Int32)(nativeTagData.seenTime.utcTime.firstSeenTimeStamp.Hour), (Int32)(nativeTagData.seenTime.utcTime.firstSeenTimeStamp.Minute), (Int32)(nativeTagData.seenTime.utcTime.firstSeenTimeStamp.Second), (Int32)(nativeTagData.seenTime.utcTime.firstSeenTimeStamp.Milliseconds));
                 data.SeenTime.UTCTime.firstSeenTimeStamp = event_time;
             }
-            if ((adiTagData.seenTime.utcTime.lastSeenTimeStamp.Year != 0) && (adiTagData.seenTime.utcTime.lastSeenTimeStamp.Month != 0) && (adiTagData.seenTime.utcTime.lastSeenTimeStamp.Day != 0))
+            if ((nativeTagData.seenTime.utcTime.lastSeenTimeStamp.Year != 0) && (nativeTagData.seenTime.utcTime.lastSeenTimeStamp.Month != 0) && (nativeTagData.seenTime.utcTime.lastSeenTimeStamp.Day != 0))
             {
-                DateTime event_time = new DateTime((Int32)(adiTagData.seenTime.utcTime.lastSeenTimeStamp.Year), (Int32)(adiTagData.seenTime.utcTime.lastSeenTimeStamp.Month), (Int32)(adiTagData.seenTime.utcTime.lastSeenTimeStamp.Day), (Int32)(adiTagData.seenTime.utcTime.lastSeenTimeStamp.Hour), (Int32)(adiTagData.seenTime.utcTime.lastSeenTimeStamp.Minute), (Int32)(adiTagData.seenTime.utcTime.lastSeenTimeStamp.Second), (Int32)(adiTagData.seenTime.utcTime.lastSeenTimeStamp.Milliseconds));
+                DateTime event_time = new DateTime((Int32)(nativeTagData.seenTime.utcTime.lastSeenTimeStamp.Year), (Int32)(nativeTagData.seenTime.utcTime.lastSeenTimeStamp.Month), (Int32)(nativeTagData.seenTime.utcTime.lastSeenTimeStamp.Day), (Int32)(nativeTagData.seenTime.utcTime.lastSeenTimeStamp.Hour), (Int32)(nativeTagData.seenTime.utcTime.lastSeenTimeStamp.Minute), (Int32)(nativeTagData.seenTime.utcTime.lastSeenTimeStamp.Second), (Int32)(nativeTagData.seenTime.utcTime.lastSeenTimeStamp.Milliseconds));
                 data.SeenTime.UTCTime.lastSeenTimeStamp = event_time;
             }
 
         }
-        data.peakRssi = adiTagData.peakRSSI;
-        data.channelIndex = adiTagData.channelIndex;
-        data.tagSeenCount = adiTagData.tagSeenCount;
-        data.opCode = adiTagData.opCode;
-        data.opStatus = adiTagData.opStatus;
-        data.memoryBank = adiTagData.memoryBank;
-        data.memoryBankDataOffset = adiTagData.memoryBankDataByteOffset;
-        data.memoryBankDataAllocated = adiTagData.memoryBankDataAllocated;
+        data.peakRssi = nativeTagData.peakRSSI;
+        data.channelIndex = nativeTagData.channelIndex;
+        data.tagSeenCount = nativeTagData.tagSeenCount;
+        data.opCode = nativeTagData.opCode;
+        data.opStatus = nativeTagData.opStatus;
+        data.memoryBank = nativeTagData.memoryBank;
+        data.memoryBankDataOffset = nativeTagData.memoryBankDataByteOffset;
+        data.memoryBankDataAllocated = nativeTagData.memoryBankDataAllocated;
 
         // Convert the read data bytes into a Hex string
         data.memoryBankData = string.Empty;
         // Memory bank data uses the same hex form as the tag ID, so its string length is always
         // twice memoryBankDataLength.
-        for (int i = 0; i < adiTagData.memoryBankDataLength; i++)
+        for (int i = 0; i < nativeTagData.memoryBankDataLength; i++)
         {
-            data.memoryBankData += Marshal.ReadByte(adiTagData.pMemoryBankData, i).ToString("X2");
+            data.memoryBankData += Marshal.ReadByte(nativeTagData.pMemoryBankData, i).ToString("X2");
         }
 
-        data.tagEvent = adiTagData.tagEvent;
+        data.tagEvent = nativeTagData.tagEvent;
         // Same zero-date guard as the seen times: an all-zero event stamp leaves tagEventTimeStamp
         // at its default rather than throwing.
-        if ((adiTagData.tagEventTimeStamp.Day != 0) && (adiTagData.tagEventTimeStamp.Month != 0) && (adiTagData.tagEventTimeStamp.Year != 0))
+        if ((nativeTagData.tagEventTimeStamp.Day != 0) && (nativeTagData.tagEventTimeStamp.Month != 0) && (nativeTagData.tagEventTimeStamp.Year != 0))
         {
-            DateTime event_time = new DateTime((Int32)(adiTagData.tagEventTimeStamp.Year), (Int32)(adiTagData.tagEventTimeStamp.Month), (Int32)(adiTagData.tagEventTimeStamp.Day), (Int32)(adiTagData.tagEventTimeStamp.Hour), (Int32)(adiTagData.tagEventTimeStamp.Minute), (Int32)(adiTagData.tagEventTimeStamp.Second), (Int32)(adiTagData.tagEventTimeStamp.Milliseconds));
+            DateTime event_time = new DateTime((Int32)(nativeTagData.tagEventTimeStamp.Year), (Int32)(nativeTagData.tagEventTimeStamp.Month), (Int32)(nativeTagData.tagEventTimeStamp.Day), (Int32)(nativeTagData.tagEventTimeStamp.Hour), (Int32)(nativeTagData.tagEventTimeStamp.Minute), (Int32)(nativeTagData.tagEventTimeStamp.Second), (Int32)(nativeTagData.tagEventTimeStamp.Milliseconds));
             data.tagEventTimeStamp = event_time;
         }
         // containsLocationInfo is true exactly when the native report carries a location pointer,
         // and that is also the only case where LocationInfo is filled.
-        data.containsLocationInfo = (adiTagData.lpLocation != IntPtr.Zero) ? true : false;
+        data.containsLocationInfo = (nativeTagData.lpLocation != IntPtr.Zero) ? true : false;
 
-        if (adiTagData.lpLocation != IntPtr.Zero)
+        if (nativeTagData.lpLocation != IntPtr.Zero)
         {
-            DistanceValueWrapper locationInfo;
+            LocationInfoNative locationInfo;
             // The pointer goes through ToInt64 and back unchanged, and the structure is copied out
             // of native memory here. It must therefore happen before the reports are released.
-            locationInfo = (DistanceValueWrapper)Marshal.PtrToStructure(new IntPtr(((IntPtr)(adiTagData.lpLocation)).ToInt64()), typeof(DistanceValueWrapper));
+            locationInfo = (LocationInfoNative)Marshal.PtrToStructure(new IntPtr(((IntPtr)(nativeTagData.lpLocation)).ToInt64()), typeof(LocationInfoNative));
             data.LocationInfo.relativeDistance = (short)locationInfo.value.info.relativeDistance;
         }
 
         // The result structure is read once, and then only the member that matches opCode is used.
         // An opCode not listed here leaves an empty AccessOperationResult.
-        if (adiTagData.lpAccessOperationResult != IntPtr.Zero)
+        if (nativeTagData.lpAccessOperationResult != IntPtr.Zero)
         {
-            ValueContainer pAccessOperationResult = (ValueContainer)Marshal.PtrToStructure(new IntPtr(((IntPtr)(adiTagData.lpAccessOperationResult)).ToInt64()), typeof(ValueContainer));
+            AccessOperationResultNative pAccessOperationResult = (AccessOperationResultNative)Marshal.PtrToStructure(new IntPtr(((IntPtr)(nativeTagData.lpAccessOperationResult)).ToInt64()), typeof(AccessOperationResultNative));
             data.AccessOperationResult = new AccessOperationResult();
 
-            if (adiTagData.opCode == ACCESS_OPERATION_CODE.ACCESS_OPERATION_FUJITSU_READ_BLOCKLOCK)
+            if (nativeTagData.opCode == ACCESS_OPERATION_CODE.ACCESS_OPERATION_FUJITSU_READ_BLOCKLOCK)
             {
                 data.AccessOperationResult.FujitsuReadBlockLockResult = new FujitsuReadBlockLockResult();
                 data.AccessOperationResult.FujitsuReadBlockLockResult.blockLockStatus = pAccessOperationResult.value.ReadBlockLockResult.blockLockStatus;
             }
-            else if (adiTagData.opCode == ACCESS_OPERATION_CODE.ACCESS_OPERATION_FUJITSU_BURST_WRITE)
+            else if (nativeTagData.opCode == ACCESS_OPERATION_CODE.ACCESS_OPERATION_FUJITSU_BURST_WRITE)
             {
                 data.AccessOperationResult.FujitsuBurstWriteResult = new FujitsuBurstWriteResult();
                 data.AccessOperationResult.FujitsuBurstWriteResult.numberOfBytesNotWritten = pAccessOperationResult.value.BurstWriteResult.numberOfBytesNotWritten;
             }
-            else if (adiTagData.opCode == ACCESS_OPERATION_CODE.ACCESS_OPERATION_FUJITSU_BURST_ERASE)
+            else if (nativeTagData.opCode == ACCESS_OPERATION_CODE.ACCESS_OPERATION_FUJITSU_BURST_ERASE)
             {
                 data.AccessOperationResult.FujitsuBurstEraseResult = new FujitsuBurstEraseResult();
                 data.AccessOperationResult.FujitsuBurstEraseResult.numberOfBytesNotErased = pAccessOperationResult.value.BurstEraseResult.numberOfBytesNotErased;
             }
-            else if (adiTagData.opCode == ACCESS_OPERATION_CODE.ACCESS_OPERATION_IMPINJ_QT_READ)
+            else if (nativeTagData.opCode == ACCESS_OPERATION_CODE.ACCESS_OPERATION_IMPINJ_QT_READ)
             {
                 data.AccessOperationResult.ImpinjQTData = new rfid.api.Impinj.QTData();
                 data.AccessOperationResult.ImpinjQTData.ControlDataValue = pAccessOperationResult.value.qtData.qtControlData;
             }
-            else if (adiTagData.opCode == ACCESS_OPERATION_CODE.ACCESS_OPERATION_NXP_CHANGE_CONFIG)
+            else if (nativeTagData.opCode == ACCESS_OPERATION_CODE.ACCESS_OPERATION_NXP_CHANGE_CONFIG)
             {
                 data.AccessOperationResult.NXPChangeConfigResult = new rfid.api.NXP.ChangeConfigResult();
                 data.AccessOperationResult.NXPChangeConfigResult.ConfigWordValue = pAccessOperationResult.value.nxpChangeConfigWordResult.ChangeConfigWord;
@@ -203,65 +203,65 @@ internal partial class RfidNativeMethods
 
         // Antenna port information
         data.antennaPortInfo = new AntennaPortInfo();
-        data.antennaPortInfo.transmitPort = (UInt16)adiTagData.transmitPort;
-        data.antennaPortInfo.receivePort = (UInt16)adiTagData.receivePort;
-        data.phaseInfo = adiTagData.phaseInfo;
-        data.brandValid = adiTagData.brandValid;
+        data.antennaPortInfo.transmitPort = (UInt16)nativeTagData.transmitPort;
+        data.antennaPortInfo.receivePort = (UInt16)nativeTagData.receivePort;
+        data.phaseInfo = nativeTagData.phaseInfo;
+        data.brandValid = nativeTagData.brandValid;
 
         // Zone information is copied only when the native pointer is set. Otherwise tagZoneInfo
         // keeps whatever the caller's object already held.
-        if (adiTagData.lpZoneInformation != IntPtr.Zero)
+        if (nativeTagData.lpZoneInformation != IntPtr.Zero)
         {
-            ZoneInfo2 zoneInformation = (ZoneInfo2)Marshal.PtrToStructure(new IntPtr(((IntPtr)(adiTagData.lpZoneInformation)).ToInt64()), typeof(ZoneInfo2));
+            TagZoneInfoNative zoneInformation = (TagZoneInfoNative)Marshal.PtrToStructure(new IntPtr(((IntPtr)(nativeTagData.lpZoneInformation)).ToInt64()), typeof(TagZoneInfoNative));
             data.tagZoneInfo = new TagZoneInfo();
             data.TagZoneInfo.zoneId = zoneInformation.zoneID;
             data.TagZoneInfo.zoneName = zoneInformation.zoneName;
         }
     }
 
-    internal static void FillSurveyData(IntPtr pSurveyData, RFSurveyData data, bool time_as_utc)
+    internal static void FillSurveyData(IntPtr pSurveyData, RFSurveyData data, bool isUtcClockSupported)
     {
-        FrequencyReport adiTagData = new FrequencyReport();
-        adiTagData = (FrequencyReport)Marshal.PtrToStructure(pSurveyData, typeof(FrequencyReport));
+        FrequencyReport nativeSurveyData = new FrequencyReport();
+        nativeSurveyData = (FrequencyReport)Marshal.PtrToStructure(pSurveyData, typeof(FrequencyReport));
 
-        if (!time_as_utc)
+        if (!isUtcClockSupported)
         {
-            data.SeenTime.UpTime.firstSeenTimeStamp = adiTagData.seenTime.upTime.firstSeenTimeStamp;
+            data.SeenTime.UpTime.firstSeenTimeStamp = nativeSurveyData.seenTime.upTime.firstSeenTimeStamp;
         }
-        else if ((adiTagData.seenTime.utcTime.firstSeenTimeStamp.Year != 0) && (adiTagData.seenTime.utcTime.firstSeenTimeStamp.Month != 0) && (adiTagData.seenTime.utcTime.firstSeenTimeStamp.Day != 0))
+        else if ((nativeSurveyData.seenTime.utcTime.firstSeenTimeStamp.Year != 0) && (nativeSurveyData.seenTime.utcTime.firstSeenTimeStamp.Month != 0) && (nativeSurveyData.seenTime.utcTime.firstSeenTimeStamp.Day != 0))
         {
-            DateTime event_time = new DateTime((Int32)(adiTagData.seenTime.utcTime.firstSeenTimeStamp.Year), (Int32)(adiTagData.seenTime.utcTime.firstSeenTimeStamp.Month), (Int32)(adiTagData.seenTime.utcTime.firstSeenTimeStamp.Day), (Int32)(adiTagData.seenTime.utcTime.firstSeenTimeStamp.Hour), (Int32)(adiTagData.seenTime.utcTime.firstSeenTimeStamp.Minute), (Int32)(adiTagData.seenTime.utcTime.firstSeenTimeStamp.Second), (Int32)(adiTagData.seenTime.utcTime.firstSeenTimeStamp.Milliseconds));
+            DateTime event_time = new DateTime((Int32)(nativeSurveyData.seenTime.utcTime.firstSeenTimeStamp.Year), (Int32)(nativeSurveyData.seenTime.utcTime.firstSeenTimeStamp.Month), (Int32)(nativeSurveyData.seenTime.utcTime.firstSeenTimeStamp.Day), (Int32)(nativeSurveyData.seenTime.utcTime.firstSeenTimeStamp.Hour), (Int32)(nativeSurveyData.seenTime.utcTime.firstSeenTimeStamp.Minute), (Int32)(nativeSurveyData.seenTime.utcTime.firstSeenTimeStamp.Second), (Int32)(nativeSurveyData.seenTime.utcTime.firstSeenTimeStamp.Milliseconds));
             data.SeenTime.UTCTime.firstSeenTimeStamp = event_time;
         }
 
-        data.peakRssi = adiTagData.peakRSSI;
-        data.averagePeakRssi = adiTagData.averagePeakRSSI;
-        data.bandWidth = adiTagData.bandWidth;
-        data.frequency = adiTagData.frequency;
+        data.peakRssi = nativeSurveyData.peakRSSI;
+        data.averagePeakRssi = nativeSurveyData.averagePeakRSSI;
+        data.bandWidth = nativeSurveyData.bandWidth;
+        data.frequency = nativeSurveyData.frequency;
 
     }
-    internal static void ReadSurveyData(IntPtr pSurveyData, RFSurveyData data, bool time_as_utc)
+    internal static void ReadSurveyData(IntPtr pSurveyData, RFSurveyData data, bool isUtcClockSupported)
     {
-        FrequencyReport adiTagData = new FrequencyReport();
-        adiTagData = (FrequencyReport)Marshal.PtrToStructure(pSurveyData, typeof(FrequencyReport));
+        FrequencyReport nativeSurveyData = new FrequencyReport();
+        nativeSurveyData = (FrequencyReport)Marshal.PtrToStructure(pSurveyData, typeof(FrequencyReport));
 
-        if (!time_as_utc)
+        if (!isUtcClockSupported)
         {
-            data.SeenTime.UpTime.firstSeenTimeStamp = adiTagData.seenTime.upTime.firstSeenTimeStamp;
+            data.SeenTime.UpTime.firstSeenTimeStamp = nativeSurveyData.seenTime.upTime.firstSeenTimeStamp;
         }
-        else if ((adiTagData.seenTime.utcTime.firstSeenTimeStamp.Year != 0) && (adiTagData.seenTime.utcTime.firstSeenTimeStamp.Month != 0) && (adiTagData.seenTime.utcTime.firstSeenTimeStamp.Day != 0))
+        else if ((nativeSurveyData.seenTime.utcTime.firstSeenTimeStamp.Year != 0) && (nativeSurveyData.seenTime.utcTime.firstSeenTimeStamp.Month != 0) && (nativeSurveyData.seenTime.utcTime.firstSeenTimeStamp.Day != 0))
         {
-            DateTime event_time = new DateTime((Int32)(adiTagData.seenTime.utcTime.firstSeenTimeStamp.Year), (Int32)(adiTagData.seenTime.utcTime.firstSeenTimeStamp.Month), (Int32)(adiTagData.seenTime.utcTime.firstSeenTimeStamp.Day), (Int32)(adiTagData.seenTime.utcTime.firstSeenTimeStamp.Hour), (Int32)(adiTagData.seenTime.utcTime.firstSeenTimeStamp.Minute), (Int32)(adiTagData.seenTime.utcTime.firstSeenTimeStamp.Second), (Int32)(adiTagData.seenTime.utcTime.firstSeenTimeStamp.Milliseconds));
+            DateTime event_time = new DateTime((Int32)(nativeSurveyData.seenTime.utcTime.firstSeenTimeStamp.Year), (Int32)(nativeSurveyData.seenTime.utcTime.firstSeenTimeStamp.Month), (Int32)(nativeSurveyData.seenTime.utcTime.firstSeenTimeStamp.Day), (Int32)(nativeSurveyData.seenTime.utcTime.firstSeenTimeStamp.Hour), (Int32)(nativeSurveyData.seenTime.utcTime.firstSeenTimeStamp.Minute), (Int32)(nativeSurveyData.seenTime.utcTime.firstSeenTimeStamp.Second), (Int32)(nativeSurveyData.seenTime.utcTime.firstSeenTimeStamp.Milliseconds));
             data.SeenTime.UTCTime.firstSeenTimeStamp = event_time;
         }
 
-        data.peakRssi = adiTagData.peakRSSI;
-        data.averagePeakRssi = adiTagData.averagePeakRSSI;
-        data.bandWidth = adiTagData.bandWidth;
-        data.frequency = adiTagData.frequency;
+        data.peakRssi = nativeSurveyData.peakRSSI;
+        data.averagePeakRssi = nativeSurveyData.averagePeakRSSI;
+        data.bandWidth = nativeSurveyData.bandWidth;
+        data.frequency = nativeSurveyData.frequency;
 
     }
-    internal static TagData[] GetTagDataArray(IntPtr handle, Int32 maxTagsRequested, bool time_as_utc)
+    internal static TagData[] GetTagDataArray(IntPtr handle, Int32 maxTagsRequested, bool isUtcClockSupported)
     {
         TagData temp_TagData;
         TagData[] tagData = null;
@@ -271,9 +271,9 @@ internal partial class RfidNativeMethods
         UInt32 tagsReturned = 0;
         IntPtr[] reportArray = new IntPtr[maxTagsRequested];
         adi_maxTagsRequested = (UInt32)maxTagsRequested;
-        // The native call fills at most maxTagsRequested pointers and reports the real count in
+        // The native call fills at most dataCount pointers and reports the real count in
         // tagsReturned, so only that many entries are read below. The call's result code is not
-        // checked. A negative maxTagsRequested makes the array allocation above throw before the
+        // checked. A negative dataCount makes the array allocation above throw before the
         // native call is reached.
         rfid_GetReadTags(handle, adi_maxTagsRequested, reportArray, ref tagsReturned);
         for (int x = 0; x < tagsReturned; x++)
@@ -287,7 +287,7 @@ internal partial class RfidNativeMethods
                 System.Threading.Thread.Sleep(0);
             }
             temp_TagData = new TagData();
-            FillTagData(reportArray[x], temp_TagData, time_as_utc);
+            FillTagData(reportArray[x], temp_TagData, isUtcClockSupported);
             list_tagData.Add(temp_TagData);
         }
         // When no reports come back this returns null rather than an empty array, so callers must
@@ -305,17 +305,17 @@ internal partial class RfidNativeMethods
         return tagData;
 
     }
-    internal static RFSurveyData[] GetSurveyDataArray(IntPtr handle, Int32 maxTagsRequested, bool time_as_utc)
+    internal static RFSurveyData[] GetSurveyDataArray(IntPtr handle, Int32 dataCount, bool isUtcClockSupported)
     {
-        RFSurveyData temp_TagData;
-        RFSurveyData[] tagData = null;
-        ArrayList list_tagData = new ArrayList();
+        RFSurveyData surveyData;
+        RFSurveyData[] surveyDataArray = null;
+        ArrayList surveyDataList = new ArrayList();
 
-        UInt32 adi_maxTagsRequested;
+        UInt32 nativeDataCount;
         UInt32 tagsReturned = 0;
-        IntPtr[] reportArray = new IntPtr[maxTagsRequested];
-        adi_maxTagsRequested = (UInt32)maxTagsRequested;
-        rfid_GetRfSurveyData(handle, adi_maxTagsRequested, reportArray, ref tagsReturned);
+        IntPtr[] surveyDatas = new IntPtr[dataCount];
+        nativeDataCount = (UInt32)dataCount;
+        rfid_GetRfSurveyData(handle, nativeDataCount, surveyDatas, ref tagsReturned);
         for (int x = 0; x < tagsReturned; x++)
         {
             if (x != 0 & x % 10 == 0)
@@ -323,46 +323,46 @@ internal partial class RfidNativeMethods
                 // calling thread： sleep() ： discuss to switch tasks between different threads
                 System.Threading.Thread.Sleep(0);
             }
-            temp_TagData = new RFSurveyData();
-            FillSurveyData(reportArray[x], temp_TagData, time_as_utc);
-            list_tagData.Add(temp_TagData);
+            surveyData = new RFSurveyData();
+            FillSurveyData(surveyDatas[x], surveyData, isUtcClockSupported);
+            surveyDataList.Add(surveyData);
         }
         // As with tag data, an empty result gives null rather than an empty array.
-        if (list_tagData.Count > 0)
+        if (surveyDataList.Count > 0)
         {
-            tagData = new RFSurveyData[list_tagData.Count];
-            tagData = (RFSurveyData[])list_tagData.ToArray(typeof(RFSurveyData));
+            surveyDataArray = new RFSurveyData[surveyDataList.Count];
+            surveyDataArray = (RFSurveyData[])surveyDataList.ToArray(typeof(RFSurveyData));
         }
         // Survey reports are released only after every entry has been copied into managed objects,
         // for the same reason as the tag reports.
-        rfid_DeallocateRfSurveyData(handle, reportArray, tagsReturned);
-        return tagData;
+        rfid_DeallocateRfSurveyData(handle, surveyDatas, tagsReturned);
+        return surveyDataArray;
 
     }
-    internal static RFSurveyData GetSurveyData(IntPtr handle, bool time_as_utc)
+    internal static RFSurveyData GetSurveyData(IntPtr handle, bool isUtcClockSupported)
     {
-        RFSurveyData temp_TagData = new RFSurveyData();
-        IntPtr reportArray;
-        reportArray = IntPtr.Zero;
+        RFSurveyData surveyData = new RFSurveyData();
+        IntPtr rfSurvey;
+        rfSurvey = IntPtr.Zero;
 
 
         // The buffer is sized from the managed FrequencyReport layout so the native survey call
         // has room to write one report. It is read back through ReadSurveyData and then handed to
         // the native deallocator, so the three steps must stay in this order.
-        reportArray = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(FrequencyReport)));
+        rfSurvey = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(FrequencyReport)));
 
 
-        RFID_GetRFSurvey(handle, reportArray);
-        ReadSurveyData(reportArray, temp_TagData, time_as_utc);
+        RFID_GetRFSurvey(handle, rfSurvey);
+        ReadSurveyData(rfSurvey, surveyData, isUtcClockSupported);
 
-        RFID_DeallocateRFSurvey(handle, reportArray);
+        RFID_DeallocateRFSurvey(handle, rfSurvey);
 
-        return temp_TagData;
+        return surveyData;
 
     }
-    internal static RFIDResults ForwardRequest(IntPtr handle, IntPtr opStatus)
+    internal static RFIDResults PurgeTags(IntPtr handle, IntPtr reserved)
     {
-        return RFID_PurgeTags(handle, opStatus);
+        return RFID_PurgeTags(handle, reserved);
 
     }
 
@@ -381,59 +381,59 @@ internal partial class RfidNativeMethods
 
     }
 
-    internal static RFIDResults GetSingulationControl(IntPtr handle, ushort antennaID, ref rfid.api.Antennas.SingulationControl sSettings)
+    internal static RFIDResults GetSingulationControl(IntPtr handle, ushort antennaID, ref rfid.api.Antennas.SingulationControl singulationControl)
     {
-        StateAwareSingulation adiSingulationControl;
-        adiSingulationControl = new StateAwareSingulation();
+        SingulationControlNative nativeSingulation;
+        nativeSingulation = new SingulationControlNative();
         // The singulation fields are copied regardless of the result code, so on failure they
         // reflect the zero-initialised native structure.
-        RFIDResults result = RFID_GetSingulationControl(handle, antennaID, ref adiSingulationControl);
-        sSettings.Session = adiSingulationControl.session;
-        sSettings.TagPopulation = adiSingulationControl.tagPopulation;
-        sSettings.TagTransitTime = adiSingulationControl.tagTransitTimeMilliseconds;
-        sSettings.Action.InventoryState = adiSingulationControl.stateAwareSingulationAction.inventoryState;
+        RFIDResults result = RFID_GetSingulationControl(handle, antennaID, ref nativeSingulation);
+        singulationControl.Session = nativeSingulation.session;
+        singulationControl.TagPopulation = nativeSingulation.tagPopulation;
+        singulationControl.TagTransitTime = nativeSingulation.tagTransitTimeMilliseconds;
+        singulationControl.Action.InventoryState = nativeSingulation.stateAwareSingulationAction.inventoryState;
         // Only the value 1 counts as true. Any other value, including 2, reads as false.
-        sSettings.Action.PerformStateAwareSingulationAction = (adiSingulationControl.stateAwareSingulationAction.perform == 1);
-        sSettings.Action.SLFlag = adiSingulationControl.stateAwareSingulationAction.slFlag;
+        singulationControl.Action.PerformStateAwareSingulationAction = (nativeSingulation.stateAwareSingulationAction.perform == 1);
+        singulationControl.Action.SLFlag = nativeSingulation.stateAwareSingulationAction.slFlag;
 
         return result;
     }
 
     internal static RFIDResults GetSystemInfo(IntPtr readerHandle, ref SystemInfo systemInfo)
     {
-        ReaderStatus radioSystemInfo = new ReaderStatus();
-        RFIDResults results = RFID_GetSystemInfo(readerHandle, ref radioSystemInfo);
+        ReaderSystemInfoNative readerSystemInfo = new ReaderSystemInfoNative();
+        RFIDResults results = RFID_GetSystemInfo(readerHandle, ref readerSystemInfo);
         if (results == RFIDResults.RFID_API_SUCCESS)
         {
-            systemInfo.powerSourceType = radioSystemInfo.powersourcetype ;
-            systemInfo.radioFirmwareVersion = radioSystemInfo.radioFirmwareVersion;
-            systemInfo.fPGAVersion = radioSystemInfo.fPGAVersion;
-            systemInfo.upTime = radioSystemInfo.upTime;
-            systemInfo.readerName = radioSystemInfo.readerName;
-            systemInfo.readerLocation = radioSystemInfo.readerLocation;
+            systemInfo.powerSourceType = readerSystemInfo.powersourcetype ;
+            systemInfo.radioFirmwareVersion = readerSystemInfo.radioFirmwareVersion;
+            systemInfo.fPGAVersion = readerSystemInfo.fPGAVersion;
+            systemInfo.upTime = readerSystemInfo.upTime;
+            systemInfo.readerName = readerSystemInfo.readerName;
+            systemInfo.readerLocation = readerSystemInfo.readerLocation;
             // The serial number arrives as a native UTF-16 string pointer and is copied into a
             // managed string here.
-            systemInfo.serialNumber = Marshal.PtrToStringUni(radioSystemInfo.serialNumber);
-            systemInfo.ramAvailable = radioSystemInfo.ramAvailable;
-            systemInfo.flashAvailable = radioSystemInfo.flashAvailable;
-            systemInfo.ramUsed = radioSystemInfo.ramUsed;
-            systemInfo.ramTotal = radioSystemInfo.ramTotal;
-            systemInfo.cpuUsageForUserProcesses = radioSystemInfo.cpuUsageForUserProcesses;
-            systemInfo.cpuUsageForSystemProcesses = radioSystemInfo.cpuUsageForSystemProcesses;
+            systemInfo.serialNumber = Marshal.PtrToStringUni(readerSystemInfo.serialNumber);
+            systemInfo.ramAvailable = readerSystemInfo.ramAvailable;
+            systemInfo.flashAvailable = readerSystemInfo.flashAvailable;
+            systemInfo.ramUsed = readerSystemInfo.ramUsed;
+            systemInfo.ramTotal = readerSystemInfo.ramTotal;
+            systemInfo.cpuUsageForUserProcesses = readerSystemInfo.cpuUsageForUserProcesses;
+            systemInfo.cpuUsageForSystemProcesses = readerSystemInfo.cpuUsageForSystemProcesses;
         }
 
         // Device info is a best-effort extra. Any exception from it is swallowed, and the returned
         // code reflects only RFID_GetSystemInfo.
         try
         {
-            ReaderDeviceInfo fiSystemInfo = new ReaderDeviceInfo();
-            RFIDResults fiResult = RFID_GetDeviceInfo(readerHandle, ref fiSystemInfo);
-            if (fiResult == RFIDResults.RFID_API_SUCCESS)
+            ReaderDeviceInfo deviceInfo = new ReaderDeviceInfo();
+            RFIDResults deviceInfoResult = RFID_GetDeviceInfo(readerHandle, ref deviceInfo);
+            if (deviceInfoResult == RFIDResults.RFID_API_SUCCESS)
             {
-                systemInfo.hostName = fiSystemInfo.hostName;
-                systemInfo.model = fiSystemInfo.model;
-                systemInfo.manufacturer = fiSystemInfo.manufacturer;
-                systemInfo.numPhysicalAntennas = fiSystemInfo.NumPhysicalAntennas;
+                systemInfo.hostName = deviceInfo.hostName;
+                systemInfo.model = deviceInfo.model;
+                systemInfo.manufacturer = deviceInfo.manufacturer;
+                systemInfo.numPhysicalAntennas = deviceInfo.NumPhysicalAntennas;
 
             }
         }
@@ -444,25 +444,25 @@ internal partial class RfidNativeMethods
         return results;
     }
 
-    internal static RFIDResults GetHealthStatus(IntPtr handle, SERVICE_ID svcId, ref HEALTH_STATUS status, IntPtr opStatus)
+    internal static RFIDResults GetHealthStatus(IntPtr handle, SERVICE_ID svcId, ref HEALTH_STATUS status, IntPtr reserved)
     {
-        return RFID_GetHealthStatus(handle, svcId, ref status, opStatus);
+        return RFID_GetHealthStatus(handle, svcId, ref status, reserved);
 
     }
 
-    internal static RFIDResults GetUpdateStatus(IntPtr handle, ref UpdateStatus upStatus)
+    internal static RFIDResults GetUpdateStatus(IntPtr handle, ref UpdateStatus updateStatus)
     {
-        UpdateProgress ssStatus = new UpdateProgress();
-        RFIDResults results = RFID_GetUpdateStatus(handle, ref ssStatus);
+        UpdateProgress nativeUpdateStatus = new UpdateProgress();
+        RFIDResults results = RFID_GetUpdateStatus(handle, ref nativeUpdateStatus);
         if (results == RFIDResults.RFID_API_SUCCESS)
         {
-            upStatus.status = ssStatus.updateInfo;
-            upStatus.percentComplete = ssStatus.percentage;
+            updateStatus.status = nativeUpdateStatus.updateInfo;
+            updateStatus.percentComplete = nativeUpdateStatus.percentage;
         }
         return results;
     }
 
-    internal static RFIDResults GetReaderClock(IntPtr handle, ref DateTime DateTime)
+    internal static RFIDResults GetReaderClock(IntPtr handle, ref DateTime dateTime)
     {
         SystemTime systemDateTime = new SystemTime();
         RFIDResults results = RFID_GetLocalTime(handle, ref systemDateTime);
@@ -470,7 +470,7 @@ internal partial class RfidNativeMethods
         {
             // The reader clock is converted to second precision, and any milliseconds reported are
             // dropped.
-            DateTime = new DateTime((Int32)systemDateTime.Year, (Int32)systemDateTime.Month, (Int32)systemDateTime.Day, (Int32)systemDateTime.Hour, (Int32)systemDateTime.Minute, (Int32)systemDateTime.Second);
+            dateTime = new DateTime((Int32)systemDateTime.Year, (Int32)systemDateTime.Month, (Int32)systemDateTime.Day, (Int32)systemDateTime.Hour, (Int32)systemDateTime.Minute, (Int32)systemDateTime.Second);
         }
         return results;
     }
@@ -519,9 +519,9 @@ internal partial class RfidNativeMethods
         return results;
     }
 
-    internal static RFIDResults GetFlag(IntPtr handle, ref bool config)
+    internal static RFIDResults GetPowerNegotiationState(IntPtr handle, ref bool enabled)
     {
-        return RFID_GetPowerNegotiationState(handle, ref config);
+        return RFID_GetPowerNegotiationState(handle, ref enabled);
 
     }
 
@@ -531,18 +531,18 @@ internal partial class RfidNativeMethods
 
     }
 
-    internal static RFIDResults SetFlag(IntPtr handle, bool config)
+    internal static RFIDResults SetPowerNegotiationState(IntPtr handle, bool enabled)
     {
-        bool useConfigFile;
-        if (config == true)
+        bool enable;
+        if (enabled == true)
         {
-            useConfigFile = true;
+            enable = true;
         }
         else
         {
-            useConfigFile = false;
+            enable = false;
         }
-        return RFID_SetPowerNegotiationState(handle, useConfigFile);
+        return RFID_SetPowerNegotiationState(handle, enable);
 
     }
 
@@ -555,15 +555,15 @@ internal partial class RfidNativeMethods
 
     }
 
-    internal static RFIDResults GetUintValue(IntPtr handle, ref uint debounceTime, IntPtr opStatus)
+    internal static RFIDResults GetGPIDebounceTime(IntPtr handle, ref uint debounceTime, IntPtr reserved)
     {
-        return RFID_GetGPIDebounceTime(handle, ref debounceTime, opStatus);
+        return RFID_GetGPIDebounceTime(handle, ref debounceTime, reserved);
 
     }
 
-    internal static RFIDResults SetUintValue(IntPtr handle, uint debounceTime, IntPtr opStatus)
+    internal static RFIDResults SetGPIDebounceTime(IntPtr handle, uint debounceTime, IntPtr reserved)
     {
-        return RFID_SetGPIDebounceTime(handle, debounceTime, opStatus);
+        return RFID_SetGPIDebounceTime(handle, debounceTime, reserved);
 
     }
 
@@ -583,22 +583,22 @@ internal partial class RfidNativeMethods
     #endregion
     #region set
 
-    internal static RFIDResults SetReaderClock(IntPtr handle, ref DateTime DateTime)
+    internal static RFIDResults SetReaderClock(IntPtr handle, ref DateTime dateTime)
     {
         // The managed DateTime is converted to the native SystemTime layout before the call. Its
         // Kind is not inspected here.
-        SystemTime systemDateTime = new SystemTime(DateTime);
+        SystemTime systemDateTime = new SystemTime(dateTime);
         return RFID_SetLocalTime(handle, ref systemDateTime);
     }
 
-    internal static RFIDResults GetAntennaStatus(IntPtr handle, ushort index)
+    internal static RFIDResults SetTimeZone(IntPtr handle, ushort timeZoneIndex)
     {
-        return RFID_SetTimeZone(handle, index);
+        return RFID_SetTimeZone(handle, timeZoneIndex);
     }
 
     internal static RFIDResults GetReaderInfo(IntPtr handle, ref ReaderInfo readerInfo)
     {
-        DeviceContactInfo info = new DeviceContactInfo();
+        ReaderInfoNative info = new ReaderInfoNative();
         RFIDResults result = RFID_GetReaderInfo(handle, ref info);
         if (result == RFIDResults.RFID_API_SUCCESS)
         {
@@ -612,7 +612,7 @@ internal partial class RfidNativeMethods
 
     internal static RFIDResults SetReaderInfo(IntPtr handle, ref ReaderInfo readerInfo)
     {
-        DeviceContactInfo info = new DeviceContactInfo();
+        ReaderInfoNative info = new ReaderInfoNative();
         // A null ReaderInfo sends empty contact fields to the reader.
         if (readerInfo != null)
         {
@@ -624,7 +624,7 @@ internal partial class RfidNativeMethods
         return RFID_SetReaderInfo(handle, ref info);
     }
 
-    internal static RFIDResults SetUserInfo(IntPtr handle, ref UserInfo userCredentials)
+    internal static RFIDResults ChangePassword(IntPtr handle, ref UserInfo userCredentials)
     {
         PasswordChangeInfo user = new PasswordChangeInfo();
         // A null UserInfo sends an empty credential structure to the password change call.
@@ -639,18 +639,18 @@ internal partial class RfidNativeMethods
 
     internal static RFIDResults GetLlrpConnectionConfig(IntPtr handle, ref LLRPConnectionConfig config)
     {
-        ServerConnectionConfig xmlConfig = new ServerConnectionConfig();
-        RFIDResults result = RFID_GetLLRPConnectionConfig(handle, ref xmlConfig);
+        LlrpConnectionConfigNative nativeLlrpConfig = new LlrpConnectionConfigNative();
+        RFIDResults result = RFID_GetLLRPConnectionConfig(handle, ref nativeLlrpConfig);
         if (result == RFIDResults.RFID_API_SUCCESS)
         {
             // Only a value of exactly 1 marks client mode. Secure mode settings are read only when
             // the native pointer is present, and otherwise they keep their prior values.
-            config.IsClient = (xmlConfig.isClient == 1) ? true : false;
-            config.Port = xmlConfig.port;
-            config.HostServerIP = xmlConfig.hostServerIP;
-            if (xmlConfig.pSecureModeConfig != IntPtr.Zero)
+            config.IsClient = (nativeLlrpConfig.isClient == 1) ? true : false;
+            config.Port = nativeLlrpConfig.port;
+            config.HostServerIP = nativeLlrpConfig.hostServerIP;
+            if (nativeLlrpConfig.pSecureModeConfig != IntPtr.Zero)
             {
-                SecureModeSettings secureModeConfig = (SecureModeSettings)Marshal.PtrToStructure(new IntPtr(((IntPtr)(xmlConfig.pSecureModeConfig)).ToInt64()), typeof(SecureModeSettings));
+                SecureModeSettings secureModeConfig = (SecureModeSettings)Marshal.PtrToStructure(new IntPtr(((IntPtr)(nativeLlrpConfig.pSecureModeConfig)).ToInt64()), typeof(SecureModeSettings));
                 config.SecureModeConfig.SecureMode = Convert.ToBoolean(secureModeConfig.secureMode);
                 config.SecureModeConfig.ValidatePeerCert = Convert.ToBoolean(secureModeConfig.validatePeerCert);
             }
@@ -676,15 +676,15 @@ internal partial class RfidNativeMethods
 
     internal static RFIDResults SetLlrpConnectionConfig(IntPtr handle, ref LLRPConnectionConfig llrpConfig)
     {
-        ServerConnectionConfig xmlConfig = new ServerConnectionConfig();
+        LlrpConnectionConfigNative nativeLlrpConfig = new LlrpConnectionConfigNative();
         IntPtr ptrSecureModeConfig = IntPtr.Zero;
         // A null config sends a zero-initialised structure with no secure mode block.
         if (llrpConfig != null)
         {
-            xmlConfig.isClient = (byte)((llrpConfig.IsClient == true) ? 1 : 0);
-            xmlConfig.port = llrpConfig.Port;
-            xmlConfig.hostServerIP = llrpConfig.HostServerIP;
-            xmlConfig.pSecureModeConfig = ptrSecureModeConfig;
+            nativeLlrpConfig.isClient = (byte)((llrpConfig.IsClient == true) ? 1 : 0);
+            nativeLlrpConfig.port = llrpConfig.Port;
+            nativeLlrpConfig.hostServerIP = llrpConfig.HostServerIP;
+            nativeLlrpConfig.pSecureModeConfig = ptrSecureModeConfig;
 
             // The secure mode block is allocated only when secure mode is on, so with it off the
             // reader receives a null pointer and validatePeerCert is not sent.
@@ -696,11 +696,11 @@ internal partial class RfidNativeMethods
 
                 ptrSecureModeConfig = Marshal.AllocHGlobal(Marshal.SizeOf(secureModeConfig));
                 Marshal.StructureToPtr(secureModeConfig, ptrSecureModeConfig, false);
-                xmlConfig.pSecureModeConfig = ptrSecureModeConfig;
+                nativeLlrpConfig.pSecureModeConfig = ptrSecureModeConfig;
             }
         }
 
-        RFIDResults results = RFID_SetLLRPConnectionConfig(handle, ref xmlConfig);
+        RFIDResults results = RFID_SetLLRPConnectionConfig(handle, ref nativeLlrpConfig);
         // Freeing happens only after the native call returns, because xmlConfig.pSecureModeConfig
         // points into this block for the whole call. When secure mode is off the pointer is still
         // IntPtr.Zero, and FreeHGlobal does nothing with a zero pointer.
@@ -710,22 +710,22 @@ internal partial class RfidNativeMethods
     }
     #endregion
 
-    internal static RFIDResults ForwardWithHandle(IntPtr handle, IntPtr opStatus)
+    internal static RFIDResults InitiateLLRPConnectionFromReader(IntPtr handle, IntPtr reserved)
     {
-        return RFID_InitiateLLRPConnectionFromReader(handle, opStatus);
+        return RFID_InitiateLLRPConnectionFromReader(handle, reserved);
     }
 
-    internal static RFIDResults ForwardPing(IntPtr handle)
+    internal static RFIDResults DisconnectLLRPConnectionFromReader(IntPtr handle)
     {
         return RFID_DisconnectLLRPConnectionFromReader(handle);
     }
 
-    internal static RFIDResults ForwardReset(IntPtr handle)
+    internal static RFIDResults InitializeAccessSequence(IntPtr handle)
     {
         return RFID_InitializeAccessSequence(handle);
     }
 
-    internal static RFIDResults Login(ref IntPtr readerHandle, LoginInfo loginInfo, READER_TYPE readerType, IntPtr opStatus)
+    internal static RFIDResults Login(ref IntPtr readerHandle, LoginInfo loginInfo, READER_TYPE readerType, IntPtr reserved)
     {
         bool secureMode = false;
         IntPtr ptrLoginInfo = IntPtr.Zero;
@@ -754,7 +754,7 @@ internal partial class RfidNativeMethods
 
         // ptrLoginInfo stays IntPtr.Zero when loginInfo is null, so the native login then gets no
         // credentials block. In that case secureMode stays false.
-        RFIDResults result = RFID_Login(ref readerHandle, ptrLoginInfo, readerType, secureMode, opStatus);
+        RFIDResults result = RFID_Login(ref readerHandle, ptrLoginInfo, readerType, secureMode, reserved);
         // The block is freed only when it was allocated above, and only after RFID_Login has
         // returned, since the native side reads the credentials through this pointer during the
         // call.

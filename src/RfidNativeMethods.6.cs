@@ -14,7 +14,7 @@ internal partial class RfidNativeMethods
     /// configuration points to them. When triggerInfo is null nothing is allocated and nativePtr
     /// keeps whatever value the caller passed, which every caller here sets to IntPtr.Zero.
     /// </summary>
-    internal static void MarshalTriggerInfo(TriggerInfo triggerInfo, ref InventoryStartConfig nativeConfig, ref IntPtr nativePtr)
+    internal static void MarshalTriggerInfo(TriggerInfo triggerInfo, ref TriggerInfoNative nativeConfig, ref IntPtr nativePtr)
     {
         if (triggerInfo != null)
         {
@@ -118,7 +118,7 @@ internal partial class RfidNativeMethods
     /// fill the union; any other type is sent with just its type field set. A null triggerInfo
     /// leaves nativePtr unchanged.
     /// </summary>
-    internal static void MarshalStopTrigger(TriggerInfo triggerInfo, StopTriggerSpec nativeStopTrigger, ref IntPtr nativePtr)
+    internal static void MarshalStopTrigger(TriggerInfo triggerInfo, RfSurveyStopTriggerNative nativeStopTrigger, ref IntPtr nativePtr)
     {
         if (triggerInfo != null)
         {
@@ -190,7 +190,7 @@ internal partial class RfidNativeMethods
         nativeConfig.antennaID = config.AntennaId;
         if (config.AntennaRfConfig != null)
         {
-            AntennaConfig rfConfig = new AntennaConfig();
+            AntennaRfConfigNative rfConfig = new AntennaRfConfigNative();
             rfConfig.antennaStopTrigger.stopTriggerType = config.AntennaRfConfig.AntennaStopTriggerConfig.StopTriggerType;
             rfConfig.antennaStopTrigger.stopTriggerValue = config.AntennaRfConfig.AntennaStopTriggerConfig.AntennaStopConditionValue;
             rfConfig.receivePort = config.AntennaRfConfig.ReceivePort;
@@ -205,7 +205,7 @@ internal partial class RfidNativeMethods
         }
         if (config.SingulationControl != null)
         {
-            StateAwareSingulation singulationStruct = new StateAwareSingulation();
+            SingulationControlNative singulationStruct = new SingulationControlNative();
             singulationStruct.session = config.SingulationControl.Session;
             singulationStruct.tagPopulation = config.SingulationControl.TagPopulation;
             singulationStruct.tagTransitTimeMilliseconds = config.SingulationControl.TagTransitTime;
@@ -251,8 +251,8 @@ internal partial class RfidNativeMethods
                 // Address of element i inside the contiguous block. The arithmetic goes through a
                 // 64-bit integer so it works for both 32-bit and 64-bit pointers. For example,
                 // with a 40-byte TagFilter, element 2 starts 80 bytes in.
-                IntPtr p = new IntPtr(((IntPtr)preFilterList.lpPreFilters).ToInt64() + i * Marshal.SizeOf(typeof(TagFilter)));
-                Marshal.StructureToPtr(filterStruct, p, false);
+                IntPtr elementPtr = new IntPtr(((IntPtr)preFilterList.lpPreFilters).ToInt64() + i * Marshal.SizeOf(typeof(TagFilter)));
+                Marshal.StructureToPtr(filterStruct, elementPtr, false);
             }
 
             // The list header is serialized after all elements, and it carries the element count
@@ -306,8 +306,8 @@ internal partial class RfidNativeMethods
                 }
                 // Same offset arithmetic as the prefilter array: zone n starts n times the struct
                 // size into pZoneList.
-                IntPtr p = new IntPtr(((IntPtr)nativeSequence.pZoneList).ToInt64() + zoneCounter * Marshal.SizeOf(typeof(ZoneInfoStruct)));
-                Marshal.StructureToPtr(nativeZoneInfo, p, false);
+                IntPtr elementPtr = new IntPtr(((IntPtr)nativeSequence.pZoneList).ToInt64() + zoneCounter * Marshal.SizeOf(typeof(ZoneInfoStruct)));
+                Marshal.StructureToPtr(nativeZoneInfo, elementPtr, false);
             }
             nativePtr = Marshal.AllocHGlobal(Marshal.SizeOf(nativeSequence));
             Marshal.StructureToPtr(nativeSequence, nativePtr, false);
@@ -320,7 +320,7 @@ internal partial class RfidNativeMethods
     /// argument leaves its pointer as IntPtr.Zero, so the native side receives a null for that
     /// part.
     /// </summary>
-    internal static RFIDResults ExecuteWithPostFilter(IntPtr handle, PostFilter postFilter, AntennaInfo antennaInfo, TriggerInfo triggerInfo, IntPtr extraParams)
+    internal static RFIDResults PerformInventory(IntPtr handle, PostFilter postFilter, AntennaInfo antennaInfo, TriggerInfo triggerInfo, IntPtr reserved)
     {
         IntPtr postFilterPtr = default(IntPtr);
         postFilterPtr = IntPtr.Zero;
@@ -328,18 +328,18 @@ internal partial class RfidNativeMethods
         antennaInfoPtr = IntPtr.Zero;
         IntPtr triggerInfoPtr = default(IntPtr);
         triggerInfoPtr = IntPtr.Zero;
-        FilterMatchCriteria filterCriteria = new FilterMatchCriteria();
+        PostFilterNative filterCriteria = new PostFilterNative();
         AntennaList antennaListStruct = new AntennaList();
-        InventoryStartConfig startConfigStruct = new InventoryStartConfig();
-        TagSelectMask tagMaskA = new TagSelectMask();
-        TagSelectMask tagMaskB = new TagSelectMask();
+        TriggerInfoNative startConfigStruct = new TriggerInfoNative();
+        TagPatternNative tagMaskA = new TagPatternNative();
+        TagPatternNative tagMaskB = new TagPatternNative();
         MarshalPostFilter(postFilter, ref postFilterPtr, ref filterCriteria, ref tagMaskA, ref tagMaskB);
         MarshalAntennaInfo(antennaInfo, ref antennaListStruct, ref antennaInfoPtr);
         MarshalTriggerInfo(triggerInfo, ref startConfigStruct, ref triggerInfoPtr);
         // All unmanaged blocks must stay allocated until this call returns, because the native
         // structures only hold raw addresses into them. Freeing anything earlier would hand the
         // driver dangling pointers.
-        RFIDResults result = RFID_PerformInventory(handle, postFilterPtr, antennaInfoPtr, triggerInfoPtr, extraParams);
+        RFIDResults result = RFID_PerformInventory(handle, postFilterPtr, antennaInfoPtr, triggerInfoPtr, reserved);
 
         // These free conditions repeat the allocation conditions in MarshalPostFilter exactly. If
         // either side changes, the other must change with it, or blocks will be freed that were
@@ -405,12 +405,12 @@ internal partial class RfidNativeMethods
     /// </summary>
     /// <param name="handle">Platform handle</param>
     /// <param name="triggerInfo">Trigger info</param>
-    internal static RFIDResults ExecuteWithTrigger(IntPtr handle, UInt16 surveyParameter, TriggerInfo triggerInfo, UInt32 firstValue, UInt32 secondValue, IntPtr extraParams)
+    internal static RFIDResults PerformRFSurvey(IntPtr handle, UInt16 antennaId, TriggerInfo triggerInfo, UInt32 startFrequency, UInt32 endFrequency, IntPtr reserved)
     {
         IntPtr stopTriggerPtr = default(IntPtr);
         stopTriggerPtr = IntPtr.Zero;
-        MarshalStopTrigger(triggerInfo, new StopTriggerSpec(), ref stopTriggerPtr);
-        RFIDResults result = RFID_StartRFSurvey(handle, surveyParameter, stopTriggerPtr, firstValue, secondValue, extraParams);
+        MarshalStopTrigger(triggerInfo, new RfSurveyStopTriggerNative(), ref stopTriggerPtr);
+        RFIDResults result = RFID_StartRFSurvey(handle, antennaId, stopTriggerPtr, startFrequency, endFrequency, reserved);
 
         if (triggerInfo != null)
         {
@@ -423,33 +423,33 @@ internal partial class RfidNativeMethods
     /// Starts tag locating for the tag whose pattern is given as a hex string. An empty string
     /// sends a null pattern pointer with a byte count of 0.
     /// </summary>
-    internal static RFIDResults ExecuteWithHexPattern(IntPtr handle, string hexPattern, AntennaInfo antennaInfo)
+    internal static RFIDResults PerformTagLocationing(IntPtr handle, string tagId, AntennaInfo antennaInfo)
     {
         IntPtr antennaInfoPtr = default(IntPtr);
         antennaInfoPtr = IntPtr.Zero;
-        IntPtr tagPatternPtr = default(IntPtr);
-        tagPatternPtr = IntPtr.Zero;
+        IntPtr pTagId = default(IntPtr);
+        pTagId = IntPtr.Zero;
         AntennaList antennaListStruct = new AntennaList();
         MarshalAntennaInfo(antennaInfo, ref antennaListStruct, ref antennaInfoPtr);
         Byte[] data = null;
-        UInt32 uiTagMaskByteCount = 0;
-        if (hexPattern != String.Empty)
+        UInt32 tagIdLength = 0;
+        if (tagId != String.Empty)
         {
-            data = new Byte[hexPattern.Length / 2];
+            data = new Byte[tagId.Length / 2];
             // Each iteration reads two hex characters and produces one byte. For example, "A1B2"
             // becomes 0xA1 and 0xB2.
-            for (int j = 0; j < hexPattern.Length / 2; ++j)
+            for (int j = 0; j < tagId.Length / 2; ++j)
             {
-                data[j] = Convert.ToByte(hexPattern.Substring(j * 2, 2), 16);
+                data[j] = Convert.ToByte(tagId.Substring(j * 2, 2), 16);
             }
             // Copy pre-filter properties to unmanaged, over-the-interop-layer accessible memory:
-            tagPatternPtr = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(Byte)) * data.Length);
-            Marshal.Copy(data, 0, tagPatternPtr, data.Length);
+            pTagId = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(Byte)) * data.Length);
+            Marshal.Copy(data, 0, pTagId, data.Length);
             // The byte count passed to the driver is the length of the decoded array, not the
             // length of the string.
-            uiTagMaskByteCount = (UInt32)data.Length;
+            tagIdLength = (UInt32)data.Length;
         }
-        RFIDResults result = RFID_PerformTagLocationing(handle, tagPatternPtr, uiTagMaskByteCount, antennaInfoPtr, IntPtr.Zero, IntPtr.Zero);
+        RFIDResults result = RFID_PerformTagLocationing(handle, pTagId, tagIdLength, antennaInfoPtr, IntPtr.Zero, IntPtr.Zero);
 
         if (antennaInfo != null)
         {
@@ -459,9 +459,9 @@ internal partial class RfidNativeMethods
         }
         // Same test as the allocation above, so the pattern block is freed exactly when it was
         // created.
-        if (hexPattern != String.Empty)
+        if (tagId != String.Empty)
         {
-            Marshal.FreeHGlobal(tagPatternPtr);
+            Marshal.FreeHGlobal(pTagId);
         }
         return result;
     }
@@ -472,17 +472,17 @@ internal partial class RfidNativeMethods
     /// <param name="handle">Platform handle</param>
     /// <param name="antennaInfo">AntennaInfo object</param>
     /// <param name="triggerInfo">TriggerInfo object</param>
-    internal static RFIDResults ExecuteWithAntennaAndTrigger(IntPtr handle, AntennaInfo antennaInfo, TriggerInfo triggerInfo, IntPtr extraParams)
+    internal static RFIDResults PerformNXPEASScan(IntPtr handle, AntennaInfo antennaInfo, TriggerInfo triggerInfo, IntPtr reserved)
     {
         IntPtr antennaInfoPtr = default(IntPtr);
         antennaInfoPtr = IntPtr.Zero;
         IntPtr triggerInfoPtr = default(IntPtr);
         triggerInfoPtr = IntPtr.Zero;
         AntennaList antennaListStruct = new AntennaList();
-        InventoryStartConfig startConfigStruct = new InventoryStartConfig();
+        TriggerInfoNative startConfigStruct = new TriggerInfoNative();
         MarshalAntennaInfo(antennaInfo, ref antennaListStruct, ref antennaInfoPtr);
         MarshalTriggerInfo(triggerInfo, ref startConfigStruct, ref triggerInfoPtr);
-        RFIDResults result = RFID_PerformNXPEASScan(handle, antennaInfoPtr, triggerInfoPtr, extraParams);
+        RFIDResults result = RFID_PerformNXPEASScan(handle, antennaInfoPtr, triggerInfoPtr, reserved);
 
         if (antennaInfo != null)
         {
@@ -504,12 +504,12 @@ internal partial class RfidNativeMethods
         return result;
     }
 
-    internal static RFIDResults InvokeWithHandle(IntPtr handle)
+    internal static RFIDResults StopTagLocationing(IntPtr handle)
     {
         return RFID_StopTagLocationing(handle);
     }
 
-    internal static RFIDResults InvokeWithHandleAlternate(IntPtr handle)
+    internal static RFIDResults StopNXPEASScan(IntPtr handle)
     {
         return RFID_StopNXPEASScan(handle);
     }
@@ -522,7 +522,7 @@ internal partial class RfidNativeMethods
     /// non-zero and its byte array is non-null; otherwise its criteria pointer is IntPtr.Zero. When
     /// postFilter is null, nativePtr is left unchanged.
     /// </summary>
-    private static void MarshalPostFilter(PostFilter postFilter, ref IntPtr nativePtr, ref FilterMatchCriteria criteria, ref TagSelectMask maskA, ref TagSelectMask maskB)
+    private static void MarshalPostFilter(PostFilter postFilter, ref IntPtr nativePtr, ref PostFilterNative criteria, ref TagPatternNative maskA, ref TagPatternNative maskB)
     {
         if (postFilter != null)
         {
@@ -602,7 +602,7 @@ internal partial class RfidNativeMethods
         }
     }
 
-    internal static RFIDResults DispatchEvent(IntPtr handle, EventHandle eventHandle)
+    internal static RFIDResults RegisterEventNotification(IntPtr handle, EventHandle eventHandle)
     {
         return RFID_RegisterEventNotification(handle, eventHandle.eventType, eventHandle.handle);
     }
@@ -613,7 +613,7 @@ internal partial class RfidNativeMethods
     /// debugMaskByteCount of 2. An empty string sends a count of 0 and leaves the mask pointer at
     /// its default.
     /// </summary>
-    internal static RFIDResults ExecuteEventWithDebugMask(IntPtr handle, RFID_EVENT_TYPE eventType, string debugMask, UInt16 byteOffset)
+    internal static RFIDResults SetEventNotificationParams(IntPtr handle, RFID_EVENT_TYPE eventType, string debugMask, UInt16 byteOffset)
     {
         byte[] data = null;
         DebugMaskInfo debugMaskStruct = new DebugMaskInfo();
@@ -632,11 +632,11 @@ internal partial class RfidNativeMethods
         debugMaskStruct.debugMaskByteCount = (UInt16)(data != null ? data.Length : 0);
         debugMaskStruct.byteOffset = byteOffset;
 
-        IntPtr p = default(IntPtr);
-        p = IntPtr.Zero;
-        p = Marshal.AllocHGlobal(Marshal.SizeOf(debugMaskStruct));
-        Marshal.StructureToPtr(debugMaskStruct, p, false);
-        RFIDResults result = RFID_SetEventNotificationParams(handle, eventType, p);
+        IntPtr pDebugMaskInfo = default(IntPtr);
+        pDebugMaskInfo = IntPtr.Zero;
+        pDebugMaskInfo = Marshal.AllocHGlobal(Marshal.SizeOf(debugMaskStruct));
+        Marshal.StructureToPtr(debugMaskStruct, pDebugMaskInfo, false);
+        RFIDResults result = RFID_SetEventNotificationParams(handle, eventType, pDebugMaskInfo);
 
         // The mask block exists only when some bytes were decoded. The outer block is always
         // allocated, so it is always freed.
@@ -644,26 +644,26 @@ internal partial class RfidNativeMethods
         {
             Marshal.FreeHGlobal(debugMaskStruct.pDebugMask);
         }
-        Marshal.FreeHGlobal(p);
+        Marshal.FreeHGlobal(pDebugMaskInfo);
         return result;
     }
 
-    internal static RFIDResults InvokeWithHandleBasic(IntPtr handle)
+    internal static RFIDResults ResetConfigToFactoryDefaults(IntPtr handle)
     {
         return RFID_ResetConfigToFactoryDefaults(handle);
     }
 
-    internal static RFIDResults InvokeWithTwoHandles(IntPtr handle, IntPtr config)
+    internal static RFIDResults SaveLlrpConfig(IntPtr handle, IntPtr reserved)
     {
-        return RFID_SaveLlrpConfig(handle, config);
+        return RFID_SaveLlrpConfig(handle, reserved);
     }
 
-    internal static RFIDResults InvokeWithByteOutput(IntPtr handle, ref Byte status)
+    internal static RFIDResults GetSaveLlrpConfigStatus(IntPtr handle, ref Byte status)
     {
         return RFID_GetSaveLlrpConfigStatus(handle, ref status);
     }
 
-    internal static RFIDResults InvokeWithHandleOnly(IntPtr handle)
+    internal static RFIDResults Restart(IntPtr handle)
     {
         return RFID_Restart(handle);
     }
@@ -674,7 +674,7 @@ internal partial class RfidNativeMethods
     /// </summary>
     internal static RFIDResults GetTagStorageSettings(IntPtr handle, ref TagStorageSettings settings)
     {
-        AccessReportConfig storageStruct = new AccessReportConfig();
+        TagStorageSettingsNative storageStruct = new TagStorageSettingsNative();
         RFIDResults results = RFID_GetTagStorageSettings(handle, ref storageStruct);
         settings.MaxSizeMemoryBank = storageStruct.maxMemoryBankByteCount;
         settings.MaxTagCount = storageStruct.maxTagCount;
@@ -693,7 +693,7 @@ internal partial class RfidNativeMethods
     /// </summary>
     internal static RFIDResults SetTagStorageSettings(IntPtr handle, TagStorageSettings settings)
     {
-        AccessReportConfig storageStruct = new AccessReportConfig();
+        TagStorageSettingsNative storageStruct = new TagStorageSettingsNative();
         storageStruct.maxMemoryBankByteCount = settings.MaxSizeMemoryBank;
         storageStruct.maxTagCount = settings.MaxTagCount;
         storageStruct.maxTagIDByteCount = settings.MaxTagIDLength;

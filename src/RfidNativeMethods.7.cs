@@ -4,8 +4,8 @@ internal partial class RfidNativeMethods {
     /// zero from default.
     /// </summary>
     internal static rfid.api.RFIDResults SetAntennaRfConfig([System.Runtime.InteropServices.In] nint readerHandle, [System.Runtime.InteropServices.In] ushort antennaId, [System.Runtime.InteropServices.In] rfid.api.Antennas.AntennaRfConfig antennaRfConfig) {
-        AntennaConfig nativeConfig;
-        nativeConfig = default(AntennaConfig);
+        AntennaRfConfigNative nativeConfig;
+        nativeConfig = default(AntennaRfConfigNative);
         nativeConfig.antennaStopTrigger.stopTriggerType = antennaRfConfig.AntennaStopTriggerConfig.StopTriggerType;
         nativeConfig.antennaStopTrigger.stopTriggerValue = antennaRfConfig.AntennaStopTriggerConfig.AntennaStopConditionValue;
         nativeConfig.receivePort = antennaRfConfig.ReceivePort;
@@ -19,8 +19,8 @@ internal partial class RfidNativeMethods {
     }
     internal static rfid.api.RFIDResults GetAntennaRfConfig([System.Runtime.InteropServices.In] nint readerHandle, [System.Runtime.InteropServices.In] ushort antennaId, [System.Runtime.InteropServices.Out] rfid.api.Antennas.AntennaRfConfig antennaRfConfig) {
         rfid.api.RFIDResults result;
-        AntennaConfig nativeConfig;
-        nativeConfig = default(AntennaConfig);
+        AntennaRfConfigNative nativeConfig;
+        nativeConfig = default(AntennaRfConfigNative);
         result = RFID_GetAntennaRfConfig(readerHandle, antennaId, ref nativeConfig);
         // The caller's object is changed only on success. On failure it keeps its previous values.
         if (result == rfid.api.RFIDResults.RFID_API_SUCCESS) {
@@ -55,14 +55,14 @@ internal partial class RfidNativeMethods {
     internal static rfid.api.RFIDResults SetAntennaMode([System.Runtime.InteropServices.In] nint readerHandle, [System.Runtime.InteropServices.In] rfid.api.ANTENNA_MODE antennaMode) {
         return RFID_SetAntennaMode(readerHandle, antennaMode);
     }
-    internal static rfid.api.RFIDResults SetBytePairValue([System.Runtime.InteropServices.In] nint readerHandle, [System.Runtime.InteropServices.In] uint port, [System.Runtime.InteropServices.In] byte state) {
+    internal static rfid.api.RFIDResults SetGPOState([System.Runtime.InteropServices.In] nint readerHandle, [System.Runtime.InteropServices.In] uint port, [System.Runtime.InteropServices.In] byte state) {
         return RFID_SetGPOState(readerHandle, port, state);
     }
-    internal static rfid.api.RFIDResults GetPortStatus([System.Runtime.InteropServices.In] nint readerHandle, ushort dutyCycle) {
+    internal static rfid.api.RFIDResults SetDutyCycle([System.Runtime.InteropServices.In] nint readerHandle, ushort dutyCycle) {
         // The trailing native argument is always passed as a null pointer.
         return RFID_SetDutyCycle(readerHandle, dutyCycle, System.IntPtr.Zero);
     }
-    internal static rfid.api.RFIDResults GetPortValue([System.Runtime.InteropServices.In] nint readerHandle, ref ushort dutyCycle) {
+    internal static rfid.api.RFIDResults GetDutyCycle([System.Runtime.InteropServices.In] nint readerHandle, ref ushort dutyCycle) {
         // The duty cycle is written back through the ref argument. The trailing argument is a null
         // pointer.
         return RFID_GetDutyCycle(readerHandle, ref dutyCycle, System.IntPtr.Zero);
@@ -79,8 +79,8 @@ internal partial class RfidNativeMethods {
         return RFID_SetRFMode(readerHandle, antennaId, rfMode.TableIndex, rfMode.Tari);
     }
     internal static rfid.api.RFIDResults SetSingulationControl([System.Runtime.InteropServices.In] nint readerHandle, [System.Runtime.InteropServices.In] ushort antennaId, [System.Runtime.InteropServices.In] rfid.api.Antennas.SingulationControl singulationControl) {
-        StateAwareSingulation nativeSingulation;
-        nativeSingulation = default(StateAwareSingulation);
+        SingulationControlNative nativeSingulation;
+        nativeSingulation = default(SingulationControlNative);
         nativeSingulation.session = singulationControl.Session;
         nativeSingulation.tagPopulation = singulationControl.TagPopulation;
         nativeSingulation.tagTransitTimeMilliseconds = singulationControl.TagTransitTime;
@@ -90,21 +90,21 @@ internal partial class RfidNativeMethods {
         nativeSingulation.stateAwareSingulationAction.slFlag = singulationControl.Action.SLFlag;
         return RFID_SetSingulationControl(readerHandle, antennaId, ref nativeSingulation);
     }
-    internal static rfid.api.RFIDResults SetOperationTimeout([System.Runtime.InteropServices.In] nint readerHandle, [System.Runtime.InteropServices.In] uint traceLevel) {
+    internal static rfid.api.RFIDResults SetTraceLevel([System.Runtime.InteropServices.In] nint readerHandle, [System.Runtime.InteropServices.In] uint traceLevel) {
         return RFID_SetTraceLevel(readerHandle, traceLevel);
     }
-    internal static rfid.api.RFIDResults ResetReader([System.Runtime.InteropServices.In] nint readerHandle) {
+    internal static rfid.api.RFIDResults StopAccessSequence([System.Runtime.InteropServices.In] nint readerHandle) {
         return RFID_StopAccessSequence(readerHandle);
     }
-    internal static rfid.api.RFIDResults PrepareOperation([System.Runtime.InteropServices.In] nint readerHandle) {
+    internal static rfid.api.RFIDResults StopInventory([System.Runtime.InteropServices.In] nint readerHandle) {
         return RFID_StopInventory(readerHandle);
     }
-    internal static rfid.api.RFIDResults CancelOperation([System.Runtime.InteropServices.In] nint readerHandle) {
+    internal static rfid.api.RFIDResults StopRFSurvey([System.Runtime.InteropServices.In] nint readerHandle) {
         return RFID_StopRFSurvey(readerHandle);
     }
-    internal static rfid.api.RFIDResults SetZoneConfig([System.Runtime.InteropServices.In] nint readerHandle, [System.Runtime.InteropServices.In] ushort zoneId, [System.Runtime.InteropServices.In] rfid.api.Zones.ZoneConfig zoneConfig) {
-        ZoneConfig2 nativeZone;
-        nativeZone = default(ZoneConfig2);
+    internal static rfid.api.RFIDResults AddZone([System.Runtime.InteropServices.In] nint readerHandle, [System.Runtime.InteropServices.In] ushort zoneId, [System.Runtime.InteropServices.In] rfid.api.Zones.ZoneConfig zoneConfig) {
+        ZoneConfigNative nativeZone;
+        nativeZone = default(ZoneConfigNative);
         // antennaConfigs must be non-null, because its length is read unconditionally.
         nativeZone.antennaCount = (uint)zoneConfig.antennaConfigs.Length;
         nativeZone.zoneName = zoneConfig.zoneName;
@@ -140,10 +140,10 @@ internal partial class RfidNativeMethods {
         System.Runtime.InteropServices.Marshal.FreeHGlobal(nativeZone.lpAntennaConfigurarations);
         return result;
     }
-    internal static rfid.api.RFIDResults ClearZoneConfig([System.Runtime.InteropServices.In] nint readerHandle, [System.Runtime.InteropServices.In] ushort zoneId) {
+    internal static rfid.api.RFIDResults DeleteZone([System.Runtime.InteropServices.In] nint readerHandle, [System.Runtime.InteropServices.In] ushort zoneId) {
         return RFID_DeleteZone(readerHandle, zoneId, System.IntPtr.Zero);
     }
-    internal static rfid.api.RFIDResults StartInventory([System.Runtime.InteropServices.In] nint readerHandle, [System.Runtime.InteropServices.In] rfid.api.PostFilter postFilter, [System.Runtime.InteropServices.In] rfid.api.AntennaInfo antennaInfo, [System.Runtime.InteropServices.In] rfid.api.TriggerInfo triggerInfo, [System.Runtime.InteropServices.In] rfid.api.ZoneSequence zoneSequence, [System.Runtime.InteropServices.In] nint reserved) {
+    internal static rfid.api.RFIDResults PerformZoneInventory([System.Runtime.InteropServices.In] nint readerHandle, [System.Runtime.InteropServices.In] rfid.api.PostFilter postFilter, [System.Runtime.InteropServices.In] rfid.api.AntennaInfo antennaInfo, [System.Runtime.InteropServices.In] rfid.api.TriggerInfo triggerInfo, [System.Runtime.InteropServices.In] rfid.api.ZoneSequence zoneSequence, [System.Runtime.InteropServices.In] nint reserved) {
         nint postFilterPtr;
         postFilterPtr = default(nint);
         // Pointers start at zero, so a null argument reaches the native call as a null pointer
@@ -158,16 +158,16 @@ internal partial class RfidNativeMethods {
         nint zoneSequencePtr;
         zoneSequencePtr = default(nint);
         zoneSequencePtr = System.IntPtr.Zero;
-        FilterMatchCriteria matchCriteria;
-        matchCriteria = default(FilterMatchCriteria);
+        PostFilterNative matchCriteria;
+        matchCriteria = default(PostFilterNative);
         AntennaList antennaList;
         antennaList = default(AntennaList);
-        InventoryStartConfig startConfig;
-        startConfig = default(InventoryStartConfig);
-        TagSelectMask tagPatternA;
-        tagPatternA = default(TagSelectMask);
-        TagSelectMask tagPatternB;
-        tagPatternB = default(TagSelectMask);
+        TriggerInfoNative startConfig;
+        startConfig = default(TriggerInfoNative);
+        TagPatternNative tagPatternA;
+        tagPatternA = default(TagPatternNative);
+        TagPatternNative tagPatternB;
+        tagPatternB = default(TagPatternNative);
         NativeZoneSequence nativeZoneSequence;
         nativeZoneSequence = default(NativeZoneSequence);
         // Every input is marshalled into unmanaged memory before the native call. None of it may
@@ -229,13 +229,13 @@ internal partial class RfidNativeMethods {
         }
         return result;
     }
-    internal static rfid.api.RFIDResults SetReaderLabel2([System.Runtime.InteropServices.In] nint readerHandle, [System.Runtime.InteropServices.In] string firmwarePath) {
+    internal static rfid.api.RFIDResults UpdateRadioFirmware([System.Runtime.InteropServices.In] nint readerHandle, [System.Runtime.InteropServices.In] string firmwarePath) {
         return RFID_UpdateRadioFirmware(readerHandle, firmwarePath);
     }
-    internal static rfid.api.RFIDResults SetReaderAlias2([System.Runtime.InteropServices.In] nint readerHandle, [System.Runtime.InteropServices.In] string configPath) {
+    internal static rfid.api.RFIDResults UpdateRadioConfig([System.Runtime.InteropServices.In] nint readerHandle, [System.Runtime.InteropServices.In] string configPath) {
         return RFID_UpdateRadioConfig(readerHandle, configPath);
     }
-    internal static rfid.api.RFIDResults SetSoftwareUpdateInfo([System.Runtime.InteropServices.In] nint readerHandle, [System.Runtime.InteropServices.In] rfid.api.SoftwareUpdateInfo updateInfo) {
+    internal static rfid.api.RFIDResults UpdateSoftware([System.Runtime.InteropServices.In] nint readerHandle, [System.Runtime.InteropServices.In] rfid.api.SoftwareUpdateInfo updateInfo) {
         LoginCredentials credentials;
         credentials = default(LoginCredentials);
         // When updateInfo is null, the credentials struct is sent with its default null strings.
@@ -246,7 +246,7 @@ internal partial class RfidNativeMethods {
         }
         return RFID_UpdateSoftware(readerHandle, ref credentials);
     }
-    internal static rfid.api.RFIDResults SetUserCredentials([System.Runtime.InteropServices.In] nint readerHandle, [System.Runtime.InteropServices.In] string profileName, [System.Runtime.InteropServices.In] string profilePath, [System.Runtime.InteropServices.In] bool activate) {
+    internal static rfid.api.RFIDResults ExportProfileToReader([System.Runtime.InteropServices.In] nint readerHandle, [System.Runtime.InteropServices.In] string profileName, [System.Runtime.InteropServices.In] string profilePath, [System.Runtime.InteropServices.In] bool activate) {
         return RFID_ExportProfileToReader(readerHandle, profileName, profilePath, activate);
     }
     internal static rfid.api.RFIDResults GetRegionNames([System.Runtime.InteropServices.In] nint readerHandle, ref string[] regionNames) {
@@ -279,7 +279,7 @@ internal partial class RfidNativeMethods {
         if (result == rfid.api.RFIDResults.RFID_API_SUCCESS) {
             uint standardCount = standardList.numStds;
             if (standardList.StandardList != System.IntPtr.Zero) {
-                int entrySize = System.Runtime.InteropServices.Marshal.SizeOf(typeof(RegionHoppingConfig));
+                int entrySize = System.Runtime.InteropServices.Marshal.SizeOf(typeof(CommunicationStandardInfoNative));
                 int offset = 0;
                 if (standardCount > 0u) {
                     // standards is replaced only when the list pointer is set and the count is
@@ -289,7 +289,7 @@ internal partial class RfidNativeMethods {
                         standards[index] = new rfid.api.ReaderRegion.CommunicationStandardInfo();
                         // The standards are contiguous native structs. offset advances by one
                         // struct size each pass, so entry i is read from base + i * entrySize.
-                        RegionHoppingConfig standard = (RegionHoppingConfig)System.Runtime.InteropServices.Marshal.PtrToStructure(new System.IntPtr(((System.IntPtr)standardList.StandardList).ToInt64() + offset), typeof(RegionHoppingConfig));
+                        CommunicationStandardInfoNative standard = (CommunicationStandardInfoNative)System.Runtime.InteropServices.Marshal.PtrToStructure(new System.IntPtr(((System.IntPtr)standardList.StandardList).ToInt64() + offset), typeof(CommunicationStandardInfoNative));
                         offset += entrySize;
                         standards[index].InfoRegionName = standard.regionName;
                         standards[index].InfoStandardName = standard.standardName;
@@ -320,8 +320,8 @@ internal partial class RfidNativeMethods {
     }
     internal static rfid.api.RFIDResults GetActiveRegion([System.Runtime.InteropServices.In] nint readerHandle, ref rfid.api.ReaderRegion.ActiveRegionInfo activeRegion) {
         rfid.api.RFIDResults result = rfid.api.RFIDResults.RFID_API_SUCCESS;
-        RegionHoppingStatus regionStatus;
-        regionStatus = default(RegionHoppingStatus);
+        ActiveRegionInfoNative regionStatus;
+        regionStatus = default(ActiveRegionInfoNative);
         result = RFID_GetActiveRegionInfo(readerHandle, ref regionStatus);
         if (result == rfid.api.RFIDResults.RFID_API_SUCCESS) {
             // activeRegion must be non-null. Its fields are written in place.
@@ -343,8 +343,8 @@ internal partial class RfidNativeMethods {
     }
     internal static rfid.api.RFIDResults GetCommunicationStandard([System.Runtime.InteropServices.In] nint readerHandle, ref rfid.api.ReaderRegion.CommunicationStandardInfo standardInfo) {
         rfid.api.RFIDResults result = rfid.api.RFIDResults.RFID_API_SUCCESS;
-        RegionHoppingConfig standard;
-        standard = default(RegionHoppingConfig);
+        CommunicationStandardInfoNative standard;
+        standard = default(CommunicationStandardInfoNative);
         result = RFID_GetActiveRegionStandardInfo(readerHandle, ref standard);
         if (result == rfid.api.RFIDResults.RFID_API_SUCCESS) {
             standardInfo.InfoRegionName = standard.regionName;
@@ -387,7 +387,7 @@ internal partial class RfidNativeMethods {
         System.Runtime.InteropServices.Marshal.FreeHGlobal(channelInfoPtr);
         return result;
     }
-    internal static rfid.api.RFIDResults StartFilteredInventory([System.Runtime.InteropServices.In] nint readerHandle, [System.Runtime.InteropServices.In] rfid.api.PostFilter postFilter, [System.Runtime.InteropServices.In] rfid.api.AntennaInfo antennaInfo, [System.Runtime.InteropServices.In] rfid.api.TriggerInfo triggerInfo, [System.Runtime.InteropServices.In] ushort brandId) {
+    internal static rfid.api.RFIDResults PerformNXPBrandCheck([System.Runtime.InteropServices.In] nint readerHandle, [System.Runtime.InteropServices.In] rfid.api.PostFilter postFilter, [System.Runtime.InteropServices.In] rfid.api.AntennaInfo antennaInfo, [System.Runtime.InteropServices.In] rfid.api.TriggerInfo triggerInfo, [System.Runtime.InteropServices.In] ushort brandId) {
         nint postFilterPtr;
         postFilterPtr = default(nint);
         postFilterPtr = System.IntPtr.Zero;
@@ -397,23 +397,23 @@ internal partial class RfidNativeMethods {
         nint triggerInfoPtr;
         triggerInfoPtr = default(nint);
         triggerInfoPtr = System.IntPtr.Zero;
-        FilterMatchCriteria matchCriteria;
-        matchCriteria = default(FilterMatchCriteria);
+        PostFilterNative matchCriteria;
+        matchCriteria = default(PostFilterNative);
         AntennaList antennaList;
         antennaList = default(AntennaList);
-        InventoryStartConfig startConfig;
-        startConfig = default(InventoryStartConfig);
-        TagSelectMask tagPatternA;
-        tagPatternA = default(TagSelectMask);
-        TagSelectMask tagPatternB;
-        tagPatternB = default(TagSelectMask);
-        // This follows the same marshal, call and free sequence as StartInventory, minus the zone
+        TriggerInfoNative startConfig;
+        startConfig = default(TriggerInfoNative);
+        TagPatternNative tagPatternA;
+        tagPatternA = default(TagPatternNative);
+        TagPatternNative tagPatternB;
+        tagPatternB = default(TagPatternNative);
+        // This follows the same marshal, call and free sequence as PerformZoneInventory, minus the zone
         // sequence. The native call also gets brandId.
         MarshalPostFilter(postFilter, ref postFilterPtr, ref matchCriteria, ref tagPatternA, ref tagPatternB);
         MarshalAntennaInfo(antennaInfo, ref antennaList, ref antennaInfoPtr);
         MarshalTriggerInfo(triggerInfo, ref startConfig, ref triggerInfoPtr);
         rfid.api.RFIDResults result = RFID_NXPBrandCheck(readerHandle, postFilterPtr, antennaInfoPtr, triggerInfoPtr, brandId);
-        // Same release rules as StartInventory. These frees must stay in step with the marshalling
+        // Same release rules as PerformZoneInventory. These frees must stay in step with the marshalling
         // helpers.
         if (postFilter != null) {
             if (postFilter.MatchPattern != rfid.api.MATCH_PATTERN.A) {
@@ -452,7 +452,7 @@ internal partial class RfidNativeMethods {
         }
         return result;
     }
-    internal static rfid.api.RFIDResults StopOperation([System.Runtime.InteropServices.In] nint readerHandle) {
+    internal static rfid.api.RFIDResults StopNXPBrandCheck([System.Runtime.InteropServices.In] nint readerHandle) {
         return RFID_NXPStopBrandCheck(readerHandle);
     }
     internal static rfid.api.RFIDResults ActivateLicense([System.Runtime.InteropServices.In] nint readerHandle, string licenseServer, string activationId, bool refresh) {
@@ -617,7 +617,7 @@ internal partial class RfidNativeMethods {
         nativeBluetooth.startIP = bluetoothInfo.startIP;
         return RFID_SetBTConfig(readerHandle, ref nativeBluetooth);
     }
-    internal static rfid.api.RFIDResults SetNetworkInterface([System.Runtime.InteropServices.In] nint readerHandle, [System.Runtime.InteropServices.In] [System.Runtime.InteropServices.Out] ref rfid.api.NetworkInfo networkInfo) {
+    internal static rfid.api.RFIDResults SetDHCPConfig([System.Runtime.InteropServices.In] nint readerHandle, [System.Runtime.InteropServices.In] [System.Runtime.InteropServices.Out] ref rfid.api.NetworkInfo networkInfo) {
         NetworkConfig nativeNetwork;
         nativeNetwork = default(NetworkConfig);
         // Only the interface, the DHCP flag and isCoreConfig are sent. All other network fields
@@ -627,12 +627,12 @@ internal partial class RfidNativeMethods {
         nativeNetwork.isCoreConfig = System.Convert.ToByte(networkInfo.isCoreConfig);
         return RFID_SetDHCPConfig(readerHandle, ref nativeNetwork);
     }
-    internal static rfid.api.RFIDResults ApplyNetworkSettings([System.Runtime.InteropServices.In] nint readerHandle) {
+    internal static rfid.api.RFIDResults FactoryReset([System.Runtime.InteropServices.In] nint readerHandle) {
         return RFID_FactoryReset(readerHandle);
     }
     internal static rfid.api.RFIDResults GetSerialPortConfig([System.Runtime.InteropServices.In] nint readerHandle, [System.Runtime.InteropServices.In] [System.Runtime.InteropServices.Out] ref rfid.api.SerialPortConfig serialConfig, bool readDefault) {
-        SerialPortConfig2 nativeSerial;
-        nativeSerial = default(SerialPortConfig2);
+        SerialPortConfigNative nativeSerial;
+        nativeSerial = default(SerialPortConfigNative);
         // readDefault is forwarded unchanged to the native call.
         rfid.api.RFIDResults result = RFID_GetSerialConfig(readerHandle, ref nativeSerial, readDefault);
         if (result == rfid.api.RFIDResults.RFID_API_SUCCESS) {
@@ -653,8 +653,8 @@ internal partial class RfidNativeMethods {
         return result;
     }
     internal static rfid.api.RFIDResults SetSerialPortConfig([System.Runtime.InteropServices.In] nint readerHandle, [System.Runtime.InteropServices.In] [System.Runtime.InteropServices.Out] ref rfid.api.SerialPortConfig serialConfig) {
-        SerialPortConfig2 nativeSerial;
-        nativeSerial = default(SerialPortConfig2);
+        SerialPortConfigNative nativeSerial;
+        nativeSerial = default(SerialPortConfigNative);
         nativeSerial.baudrate = serialConfig.Baudrate;
         nativeSerial.databits = serialConfig.Databits;
         // The managed bool becomes a 0/1 byte. The other fields are copied as they are.

@@ -219,14 +219,14 @@ internal partial class RfidNativeMethods
 	/// </summary>
 	internal static RFIDResults ReadWirelessDevice([In] nint readerHandle, [In][Out] ref WireLessDevice device)
 	{
-		WifiScanResult p = default(WifiScanResult);
-		RFIDResults result = GetWirelessList(readerHandle, ref p);
+		WifiScanResult scanResult = default(WifiScanResult);
+		RFIDResults result = GetWirelessList(readerHandle, ref scanResult);
 		if (result == RFIDResults.RFID_API_SUCCESS)
 		{
 			device = new WireLessDevice();
-			device.Essid = p.essid;
-			device.SignalStrength = p.signalstrength;
-			device.MetaData = p.metadata;
+			device.Essid = scanResult.essid;
+			device.SignalStrength = scanResult.signalstrength;
+			device.MetaData = scanResult.metadata;
 		}
 		return result;
 	}
@@ -236,15 +236,15 @@ internal partial class RfidNativeMethods
 	/// </summary>
 	internal static RFIDResults ReadWirelessProperties([In] nint readerHandle, [In][Out] ref WireLessProperties properties)
 	{
-		WifiConnectionStatus p = default(WifiConnectionStatus);
-		RFIDResults result = GetWirelessProperties(readerHandle, ref p);
+		WifiConnectionStatus connectionStatus = default(WifiConnectionStatus);
+		RFIDResults result = GetWirelessProperties(readerHandle, ref connectionStatus);
 		if (result == RFIDResults.RFID_API_SUCCESS)
 		{
 			properties = new WireLessProperties();
-			properties.Essid = p.essid;
-			properties.SignalStrength = p.signalstrength;
-			properties.Connectionstatus = p.connectionstatus;
-			properties.IPAddress = p.ipaddress;
+			properties.Essid = connectionStatus.essid;
+			properties.SignalStrength = connectionStatus.signalstrength;
+			properties.Connectionstatus = connectionStatus.connectionstatus;
+			properties.IPAddress = connectionStatus.ipaddress;
 		}
 		return result;
 	}
@@ -255,32 +255,32 @@ internal partial class RfidNativeMethods
 	/// </summary>
 	internal static RFIDResults ReadWirelessConfig([In] nint readerHandle, [In][Out] ref WirelessConfiguredParams configParams)
 	{
-		WirelessConfigInfo p = default(WirelessConfigInfo);
-		RFIDResults result = GetWirelessConfigParameters(readerHandle, ref p);
+		WirelessConfigInfo wirelessConfig = default(WirelessConfigInfo);
+		RFIDResults result = GetWirelessConfigParameters(readerHandle, ref wirelessConfig);
 		if (result == RFIDResults.RFID_API_SUCCESS)
 		{
 			configParams = new WirelessConfiguredParams();
-			configParams.Essid = p.essid;
-			configParams.PassKey = p.passKey;
-			configParams.Autoconnect = p.autoconnect == 1;
+			configParams.Essid = wirelessConfig.essid;
+			configParams.PassKey = wirelessConfig.passKey;
+			configParams.Autoconnect = wirelessConfig.autoconnect == 1;
 		}
 		return result;
 	}
 
 	internal static RFIDResults WriteWirelessConfig([In] nint readerHandle, [In][Out] ref WirelessConfiguredParams configParams)
 	{
-		WirelessConfigInfo p = default(WirelessConfigInfo);
+		WirelessConfigInfo wirelessConfig = default(WirelessConfigInfo);
 		// Convert.ToByte maps true to 1 and false to 0, the same encoding ReadWirelessConfig
 		// checks against 1.
-		p.autoconnect = System.Convert.ToByte(configParams.Autoconnect);
-		p.essid = configParams.Essid;
-		p.passKey = configParams.PassKey;
-		return RFID_SetWirelessNetwork(readerHandle, ref p);
+		wirelessConfig.autoconnect = System.Convert.ToByte(configParams.Autoconnect);
+		wirelessConfig.essid = configParams.Essid;
+		wirelessConfig.passKey = configParams.PassKey;
+		return RFID_SetWirelessNetwork(readerHandle, ref wirelessConfig);
 	}
 
-	internal static RFIDResults Disconnect2([In] nint readerHandle)
+	internal static RFIDResults DisconnectWireless([In] nint readerHandle)
 	{
-		return DisconnectWireless(readerHandle);
+		return RFID_DisconnectWireless(readerHandle);
 	}
 
 	/// <summary>
@@ -289,15 +289,15 @@ internal partial class RfidNativeMethods
 	/// </summary>
 	internal static RFIDResults ReadUncommittedChanges([In] nint readerHandle, ref List<string> changes)
 	{
-		PendingChangesInfo p = default(PendingChangesInfo);
-		RFIDResults rFIDResults = GetUncommittedConfigChangesDescription(readerHandle, ref p);
-		if (rFIDResults == RFIDResults.RFID_API_SUCCESS)
+		PendingChangesInfo pendingChanges = default(PendingChangesInfo);
+		RFIDResults result = GetUncommittedConfigChangesDescription(readerHandle, ref pendingChanges);
+		if (result == RFIDResults.RFID_API_SUCCESS)
 		{
-			int numChanges = p.numChanges;
-			string[] array = new string[numChanges];
+			int numChanges = pendingChanges.numChanges;
+			string[] changeList = new string[numChanges];
 			if (numChanges > 0)
 			{
-				IntPtr pCHangesList = p.pCHangesList;
+				IntPtr pCHangesList = pendingChanges.pCHangesList;
 				for (int i = 0; i < numChanges; i++)
 				{
 					// pCHangesList is an array of pointers, each one pointer-size wide, so the
@@ -305,16 +305,16 @@ internal partial class RfidNativeMethods
 					// a 32-bit one.
 					nint ptr = Marshal.ReadIntPtr(new IntPtr(pCHangesList.ToInt64() + IntPtr.Size * i));
 					// Each entry is read as a null-terminated UTF-16 string.
-					array[i] = Marshal.PtrToStringUni(ptr);
+					changeList[i] = Marshal.PtrToStringUni(ptr);
 				}
-				if (array != null && array.Length != 0)
+				if (changeList != null && changeList.Length != 0)
 				{
 					// This first list is discarded at once, because ToList builds a new one.
 					changes = new List<string>();
-					changes = array.ToList();
+					changes = changeList.ToList();
 				}
 			}
 		}
-		return rFIDResults;
+		return result;
 	}
 }

@@ -39,10 +39,10 @@ internal partial class RfidNativeMethods
 	internal static extern RFIDResults RFID_GetDllVersionInfo([In][Out] ref DllVersionInfo versionInfo);
 
 	[DllImport("rfidapi32pc.dll", CharSet = CharSet.Auto, EntryPoint = "RFID_GetReaderCaps")]
-	internal static extern RFIDResults RFID_GetReaderCaps([In] IntPtr readerHandle, [In][Out] ref ReaderCapabilities2 capabilities);
+	internal static extern RFIDResults RFID_GetReaderCaps([In] IntPtr readerHandle, [In][Out] ref ReaderCapsNative capabilities);
 
 	[DllImport("rfidapi32pc.dll", CharSet = CharSet.Auto, EntryPoint = "RFID_GetReaderStats")]
-	internal static extern RFIDResults RFID_GetReaderStats([In] IntPtr readerHandle, [In] ushort antennaId, [In][Out] ref OperationStatistics statistics);
+	internal static extern RFIDResults RFID_GetReaderStats([In] IntPtr readerHandle, [In] ushort antennaId, [In][Out] ref ReaderStatsNative statistics);
 
 	[DllImport("rfidapi32pc.dll", EntryPoint = "RFID_ClearReaderStats")]
 	internal static extern RFIDResults RFID_ClearReaderStats([In] IntPtr readerHandle);
@@ -61,10 +61,10 @@ internal partial class RfidNativeMethods
 	internal static extern RFIDResults RFID_SetAntennaConfig([In] IntPtr readerHandle, [In] ushort antennaId, [In] ushort receiveSensitivityIndex, [In] ushort transmitPowerIndex, [In] ushort transmitFrequencyIndex);
 
 	[DllImport("rfidapi32pc.dll", EntryPoint = "RFID_SetAntennaRfConfig")]
-	internal static extern RFIDResults RFID_SetAntennaRfConfig([In] IntPtr readerHandle, [In] ushort antennaId, [In] ref AntennaConfig rfConfig);
+	internal static extern RFIDResults RFID_SetAntennaRfConfig([In] IntPtr readerHandle, [In] ushort antennaId, [In] ref AntennaRfConfigNative rfConfig);
 
 	[DllImport("rfidapi32pc.dll", EntryPoint = "RFID_GetAntennaRfConfig")]
-	internal static extern RFIDResults RFID_GetAntennaRfConfig([In] IntPtr readerHandle, [In] ushort antennaId, [In][Out] ref AntennaConfig rfConfig);
+	internal static extern RFIDResults RFID_GetAntennaRfConfig([In] IntPtr readerHandle, [In] ushort antennaId, [In][Out] ref AntennaRfConfigNative rfConfig);
 
 	/// <summary>
 	/// isConnected is a 4-byte BOOL written by the native side.
@@ -101,10 +101,10 @@ internal partial class RfidNativeMethods
 	internal static extern RFIDResults RFID_EnableGPIPort([In] IntPtr readerHandle, [In] uint portNumber, [In] byte enable);
 
 	[DllImport("rfidapi32pc.dll", EntryPoint = "RFID_GetSingulationControl")]
-	internal static extern RFIDResults RFID_GetSingulationControl([In] IntPtr readerHandle, [In] ushort antennaId, [In][Out] ref StateAwareSingulation singulationControl);
+	internal static extern RFIDResults RFID_GetSingulationControl([In] IntPtr readerHandle, [In] ushort antennaId, [In][Out] ref SingulationControlNative singulationControl);
 
 	[DllImport("rfidapi32pc.dll", EntryPoint = "RFID_SetSingulationControl")]
-	internal static extern RFIDResults RFID_SetSingulationControl([In] IntPtr readerHandle, [In] ushort antennaId, [In] ref StateAwareSingulation singulationControl);
+	internal static extern RFIDResults RFID_SetSingulationControl([In] IntPtr readerHandle, [In] ushort antennaId, [In] ref SingulationControlNative singulationControl);
 
 	/// <summary>
 	/// The mode table index selects a row from the reader's RF mode table. tari is returned
@@ -147,10 +147,10 @@ internal partial class RfidNativeMethods
 	internal static extern RFIDResults RFID_DeletePreFilter([In] IntPtr readerHandle, [In] ushort antennaId, [In] uint filterIndex);
 
 	[DllImport("rfidapi32pc.dll", EntryPoint = "RFID_SetTagStorageSettings")]
-	internal static extern RFIDResults RFID_SetTagStorageSettings([In] IntPtr readerHandle, [In] ref AccessReportConfig settings);
+	internal static extern RFIDResults RFID_SetTagStorageSettings([In] IntPtr readerHandle, [In] ref TagStorageSettingsNative settings);
 
 	[DllImport("rfidapi32pc.dll", EntryPoint = "RFID_GetTagStorageSettings")]
-	internal static extern RFIDResults RFID_GetTagStorageSettings([In] IntPtr readerHandle, [In][Out] ref AccessReportConfig settings);
+	internal static extern RFIDResults RFID_GetTagStorageSettings([In] IntPtr readerHandle, [In][Out] ref TagStorageSettingsNative settings);
 
 	/// <summary>
 	/// The native library allocates the returned tag buffer for this reader. Free it with
@@ -223,10 +223,10 @@ internal partial class RfidNativeMethods
 	internal static extern RFIDResults rfid_DeallocateRfSurveyData([In] IntPtr readerHandle, [In] IntPtr[] surveyData, [In] uint count);
 
 	/// <summary>
-	/// startValue and endValue bound the survey range. Stop the survey with RFID_StopRFSurvey.
+	/// startFrequency and endFrequency bound the survey range. Stop the survey with RFID_StopRFSurvey.
 	/// </summary>
 	[DllImport("rfidapi32pc.dll", EntryPoint = "RFID_StartRFSurvey")]
-	internal static extern RFIDResults RFID_StartRFSurvey([In] IntPtr readerHandle, [In] ushort antennaId, [In] IntPtr surveyParams, [In] uint startValue, [In] uint endValue, [In] IntPtr reserved);
+	internal static extern RFIDResults RFID_StartRFSurvey([In] IntPtr readerHandle, [In] ushort antennaId, [In] IntPtr stopTriggerInfo, [In] uint startFrequency, [In] uint endFrequency, [In] IntPtr reserved);
 
 	[DllImport("rfidapi32pc.dll", EntryPoint = "RFID_StopRFSurvey")]
 	internal static extern RFIDResults RFID_StopRFSurvey([In] IntPtr readerHandle);
@@ -270,7 +270,7 @@ internal partial class RfidNativeMethods
 	internal static extern RFIDResults RFID_BlockWrite([In] IntPtr readerHandle, [In] IntPtr tagId, [In] uint tagIdLength, [In] ref WriteAccess writeParams, [In] IntPtr accessFilter, [In] IntPtr antennaInfo, [In] IntPtr reserved);
 
 	[DllImport("rfidapi32pc.dll", EntryPoint = "RFID_BlockErase")]
-	internal static extern RFIDResults RFID_BlockErase([In] IntPtr readerHandle, [In] IntPtr tagId, [In] uint tagIdLength, [In] ref BlockReadAccess eraseParams, [In] IntPtr accessFilter, [In] IntPtr antennaInfo, [In] IntPtr reserved);
+	internal static extern RFIDResults RFID_BlockErase([In] IntPtr readerHandle, [In] IntPtr tagId, [In] uint tagIdLength, [In] ref BlockEraseAccess eraseParams, [In] IntPtr accessFilter, [In] IntPtr antennaInfo, [In] IntPtr reserved);
 
 	[DllImport("rfidapi32pc.dll", EntryPoint = "RFID_Recommission")]
 	internal static extern RFIDResults RFID_Recommission([In] IntPtr readerHandle, [In] IntPtr tagId, [In] uint tagIdLength, [In] ref RecommissionOperation recommissionParams, [In] IntPtr accessFilter, [In] IntPtr antennaInfo, [In] IntPtr reserved);
@@ -280,7 +280,7 @@ internal partial class RfidNativeMethods
 	/// through RFID_AllocateTag.
 	/// </summary>
 	[DllImport("rfidapi32pc.dll", EntryPoint = "RFID_BlockPermalock")]
-	internal static extern RFIDResults RFID_BlockPermalock([In] IntPtr readerHandle, [In] IntPtr tagId, [In] uint tagIdLength, [In] ref ReadLockMaskAccess permalockParams, [In] IntPtr accessFilter, [In] IntPtr antennaInfo, [Out] IntPtr tagData, [In] IntPtr reserved);
+	internal static extern RFIDResults RFID_BlockPermalock([In] IntPtr readerHandle, [In] IntPtr tagId, [In] uint tagIdLength, [In] ref BlockPermalockAccess permalockParams, [In] IntPtr accessFilter, [In] IntPtr antennaInfo, [Out] IntPtr tagData, [In] IntPtr reserved);
 
 	/// <summary>
 	/// An access sequence is built between Initialize and Deinitialize. Operations are added in
@@ -294,7 +294,7 @@ internal partial class RfidNativeMethods
 	/// RFID_DeleteOperationFromAccessSequence expects this same index.
 	/// </summary>
 	[DllImport("rfidapi32pc.dll", EntryPoint = "RFID_AddOperationToAccessSequence")]
-	internal static extern RFIDResults RFID_AddOperationToAccessSequence([In] IntPtr readerHandle, [In] ref CustomOperation operation, [In][Out] ref uint operationIndex);
+	internal static extern RFIDResults RFID_AddOperationToAccessSequence([In] IntPtr readerHandle, [In] ref OpCodeParams operation, [In][Out] ref uint operationIndex);
 
 	[DllImport("rfidapi32pc.dll", EntryPoint = "RFID_DeleteOperationFromAccessSequence")]
 	internal static extern RFIDResults RFID_DeleteOperationFromAccessSequence([In] IntPtr readerHandle, [In] uint operationIndex);
@@ -316,11 +316,11 @@ internal partial class RfidNativeMethods
 
 	/// <summary>
 	/// The handle is passed by ref so the native call can fill it in on a successful login. A C#
-	/// bool is marshalled as a 4-byte Win32 BOOL by default, so forceLogin is sent as 0 or 1 in 32
+	/// bool is marshalled as a 4-byte Win32 BOOL by default, so secureMode is sent as 0 or 1 in 32
 	/// bits.
 	/// </summary>
 	[DllImport("rfidapi32pc.dll", CharSet = CharSet.Auto, EntryPoint = "RFID_Login")]
-	internal static extern RFIDResults RFID_Login([In][Out] ref IntPtr readerHandle, [In] IntPtr loginInfo, [In] READER_TYPE readerType, [In] bool forceLogin, [In] IntPtr reserved);
+	internal static extern RFIDResults RFID_Login([In][Out] ref IntPtr readerHandle, [In] IntPtr loginInfo, [In] READER_TYPE readerType, [In] bool secureMode, [In] IntPtr reserved);
 
 	[DllImport("rfidapi32pc.dll", EntryPoint = "RFID_Logout")]
 	internal static extern RFIDResults RFID_Logout([In] IntPtr readerHandle);
@@ -462,10 +462,10 @@ internal partial class RfidNativeMethods
 	internal static extern RFIDResults RFID_SetUserLED([In] IntPtr readerHandle, [In] ref LedInfoNative ledInfo);
 
 	[DllImport("rfidapi32pc.dll", CharSet = CharSet.Auto, EntryPoint = "RFID_GetReaderInfo")]
-	internal static extern RFIDResults RFID_GetReaderInfo([In] IntPtr readerHandle, [In][Out] ref DeviceContactInfo readerInfo);
+	internal static extern RFIDResults RFID_GetReaderInfo([In] IntPtr readerHandle, [In][Out] ref ReaderInfoNative readerInfo);
 
 	[DllImport("rfidapi32pc.dll", CharSet = CharSet.Auto, EntryPoint = "RFID_SetReaderInfo")]
-	internal static extern RFIDResults RFID_SetReaderInfo([In] IntPtr readerHandle, [In] ref DeviceContactInfo readerInfo);
+	internal static extern RFIDResults RFID_SetReaderInfo([In] IntPtr readerHandle, [In] ref ReaderInfoNative readerInfo);
 
 	[DllImport("rfidapi32pc.dll", EntryPoint = "RFID_GetRadioPowerState")]
 	internal static extern RFIDResults RFID_GetRadioPowerState([In] IntPtr readerHandle, [In][Out] ref bool powerOn);
@@ -477,16 +477,16 @@ internal partial class RfidNativeMethods
 	internal static extern RFIDResults RFID_GetSledBatteryStatus([In] IntPtr readerHandle, [In][Out] ref SledBatteryInfo batteryInfo);
 
 	[DllImport("rfidapi32pc.dll", CharSet = CharSet.Auto, EntryPoint = "RFID_GetSystemInfo")]
-	internal static extern RFIDResults RFID_GetSystemInfo([In] IntPtr readerHandle, [In][Out] ref ReaderStatus systemInfo);
+	internal static extern RFIDResults RFID_GetSystemInfo([In] IntPtr readerHandle, [In][Out] ref ReaderSystemInfoNative systemInfo);
 
 	[DllImport("rfidapi32pc.dll", CharSet = CharSet.Auto, EntryPoint = "RFID_GetHealthStatus")]
 	internal static extern RFIDResults RFID_GetHealthStatus([In] IntPtr readerHandle, [In] SERVICE_ID serviceId, [In][Out] ref HEALTH_STATUS healthStatus, [In] IntPtr reserved);
 
 	[DllImport("rfidapi32pc.dll", CharSet = CharSet.Auto, EntryPoint = "RFID_GetLLRPConnectionConfig")]
-	internal static extern RFIDResults RFID_GetLLRPConnectionConfig([In] IntPtr readerHandle, [In][Out] ref ServerConnectionConfig connectionConfig);
+	internal static extern RFIDResults RFID_GetLLRPConnectionConfig([In] IntPtr readerHandle, [In][Out] ref LlrpConnectionConfigNative connectionConfig);
 
 	[DllImport("rfidapi32pc.dll", CharSet = CharSet.Auto, EntryPoint = "RFID_SetLLRPConnectionConfig")]
-	internal static extern RFIDResults RFID_SetLLRPConnectionConfig([In] IntPtr readerHandle, [In] ref ServerConnectionConfig connectionConfig);
+	internal static extern RFIDResults RFID_SetLLRPConnectionConfig([In] IntPtr readerHandle, [In] ref LlrpConnectionConfigNative connectionConfig);
 
 	[DllImport("rfidapi32pc.dll", CharSet = CharSet.Auto, EntryPoint = "RFID_InitiateLLRPConnectionFromReader")]
 	internal static extern RFIDResults RFID_InitiateLLRPConnectionFromReader([In] IntPtr readerHandle, [In] IntPtr reserved);
@@ -519,25 +519,25 @@ internal partial class RfidNativeMethods
 	internal static extern RFIDResults RFID_NXPSetEAS([In] IntPtr readerHandle, [In] IntPtr tagId, [In] uint tagIdLength, [In] ref EasStateAccess easParams, [In] IntPtr accessFilter, [In] IntPtr antennaInfo, [In] IntPtr reserved);
 
 	[DllImport("rfidapi32pc.dll", EntryPoint = "RFID_NXPReadProtect")]
-	internal static extern RFIDResults RFID_NXPReadProtect([In] IntPtr readerHandle, [In] IntPtr tagId, [In] uint tagIdLength, [In] ref AccessPasswordParams readProtectParams, [In] IntPtr accessFilter, [In] IntPtr antennaInfo, [In] IntPtr reserved);
+	internal static extern RFIDResults RFID_NXPReadProtect([In] IntPtr readerHandle, [In] IntPtr tagId, [In] uint tagIdLength, [In] ref NxpReadProtectAccess readProtectParams, [In] IntPtr accessFilter, [In] IntPtr antennaInfo, [In] IntPtr reserved);
 
 	[DllImport("rfidapi32pc.dll", EntryPoint = "RFID_NXPResetReadProtect")]
-	internal static extern RFIDResults RFID_NXPResetReadProtect([In] IntPtr readerHandle, [In] ref AuthenticationParams resetParams, [In] IntPtr antennaInfo, [In] IntPtr reserved);
+	internal static extern RFIDResults RFID_NXPResetReadProtect([In] IntPtr readerHandle, [In] ref NxpResetReadProtectAccess resetParams, [In] IntPtr antennaInfo, [In] IntPtr reserved);
 
 	/// <summary>
-	/// configResult is caller-supplied memory for the outcome of the configuration change.
+	/// tagData is caller-supplied memory for the outcome of the configuration change.
 	/// </summary>
 	[DllImport("rfidapi32pc.dll", EntryPoint = "RFID_NXPChangeConfig")]
-	internal static extern RFIDResults RFID_NXPChangeConfig([In] IntPtr readerHandle, [In] IntPtr tagId, [In] uint tagIdLength, [In] ref ChangeConfigAccess changeConfigParams, [In] IntPtr accessFilter, [In] IntPtr antennaInfo, [In] IntPtr configResult, [In] IntPtr reserved);
+	internal static extern RFIDResults RFID_NXPChangeConfig([In] IntPtr readerHandle, [In] IntPtr tagId, [In] uint tagIdLength, [In] ref ChangeConfigAccess changeConfigParams, [In] IntPtr accessFilter, [In] IntPtr antennaInfo, [In] IntPtr tagData, [In] IntPtr reserved);
 
 	/// <summary>
-	/// The duty cycle is a percentage held in a ushort.
+	/// The duty cycle is an index into the reader's duty cycle values, held in a ushort.
 	/// </summary>
 	[DllImport("rfidapi32pc.dll", EntryPoint = "RFID_GetDutyCycle")]
-	internal static extern RFIDResults RFID_GetDutyCycle([In] IntPtr readerHandle, [In][Out] ref ushort dutyCyclePercentage, [In] IntPtr reserved);
+	internal static extern RFIDResults RFID_GetDutyCycle([In] IntPtr readerHandle, [In][Out] ref ushort dutyCycleIndex, [In] IntPtr reserved);
 
 	[DllImport("rfidapi32pc.dll", EntryPoint = "RFID_SetDutyCycle")]
-	internal static extern RFIDResults RFID_SetDutyCycle([In] IntPtr readerHandle, [In] ushort dutyCyclePercentage, [In] IntPtr reserved);
+	internal static extern RFIDResults RFID_SetDutyCycle([In] IntPtr readerHandle, [In] ushort dutyCycleIndex, [In] IntPtr reserved);
 
 	/// <summary>
 	/// tagId and tagIdLength identify the single tag to locate. Stop locationing with
@@ -563,52 +563,52 @@ internal partial class RfidNativeMethods
 	/// default marshalling and is copied both in and out.
 	/// </summary>
 	[DllImport("rfidapi32pc.dll", EntryPoint = "RFID_FujitsuChangeWordLock")]
-	internal static extern RFIDResults RFID_FujitsuChangeWordLock(IntPtr readerHandle, IntPtr tagId, uint tagIdLength, ref BlockGroupPermalock lockParams, IntPtr accessFilter, IntPtr antennaInfo, IntPtr reserved);
+	internal static extern RFIDResults RFID_FujitsuChangeWordLock(IntPtr readerHandle, IntPtr tagId, uint tagIdLength, ref FujitsuChangeWordLockAccess lockParams, IntPtr accessFilter, IntPtr antennaInfo, IntPtr reserved);
 
 	[DllImport("rfidapi32pc.dll", EntryPoint = "RFID_FujitsuChangeBlockLock")]
-	internal static extern RFIDResults RFID_FujitsuChangeBlockLock(IntPtr readerHandle, IntPtr tagId, uint tagIdLength, ref BlockGroupPermalockWrite lockParams, IntPtr accessFilter, IntPtr antennaInfo, IntPtr reserved);
+	internal static extern RFIDResults RFID_FujitsuChangeBlockLock(IntPtr readerHandle, IntPtr tagId, uint tagIdLength, ref FujitsuChangeBlockLockAccess lockParams, IntPtr accessFilter, IntPtr antennaInfo, IntPtr reserved);
 
 	/// <summary>
-	/// result points to caller-owned memory that the native side fills with the lock state.
+	/// tagData points to caller-owned memory that the native side fills with the lock state.
 	/// </summary>
 	[DllImport("rfidapi32pc.dll", EntryPoint = "RFID_FujitsuReadBlockLock")]
-	internal static extern RFIDResults RFID_FujitsuReadBlockLock(IntPtr readerHandle, IntPtr tagId, uint tagIdLength, ref BlockGroupPermalockRead readParams, IntPtr accessFilter, IntPtr antennaInfo, IntPtr result, IntPtr reserved);
+	internal static extern RFIDResults RFID_FujitsuReadBlockLock(IntPtr readerHandle, IntPtr tagId, uint tagIdLength, ref FujitsuReadBlockLockAccess readParams, IntPtr accessFilter, IntPtr antennaInfo, IntPtr tagData, IntPtr reserved);
 
 	[DllImport("rfidapi32pc.dll", EntryPoint = "RFID_FujitsuChangeBlockOrAreaGroupPassword")]
 	internal static extern RFIDResults RFID_FujitsuChangeBlockOrAreaGroupPassword(IntPtr readerHandle, IntPtr tagId, uint tagIdLength, ref ChangePasswordAccess passwordParams, IntPtr accessFilter, IntPtr antennaInfo, IntPtr reserved);
 
 	/// <summary>
-	/// As with the read-lock call above, result must point to memory the caller supplies.
+	/// As with the read-lock call above, tagData must point to memory the caller supplies.
 	/// </summary>
 	[DllImport("rfidapi32pc.dll", EntryPoint = "RFID_FujitsuBurstWrite")]
-	internal static extern RFIDResults RFID_FujitsuBurstWrite(IntPtr readerHandle, IntPtr tagId, uint tagIdLength, ref BurstWriteAccess writeParams, IntPtr accessFilter, IntPtr antennaInfo, IntPtr result, IntPtr reserved);
+	internal static extern RFIDResults RFID_FujitsuBurstWrite(IntPtr readerHandle, IntPtr tagId, uint tagIdLength, ref BurstWriteAccess writeParams, IntPtr accessFilter, IntPtr antennaInfo, IntPtr tagData, IntPtr reserved);
 
 	[DllImport("rfidapi32pc.dll", EntryPoint = "RFID_FujitsuBurstErase")]
-	internal static extern RFIDResults RFID_FujitsuBurstErase(IntPtr readerHandle, IntPtr tagId, uint tagIdLength, ref BurstEraseAccess eraseParams, IntPtr accessFilter, IntPtr antennaInfo, IntPtr result, IntPtr reserved);
+	internal static extern RFIDResults RFID_FujitsuBurstErase(IntPtr readerHandle, IntPtr tagId, uint tagIdLength, ref BurstEraseAccess eraseParams, IntPtr accessFilter, IntPtr antennaInfo, IntPtr tagData, IntPtr reserved);
 
 	[DllImport("rfidapi32pc.dll", EntryPoint = "RFID_FujitsuAreaReadLock")]
-	internal static extern RFIDResults RFID_FujitsuAreaReadLock(IntPtr readerHandle, IntPtr tagId, uint tagIdLength, ref AreaGroupPermalock lockParams, IntPtr accessFilter, IntPtr antennaInfo, IntPtr reserved);
+	internal static extern RFIDResults RFID_FujitsuAreaReadLock(IntPtr readerHandle, IntPtr tagId, uint tagIdLength, ref FujitsuAreaReadLockAccess lockParams, IntPtr accessFilter, IntPtr antennaInfo, IntPtr reserved);
 
 	[DllImport("rfidapi32pc.dll", EntryPoint = "RFID_FujitsuAreaWriteLock")]
-	internal static extern RFIDResults RFID_FujitsuAreaWriteLock(IntPtr readerHandle, IntPtr tagId, uint tagIdLength, ref AreaGroupPermalockWrite lockParams, IntPtr accessFilter, IntPtr antennaInfo, IntPtr reserved);
+	internal static extern RFIDResults RFID_FujitsuAreaWriteLock(IntPtr readerHandle, IntPtr tagId, uint tagIdLength, ref FujitsuAreaWriteLockAccess lockParams, IntPtr accessFilter, IntPtr antennaInfo, IntPtr reserved);
 
 	[DllImport("rfidapi32pc.dll", EntryPoint = "RFID_FujitsuAreaWriteLockWOPassword")]
-	internal static extern RFIDResults RFID_FujitsuAreaWriteLockWOPassword(IntPtr readerHandle, IntPtr tagId, uint tagIdLength, ref AreaGroupPermalockRead lockParams, IntPtr accessFilter, IntPtr antennaInfo, IntPtr reserved);
+	internal static extern RFIDResults RFID_FujitsuAreaWriteLockWOPassword(IntPtr readerHandle, IntPtr tagId, uint tagIdLength, ref FujitsuAreaWriteLockWoPasswordAccess lockParams, IntPtr accessFilter, IntPtr antennaInfo, IntPtr reserved);
 
 	/// <summary>
-	/// result receives the output of the read, in caller-supplied memory.
+	/// tagData receives the output of the read, in caller-supplied memory.
 	/// </summary>
 	[DllImport("rfidapi32pc.dll", EntryPoint = "RFID_ImpinjQTRead")]
-	internal static extern RFIDResults RFID_ImpinjQTRead(IntPtr readerHandle, IntPtr tagId, uint tagIdLength, ref BurstCountInfo readParams, IntPtr accessFilter, IntPtr antennaInfo, IntPtr result, IntPtr reserved);
+	internal static extern RFIDResults RFID_ImpinjQTRead(IntPtr readerHandle, IntPtr tagId, uint tagIdLength, ref QtReadAccess readParams, IntPtr accessFilter, IntPtr antennaInfo, IntPtr tagData, IntPtr reserved);
 
 	[DllImport("rfidapi32pc.dll", EntryPoint = "RFID_ImpinjQTWrite")]
-	internal static extern RFIDResults RFID_ImpinjQTWrite(IntPtr readerHandle, IntPtr tagId, uint tagIdLength, ref QtAccess writeParams, IntPtr accessFilter, IntPtr antennaInfo, IntPtr reserved);
+	internal static extern RFIDResults RFID_ImpinjQTWrite(IntPtr readerHandle, IntPtr tagId, uint tagIdLength, ref QtWriteAccess writeParams, IntPtr accessFilter, IntPtr antennaInfo, IntPtr reserved);
 
 	/// <summary>
 	/// zoneId is the key that RFID_DeleteZone and zone inventories refer to.
 	/// </summary>
 	[DllImport("rfidapi32pc.dll", CharSet = CharSet.Auto, EntryPoint = "RFID_AddZone")]
-	internal static extern RFIDResults RFID_AddZone([In] IntPtr readerHandle, [In] ushort zoneId, [In] ref ZoneConfig2 zoneConfig, [In] IntPtr reserved);
+	internal static extern RFIDResults RFID_AddZone([In] IntPtr readerHandle, [In] ushort zoneId, [In] ref ZoneConfigNative zoneConfig, [In] IntPtr reserved);
 
 	[DllImport("rfidapi32pc.dll", EntryPoint = "RFID_DeleteZone")]
 	internal static extern RFIDResults RFID_DeleteZone([In] IntPtr readerHandle, [In] ushort zoneId, [In] IntPtr reserved);
@@ -617,7 +617,7 @@ internal partial class RfidNativeMethods
 	/// zoneSequence points to a native structure listing the zones, in the order they are visited.
 	/// </summary>
 	[DllImport("rfidapi32pc.dll", EntryPoint = "RFID_PerformZoneInventory")]
-	internal static extern RFIDResults RFID_PerformZoneInventory([In] IntPtr readerHandle, [In] IntPtr postFilter, [In] IntPtr zoneSequence, [In] IntPtr antennaInfo, [In] IntPtr triggerInfo, [In] IntPtr reserved);
+	internal static extern RFIDResults RFID_PerformZoneInventory([In] IntPtr readerHandle, [In] IntPtr postFilter, [In] IntPtr antennaInfo, [In] IntPtr triggerInfo, [In] IntPtr zoneSequence, [In] IntPtr reserved);
 
 	/// <summary>
 	/// The result is a raw wait code rather than an RFIDResults value. The count must not exceed
@@ -657,7 +657,7 @@ internal partial class RfidNativeMethods
 	/// Compensation is passed as a raw pointer here, but read back through a ref struct.
 	/// </summary>
 	[DllImport("rfidapi32pc.dll", EntryPoint = "RFID_SetCableLossCompensation")]
-	internal static extern RFIDResults RFID_SetCableLossCompensation(IntPtr readerHandle, ushort antennaId, IntPtr compensation);
+	internal static extern RFIDResults RFID_SetCableLossCompensation(IntPtr readerHandle, ushort antennaCount, IntPtr compensation);
 
 	[DllImport("rfidapi32pc.dll", EntryPoint = "RFID_GetCableLossCompensation")]
 	internal static extern RFIDResults RFID_GetCableLossCompensation(IntPtr readerHandle, ref CABLE_LOSS_COMPENSATION compensation);
@@ -678,10 +678,10 @@ internal partial class RfidNativeMethods
 	internal static extern RFIDResults RFID_SetActiveRegion([In] IntPtr readerHandle, [In] string regionName, [In] string standardName);
 
 	[DllImport("rfidapi32pc.dll", CharSet = CharSet.Auto, EntryPoint = "RFID_GetActiveRegionInfo")]
-	internal static extern RFIDResults RFID_GetActiveRegionInfo([In] IntPtr readerHandle, [In][Out] ref RegionHoppingStatus regionInfo);
+	internal static extern RFIDResults RFID_GetActiveRegionInfo([In] IntPtr readerHandle, [In][Out] ref ActiveRegionInfoNative regionInfo);
 
 	[DllImport("rfidapi32pc.dll", CharSet = CharSet.Auto, EntryPoint = "RFID_GetActiveRegionStandardInfo")]
-	internal static extern RFIDResults RFID_GetActiveRegionStandardInfo([In] IntPtr readerHandle, [In][Out] ref RegionHoppingConfig standardInfo);
+	internal static extern RFIDResults RFID_GetActiveRegionStandardInfo([In] IntPtr readerHandle, [In][Out] ref CommunicationStandardInfoNative standardInfo);
 
 	[DllImport("rfidapi32pc.dll", CharSet = CharSet.Auto, EntryPoint = "RFID_ChangePassword")]
 	internal static extern RFIDResults RFID_ChangePassword([In] IntPtr readerHandle, [In] ref PasswordChangeInfo passwordInfo);
@@ -690,14 +690,14 @@ internal partial class RfidNativeMethods
 	/// The frequency setting is passed as a single byte.
 	/// </summary>
 	[DllImport("rfidapi32pc.dll", EntryPoint = "RFID_SetFrequencySetting")]
-	internal static extern RFIDResults RFID_SetFrequencySetting([In] IntPtr readerHandle, [In] byte frequencySetting, [In] IntPtr reserved);
+	internal static extern RFIDResults RFID_SetFrequencySetting([In] IntPtr readerHandle, [In] byte enableFrequencyHopping, [In] IntPtr channelList);
 
 	/// <summary>
-	/// brandId is the last parameter, after reserved. Keep the argument order exactly as the native
-	/// export declares it.
+	/// brandId is the last parameter, after the trigger info. Keep the argument order exactly as the
+	/// native export declares it.
 	/// </summary>
 	[DllImport("rfidapi32pc.dll", EntryPoint = "RFID_NXPBrandCheck")]
-	internal static extern RFIDResults RFID_NXPBrandCheck([In] IntPtr readerHandle, [In] IntPtr antennaInfo, [In] IntPtr triggerInfo, [In] IntPtr reserved, [In] ushort brandId);
+	internal static extern RFIDResults RFID_NXPBrandCheck([In] IntPtr readerHandle, [In] IntPtr postFilter, [In] IntPtr antennaInfo, [In] IntPtr triggerInfo, [In] ushort brandId);
 
 	[DllImport("rfidapi32pc.dll", EntryPoint = "RFID_NXPStopBrandCheck")]
 	internal static extern RFIDResults RFID_NXPStopBrandCheck([In] IntPtr readerHandle);
@@ -763,10 +763,10 @@ internal partial class RfidNativeMethods
 	/// queryDefault selects whether default values are requested instead of the current values.
 	/// </summary>
 	[DllImport("rfidapi32pc.dll", CharSet = CharSet.Auto, EntryPoint = "RFID_GetSerialConfig")]
-	internal static extern RFIDResults RFID_GetSerialConfig([In] IntPtr readerHandle, [In][Out] ref SerialPortConfig2 serialConfig, [In] bool queryDefault);
+	internal static extern RFIDResults RFID_GetSerialConfig([In] IntPtr readerHandle, [In][Out] ref SerialPortConfigNative serialConfig, [In] bool queryDefault);
 
 	[DllImport("rfidapi32pc.dll", CharSet = CharSet.Auto, EntryPoint = "RFID_SetSerialConfig")]
-	internal static extern RFIDResults RFID_SetSerialConfig([In] IntPtr readerHandle, [In][Out] ref SerialPortConfig2 serialConfig);
+	internal static extern RFIDResults RFID_SetSerialConfig([In] IntPtr readerHandle, [In][Out] ref SerialPortConfigNative serialConfig);
 
 	/// <summary>
 	/// Several wireless methods drop the RFID_ prefix in C#. Callers must use the managed names,
@@ -785,7 +785,7 @@ internal partial class RfidNativeMethods
 	internal static extern RFIDResults RFID_SetWirelessNetwork([In] IntPtr readerHandle, [In][Out] ref WirelessConfigInfo wirelessConfig);
 
 	[DllImport("rfidapi32pc.dll", CharSet = CharSet.Auto, EntryPoint = "RFID_DisconnectWireless")]
-	internal static extern RFIDResults DisconnectWireless([In] IntPtr readerHandle);
+	internal static extern RFIDResults RFID_DisconnectWireless([In] IntPtr readerHandle);
 
 	/// <summary>
 	/// The C# name is spelled differently from the export it binds to. EntryPoint has to keep the

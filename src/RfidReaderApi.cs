@@ -164,7 +164,7 @@ internal class RfidReaderApi : RfidApi4Abstract
     /// <returns>RFIDResults.RFID_API_SUCCESS if the operation is successful; a different code otherwise.</returns>
     internal override RFIDResults ClearReaderStats([In] IntPtr readerHandle)
     {
-        return RfidNativeMethods.ReleaseHandle(readerHandle);
+        return RfidNativeMethods.ClearReaderStats(readerHandle);
     }
 
     /// <summary>
@@ -182,7 +182,7 @@ internal class RfidReaderApi : RfidApi4Abstract
         // The rsvd argument is not forwarded; the native connect always receives IntPtr.Zero in
         // that slot. pReaderHandle is passed by ref so the native call can fill in the new reader
         // handle, and callers must use the updated value for every later call.
-        return RfidNativeMethods.ConnectSecure(ref pReaderHandle, pHostName, port, timeOut, System.IntPtr.Zero, ref SecConnInfoObj);
+        return RfidNativeMethods.Connect(ref pReaderHandle, pHostName, port, timeOut, System.IntPtr.Zero, ref SecConnInfoObj);
     }
 
     /// <summary>
@@ -196,7 +196,7 @@ internal class RfidReaderApi : RfidApi4Abstract
     /// <returns>RFIDResults.RFID_API_SUCCESS if the operation is successful; a different code otherwise.</returns>
     internal override RFIDResults AcceptConnection([In] ref IntPtr pReaderHandle, [In] System.Net.Sockets.Socket readerSocket, [In] uint timeOut, [In] IntPtr rsvd, [In] ref SecureConnectionInfo SecConnInfoObj)
     {
-        return RfidNativeMethods.ConnectReader(ref pReaderHandle, readerSocket, timeOut, rsvd, ref SecConnInfoObj);
+        return RfidNativeMethods.AcceptConnection(ref pReaderHandle, readerSocket, timeOut, rsvd, ref SecConnInfoObj);
     }
 
     /// <summary>
@@ -218,7 +218,7 @@ internal class RfidReaderApi : RfidApi4Abstract
     /// <returns>RFIDResults.RFID_API_SUCCESS if the operation is successful; a different code otherwise.</returns>
     internal override RFIDResults Reconnect([In] IntPtr readerHandle)
     {
-        return RfidNativeMethods.Disconnect(readerHandle);
+        return RfidNativeMethods.Reconnect(readerHandle);
     }
 
     /// <summary>
@@ -229,7 +229,7 @@ internal class RfidReaderApi : RfidApi4Abstract
     /// <returns>RFIDResults.RFID_API_SUCCESS if the operation is successful; a different code otherwise.</returns>
     internal override RFIDResults DeallocateTag([In] IntPtr readerHandle, [In] IntPtr lpTagData)
     {
-        return RfidNativeMethods.ExecuteWithHandlePair(readerHandle, lpTagData);
+        return RfidNativeMethods.DeallocateTag(readerHandle, lpTagData);
     }
 
     /// <summary>
@@ -240,7 +240,7 @@ internal class RfidReaderApi : RfidApi4Abstract
     /// <returns>RFIDResults.RFID_API_SUCCESS if the operation is successful; a different code otherwise.</returns>
     internal override RFIDResults DeallocateRFSurvey([In] IntPtr readerHandle, [In] IntPtr lpRFSurveyData)
     {
-        return RfidNativeMethods.ExecuteWithHandlePairAlt(readerHandle, lpRFSurveyData);
+        return RfidNativeMethods.DeallocateRFSurvey(readerHandle, lpRFSurveyData);
     }
 
     /// <summary>
@@ -250,7 +250,7 @@ internal class RfidReaderApi : RfidApi4Abstract
     /// <returns>RFIDResults.RFID_API_SUCCESS if the operation is successful; a different code otherwise.</returns>
     internal override RFIDResults DeinitializeAccessSequence([In] IntPtr readerHandle)
     {
-        return RfidNativeMethods.ExecuteWithHandle(readerHandle);
+        return RfidNativeMethods.DeinitializeAccessSequence(readerHandle);
     }
 
     /// <summary>
@@ -283,7 +283,7 @@ internal class RfidReaderApi : RfidApi4Abstract
     /// <returns>RFIDResults.RFID_API_SUCCESS if the operation is successful; a different code otherwise.</returns>
     internal override RFIDResults DeleteOperationFromAccessSequence([In] IntPtr readerHandle, [In] uint opCodeIndex)
     {
-        return RfidNativeMethods.SetTimeoutValue(readerHandle, opCodeIndex);
+        return RfidNativeMethods.DeleteOperationFromAccessSequence(readerHandle, opCodeIndex);
     }
 
     /// <summary>
@@ -294,7 +294,7 @@ internal class RfidReaderApi : RfidApi4Abstract
     /// <returns>RFIDResults.RFID_API_SUCCESS if the operation is successful; a different code otherwise.</returns>
     internal override RFIDResults DeletePreFilter([In] IntPtr readerHandle, PreFilters.PreFilter preFilter)
     {
-        return RfidNativeMethods.SetPreFilter(readerHandle, preFilter);
+        return RfidNativeMethods.DeletePreFilter(readerHandle, preFilter);
     }
 
     /// <summary>
@@ -305,7 +305,7 @@ internal class RfidReaderApi : RfidApi4Abstract
     /// <returns>RFIDResults.RFID_API_SUCCESS if the operation is successful; a different code otherwise.</returns>
     internal override RFIDResults DeregisterEventNotification([In] IntPtr readerHandle, rfid.api.Events.EventHandle eventInfo)
     {
-        return RfidNativeMethods.SetEventNotification(readerHandle, eventInfo);
+        return RfidNativeMethods.DeregisterEventNotification(readerHandle, eventInfo);
     }
 
     /// <summary>
@@ -315,7 +315,7 @@ internal class RfidReaderApi : RfidApi4Abstract
     /// <returns>RFIDResults.RFID_API_SUCCESS if the operation is successful; a different code otherwise.</returns>
     internal override RFIDResults Disconnect([In] IntPtr readerHandle)
     {
-        return RfidNativeMethods.ResetReaderState(readerHandle);
+        return RfidNativeMethods.Disconnect(readerHandle);
 
     }
 
@@ -328,7 +328,7 @@ internal class RfidReaderApi : RfidApi4Abstract
     /// <returns>RFIDResults.RFID_API_SUCCESS if the operation is successful; a different code otherwise.</returns>
     internal override RFIDResults ImportProfileFromReader([In] IntPtr readerHandleManagementHandle, [In] string pProfileName, [In] string pProfilePath)
     {
-        return RfidNativeMethods.SetReaderCredentials(readerHandleManagementHandle, pProfileName, pProfilePath);
+        return RfidNativeMethods.ImportProfileFromReader(readerHandleManagementHandle, pProfileName, pProfilePath);
     }
 
     /// <summary>
@@ -351,7 +351,7 @@ internal class RfidReaderApi : RfidApi4Abstract
     /// <returns>RFIDResults.RFID_API_SUCCESS if the operation is successful; a different code otherwise.</returns>
     internal override RFIDResults SetActiveProfile([In] IntPtr readerHandleManagementHandle, [In] string profileName)
     {
-        return RfidNativeMethods.SetReaderName(readerHandleManagementHandle, profileName);
+        return RfidNativeMethods.SetActiveProfile(readerHandleManagementHandle, profileName);
     }
 
     /// <summary>
@@ -362,7 +362,7 @@ internal class RfidReaderApi : RfidApi4Abstract
     /// <returns>RFIDResults.RFID_API_SUCCESS if the operation is successful; a different code otherwise.</returns>
     internal override RFIDResults DeleteProfile([In] IntPtr readerHandleManagementHandle, [In] string profileName)
     {
-        return RfidNativeMethods.SetReaderLabel(readerHandleManagementHandle, profileName);
+        return RfidNativeMethods.DeleteProfile(readerHandleManagementHandle, profileName);
     }
 
     /// <summary>
@@ -374,7 +374,7 @@ internal class RfidReaderApi : RfidApi4Abstract
     /// <returns>RFIDResults.RFID_API_SUCCESS if the operation is successful; a different code otherwise.</returns>
     internal override RFIDResults EnableGPIPort([In] IntPtr readerHandle, [In] uint portNumber, [In] byte gpiEnable)
     {
-        return RfidNativeMethods.SetBlockOption(readerHandle, portNumber, gpiEnable);
+        return RfidNativeMethods.EnableGPIPort(readerHandle, portNumber, gpiEnable);
     }
 
     /// <summary>
@@ -420,7 +420,7 @@ internal class RfidReaderApi : RfidApi4Abstract
     /// <returns>RFIDResults.RFID_API_SUCCESS if the operation is successful; a different code otherwise.</returns>
     internal override RFIDResults TurnOffRadioWhenIdle([In] IntPtr readerHandleManagementHandle, [In] int Timeout)
     {
-        return RfidNativeMethods.SetIntParameter(readerHandleManagementHandle, Timeout);
+        return RfidNativeMethods.TurnOffRadioWhenIdle(readerHandleManagementHandle, Timeout);
     }
 
     /// <summary>
@@ -431,7 +431,7 @@ internal class RfidReaderApi : RfidApi4Abstract
     /// <returns>RFIDResults.RFID_API_SUCCESS if the operation is successful; a different code otherwise.</returns>
     internal override RFIDResults GetRadioIdleTimeout([In] IntPtr readerHandleManagementHandle, [In, Out] ref int Timeout)
     {
-        return RfidNativeMethods.GetIntParameter(readerHandleManagementHandle, ref Timeout);
+        return RfidNativeMethods.GetRadioIdleTimeout(readerHandleManagementHandle, ref Timeout);
     }
 
     /// <summary>
@@ -442,7 +442,7 @@ internal class RfidReaderApi : RfidApi4Abstract
     /// <returns>RFIDResults.RFID_API_SUCCESS if the operation is successful; a different code otherwise.</returns>
     internal override RFIDResults InstallUserApp([In] IntPtr readerManagementHandle, [In] string pathToPackage)
     {
-        return RfidNativeMethods.SetReaderAlias(readerManagementHandle, pathToPackage);
+        return RfidNativeMethods.InstallUserApp(readerManagementHandle, pathToPackage);
     }
 
     /// <summary>
@@ -453,7 +453,7 @@ internal class RfidReaderApi : RfidApi4Abstract
     /// <returns>RFIDResults.RFID_API_SUCCESS if the operation is successful; a different code otherwise.</returns>
     internal override RFIDResults UninstallUserApp([In] IntPtr readerManagementHandle, [In] string appName)
     {
-        return RfidNativeMethods.SetReaderTag(readerManagementHandle, appName);
+        return RfidNativeMethods.UninstallUserApp(readerManagementHandle, appName);
     }
 
     /// <summary>
@@ -464,7 +464,7 @@ internal class RfidReaderApi : RfidApi4Abstract
     /// <returns>RFIDResults.RFID_API_SUCCESS if the operation is successful; a different code otherwise.</returns>
     internal override RFIDResults StartUserApp([In] IntPtr readerManagementHandle, [In] string appName)
     {
-        return RfidNativeMethods.SetStartupScript(readerManagementHandle, appName);
+        return RfidNativeMethods.StartUserApp(readerManagementHandle, appName);
     }
 
     /// <summary>
@@ -475,7 +475,7 @@ internal class RfidReaderApi : RfidApi4Abstract
     /// <returns>RFIDResults.RFID_API_SUCCESS if the operation is successful; a different code otherwise.</returns>
     internal override RFIDResults StopUserApp([In] IntPtr readerManagementHandle, [In] string appName)
     {
-        return RfidNativeMethods.SetFirmwareUpdateUrl(readerManagementHandle, appName);
+        return RfidNativeMethods.StopUserApp(readerManagementHandle, appName);
     }
 
     /// <summary>
@@ -487,7 +487,7 @@ internal class RfidReaderApi : RfidApi4Abstract
     /// <returns>RFIDResults.RFID_API_SUCCESS if the operation is successful; a different code otherwise.</returns>
     internal override RFIDResults SetAutoStartUserApp([In] IntPtr readerManagementHandle, [In] string appName, [In] bool autoStart)
     {
-        return RfidNativeMethods.SetStringBoolOption(readerManagementHandle, appName, autoStart);
+        return RfidNativeMethods.SetAutoStartUserApp(readerManagementHandle, appName, autoStart);
     }
 
     /// <summary>
@@ -499,7 +499,7 @@ internal class RfidReaderApi : RfidApi4Abstract
     /// <returns>RFIDResults.RFID_API_SUCCESS if the operation is successful; a different code otherwise.</returns>
     internal override RFIDResults GetUserAppRunStatus([In] IntPtr readerManagementHandle, [In] string appName, [In] ref bool runStatus)
     {
-        return RfidNativeMethods.SetStringBoolRef(readerManagementHandle, appName, ref runStatus);
+        return RfidNativeMethods.GetUserAppRunStatus(readerManagementHandle, appName, ref runStatus);
 
     }
 
@@ -522,7 +522,7 @@ internal class RfidReaderApi : RfidApi4Abstract
     /// <returns>RFIDResults.RFID_API_SUCCESS if the operation is successful; a different code otherwise.</returns>
     internal override RFIDResults GetNumInstalledApps([In] IntPtr readerManagementHandle, [In, Out] ref uint pNumApps)
     {
-        return RfidNativeMethods.GetMaxAppCount(readerManagementHandle, ref pNumApps);
+        return RfidNativeMethods.GetNumInstalledApps(readerManagementHandle, ref pNumApps);
     }
 
     /// <summary>
@@ -532,7 +532,7 @@ internal class RfidReaderApi : RfidApi4Abstract
     /// <returns>RFIDResults.RFID_API_SUCCESS if the operation is successful; a different code otherwise.</returns>
     internal override RFIDResults GetDllVersionInfo([In, Out] ref DllVersionInfo versionInfo)
     {
-        return RfidNativeMethods.GetRawStatus(ref versionInfo);
+        return RfidNativeMethods.GetDllVersionInfo(ref versionInfo);
     }
 
     /// <summary>
@@ -580,7 +580,7 @@ internal class RfidReaderApi : RfidApi4Abstract
     /// <returns>RFIDResults.RFID_API_SUCCESS if the operation is successful; a different code otherwise.</returns>
     internal override RFIDResults GetGPOState([In] IntPtr readerHandle, [In] uint portNumber, [In, Out] ref byte pGPOState)
     {
-        return RfidNativeMethods.GetGpiPinValue(readerHandle, portNumber, ref pGPOState);
+        return RfidNativeMethods.GetGPOState(readerHandle, portNumber, ref pGPOState);
     }
 
     /// <summary>
@@ -592,7 +592,7 @@ internal class RfidReaderApi : RfidApi4Abstract
     /// <returns>RFIDResults.RFID_API_SUCCESS if the operation is successful; a different code otherwise.</returns>
     internal override RFIDResults GetLastAccessResult([In] IntPtr readerHandle, [In, Out] ref uint pSuccessCount, [In, Out] ref uint pFailureCount)
     {
-        return RfidNativeMethods.GetTimeouts(readerHandle, ref pSuccessCount, ref pFailureCount);
+        return RfidNativeMethods.GetLastAccessResult(readerHandle, ref pSuccessCount, ref pFailureCount);
     }
 
     /// <summary>
@@ -603,7 +603,7 @@ internal class RfidReaderApi : RfidApi4Abstract
     /// <returns>RFIDResults.RFID_API_SUCCESS if the operation is successful; a different code otherwise.</returns>
     internal override RFIDResults GetLastErrorInfo([In] IntPtr readerHandle, [In, Out] ref ErrorInfo lpErrorInfo)
     {
-        return RfidNativeMethods.GetReaderStatus(readerHandle, ref lpErrorInfo);
+        return RfidNativeMethods.GetLastErrorInfo(readerHandle, ref lpErrorInfo);
     }
 
     /// <summary>
@@ -616,7 +616,7 @@ internal class RfidReaderApi : RfidApi4Abstract
     /// <returns>RFIDResults.RFID_API_SUCCESS if the operation is successful; a different code otherwise.</returns>
     internal override RFIDResults GetPhysicalAntennaProperties([In] IntPtr readerHandle, [In] ushort antennaID, [In, Out] ref bool pbEnable, [In, Out] ref uint pAntennaGain)
     {
-        return RfidNativeMethods.GetEpcStatus(readerHandle, antennaID, ref pbEnable, ref pAntennaGain);
+        return RfidNativeMethods.GetPhysicalAntennaProperties(readerHandle, antennaID, ref pbEnable, ref pAntennaGain);
     }
 
 
@@ -639,7 +639,7 @@ internal class RfidReaderApi : RfidApi4Abstract
     /// <returns>RFIDResults.RFID_API_SUCCESS if the operation is successful; a different code otherwise.</returns>
     internal override RFIDResults GetSledBatteryStatus([In] IntPtr m_hReaderHandle, ref SledBatteryInfo SledBatteryStatus)
     {
-        return RfidNativeMethods.GetReaderConfig(m_hReaderHandle, ref SledBatteryStatus);
+        return RfidNativeMethods.GetSledBatteryStatus(m_hReaderHandle, ref SledBatteryStatus);
     }
 
     /// <summary>
@@ -732,7 +732,7 @@ internal class RfidReaderApi : RfidApi4Abstract
     /// <returns>RFIDResults.RFID_API_SUCCESS if the operation is successful; a different code otherwise.</returns>
     internal override RFIDResults PurgeTags([In] IntPtr readerHandle, IntPtr rsvd)
     {
-        return RfidNativeMethods.ForwardRequest(readerHandle, rsvd);
+        return RfidNativeMethods.PurgeTags(readerHandle, rsvd);
     }
 
     /// <summary>
@@ -836,7 +836,7 @@ internal class RfidReaderApi : RfidApi4Abstract
     /// <returns>RFIDResults.RFID_API_SUCCESS if the operation is successful; a different code otherwise.</returns>
     internal override RFIDResults SetTimeZone([In] IntPtr readerHandleManagementHandle, [In] ushort timeZoneIndex)
     {
-        return RfidNativeMethods.GetAntennaStatus(readerHandleManagementHandle, timeZoneIndex);
+        return RfidNativeMethods.SetTimeZone(readerHandleManagementHandle, timeZoneIndex);
     }
 
     /// <summary>
@@ -858,7 +858,7 @@ internal class RfidReaderApi : RfidApi4Abstract
     /// <returns>RFIDResults.RFID_API_SUCCESS if the operation is successful; a different code otherwise.</returns>
     internal override RFIDResults GetPowerNegotiationState([In] IntPtr readerHandleManagementHandle, [In, Out] ref bool pPowerNegInfo)
     {
-        return RfidNativeMethods.GetFlag(readerHandleManagementHandle, ref pPowerNegInfo);
+        return RfidNativeMethods.GetPowerNegotiationState(readerHandleManagementHandle, ref pPowerNegInfo);
     }
 
     /// <summary>
@@ -880,7 +880,7 @@ internal class RfidReaderApi : RfidApi4Abstract
     /// <returns>RFIDResults.RFID_API_SUCCESS if the operation is successful; a different code otherwise.</returns>
     internal override RFIDResults SetPowerNegotiationState([In] IntPtr readerHandleManagementHandle, [In] bool pPowerNegInfo)
     {
-        return RfidNativeMethods.SetFlag(readerHandleManagementHandle, pPowerNegInfo);
+        return RfidNativeMethods.SetPowerNegotiationState(readerHandleManagementHandle, pPowerNegInfo);
     }
 
     /// <summary>
@@ -903,7 +903,7 @@ internal class RfidReaderApi : RfidApi4Abstract
     /// <returns>RFIDResults.RFID_API_SUCCESS if the operation is successful; a different code otherwise.</returns>
     internal override RFIDResults GetGPIDebounceTime([In] IntPtr readerHandleManagementHandle, [In, Out] ref uint pDebounceTime, [In] IntPtr rsvd)
     {
-        return RfidNativeMethods.GetUintValue(readerHandleManagementHandle, ref pDebounceTime, rsvd);
+        return RfidNativeMethods.GetGPIDebounceTime(readerHandleManagementHandle, ref pDebounceTime, rsvd);
     }
 
     /// <summary>
@@ -915,7 +915,7 @@ internal class RfidReaderApi : RfidApi4Abstract
     /// <returns>RFIDResults.RFID_API_SUCCESS if the operation is successful; a different code otherwise.</returns>
     internal override RFIDResults SetGPIDebounceTime([In] IntPtr readerHandleManagementHandle, [In] uint debounceTime, [In] IntPtr rsvd)
     {
-        return RfidNativeMethods.SetUintValue(readerHandleManagementHandle, debounceTime, rsvd);
+        return RfidNativeMethods.SetGPIDebounceTime(readerHandleManagementHandle, debounceTime, rsvd);
     }
 
     /// <summary>
@@ -959,7 +959,7 @@ internal class RfidReaderApi : RfidApi4Abstract
     /// <returns>RFIDResults.RFID_API_SUCCESS if the operation is successful; a different code otherwise.</returns>
     internal override RFIDResults ChangePassword([In] IntPtr readerHandleManagementHandle, [In] ref UserInfo changePassword)
     {
-        return RfidNativeMethods.SetUserInfo(readerHandleManagementHandle, ref changePassword);
+        return RfidNativeMethods.ChangePassword(readerHandleManagementHandle, ref changePassword);
     }
 
     /// <summary>
@@ -992,7 +992,7 @@ internal class RfidReaderApi : RfidApi4Abstract
     /// <returns>RFIDResults.RFID_API_SUCCESS if the operation is successful; a different code otherwise.</returns>
     internal override RFIDResults InitiateLLRPConnectionFromReader([In] IntPtr readerHandleManagementHandle, [In] IntPtr rsvd)
     {
-        return RfidNativeMethods.ForwardWithHandle(readerHandleManagementHandle, rsvd);
+        return RfidNativeMethods.InitiateLLRPConnectionFromReader(readerHandleManagementHandle, rsvd);
     }
 
     /// <summary>
@@ -1002,7 +1002,7 @@ internal class RfidReaderApi : RfidApi4Abstract
     /// <returns>RFIDResults.RFID_API_SUCCESS if the operation is successful; a different code otherwise.</returns>
     internal override RFIDResults DisconnectLLRPConnectionFromReader([In] IntPtr readerHandleManagementHandle)
     {
-        return RfidNativeMethods.ForwardPing(readerHandleManagementHandle);
+        return RfidNativeMethods.DisconnectLLRPConnectionFromReader(readerHandleManagementHandle);
     }
 
     /// <summary>
@@ -1012,7 +1012,7 @@ internal class RfidReaderApi : RfidApi4Abstract
     /// <returns>RFIDResults.RFID_API_SUCCESS if the operation is successful; a different code otherwise.</returns>
     internal override RFIDResults InitializeAccessSequence([In] IntPtr readerHandle)
     {
-        return RfidNativeMethods.ForwardReset(readerHandle);
+        return RfidNativeMethods.InitializeAccessSequence(readerHandle);
     }
 
     /// <summary>
@@ -1051,7 +1051,7 @@ internal class RfidReaderApi : RfidApi4Abstract
     /// <returns>RFIDResults.RFID_API_SUCCESS if the operation is successful; a different code otherwise.</returns>
     internal override RFIDResults PerformInventory([In] IntPtr readerHandle, [In] PostFilter postFilter, [In] AntennaInfo antennaInfo, [In] TriggerInfo triggerInfo, [In] IntPtr rsvd)
     {
-        return RfidNativeMethods.ExecuteWithPostFilter(readerHandle, postFilter, antennaInfo, triggerInfo, rsvd);
+        return RfidNativeMethods.PerformInventory(readerHandle, postFilter, antennaInfo, triggerInfo, rsvd);
     }
 
     /// <summary>
@@ -1066,7 +1066,7 @@ internal class RfidReaderApi : RfidApi4Abstract
     /// <returns>RFIDResults.RFID_API_SUCCESS if the operation is successful; a different code otherwise.</returns>
     internal override RFIDResults PerformRFSurvey([In] IntPtr readerHandle, [In] ushort antennaID, [In] TriggerInfo lpRfSurveyStopTriggerInfo, [In] uint startFrequency, [In] uint endFrequency, [In] IntPtr rsvd)
     {
-        return RfidNativeMethods.ExecuteWithTrigger(readerHandle, antennaID, lpRfSurveyStopTriggerInfo, startFrequency, endFrequency, rsvd);
+        return RfidNativeMethods.PerformRFSurvey(readerHandle, antennaID, lpRfSurveyStopTriggerInfo, startFrequency, endFrequency, rsvd);
     }
 
     /// <summary>
@@ -1078,7 +1078,7 @@ internal class RfidReaderApi : RfidApi4Abstract
     /// <returns>RFIDResults.RFID_API_SUCCESS if the operation is successful; a different code otherwise.</returns>
     internal override RFIDResults PerformTagLocationing([In] IntPtr readerHandle, string tagID, [In] AntennaInfo antennaInfo)
     {
-        return RfidNativeMethods.ExecuteWithHexPattern(readerHandle, tagID, antennaInfo);
+        return RfidNativeMethods.PerformTagLocationing(readerHandle, tagID, antennaInfo);
     }
 
     /// <summary>
@@ -1091,7 +1091,7 @@ internal class RfidReaderApi : RfidApi4Abstract
     /// <returns>RFIDResults.RFID_API_SUCCESS if the operation is successful; a different code otherwise.</returns>
     internal override RFIDResults PerformNXPEASScan([In] IntPtr readerHandle, [In] AntennaInfo antennaInfo, [In] TriggerInfo triggerInfo, [In] IntPtr rsvd)
     {
-        return RfidNativeMethods.ExecuteWithAntennaAndTrigger(readerHandle, antennaInfo, triggerInfo, rsvd);
+        return RfidNativeMethods.PerformNXPEASScan(readerHandle, antennaInfo, triggerInfo, rsvd);
     }
 
     /// <summary>
@@ -1102,7 +1102,7 @@ internal class RfidReaderApi : RfidApi4Abstract
     internal override RFIDResults StopTagLocationing([In] IntPtr readerHandle)
     {
         // This returns the native result as is, with no retry or state tracking in this layer.
-        return RfidNativeMethods.InvokeWithHandle(readerHandle);
+        return RfidNativeMethods.StopTagLocationing(readerHandle);
     }
 
 
@@ -1114,7 +1114,7 @@ internal class RfidReaderApi : RfidApi4Abstract
     /// <returns>RFIDResults.RFID_API_SUCCESS if the operation is successful; a different code otherwise.</returns>
     internal override RFIDResults StopNXPEASScan([In] IntPtr readerHandle)
     {
-        return RfidNativeMethods.InvokeWithHandleAlternate(readerHandle);
+        return RfidNativeMethods.StopNXPEASScan(readerHandle);
     }
 
     /// <summary>
@@ -1125,7 +1125,7 @@ internal class RfidReaderApi : RfidApi4Abstract
     /// <returns>RFIDResults.RFID_API_SUCCESS if the operation is successful; a different code otherwise.</returns>
     internal override RFIDResults RegisterEventNotification([In] IntPtr readerHandle, rfid.api.Events.EventHandle eventInfo)
     {
-        return RfidNativeMethods.DispatchEvent(readerHandle, eventInfo);
+        return RfidNativeMethods.RegisterEventNotification(readerHandle, eventInfo);
     }
 
     /// <summary>
@@ -1138,7 +1138,7 @@ internal class RfidReaderApi : RfidApi4Abstract
     /// <returns>RFIDResults.RFID_API_SUCCESS if the operation is successful; a different code otherwise.</returns>
     internal override RFIDResults SetEventNotificationParams([In] IntPtr readerHandle, RFID_EVENT_TYPE eventType, string debugMask, UInt16 offSet)
     {
-        return RfidNativeMethods.ExecuteEventWithDebugMask(readerHandle, eventType, debugMask, offSet);
+        return RfidNativeMethods.SetEventNotificationParams(readerHandle, eventType, debugMask, offSet);
     }
 
     /// <summary>
@@ -1148,7 +1148,7 @@ internal class RfidReaderApi : RfidApi4Abstract
     /// <returns>RFIDResults.RFID_API_SUCCESS if the operation is successful; a different code otherwise.</returns>
     internal override RFIDResults ResetConfigToFactoryDefaults([In] IntPtr readerHandle)
     {
-        return RfidNativeMethods.InvokeWithHandleBasic(readerHandle);
+        return RfidNativeMethods.ResetConfigToFactoryDefaults(readerHandle);
     }
 
     /// <summary>
@@ -1159,7 +1159,7 @@ internal class RfidReaderApi : RfidApi4Abstract
     /// <returns>RFIDResults.RFID_API_SUCCESS if the operation is successful; a different code otherwise.</returns>
     internal override RFIDResults SaveLlrpConfig([In] IntPtr readerHandle, [In] IntPtr rsvd)
     {
-        return RfidNativeMethods.InvokeWithTwoHandles(readerHandle, rsvd);
+        return RfidNativeMethods.SaveLlrpConfig(readerHandle, rsvd);
     }
 
     /// <summary>
@@ -1170,7 +1170,7 @@ internal class RfidReaderApi : RfidApi4Abstract
     /// <returns>RFIDResults.RFID_API_SUCCESS if the operation is successful; a different code otherwise.</returns>
     internal override RFIDResults GetSaveLlrpConfigStatus([In] IntPtr readerHandle, [In, Out] ref byte pSaveStatus)
     {
-        return RfidNativeMethods.InvokeWithByteOutput(readerHandle, ref pSaveStatus);
+        return RfidNativeMethods.GetSaveLlrpConfigStatus(readerHandle, ref pSaveStatus);
     }
 
     /// <summary>
@@ -1180,7 +1180,7 @@ internal class RfidReaderApi : RfidApi4Abstract
     /// <returns>RFIDResults.RFID_API_SUCCESS if the operation is successful; a different code otherwise.</returns>
     internal override RFIDResults Restart([In] IntPtr readerHandleManagementHandle)
     {
-        return RfidNativeMethods.InvokeWithHandleOnly(readerHandleManagementHandle);
+        return RfidNativeMethods.Restart(readerHandleManagementHandle);
     }
 
     /// <summary>
@@ -1262,7 +1262,7 @@ internal class RfidReaderApi : RfidApi4Abstract
     /// <returns>RFIDResults.RFID_API_SUCCESS if the operation is successful; a different code otherwise.</returns>
     internal override RFIDResults SetGPOState([In] IntPtr readerHandle, [In] uint portNumber, [In] byte gpoState)
     {
-        return RfidNativeMethods.SetBytePairValue(readerHandle, portNumber, gpoState);
+        return RfidNativeMethods.SetGPOState(readerHandle, portNumber, gpoState);
     }
 
     /// <summary>
@@ -1273,7 +1273,7 @@ internal class RfidReaderApi : RfidApi4Abstract
     /// <returns>RFIDResults.RFID_API_SUCCESS if the operation is successful; a different code otherwise.</returns>
     internal override RFIDResults SetDutyCycle([In] IntPtr m_hReaderHandle, ushort dutyCycleIndex)
     {
-        return RfidNativeMethods.GetPortStatus(m_hReaderHandle, dutyCycleIndex);
+        return RfidNativeMethods.SetDutyCycle(m_hReaderHandle, dutyCycleIndex);
     }
 
     /// <summary>
@@ -1284,7 +1284,7 @@ internal class RfidReaderApi : RfidApi4Abstract
     /// <returns>RFIDResults.RFID_API_SUCCESS if the operation is successful; a different code otherwise.</returns>
     internal override RFIDResults GetDutyCycle([In] IntPtr m_hReaderHandle, ref ushort dutyCycleIndex)
     {
-        return RfidNativeMethods.GetPortValue(m_hReaderHandle, ref dutyCycleIndex);
+        return RfidNativeMethods.GetDutyCycle(m_hReaderHandle, ref dutyCycleIndex);
     }
 
     /// <summary>
@@ -1330,7 +1330,7 @@ internal class RfidReaderApi : RfidApi4Abstract
     /// <returns>RFIDResults.RFID_API_SUCCESS if the operation is successful; a different code otherwise.</returns>
     internal override RFIDResults SetTraceLevel([In] IntPtr readerHandle, [In] uint traceLevel)
     {
-        return RfidNativeMethods.SetOperationTimeout(readerHandle, traceLevel);
+        return RfidNativeMethods.SetTraceLevel(readerHandle, traceLevel);
     }
 
     /// <summary>
@@ -1340,7 +1340,7 @@ internal class RfidReaderApi : RfidApi4Abstract
     /// <returns>RFIDResults.RFID_API_SUCCESS if the operation is successful; a different code otherwise.</returns>
     internal override RFIDResults StopAccessSequence([In] IntPtr readerHandle)
     {
-        return RfidNativeMethods.ResetReader(readerHandle);
+        return RfidNativeMethods.StopAccessSequence(readerHandle);
     }
 
     /// <summary>
@@ -1350,7 +1350,7 @@ internal class RfidReaderApi : RfidApi4Abstract
     /// <returns>RFIDResults.RFID_API_SUCCESS if the operation is successful; a different code otherwise.</returns>
     internal override RFIDResults StopInventory([In] IntPtr readerHandle)
     {
-        return RfidNativeMethods.PrepareOperation(readerHandle);
+        return RfidNativeMethods.StopInventory(readerHandle);
     }
 
     /// <summary>
@@ -1360,7 +1360,7 @@ internal class RfidReaderApi : RfidApi4Abstract
     /// <returns>RFIDResults.RFID_API_SUCCESS if the operation is successful; a different code otherwise.</returns>
     internal override RFIDResults StopRFSurvey([In] IntPtr readerHandle)
     {
-        return RfidNativeMethods.CancelOperation(readerHandle);
+        return RfidNativeMethods.StopRFSurvey(readerHandle);
     }
 
     /// <summary>
@@ -1372,7 +1372,7 @@ internal class RfidReaderApi : RfidApi4Abstract
     /// <returns>RFIDResults.RFID_API_SUCCESS if the operation is successful; a different code otherwise.</returns>
     internal override RFIDResults AddZone([In] IntPtr readerHandle, [In] ushort zoneId, [In] Zones.ZoneConfig zoneConfig)
     {
-        return RfidNativeMethods.SetZoneConfig(readerHandle, zoneId, zoneConfig);
+        return RfidNativeMethods.AddZone(readerHandle, zoneId, zoneConfig);
     }
 
     /// <summary>
@@ -1383,7 +1383,7 @@ internal class RfidReaderApi : RfidApi4Abstract
     /// <returns>RFIDResults.RFID_API_SUCCESS if the operation is successful; a different code otherwise.</returns>
     internal override RFIDResults DeleteZone([In] IntPtr readerHandle, [In] ushort zoneId)
     {
-        return RfidNativeMethods.ClearZoneConfig(readerHandle, zoneId);
+        return RfidNativeMethods.DeleteZone(readerHandle, zoneId);
     }
 
     /// <summary>
@@ -1398,7 +1398,7 @@ internal class RfidReaderApi : RfidApi4Abstract
     /// <returns>RFIDResults.RFID_API_SUCCESS if the operation is successful; a different code otherwise.</returns>
     internal override RFIDResults PerformZoneInventory([In] IntPtr readerHandle, [In] PostFilter postFilter, [In] AntennaInfo antennaInfo, [In] TriggerInfo triggerInfo, [In] ZoneSequence zoneSequence, [In] IntPtr rsvd)
     {
-        return RfidNativeMethods.StartInventory(readerHandle, postFilter, antennaInfo, triggerInfo, zoneSequence, rsvd);
+        return RfidNativeMethods.PerformZoneInventory(readerHandle, postFilter, antennaInfo, triggerInfo, zoneSequence, rsvd);
     }
 
     /// <summary>
@@ -1409,7 +1409,7 @@ internal class RfidReaderApi : RfidApi4Abstract
     /// <returns>RFIDResults.RFID_API_SUCCESS if the operation is successful; a different code otherwise.</returns>
     internal override RFIDResults UpdateRadioFirmware([In] IntPtr readerHandleManagementHandle, [In] string pFileName)
     {
-        return RfidNativeMethods.SetReaderLabel2(readerHandleManagementHandle, pFileName);
+        return RfidNativeMethods.UpdateRadioFirmware(readerHandleManagementHandle, pFileName);
     }
 
     /// <summary>
@@ -1420,7 +1420,7 @@ internal class RfidReaderApi : RfidApi4Abstract
     /// <returns>RFIDResults.RFID_API_SUCCESS if the operation is successful; a different code otherwise.</returns>
     internal override RFIDResults UpdateRadioConfig([In] IntPtr readerHandleManagementHandle, [In] string pFileName)
     {
-        return RfidNativeMethods.SetReaderAlias2(readerHandleManagementHandle, pFileName);
+        return RfidNativeMethods.UpdateRadioConfig(readerHandleManagementHandle, pFileName);
     }
 
     /// <summary>
@@ -1431,7 +1431,7 @@ internal class RfidReaderApi : RfidApi4Abstract
     /// <returns>RFIDResults.RFID_API_SUCCESS if the operation is successful; a different code otherwise.</returns>
     internal override RFIDResults UpdateSoftware([In] IntPtr readerHandleManagementHandle, [In] SoftwareUpdateInfo softwareUpdateInfo)
     {
-        return RfidNativeMethods.SetSoftwareUpdateInfo(readerHandleManagementHandle, softwareUpdateInfo);
+        return RfidNativeMethods.UpdateSoftware(readerHandleManagementHandle, softwareUpdateInfo);
     }
 
     /// <summary>
@@ -1444,7 +1444,7 @@ internal class RfidReaderApi : RfidApi4Abstract
     /// <returns>RFIDResults.RFID_API_SUCCESS if the operation is successful; a different code otherwise.</returns>
     internal override RFIDResults ExportProfileToReader([In] IntPtr readerHandleManagementHandle, [In] string pProfileName, [In] string pProfilePath, [In] bool activation)
     {
-        return RfidNativeMethods.SetUserCredentials(readerHandleManagementHandle, pProfileName, pProfilePath, activation);
+        return RfidNativeMethods.ExportProfileToReader(readerHandleManagementHandle, pProfileName, pProfilePath, activation);
     }
 
     /// <summary>
@@ -1528,7 +1528,7 @@ internal class RfidReaderApi : RfidApi4Abstract
     /// <returns>RFIDResults.RFID_API_SUCCESS if the operation is successful; a different code otherwise.</returns>
     internal override RFIDResults PerformNXPBrandCheck([In] IntPtr readerHandle, [In] PostFilter postFilter, [In] AntennaInfo antennaInfo, [In] TriggerInfo triggerInfo, [In] ushort brandID)
     {
-        return RfidNativeMethods.StartFilteredInventory(readerHandle, postFilter, antennaInfo, triggerInfo, brandID);
+        return RfidNativeMethods.PerformNXPBrandCheck(readerHandle, postFilter, antennaInfo, triggerInfo, brandID);
     }
 
     /// <summary>
@@ -1729,8 +1729,8 @@ internal class RfidReaderApi : RfidApi4Abstract
 
     internal override RFIDResults RFID_GetPhysicalAntennaProperties([In] IntPtr readerHandle, [In] ushort antennaID, [In, Out] ref bool pbEnable, [In, Out] ref uint pAntennaGain)
     {
-        // This is a separate entry point from GetPhysicalAntennaProperties above, which calls a
-        // different native function. The two are not interchangeable.
+        // This is a separate entry point from GetPhysicalAntennaProperties above; both reach the
+        // same native function.
         return RfidNativeMethods.RFID_GetPhysicalAntennaProperties(readerHandle, antennaID, ref pbEnable, ref pAntennaGain);
     }
 
@@ -1831,7 +1831,7 @@ internal class RfidReaderApi : RfidApi4Abstract
 
     internal override RFIDResults SetDHCPConfig([In] IntPtr readerManagementHandle, [In, Out] ref NetworkInfo networkInfo)
     {
-        return RfidNativeMethods.SetNetworkInterface(readerManagementHandle, ref networkInfo);
+        return RfidNativeMethods.SetDHCPConfig(readerManagementHandle, ref networkInfo);
     }
 
     internal override RFIDResults FactoryReset([In] IntPtr readerManagementHandle)

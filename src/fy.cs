@@ -6,10 +6,10 @@ using System.Collections.Generic;
 internal class FrequencyTableSet
 {
     public ushort numTables;
-    public List<HopTableEntry2> pFreqTables = new List<HopTableEntry2>();
+    public List<FreqHopTable> pFreqTables = new List<FreqHopTable>();
 }
 
-internal class HopTableEntry2
+internal class FreqHopTable
 {
     public ushort hopTableID;
     public ushort numFreq;
@@ -19,7 +19,7 @@ internal class HopTableEntry2
     public List<uint> FreqList;
 }
 
-internal class FrequencyList
+internal class FixedFrequencyList
 {
     public ushort numFreq;
     public List<uint> pFreqList;

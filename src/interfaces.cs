@@ -31,7 +31,7 @@ internal struct BlockLockInfo
 /// Filled in by the driver after a block write; reordering or resizing any field shifts every field
 /// after it.
 /// </summary>
-internal struct BlockWriteStatus 
+internal struct FujitsuBurstWriteResultNative 
 {
 	public byte					numberOfBytesNotWritten;	
 	public byte					rsvd1;						
@@ -53,7 +53,7 @@ internal struct BlockWriteStatus
 	public nint					reserved16;					
 }
 
-internal struct BlockEraseStatus 
+internal struct FujitsuBurstEraseResultNative 
 {
 	public byte					numberOfBytesNotErased;		
 	public byte					rsvd1;						
@@ -111,7 +111,7 @@ internal struct ChangeConfigInfo
 /// ByValArray with SizeConst embeds the array inline; an array of a different length assigned here
 /// fails or is cut when marshalled, so the size must keep matching the native reserved block.
 /// </summary>
-internal struct ValueContainer 
+internal struct AccessOperationResultNative 
 {
 	[MarshalAs(UnmanagedType.Struct)]
 	public ContainedValue value;
@@ -134,7 +134,7 @@ internal struct AntennaList
 	public nint[]				reserved;
 }
 
-internal struct SecureConnectionInfo2 
+internal struct ServerInfoNative 
 {
 	public uint					timeout;					
 	public RFID_VERSION			version;					
@@ -151,7 +151,7 @@ internal struct StateAwareSingulationAction
 	public SL_FLAG				slFlag;
 }
 
-internal struct StateAwareSingulation 
+internal struct SingulationControlNative 
 {
 	public SESSION				session;					
 	public ushort				tagPopulation;				
@@ -224,11 +224,11 @@ internal struct VersionList
 /// layout.
 /// </summary>
 [StructLayout(LayoutKind.Sequential, CharSet=CharSet.Auto)]
-internal struct ReaderCapabilities2 
+internal struct ReaderCapsNative 
 {
 	
 	[MarshalAs(UnmanagedType.Struct)]
-	public MemoryUsageInfo					structInfo;
+	public StructInfoNative					structInfo;
 
 	
 	[MarshalAs(UnmanagedType.Struct)]
@@ -371,7 +371,7 @@ internal struct TagReport
 {
 	
 	[MarshalAs(UnmanagedType.Struct)]
-	public MemoryUsageInfo					structInfo;			
+	public StructInfoNative					structInfo;			
 	public nint					pTagID;				
 	public uint					tagIDLength;		
 	public uint					tagIDAllocated;		
@@ -382,7 +382,7 @@ internal struct TagReport
 	
 	/// <summary>
 	/// Whether seenTime is read as upTime or utcTime depends on the reader clock mode, for example
-	/// as shown by utcClockSupported in ReaderCapabilities2.
+	/// as shown by utcClockSupported in ReaderCapsNative.
 	/// </summary>
 	[MarshalAs(UnmanagedType.Struct)]
 	public SeenTimeUnion					seenTime;			
@@ -417,7 +417,7 @@ internal struct TagReport
 internal struct FrequencyReport
 {
 	[MarshalAs(UnmanagedType.Struct)]
-	public MemoryUsageInfo					structInfo;			
+	public StructInfoNative					structInfo;			
 	[MarshalAs(UnmanagedType.Struct)]
 	public SeenTimeUnionFirst					seenTime;			/* timestamp */
 	public uint					frequency;			/* frequency index */			
@@ -432,7 +432,7 @@ internal struct FrequencyReport
 /// <summary>
 /// Limits applied to access reports; the byte flags are nonzero for true and zero for false.
 /// </summary>
-internal struct AccessReportConfig 
+internal struct TagStorageSettingsNative 
 {
 	public uint					maxTagCount;			
 	public uint					maxMemoryBankByteCount;	
@@ -573,7 +573,7 @@ internal struct TagFilter
 /// pTagPattern and pTagMask each point to unmanaged buffers sized by their own bit counts, so a
 /// 12-bit pattern needs at least 2 bytes.
 /// </summary>
-internal struct TagSelectMask 
+internal struct TagPatternNative 
 {
 	public MEMORY_BANK			memoryBank;				
 	public ushort				bitOffset;				
@@ -597,9 +597,9 @@ internal struct PeakRssiRange
 }
   
 
-internal struct FilterMatchCriteria 
+internal struct PostFilterNative 
 {
-	public MemoryUsageInfo					structInfo;				
+	public StructInfoNative					structInfo;				
 	public nint					lpTagPatternA;			
 	public nint					lpTagPatternB;			
 	public FILTER_MATCH_PATTERN matchPattern;			
@@ -693,7 +693,7 @@ internal struct LockAccess
 	public nint[]				reserved;
 }
 
-internal struct BlockReadAccess 
+internal struct BlockEraseAccess 
 {
 	public MEMORY_BANK			memoryBank;				
 	public ushort				offset;					
@@ -709,7 +709,7 @@ internal struct BlockReadAccess
 /// opParams points to a parameter struct whose type depends on opCode, so the two must be set to
 /// match each other.
 /// </summary>
-internal struct CustomOperation  
+internal struct OpCodeParams  
 {
 	public ACCESS_OPERATION_CODE opCode;				
 	public nint					opParams;				
@@ -733,7 +733,7 @@ internal struct RecommissionOperation
 /// <summary>
 /// pMask points to maskLength bytes of unmanaged mask data.
 /// </summary>
-internal struct ReadLockMaskAccess  
+internal struct BlockPermalockAccess  
 {
 	public MEMORY_BANK			memoryBank;				
 	public byte					readLock;				
@@ -757,7 +757,7 @@ internal struct EasStateAccess
 	public nint[]				reserved;
 }
 
-internal struct AccessPasswordParams 
+internal struct NxpReadProtectAccess 
 {
 	public uint					accessPassword;			
 	
@@ -765,7 +765,7 @@ internal struct AccessPasswordParams
 	public nint[]				reserved;
 }
 
-internal struct AuthenticationParams 
+internal struct NxpResetReadProtectAccess 
 {
 	public uint					accessPassword;			
 	
@@ -783,7 +783,7 @@ internal struct ChangeConfigAccess
 	public nint[]				reserved;
 }
 
-internal struct BlockGroupPermalock 
+internal struct FujitsuChangeWordLockAccess 
 {
 	public MEMORY_BANK			memoryBankName;			
 	public ushort				byteOffset;				
@@ -797,10 +797,10 @@ internal struct BlockGroupPermalock
 }
 
 /// <summary>
-/// In this struct payloadAction and payloadMask are 16 bits wide, while in BlockGroupPermalock they
+/// In this struct payloadAction and payloadMask are 16 bits wide, while in FujitsuChangeWordLockAccess they
 /// are 8 bits, so the two structs are not interchangeable.
 /// </summary>
-internal struct BlockGroupPermalockWrite 
+internal struct FujitsuChangeBlockLockAccess 
 {
 	public byte					blockGroupOffset;		
 	public ushort				payloadAction;			
@@ -816,7 +816,7 @@ internal struct BlockGroupPermalockWrite
 	public uint[]				reserved;
 }
 
-internal struct BlockGroupPermalockRead 
+internal struct FujitsuReadBlockLockAccess 
 {
 	public byte					blockGroupOffset;		
 
@@ -867,7 +867,7 @@ internal struct ChangePasswordAccess
 	public nint[]				reserved;
 }
 
-internal struct AreaGroupPermalock 
+internal struct FujitsuAreaReadLockAccess 
 {
 	public byte					areaGroupOffset;		
 	public ushort				payloadAction;			
@@ -878,7 +878,7 @@ internal struct AreaGroupPermalock
 	public nint[]				reserved;
 }
 
-internal struct AreaGroupPermalockWrite 
+internal struct FujitsuAreaWriteLockAccess 
 {
 	public byte					areaGroupOffset;		
 	public ushort				payloadAction;			
@@ -889,7 +889,7 @@ internal struct AreaGroupPermalockWrite
 	public nint[]				reserved;
 }
 
-internal struct AreaGroupPermalockRead 
+internal struct FujitsuAreaWriteLockWoPasswordAccess 
 {
 	public byte					areaGroupOffset;		
 	public ushort				payloadAction;			
@@ -899,18 +899,18 @@ internal struct AreaGroupPermalockRead
 }
 
 /// <summary>
-/// BurstCount is internal rather than public; that does not change marshalling, which still follows
+/// accessPassword is internal rather than public; that does not change marshalling, which still follows
 /// field order.
 /// </summary>
-internal struct BurstCountInfo
+internal struct QtReadAccess
 {
-	internal uint				BurstCount;
+	internal uint				accessPassword;
 	
 	[MarshalAs(UnmanagedType.ByValArray, SizeConst = 4)]
 	public nint[]				reserved;
 }
 
-internal struct QtAccess 
+internal struct QtWriteAccess 
 {
 	public uint					accessPassword;			
 	public byte					qtPersist;				
@@ -926,7 +926,7 @@ internal struct QtAccess
 /// processes.
 /// </summary>
 [StructLayout(LayoutKind.Sequential, CharSet=CharSet.Auto)]
-internal struct AntennaConfig 
+internal struct AntennaRfConfigNative 
 {
 	public ushort				transmitPowerIndex;		
 	public ushort				receiveSensitivityIndex;	
@@ -947,7 +947,7 @@ internal struct AntennaConfig
 /// native layout of AntennaConfig and so depends on the bitness of the process.
 /// </summary>
 [StructLayout(LayoutKind.Sequential, CharSet=CharSet.Auto)]
-internal struct ZoneConfig2 
+internal struct ZoneConfigNative 
 {
 	
 	[MarshalAs(UnmanagedType.ByValTStr, SizeConst=260)]
@@ -965,7 +965,7 @@ internal struct ZoneConfig2
 /// zoneName is a 260-character inline buffer; longer names are cut.
 /// </summary>
 [StructLayout(LayoutKind.Sequential, CharSet=CharSet.Auto)]
-internal struct ZoneInfo2 
+internal struct TagZoneInfoNative 
 {
 	public ushort				zoneID;					
 

@@ -50,13 +50,13 @@ internal struct ProfileList
 }
 
 [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Auto)]
-internal struct ReaderStatus
+internal struct ReaderSystemInfoNative
 {
     /// <summary>
-    /// Nested structs are laid out inline, so any size change in MemoryUsageInfo moves every later
+    /// Nested structs are laid out inline, so any size change in StructInfoNative moves every later
     /// field.
     /// </summary>
-    public MemoryUsageInfo structInfo;
+    public StructInfoNative structInfo;
     [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 260)]
     public string radioFirmwareVersion;
     [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 260)]
@@ -89,7 +89,7 @@ internal struct ReaderStatus
 }
 
 [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Auto)]
-internal struct DeviceContactInfo
+internal struct ReaderInfoNative
 {
     [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 260)]
     public string name;
@@ -120,7 +120,7 @@ internal struct SecureModeSettings
 }
 
 [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Auto)]
-internal struct ServerConnectionConfig
+internal struct LlrpConnectionConfigNative
 {
     public byte isClient;
     /// <summary>
@@ -152,7 +152,7 @@ internal struct PasswordChangeInfo
 }
 
 [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Auto)]
-internal struct RegionHoppingConfig
+internal struct CommunicationStandardInfoNative
 {
     [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 260)]
     public string regionName;
@@ -181,7 +181,7 @@ internal struct ChannelListInfo
 }
 
 [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Auto)]
-internal struct RegionHoppingStatus
+internal struct ActiveRegionInfoNative
 {
     [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 260)]
     public string regionName;
@@ -262,7 +262,7 @@ internal struct BluetoothSettings
 }
 
 [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Auto)]
-internal struct SerialPortConfig2
+internal struct SerialPortConfigNative
 {
     /// <summary>
     /// Parity and flow control are passed as text while the other serial settings are numbers.

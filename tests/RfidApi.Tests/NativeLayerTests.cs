@@ -26,9 +26,9 @@ public class NativeLayerTests
         var owned = new List<IntPtr>();
         try
         {
-            var result = new ValueContainer();
+            var result = new AccessOperationResultNative();
             result.value.ReadBlockLockResult.blockLockStatus = 0x0F0F;
-            var location = new DistanceValueWrapper();
+            var location = new LocationInfoNative();
             location.value.info.relativeDistance = 42;
             var report = new TagReport
             {
@@ -42,7 +42,7 @@ public class NativeLayerTests
                 memoryBankDataLength = 4,
                 lpAccessOperationResult = Put(result, owned),
                 lpLocation = Put(location, owned),
-                lpZoneInformation = Put(new ZoneInfo2 { zoneID = 3, zoneName = "dock" }, owned),
+                lpZoneInformation = Put(new TagZoneInfoNative { zoneID = 3, zoneName = "dock" }, owned),
                 transmitPort = 1,
                 receivePort = 2,
             };

@@ -4,7 +4,7 @@ using rfid.api;
 
 /// <summary>
 /// One antenna of a zone (RFID_AddZone). Each pointer is IntPtr.Zero or points to the native
-/// layout named beside it: AntennaConfig, StateAwareSingulation, PreFilterListStruct.
+/// layout named beside it: AntennaRfConfigNative, SingulationControlNative, PreFilterListStruct.
 /// </summary>
 internal struct AntennaConfigStruct
 {
@@ -54,7 +54,7 @@ internal struct NativeRegionList
 }
 
 /// <summary>
-/// StandardList points to numStds RegionHoppingConfig entries back to back.
+/// StandardList points to numStds CommunicationStandardInfoNative entries back to back.
 /// </summary>
 internal struct NativeStandardList
 {
@@ -107,7 +107,7 @@ internal struct UserAppInfoNative
 }
 
 /// <summary>
-/// One entry of the VersionList that ReaderCapabilities2.lpVersions points to.
+/// One entry of the VersionList that ReaderCapsNative.lpVersions points to.
 /// </summary>
 [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Auto)]
 internal struct ReaderModuleVersionNative

@@ -17,7 +17,7 @@ internal struct StartTriggerValue
 }
 
 /// <summary>
-/// Trigger value union inside StopTriggerConfig and StopTriggerSpec, chosen by the stop trigger
+/// Trigger value union inside StopTriggerConfig and RfSurveyStopTriggerNative, chosen by the stop trigger
 /// type.
 /// </summary>
 [StructLayout(LayoutKind.Explicit)]
@@ -45,7 +45,7 @@ internal struct AntennaStopTriggerInfo
 }
 
 /// <summary>
-/// Reader identity inside ReaderCapabilities2: the kind of id and its text.
+/// Reader identity inside ReaderCapsNative: the kind of id and its text.
 /// </summary>
 [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Auto)]
 internal struct ReaderIdentifier
@@ -56,7 +56,7 @@ internal struct ReaderIdentifier
 }
 
 /// <summary>
-/// Access result union inside ValueContainer; the opCode of the tag report says which member the
+/// Access result union inside AccessOperationResultNative; the opCode of the tag report says which member the
 /// native side filled.
 /// </summary>
 [StructLayout(LayoutKind.Explicit)]
@@ -65,9 +65,9 @@ internal struct ContainedValue
     [FieldOffset(0)]
     public BlockLockInfo ReadBlockLockResult;
     [FieldOffset(0)]
-    public BlockWriteStatus BurstWriteResult;
+    public FujitsuBurstWriteResultNative BurstWriteResult;
     [FieldOffset(0)]
-    public BlockEraseStatus BurstEraseResult;
+    public FujitsuBurstEraseResultNative BurstEraseResult;
     [FieldOffset(0)]
     public QtControlBlock qtData;
     [FieldOffset(0)]
@@ -75,7 +75,7 @@ internal struct ContainedValue
 }
 
 /// <summary>
-/// Location value inside DistanceValueWrapper, which a tag report's lpLocation points to.
+/// Location value inside LocationInfoNative, which a tag report's lpLocation points to.
 /// </summary>
 internal struct RelativeDistanceInfo
 {

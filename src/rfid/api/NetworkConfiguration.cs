@@ -66,7 +66,7 @@ namespace rfid.api
         public void SetDHCPConfig(NetworkInfo networkInfo)
         {
 
-            RFIDResults result = RfidNativeMethods.SetNetworkInterface(NetworkHandle, ref networkInfo);
+            RFIDResults result = RfidNativeMethods.SetDHCPConfig(NetworkHandle, ref networkInfo);
             if (result != RFIDResults.RFID_API_SUCCESS)
             {
                 ResultChecker.ThrowFailure(NetworkHandle, "SetNetworkInterfaceSettings", result, true, NetworkApi);

@@ -1671,11 +1671,11 @@ namespace rfid.api
 		internal override RFIDResults SetAntennaRfConfig([In] IntPtr readerHandle, [In] ushort antennaID, [In] AntennaRfConfig antennaRfConfig)
 		{
 			//Fields 
-			global::AntennaConfig antennaRFConfigNGE;
+			global::AntennaRfConfigNative antennaRFConfigNGE;
 			// Copies every field of the public config one-to-one into the reader's AntennaConfig
 			// type. A field added to either type must be mapped both here and in
 			// GetAntennaRfConfig.
-			antennaRFConfigNGE = new global::AntennaConfig();
+			antennaRFConfigNGE = new global::AntennaRfConfigNative();
 
 			antennaRFConfigNGE.antennaStopTrigger.stopTriggerType = antennaRfConfig.AntennaStopTriggerConfig.StopTriggerType;
 			antennaRFConfigNGE.antennaStopTrigger.stopTriggerValue = antennaRfConfig.AntennaStopTriggerConfig.AntennaStopConditionValue;
@@ -1700,8 +1700,8 @@ namespace rfid.api
 		internal override RFIDResults GetAntennaRfConfig([In] IntPtr readerHandle, [In] ushort antennaID, [Out] AntennaRfConfig antennaRfConfig)
 		{
 			//Fields 
-			global::AntennaConfig antennaRFConfigNGE;
-			antennaRFConfigNGE = new global::AntennaConfig();
+			global::AntennaRfConfigNative antennaRFConfigNGE;
+			antennaRFConfigNGE = new global::AntennaRfConfigNative();
 
 			// The caller's object is filled only on success. On failure it keeps its previous
 			// values.
@@ -2197,7 +2197,7 @@ namespace rfid.api
 		}
 		internal override RFIDResults SetDHCPConfig([In] IntPtr readerManagementHandle, [In, Out] ref NetworkInfo networkInfo)
 		{
-			return RfidNativeMethods.SetNetworkInterface(readerManagementHandle, ref networkInfo);
+			return RfidNativeMethods.SetDHCPConfig(readerManagementHandle, ref networkInfo);
 		}
 		internal override RFIDResults FactoryReset([In] IntPtr readerManagementHandle)
 		{

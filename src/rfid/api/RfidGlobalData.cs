@@ -18,7 +18,7 @@ namespace rfid.api
         /// Backs GpiDebounceTime; Init resets it to 0.
         /// </summary>
         uint gpiDebounceTime;
-        SortedDictionary<ushort, global::AntennaConfig> antennaRfConfigs;         
+        SortedDictionary<ushort, global::AntennaRfConfigNative> antennaRfConfigs;         
         /// <summary>
         /// Last running index handed out by GetNewIndex, shared by access operations and
         /// prefilters.
@@ -132,7 +132,7 @@ namespace rfid.api
         /// </summary>
         void Init()
         {
-            antennaRfConfigs = new SortedDictionary<ushort, global::AntennaConfig>();
+            antennaRfConfigs = new SortedDictionary<ushort, global::AntennaRfConfigNative>();
             Capabilities = new ReaderCapabilities();
             AntennaEventTypes = new SortedDictionary<ushort, Zebra.NGE.API.ANTENNA_EVENT_TYPE>();
             AntennaSingulationStates = new List<AntennaSingulationState>();
@@ -290,7 +290,7 @@ namespace rfid.api
         /// Inserts or replaces the parameter keyed by paramId. It always returns success and
         /// recreates the dictionary if DeInit cleared it.
         /// </summary>
-        internal RFIDResults SetAntennaConfig(ushort antennaId, global::AntennaConfig antennaRfConfig)
+        internal RFIDResults SetAntennaConfig(ushort antennaId, global::AntennaRfConfigNative antennaRfConfig)
         {
             int ret = (int)RFIDResults.RFID_API_SUCCESS;
 
@@ -314,7 +314,7 @@ namespace rfid.api
             {
                 if (antennaRfConfigs == null)
                 {
-                    antennaRfConfigs = new SortedDictionary<ushort, global::AntennaConfig>();
+                    antennaRfConfigs = new SortedDictionary<ushort, global::AntennaRfConfigNative>();
                 }
                 antennaRfConfigs.Add(antennaId, antennaRfConfig);
             }
@@ -324,7 +324,7 @@ namespace rfid.api
         /// A missing key, or a cleared or empty table, gives RFID_CONFIG_GET_FAILED and leaves
         /// antennaRfConfig unchanged.
         /// </summary>
-        internal RFIDResults GetAntennaConfig(ushort antennaId, ref global::AntennaConfig antennaRfConfig)
+        internal RFIDResults GetAntennaConfig(ushort antennaId, ref global::AntennaRfConfigNative antennaRfConfig)
         {
             RFIDResults ret = RFIDResults.RFID_API_SUCCESS;
             if (antennaRfConfigs != null && antennaRfConfigs.Count > 0 && antennaRfConfigs.ContainsKey(antennaId))

@@ -66,7 +66,7 @@ namespace rfid.api
         /// </summary>
         public void DisconnectWireless()
         {
-            RFIDResults result = RfidNativeMethods.Disconnect2(WirelessHandle);
+            RFIDResults result = RfidNativeMethods.DisconnectWireless(WirelessHandle);
             if (result != RFIDResults.RFID_API_SUCCESS)
             {
                 ResultChecker.ThrowFailure(WirelessHandle, "DIsconnectWireless", result, true, WirelessApi);

@@ -35,7 +35,7 @@ namespace rfid.api
         {
             // The reader is updated first; the local table changes only on success, so a failed
             // native call leaves the cache untouched.
-            RFIDResults ret = RfidNativeMethods.SetZoneConfig(this.readerHandle, zoneConfig.zoneId, zoneConfig);
+            RFIDResults ret = RfidNativeMethods.AddZone(this.readerHandle, zoneConfig.zoneId, zoneConfig);
             if (ret != RFIDResults.RFID_API_SUCCESS)
             {
                 ResultChecker.ThrowFailure(this.readerHandle, "Add Zone Config", ret, true, new RfidReaderApi());
@@ -49,7 +49,7 @@ namespace rfid.api
         {
             // The native result is ignored, so the local entry is removed even if the reader
             // rejects the clear.
-            RfidNativeMethods.ClearZoneConfig(this.readerHandle, zoneID);
+            RfidNativeMethods.DeleteZone(this.readerHandle, zoneID);
             zoneConfigs.Remove(zoneID);
         }
 
