@@ -455,7 +455,7 @@ partial class ReaderController
                 break;
             case STOP_TRIGGER_TYPE.STOP_TRIGGER_TYPE_DURATION:
                 // A zero duration is sent as 1.
-                stop.time = (stopTriggerInfo.Duration == 0) ? 1 : stopTriggerInfo.Duration;//0 is not valid timeout .hence check Bug #936
+                stop.time = (stopTriggerInfo.Duration == 0) ? 1 : stopTriggerInfo.Duration;//0 is not valid timeout, hence the check
                 stop.olioLoops = 0;
                 stop.tagCount = 0;
                 stop.gpioBitMask = 0;
@@ -578,7 +578,7 @@ partial class ReaderController
             else
             {
                 ReportFilterLastReport reportFilterLastRpt = new ReportFilterLastReport();
-                //No validation for Period - Bug#1149 
+                //No validation for Period
                 reportFilterLastRpt.Duration = ReportTriggers.Period;
                 reportFilterLastRpt.Enable = 0;
                 reportFilterLastRpt.GlobalOrPerOlio = 0;
@@ -794,7 +794,7 @@ partial class ReaderController
         RFModeTable rfModeTable = (RFModeTable)this.globalData.Capabilities.RFModes.modeTables[0];
         // Only the first supported mode table is consulted. ModeIdentifier is 1-based and indexes
         // linkProfiles, and an out-of-range mode throws.
-        return this.linkProfiles[rfModeTable[(int)mode].ModeIdentifier - 1].radioLPStartId;//For Bug#1412
+        return this.linkProfiles[rfModeTable[(int)mode].ModeIdentifier - 1].radioLPStartId;
     }
     
     /// <summary>
@@ -998,7 +998,7 @@ partial class ReaderController
                     // Convert.ToByte throws when the bit count exceeds 255.
                     param.Length = Convert.ToByte(eachFilter.Value.TagPatternBitCount);
 
-                    //Bug #3816 EPCLength (Truncation) calculation
+                    //EPCLength (Truncation) calculation
                     //Only passing 16 bit from REDM and masking the rest(5) bits in firmware itself
                     if (eachFilter.Value.TruncateAction == TRUNCATE_ACTION.TRUNCATE_ACTION_TRUNCATE)
                     {

@@ -392,7 +392,7 @@ namespace Zebra.NGE.API
 
          NGE_packet_s packet = new NGE_packet_s();
 
-         rx.ClearSyncQueue();  //FISH04237 - Clear Packet Queue
+         rx.ClearSyncQueue();  // Clear Packet Queue
 
          //transmit Stop command to HAMXP
          NGE_API_STATUS retVal = tx.txStopCmd();
@@ -415,7 +415,7 @@ namespace Zebra.NGE.API
                if (retVal == NGE_API_STATUS.NGE_API_STATUS_SUCCESS)
                {
                   StatusEventArgs args = new StatusEventArgs(STATUS_EVENT_TYPE.INVENTORY_STOP_EVENT);
-                  System.Threading.Thread.Sleep(10); // Give time for any buffered tags to be handled before raising inventory stop  //FISH03106-WinXP
+                  System.Threading.Thread.Sleep(10); // Give time for any buffered tags to be handled before raising inventory stop
                   //Notify Stop subscribers
                   if (StatusNotify != null)
                   {
@@ -500,7 +500,7 @@ namespace Zebra.NGE.API
          NGE_packet_s packet = new NGE_packet_s();
          logger.Info("Begin - NGE_resume");
 
-         rx.ClearSyncQueue();  //FISH04237 - Clear Packet Queue
+         rx.ClearSyncQueue();  // Clear Packet Queue
 
          //transmit Resume command to HAMXP
          NGE_API_STATUS retVal = tx.txResumeCmd();
