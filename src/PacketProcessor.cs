@@ -71,7 +71,7 @@ internal class PacketProcessor
                     // on from the payload bytes.
                     if (packet.length > 4096)
                     {
-                        packet.error = 27;//error inserted here so is caught by api
+                        packet.error = (byte)NGE_API_STATUS.NGE_API_PACKET_LENGTH_TOO_LONG;//error inserted here so is caught by api
                         mBinaryPacketLogger.LogBinaryPacket("ERROR: NGE_API_PACKET_LENGTH_TOO_LONG");
                         logger.Error("NGE_API_PACKET_LENGTH_TOO_LONG :" + NGE_API_STATUS.NGE_API_PACKET_LENGTH_TOO_LONG.ToString());
                         continue;
@@ -101,7 +101,7 @@ internal class PacketProcessor
                     if (computedCRC != ((rcv[i++] << 8) | rcv[i++]))
                     {
                         mBinaryPacketLogger.LogBinaryPacket("ERROR: NGE_API_ERROR_CRC_ERROR");
-                        packet.error = 16;    //error inserted here so is caught by api
+                        packet.error = (byte)NGE_API_STATUS.NGE_API_ERROR_CRC_ERROR;    //error inserted here so is caught by api
                         logger.Error("NGE_API_ERROR_CRC_ERROR :" + NGE_API_STATUS.NGE_API_ERROR_CRC_ERROR.ToString());
                     }
                     else
@@ -320,7 +320,7 @@ internal class PacketProcessor
                             // than skipping the frame.
                             if (packet.length > 4096)
                             {
-                                packet.error = 27;//error inserted here so is caught by api
+                                packet.error = (byte)NGE_API_STATUS.NGE_API_PACKET_LENGTH_TOO_LONG;//error inserted here so is caught by api
                                 mBinaryPacketLogger.LogBinaryPacket("ERROR: NGE_API_PACKET_LENGTH_TOO_LONG");
                                 logger.Error("NGE_API_PACKET_LENGTH_TOO_LONG :" + NGE_API_STATUS.NGE_API_PACKET_LENGTH_TOO_LONG.ToString());
                                 continue;
@@ -349,7 +349,7 @@ internal class PacketProcessor
                             if (computedCRC != ((rcv[i++] << 8) + rcv[i++]))
                             {
                                 mBinaryPacketLogger.LogBinaryPacket("ERROR: NGE_API_ERROR_CRC_ERROR");
-                                packet.error = 16; //error inserted here so is caught by api
+                                packet.error = (byte)NGE_API_STATUS.NGE_API_ERROR_CRC_ERROR; //error inserted here so is caught by api
                                 logger.Error("NGE_API_ERROR_CRC_ERROR :" + NGE_API_STATUS.NGE_API_ERROR_CRC_ERROR.ToString());
                                 continue;
                             }

@@ -86,7 +86,7 @@ internal partial class ReaderController
                 try
                 {
                     PixieModelInfo pixieModelInfo = new PixieModelInfo();
-                    ngeApi.Commands.NGE_getParam(14, pixieModelInfo);
+                    ngeApi.Commands.NGE_getParam(Parameters.BIN_PARAM_MODEL_NAME, pixieModelInfo);
                     modelName = pixieModelInfo.ModelName;
                 }
                 catch
@@ -330,7 +330,7 @@ internal partial class ReaderController
         try
         {
             PixieModelInfo pixieModelInfo = new PixieModelInfo();
-            ngeApi.Commands.NGE_getParam(15, pixieModelInfo);
+            ngeApi.Commands.NGE_getParam(Parameters.BIN_PARAM_PRODUCT_REV_STR, pixieModelInfo);
             firmwareRevision = pixieModelInfo.RevStr;
         }
         catch
@@ -351,7 +351,7 @@ internal partial class ReaderController
         try
         {
             PixieModelInfo pixieModelInfo2 = new PixieModelInfo();
-            ngeApi.Commands.NGE_getParam(19, pixieModelInfo2);
+            ngeApi.Commands.NGE_getParam(Parameters.BIN_PARAM_DCS_SERIAL_NUMBER, pixieModelInfo2);
             readerId.identificationValue = pixieModelInfo2.SerialNumber;
         }
         catch
@@ -960,7 +960,7 @@ internal partial class ReaderController
             ngeApi.Params.PacketTypeEnable.Set(1, 657);
             ngeApi.Params.PacketTypeEnable.Set(1, 5);
             uint val = 42609u;
-            ngeApi.Commands.NGE_setParam(9, val);
+            ngeApi.Commands.NGE_setParam(Parameters.BIN_PARAM_TAG_INFO_CUSTOM, val);
         }
         catch (Zebra.NGE.API.OperationFailureException ex)
         {

@@ -408,7 +408,7 @@ internal partial class ReaderController
             gpo_mask = 0;
             gpo_mask |= (byte)(1 << (gpioPin + 3));
             gpioDir.gpioDir = gpo_mask;
-            ngeApi.Commands.NGE_setParam(53249, gpioDir.gpioDir);
+            ngeApi.Commands.NGE_setParam(Parameters.BIN_PARAM_GPIO_DIR, gpioDir.gpioDir);
 
         }
         catch (Zebra.NGE.API.OperationFailureException exc)
@@ -643,7 +643,7 @@ internal partial class ReaderController
                 Zebra.NGE.API.PixieModelInfo pmi = new Zebra.NGE.API.PixieModelInfo();
                 // Failing to read the model info after reconnecting is ignored; the status then
                 // keeps the last message from the device.
-                ngeApi.Commands.NGE_getParam(15, pmi);
+                ngeApi.Commands.NGE_getParam(Parameters.BIN_PARAM_PRODUCT_REV_STR, pmi);
 
                 if (globalData != null && globalData.Capabilities != null)
                 {
@@ -707,7 +707,7 @@ internal partial class ReaderController
         ValueObject refObject = new ValueObject();
         try
         {
-            ngeApi.Commands.NGE_getParam((ushort)(49168 + antennaID), refObject);
+            ngeApi.Commands.NGE_getParam((ushort)(Parameters.BIN_PARAM_STAT_IDENTIFICATION_COUNT + antennaID), refObject);
             readerStats.identifiedSuccessCount = refObject.Uint32Value;
         }
         catch (Zebra.NGE.API.OperationFailureException exc)
@@ -721,7 +721,7 @@ internal partial class ReaderController
         }
         try
         {
-            ngeApi.Commands.NGE_getParam((ushort)(49184 + antennaID), refObject);
+            ngeApi.Commands.NGE_getParam((ushort)(Parameters.BIN_PARAM_STAT_READ_COUNT_SUCCESS + antennaID), refObject);
             readerStats.readSuccessCount = refObject.Uint32Value;
         }
         catch (Zebra.NGE.API.OperationFailureException exc)
@@ -735,7 +735,7 @@ internal partial class ReaderController
         }
         try
         {
-            ngeApi.Commands.NGE_getParam((ushort)(49200 + antennaID), refObject);
+            ngeApi.Commands.NGE_getParam((ushort)(Parameters.BIN_PARAM_STAT_READ_COUNT_FAIL + antennaID), refObject);
             readerStats.readFailureCount = refObject.Uint32Value;
 
         }
@@ -750,7 +750,7 @@ internal partial class ReaderController
         }
         try
         {
-            ngeApi.Commands.NGE_getParam((ushort)(49216 + antennaID), refObject);
+            ngeApi.Commands.NGE_getParam((ushort)(Parameters.BIN_PARAM_STAT_WRITE_COUNT_SUCCESS + antennaID), refObject);
             readerStats.writeSuccessCount = refObject.Uint32Value;
 
         }
@@ -765,7 +765,7 @@ internal partial class ReaderController
         }
         try
         {
-            ngeApi.Commands.NGE_getParam((ushort)(49232 + antennaID), refObject);
+            ngeApi.Commands.NGE_getParam((ushort)(Parameters.BIN_PARAM_STAT_WRITE_COUNT_FAIL + antennaID), refObject);
             readerStats.writeFailureCount = refObject.Uint32Value;
 
         }
@@ -780,7 +780,7 @@ internal partial class ReaderController
         }
         try
         {
-            ngeApi.Commands.NGE_getParam((ushort)(49248 + antennaID), refObject);
+            ngeApi.Commands.NGE_getParam((ushort)(Parameters.BIN_PARAM_STAT_LOCK_COUNT_SUCCESS + antennaID), refObject);
             readerStats.intLockSuccessCount = refObject.Uint32Value;
 
         }
@@ -795,7 +795,7 @@ internal partial class ReaderController
         }
         try
         {
-            ngeApi.Commands.NGE_getParam((ushort)(49264 + antennaID), refObject);
+            ngeApi.Commands.NGE_getParam((ushort)(Parameters.BIN_PARAM_STAT_LOCK_COUNT_FAIL + antennaID), refObject);
             readerStats.intLockFailCount = refObject.Uint32Value;
 
         }
@@ -810,7 +810,7 @@ internal partial class ReaderController
         }
         try
         {
-            ngeApi.Commands.NGE_getParam((ushort)(49280 + antennaID), refObject);
+            ngeApi.Commands.NGE_getParam((ushort)(Parameters.BIN_PARAM_STAT_FWD_PWR_HI_COUNT + antennaID), refObject);
             readerStats.forwardPwrHiCount = refObject.Uint32Value;
 
         }
@@ -825,7 +825,7 @@ internal partial class ReaderController
         }
         try
         {
-            ngeApi.Commands.NGE_getParam((ushort)(49296 + antennaID), refObject);
+            ngeApi.Commands.NGE_getParam((ushort)(Parameters.BIN_PARAM_STAT_FWD_PWR_LO_COUNT + antennaID), refObject);
             readerStats.forwardPwrLowCount = refObject.Uint32Value;
 
         }
@@ -842,7 +842,7 @@ internal partial class ReaderController
         {
             // These four ids use bases one apart, so adding antennaID makes their ranges overlap;
             // for example antenna 1 on this read asks for the same id as antenna 0 on the next.
-            ngeApi.Commands.NGE_getParam((ushort)(51201 + antennaID), refObject);
+            ngeApi.Commands.NGE_getParam((ushort)(Parameters.BIN_PARAM_STAT_PA_TEMP_HI_COUNT + antennaID), refObject);
             readerStats.antennaTempHiCount = refObject.Uint32Value;
 
         }
@@ -857,7 +857,7 @@ internal partial class ReaderController
         }
         try
         {
-            ngeApi.Commands.NGE_getParam((ushort)(51202 + antennaID), refObject);
+            ngeApi.Commands.NGE_getParam((ushort)(Parameters.BIN_PARAM_STAT_PA_TEMP_CRIT_COUNT + antennaID), refObject);
             readerStats.antennaTempHighShutdownCount = refObject.Uint32Value;
 
         }
@@ -872,7 +872,7 @@ internal partial class ReaderController
         }
         try
         {
-            ngeApi.Commands.NGE_getParam((ushort)(51203 + antennaID), refObject);
+            ngeApi.Commands.NGE_getParam((ushort)(Parameters.BIN_PARAM_STAT_DATABASE_WARN_COUNT + antennaID), refObject);
             readerStats.warningCount = refObject.Uint32Value;
 
         }
@@ -887,7 +887,7 @@ internal partial class ReaderController
         }
         try
         {
-            ngeApi.Commands.NGE_getParam((ushort)(51204 + antennaID), refObject);
+            ngeApi.Commands.NGE_getParam((ushort)(Parameters.BIN_PARAM_STAT_DATABASE_ERR_COUNT + antennaID), refObject);
             readerStats.errorCount = refObject.Uint32Value;
 
         }
@@ -979,7 +979,7 @@ internal partial class ReaderController
                 try
                 {
                     Zebra.NGE.API.PixieModelInfo pmi = new Zebra.NGE.API.PixieModelInfo();
-                    ngeApi.Commands.NGE_getParam(17, pmi);                    
+                    ngeApi.Commands.NGE_getParam(Parameters.BIN_PARAM_CFG_NUM_ANTENNAS, pmi);                    
                     maxNumberOfAntennas = (UInt16)BuildPortList(pmi.NumOfAntennas);                    
                 }
                 catch

@@ -127,7 +127,7 @@ partial class ReaderController
                     customFlags = 0x0A671;
                 }
                 {
-                    this.ngeApi.Commands.NGE_setParam(9, customFlags);
+                    this.ngeApi.Commands.NGE_setParam(Parameters.BIN_PARAM_TAG_INFO_CUSTOM, customFlags);
                 }
             }
             catch (Zebra.NGE.API.OperationFailureException e)
@@ -204,7 +204,7 @@ partial class ReaderController
             {
                 try
                 {
-                    this.ngeApi.Commands.NGE_setParam(4349, globalData.RssiReportFilter);
+                    this.ngeApi.Commands.NGE_setParam(Parameters.BIN_PARAM_REPORT_RSSI_FILTER, globalData.RssiReportFilter);
                     this.isRssiFilterApplied = false;
                     globalData.RssiReportFilter = null;
                 }
@@ -234,7 +234,7 @@ partial class ReaderController
                     rssiInfo.Enable = 0;
                     rssiInfo.RSSI_thresholdA = 0;
                     rssiInfo.RSSI_thresholdB = 0;
-                    this.ngeApi.Commands.NGE_setParam(4349, rssiInfo);
+                    this.ngeApi.Commands.NGE_setParam(Parameters.BIN_PARAM_REPORT_RSSI_FILTER, rssiInfo);
                 }
                 catch { }
             }
@@ -562,7 +562,7 @@ partial class ReaderController
                 reportFilterLastRpt.GlobalOrPerOlio = 0;
                 try
                 {
-                    this.ngeApi.Commands.NGE_setParam(4351, reportFilterLastRpt);
+                    this.ngeApi.Commands.NGE_setParam(Parameters.BIN_PARAM_REPORT_LAST_REPORT_FILTER, reportFilterLastRpt);
                 }
                 catch (Zebra.NGE.API.OperationFailureException e)
                 {
@@ -584,7 +584,7 @@ partial class ReaderController
                 reportFilterLastRpt.GlobalOrPerOlio = 0;
                 try
                 {
-                    this.ngeApi.Commands.NGE_setParam(4351, reportFilterLastRpt);
+                    this.ngeApi.Commands.NGE_setParam(Parameters.BIN_PARAM_REPORT_LAST_REPORT_FILTER, reportFilterLastRpt);
                 }
                 catch (Zebra.NGE.API.OperationFailureException e)
                 {
@@ -619,7 +619,7 @@ partial class ReaderController
             // Automatic restart is always cleared first, so a previous GPI run cannot leave it on
             // for an immediate start.
             byte restartAutomatically = 0;
-            ngeApi.Commands.NGE_setParam(4331, restartAutomatically);
+            ngeApi.Commands.NGE_setParam(Parameters.BIN_PARAM_RESTART_AUTOMATICALLY, restartAutomatically);
         }
         catch (System.Exception se)
         {
@@ -684,7 +684,7 @@ partial class ReaderController
                 try
                 {
                     byte restartAutomatically = 1;
-                    ngeApi.Commands.NGE_setParam(4331, restartAutomatically);
+                    ngeApi.Commands.NGE_setParam(Parameters.BIN_PARAM_RESTART_AUTOMATICALLY, restartAutomatically);
                 }
                 catch (Exception e)
                 {

@@ -333,7 +333,7 @@ partial class ReaderController
 
       try
       {
-        ngeApi.Commands.NGE_setParam(2180, regLBT);
+        ngeApi.Commands.NGE_setParam(Parameters.BIN_PARAM_REG_LBT_CFG, regLBT);
       }
       catch (System.Exception ex)
       {
@@ -686,7 +686,7 @@ partial class ReaderController
 
         try
         {
-          ngeApi.Commands.NGE_setParam(2180, regLBT);
+          ngeApi.Commands.NGE_setParam(Parameters.BIN_PARAM_REG_LBT_CFG, regLBT);
         }
         catch (System.Exception ex)
         {
@@ -806,7 +806,7 @@ partial class ReaderController
 
         try
         {
-          ngeApi.Commands.NGE_setParam(2180, regLBT);
+          ngeApi.Commands.NGE_setParam(Parameters.BIN_PARAM_REG_LBT_CFG, regLBT);
         }
         catch (System.Exception ex)
         {

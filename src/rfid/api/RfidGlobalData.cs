@@ -352,7 +352,7 @@ namespace rfid.api
                 ret = RFIDResults.RFID_API_PARAM_OUT_OF_RANGE;
                 logger.Error("Error Code:" + ret.ToString("f") + " AntennaID: " + antennaId.ToString() + " is out of range  [0-" + Capabilities.numAntennaSupported.ToString() + "]");
             }
-            else if (filter.MemoryBank == 0)
+            else if (filter.MemoryBank == MEMORY_BANK.MEMORY_BANK_RESERVED)
             {
                 ret = RFIDResults.RFID_API_PARAM_ERROR;
                 logger.Error("Error Code:" + ret.ToString("f") + " Prefilter cannot be set on MEMORY_BANK_RESERVED");
@@ -464,7 +464,7 @@ namespace rfid.api
             // set passes this check and is recreated before the Add below.
             if (PreFilterSets != null && PreFilterSets[antennaId - 1] != null && PreFilterSets[antennaId - 1].Count > 0)
             {
-                if (FilterActions[antennaId - 1] == 0)
+                if (FilterActions[antennaId - 1] == FILTER_ACTION.FILTER_ACTION_DEFAULT)
                 {
                     FilterActions[antennaId - 1] = filter.FilterAction;
                 }

@@ -303,7 +303,7 @@ namespace rfid.api
                             {
                                 StatusEventData statusEvent = new StatusEventData();
                                 statusEvent.StatusEventType = STATUS_EVENT_TYPE.ANTENNA_EVENT;
-                                if (m_rfidApi4Abstract.RFID_GetEventData(NGE_EVENT_TYPE.ANTENNA_EVENT, statusEvent.AntennaEventData) != 0)
+                                if (m_rfidApi4Abstract.RFID_GetEventData(NGE_EVENT_TYPE.ANTENNA_EVENT, statusEvent.AntennaEventData) != RFIDResults.RFID_API_SUCCESS)
                                 {
                                     break;
                                 }
@@ -318,7 +318,7 @@ namespace rfid.api
                             {
                                 StatusEventData statusEvent = new StatusEventData();
                                 statusEvent.StatusEventType = STATUS_EVENT_TYPE.GPI_EVENT;
-                                if (m_rfidApi4Abstract.RFID_GetEventData(NGE_EVENT_TYPE.GPI_EVENT, statusEvent.GPIEventData) != 0)
+                                if (m_rfidApi4Abstract.RFID_GetEventData(NGE_EVENT_TYPE.GPI_EVENT, statusEvent.GPIEventData) != RFIDResults.RFID_API_SUCCESS)
                                 {
                                     break;
                                 }
@@ -349,7 +349,7 @@ namespace rfid.api
                             {
                                 StatusEventData statusEvent = new StatusEventData();
                                 statusEvent.StatusEventType = STATUS_EVENT_TYPE.TEMPERATURE_ALARM_EVENT;
-                                if (m_rfidApi4Abstract.RFID_GetEventData(NGE_EVENT_TYPE.TEMPERATURE_ALARM_EVENT, statusEvent.TemperatureAlarmEventData) != 0)
+                                if (m_rfidApi4Abstract.RFID_GetEventData(NGE_EVENT_TYPE.TEMPERATURE_ALARM_EVENT, statusEvent.TemperatureAlarmEventData) != RFIDResults.RFID_API_SUCCESS)
                                 {
                                     break;
                                 }

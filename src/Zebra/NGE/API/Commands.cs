@@ -173,7 +173,7 @@ namespace Zebra.NGE.API
             Thread.Sleep(50);
 
 
-            this.NGE_getParam(8448, sensor);
+            this.NGE_getParam(Parameters.BIN_PARAM_SENSOR_PATEMP, sensor);
 
             tx.txStartCmd();
             Thread.Sleep(50);

@@ -367,7 +367,7 @@ namespace Zebra.NGE.API
 
                 try
                 {
-                    this.Commands.NGE_getParam(1, retFwVersion);
+                    this.Commands.NGE_getParam(Parameters.BIN_PARAM_REL_VERSION, retFwVersion);
                     isConnected = true;
                 }
                 catch(System.Exception ex)
@@ -376,7 +376,7 @@ namespace Zebra.NGE.API
                     System.Threading.Thread.Sleep(500);
                     try
                     {
-                        this.Commands.NGE_getParam(1, retFwVersion); 
+                        this.Commands.NGE_getParam(Parameters.BIN_PARAM_REL_VERSION, retFwVersion); 
                         isConnected = true;
                     }
                     catch(System.Exception ext)
@@ -458,7 +458,7 @@ namespace Zebra.NGE.API
                     objReportFilterRssi.Enable = 0; objReportFilterRssi.RSSI_thresholdA = 0; objReportFilterRssi.RSSI_thresholdB = 0;
                     // 0x10FD is written with the RSSI report filter switched off and both
                     // thresholds at zero.
-                    this.Commands.NGE_setParam(0x10FD, objReportFilterRssi); } catch { }
+                    this.Commands.NGE_setParam(Parameters.BIN_PARAM_REPORT_RSSI_FILTER, objReportFilterRssi); } catch { }
             }
             catch
             {
@@ -484,7 +484,7 @@ namespace Zebra.NGE.API
             olio.invParamIdx = 0;
             olio.accessOpsBitMask = 0;
             olio.LPIdx = 0;
-            try { this.Commands.NGE_setParam(0x400, olio); } catch { }
+            try { this.Commands.NGE_setParam(Parameters.BIN_PARAM_OLIO_PARAM_MIN, olio); } catch { }
             return 0;
         }
 
@@ -498,7 +498,7 @@ namespace Zebra.NGE.API
             accessOperation.AccessOpType = 0;
             accessOperation.AccessCriteriaIdx = 0;
             accessOperation.AccessStopCount = 0;
-            try { this.Commands.NGE_setParam(0x300, accessOperation); } catch { }
+            try { this.Commands.NGE_setParam(Parameters.BIN_PARAM_ACCESS_PARAM_MIN, accessOperation); } catch { }
             return 0;
         }
         /// <summary>
@@ -523,7 +523,7 @@ namespace Zebra.NGE.API
             accessCriteria.Filter2.Mask.Add(0);
             accessCriteria.Filter2.BitPattern.Add(0);
             accessCriteria.Filter2.Match_NonMatch = 0;
-            try { this.Commands.NGE_setParam(0x380, accessCriteria); } catch { }
+            try { this.Commands.NGE_setParam(Parameters.BIN_PARAM_ACCESS_CRITERIA_MIN, accessCriteria); } catch { }
             return 0;
         }
         /// <summary>
