@@ -719,8 +719,7 @@ partial class ReaderController
     private RFIDResults SetAntennaOlio(UInt16 antennaID, UInt16 invIdx, INVENTORY_STATE inventoryState, UInt32 selectOpsBitMask = 0, UInt64 accessOpsBitMask = 0, int nAnt = 0)
     {
         RFIDResults api_err = RFIDResults.RFID_API_SUCCESS;
-        AntennaRfConfigNative antennaPropertyList;
-        antennaPropertyList = default(AntennaRfConfigNative);
+        AntennaRfConfigNative antennaPropertyList = default(AntennaRfConfigNative);
         api_err = this.globalData.GetAntennaConfig(antennaID, ref antennaPropertyList);
         ANTENNA_STOP_TRIGGER_TYPE antennaStopTriggerType = antennaPropertyList.antennaStopTrigger.stopTriggerType;
         UInt16 antennaStopValue = antennaPropertyList.antennaStopTrigger.stopTriggerValue;
@@ -808,8 +807,7 @@ partial class ReaderController
     private RFIDResults SetAccessAntennaOlio(UInt16 antennaID, UInt16 invIdx, UInt32 selectOpsBitMask = 0, UInt64 accessOpsBitMask = 0)
     {
         RFIDResults api_err = RFIDResults.RFID_API_SUCCESS;
-        AntennaRfConfigNative antennaPropertyList;
-        antennaPropertyList = default(AntennaRfConfigNative);
+        AntennaRfConfigNative antennaPropertyList = default(AntennaRfConfigNative);
         api_err = this.globalData.GetAntennaConfig(antennaID, ref antennaPropertyList);
 
         if (api_err == RFIDResults.RFID_API_SUCCESS)

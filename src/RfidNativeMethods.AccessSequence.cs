@@ -316,8 +316,7 @@ internal partial class RfidNativeMethods
     {
         // filter ends up holding the marshalled TagFilter. It is freed after the native call along
         // with the pattern buffer.
-        IntPtr filter = new IntPtr();
-        filter = IntPtr.Zero;
+        IntPtr filter = IntPtr.Zero;
         TagFilter tagFilter;
         tagFilter = new TagFilter();
         

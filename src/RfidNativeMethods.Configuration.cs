@@ -4,8 +4,7 @@ internal partial class RfidNativeMethods {
     /// zero from default.
     /// </summary>
     internal static rfid.api.RFIDResults SetAntennaRfConfig([System.Runtime.InteropServices.In] nint readerHandle, [System.Runtime.InteropServices.In] ushort antennaId, [System.Runtime.InteropServices.In] rfid.api.Antennas.AntennaRfConfig antennaRfConfig) {
-        AntennaRfConfigNative nativeConfig;
-        nativeConfig = default(AntennaRfConfigNative);
+        AntennaRfConfigNative nativeConfig = default(AntennaRfConfigNative);
         nativeConfig.antennaStopTrigger.stopTriggerType = antennaRfConfig.AntennaStopTriggerConfig.StopTriggerType;
         nativeConfig.antennaStopTrigger.stopTriggerValue = antennaRfConfig.AntennaStopTriggerConfig.AntennaStopConditionValue;
         nativeConfig.receivePort = antennaRfConfig.ReceivePort;
@@ -19,8 +18,7 @@ internal partial class RfidNativeMethods {
     }
     internal static rfid.api.RFIDResults GetAntennaRfConfig([System.Runtime.InteropServices.In] nint readerHandle, [System.Runtime.InteropServices.In] ushort antennaId, [System.Runtime.InteropServices.Out] rfid.api.Antennas.AntennaRfConfig antennaRfConfig) {
         rfid.api.RFIDResults result;
-        AntennaRfConfigNative nativeConfig;
-        nativeConfig = default(AntennaRfConfigNative);
+        AntennaRfConfigNative nativeConfig = default(AntennaRfConfigNative);
         result = RFID_GetAntennaRfConfig(readerHandle, antennaId, ref nativeConfig);
         // The caller's object is changed only on success. On failure it keeps its previous values.
         if (result == rfid.api.RFIDResults.RFID_API_SUCCESS) {
@@ -38,8 +36,7 @@ internal partial class RfidNativeMethods {
     }
     internal static rfid.api.RFIDResults GetTemperatureStatus([System.Runtime.InteropServices.In] nint readerHandle, ref rfid.api.TemperatureStatus temperatureStatus) {
         rfid.api.RFIDResults result;
-        TemperatureReading reading;
-        reading = default(TemperatureReading);
+        TemperatureReading reading = default(TemperatureReading);
         result = RFID_GetTemperatureStatus(readerHandle, ref reading);
         if (result == rfid.api.RFIDResults.RFID_API_SUCCESS) {
             // A new object is created only when the caller passes null. Otherwise the caller's
@@ -79,8 +76,7 @@ internal partial class RfidNativeMethods {
         return RFID_SetRFMode(readerHandle, antennaId, rfMode.TableIndex, rfMode.Tari);
     }
     internal static rfid.api.RFIDResults SetSingulationControl([System.Runtime.InteropServices.In] nint readerHandle, [System.Runtime.InteropServices.In] ushort antennaId, [System.Runtime.InteropServices.In] rfid.api.Antennas.SingulationControl singulationControl) {
-        SingulationControlNative nativeSingulation;
-        nativeSingulation = default(SingulationControlNative);
+        SingulationControlNative nativeSingulation = default(SingulationControlNative);
         nativeSingulation.session = singulationControl.Session;
         nativeSingulation.tagPopulation = singulationControl.TagPopulation;
         nativeSingulation.tagTransitTimeMilliseconds = singulationControl.TagTransitTime;
@@ -103,16 +99,14 @@ internal partial class RfidNativeMethods {
         return RFID_StopRFSurvey(readerHandle);
     }
     internal static rfid.api.RFIDResults AddZone([System.Runtime.InteropServices.In] nint readerHandle, [System.Runtime.InteropServices.In] ushort zoneId, [System.Runtime.InteropServices.In] rfid.api.Zones.ZoneConfig zoneConfig) {
-        ZoneConfigNative nativeZone;
-        nativeZone = default(ZoneConfigNative);
+        ZoneConfigNative nativeZone = default(ZoneConfigNative);
         // antennaConfigs must be non-null, because its length is read unconditionally.
         nativeZone.antennaCount = (uint)zoneConfig.antennaConfigs.Length;
         nativeZone.zoneName = zoneConfig.zoneName;
         nativeZone.lpAntennaConfigurarations = System.IntPtr.Zero;
         nativeZone.lpzoneGlobalAntennaConfig = System.IntPtr.Zero;
         if (zoneConfig.ZoneAntennaConfig != null) {
-            AntennaConfigStruct globalConfig;
-            globalConfig = default(AntennaConfigStruct);
+            AntennaConfigStruct globalConfig = default(AntennaConfigStruct);
             MarshalAntennaConfig(zoneConfig.globalAntennaConfig, ref globalConfig);
             // Freshly allocated memory holds no prior structure, so StructureToPtr is told not to
             // free old contents.
@@ -124,8 +118,7 @@ internal partial class RfidNativeMethods {
             // length. An empty array asks for a zero-byte block.
             nativeZone.lpAntennaConfigurarations = System.Runtime.InteropServices.Marshal.AllocHGlobal(System.Runtime.InteropServices.Marshal.SizeOf(typeof(AntennaConfigStruct)) * zoneConfig.AntennaConfig.Length);
             for (int index = 0; index < zoneConfig.AntennaConfig.Length; index++) {
-                AntennaConfigStruct antennaConfig;
-                antennaConfig = default(AntennaConfigStruct);
+                AntennaConfigStruct antennaConfig = default(AntennaConfigStruct);
                 MarshalAntennaConfig(zoneConfig.AntennaConfig[index], ref antennaConfig);
                 // Entries are packed back to back, so entry i starts i struct sizes past the base.
                 // With a 40-byte struct, entry 2 lands at base + 80. ToInt64 keeps the sum from
@@ -144,32 +137,19 @@ internal partial class RfidNativeMethods {
         return RFID_DeleteZone(readerHandle, zoneId, System.IntPtr.Zero);
     }
     internal static rfid.api.RFIDResults PerformZoneInventory([System.Runtime.InteropServices.In] nint readerHandle, [System.Runtime.InteropServices.In] rfid.api.PostFilter postFilter, [System.Runtime.InteropServices.In] rfid.api.AntennaInfo antennaInfo, [System.Runtime.InteropServices.In] rfid.api.TriggerInfo triggerInfo, [System.Runtime.InteropServices.In] rfid.api.ZoneSequence zoneSequence, [System.Runtime.InteropServices.In] nint reserved) {
-        nint postFilterPtr;
-        postFilterPtr = default(nint);
+        nint postFilterPtr = default(nint);
         // Pointers start at zero, so a null argument reaches the native call as a null pointer
         // instead of an unset value.
         postFilterPtr = System.IntPtr.Zero;
-        nint antennaInfoPtr;
-        antennaInfoPtr = default(nint);
-        antennaInfoPtr = System.IntPtr.Zero;
-        nint triggerInfoPtr;
-        triggerInfoPtr = default(nint);
-        triggerInfoPtr = System.IntPtr.Zero;
-        nint zoneSequencePtr;
-        zoneSequencePtr = default(nint);
-        zoneSequencePtr = System.IntPtr.Zero;
-        PostFilterNative matchCriteria;
-        matchCriteria = default(PostFilterNative);
-        AntennaList antennaList;
-        antennaList = default(AntennaList);
-        TriggerInfoNative startConfig;
-        startConfig = default(TriggerInfoNative);
-        TagPatternNative tagPatternA;
-        tagPatternA = default(TagPatternNative);
-        TagPatternNative tagPatternB;
-        tagPatternB = default(TagPatternNative);
-        NativeZoneSequence nativeZoneSequence;
-        nativeZoneSequence = default(NativeZoneSequence);
+        nint antennaInfoPtr = System.IntPtr.Zero;
+        nint triggerInfoPtr = System.IntPtr.Zero;
+        nint zoneSequencePtr = System.IntPtr.Zero;
+        PostFilterNative matchCriteria = default(PostFilterNative);
+        AntennaList antennaList = default(AntennaList);
+        TriggerInfoNative startConfig = default(TriggerInfoNative);
+        TagPatternNative tagPatternA = default(TagPatternNative);
+        TagPatternNative tagPatternB = default(TagPatternNative);
+        NativeZoneSequence nativeZoneSequence = default(NativeZoneSequence);
         // Every input is marshalled into unmanaged memory before the native call. None of it may
         // be freed until the call returns, because the native side reads through these pointers
         // during the call.
@@ -236,8 +216,7 @@ internal partial class RfidNativeMethods {
         return RFID_UpdateRadioConfig(readerHandle, configPath);
     }
     internal static rfid.api.RFIDResults UpdateSoftware([System.Runtime.InteropServices.In] nint readerHandle, [System.Runtime.InteropServices.In] rfid.api.SoftwareUpdateInfo updateInfo) {
-        LoginCredentials credentials;
-        credentials = default(LoginCredentials);
+        LoginCredentials credentials = default(LoginCredentials);
         // When updateInfo is null, the credentials struct is sent with its default null strings.
         if (updateInfo != null) {
             credentials.hostName = updateInfo.HostName;
@@ -251,8 +230,7 @@ internal partial class RfidNativeMethods {
     }
     internal static rfid.api.RFIDResults GetRegionNames([System.Runtime.InteropServices.In] nint readerHandle, ref string[] regionNames) {
         rfid.api.RFIDResults result;
-        NativeRegionList regionList;
-        regionList = default(NativeRegionList);
+        NativeRegionList regionList = default(NativeRegionList);
         result = RFID_GetSupportedRegionList(readerHandle, ref regionList);
         if (result == rfid.api.RFIDResults.RFID_API_SUCCESS) {
             // With zero regions, regionNames is left as the caller passed it.
@@ -273,8 +251,7 @@ internal partial class RfidNativeMethods {
     }
     internal static rfid.api.RFIDResults GetCommunicationStandards([System.Runtime.InteropServices.In] nint readerHandle, [System.Runtime.InteropServices.In] string regionName, ref rfid.api.ReaderRegion.CommunicationStandardInfo[] standards) {
         rfid.api.RFIDResults result;
-        NativeStandardList standardList;
-        standardList = default(NativeStandardList);
+        NativeStandardList standardList = default(NativeStandardList);
         result = RFID_GetRegionStandardList(readerHandle, regionName, ref standardList);
         if (result == rfid.api.RFIDResults.RFID_API_SUCCESS) {
             uint standardCount = standardList.numStds;
@@ -320,8 +297,7 @@ internal partial class RfidNativeMethods {
     }
     internal static rfid.api.RFIDResults GetActiveRegion([System.Runtime.InteropServices.In] nint readerHandle, ref rfid.api.ReaderRegion.ActiveRegionInfo activeRegion) {
         rfid.api.RFIDResults result = rfid.api.RFIDResults.RFID_API_SUCCESS;
-        ActiveRegionInfoNative regionStatus;
-        regionStatus = default(ActiveRegionInfoNative);
+        ActiveRegionInfoNative regionStatus = default(ActiveRegionInfoNative);
         result = RFID_GetActiveRegionInfo(readerHandle, ref regionStatus);
         if (result == rfid.api.RFIDResults.RFID_API_SUCCESS) {
             // activeRegion must be non-null. Its fields are written in place.
@@ -343,8 +319,7 @@ internal partial class RfidNativeMethods {
     }
     internal static rfid.api.RFIDResults GetCommunicationStandard([System.Runtime.InteropServices.In] nint readerHandle, ref rfid.api.ReaderRegion.CommunicationStandardInfo standardInfo) {
         rfid.api.RFIDResults result = rfid.api.RFIDResults.RFID_API_SUCCESS;
-        CommunicationStandardInfoNative standard;
-        standard = default(CommunicationStandardInfoNative);
+        CommunicationStandardInfoNative standard = default(CommunicationStandardInfoNative);
         result = RFID_GetActiveRegionStandardInfo(readerHandle, ref standard);
         if (result == rfid.api.RFIDResults.RFID_API_SUCCESS) {
             standardInfo.InfoRegionName = standard.regionName;
@@ -367,11 +342,8 @@ internal partial class RfidNativeMethods {
         return result;
     }
     internal static rfid.api.RFIDResults SetChannelList([System.Runtime.InteropServices.In] nint readerHandle, [System.Runtime.InteropServices.In] byte hoppingOn, [System.Runtime.InteropServices.In] int[] channels) {
-        nint channelInfoPtr;
-        channelInfoPtr = default(nint);
-        channelInfoPtr = System.IntPtr.Zero;
-        ChannelListInfo channelInfo;
-        channelInfo = default(ChannelListInfo);
+        nint channelInfoPtr = System.IntPtr.Zero;
+        ChannelListInfo channelInfo = default(ChannelListInfo);
         // channels must be non-null. An empty array sends a count of zero.
         channelInfo.numChannels = (uint)channels.Length;
         // The channels go into a buffer sized from uint. Marshal.Copy writes int values into it,
@@ -388,25 +360,14 @@ internal partial class RfidNativeMethods {
         return result;
     }
     internal static rfid.api.RFIDResults PerformNXPBrandCheck([System.Runtime.InteropServices.In] nint readerHandle, [System.Runtime.InteropServices.In] rfid.api.PostFilter postFilter, [System.Runtime.InteropServices.In] rfid.api.AntennaInfo antennaInfo, [System.Runtime.InteropServices.In] rfid.api.TriggerInfo triggerInfo, [System.Runtime.InteropServices.In] ushort brandId) {
-        nint postFilterPtr;
-        postFilterPtr = default(nint);
-        postFilterPtr = System.IntPtr.Zero;
-        nint antennaInfoPtr;
-        antennaInfoPtr = default(nint);
-        antennaInfoPtr = System.IntPtr.Zero;
-        nint triggerInfoPtr;
-        triggerInfoPtr = default(nint);
-        triggerInfoPtr = System.IntPtr.Zero;
-        PostFilterNative matchCriteria;
-        matchCriteria = default(PostFilterNative);
-        AntennaList antennaList;
-        antennaList = default(AntennaList);
-        TriggerInfoNative startConfig;
-        startConfig = default(TriggerInfoNative);
-        TagPatternNative tagPatternA;
-        tagPatternA = default(TagPatternNative);
-        TagPatternNative tagPatternB;
-        tagPatternB = default(TagPatternNative);
+        nint postFilterPtr = System.IntPtr.Zero;
+        nint antennaInfoPtr = System.IntPtr.Zero;
+        nint triggerInfoPtr = System.IntPtr.Zero;
+        PostFilterNative matchCriteria = default(PostFilterNative);
+        AntennaList antennaList = default(AntennaList);
+        TriggerInfoNative startConfig = default(TriggerInfoNative);
+        TagPatternNative tagPatternA = default(TagPatternNative);
+        TagPatternNative tagPatternB = default(TagPatternNative);
         // This follows the same marshal, call and free sequence as PerformZoneInventory, minus the zone
         // sequence. The native call also gets brandId.
         MarshalPostFilter(postFilter, ref postFilterPtr, ref matchCriteria, ref tagPatternA, ref tagPatternB);
@@ -468,8 +429,7 @@ internal partial class RfidNativeMethods {
     /// The count comes from the same native query that GetLicenseList uses.
     /// </summary>
     internal static rfid.api.RFIDResults GetMaxLicenseCount([System.Runtime.InteropServices.In] nint readerHandle, [System.Runtime.InteropServices.In] [System.Runtime.InteropServices.Out] ref uint licenseCount) {
-        AvailableLicenses licenses;
-        licenses = default(AvailableLicenses);
+        AvailableLicenses licenses = default(AvailableLicenses);
         rfid.api.RFIDResults result = RFID_GetAvailableLicenses(readerHandle, ref licenses);
         // licenseCount is assigned even when the call fails. In that case it holds the zero from
         // the default struct.
@@ -477,8 +437,7 @@ internal partial class RfidNativeMethods {
         return result;
     }
     internal static rfid.api.RFIDResults GetMaxLicenseCountAlternate([System.Runtime.InteropServices.In] nint readerHandle, [System.Runtime.InteropServices.In] [System.Runtime.InteropServices.Out] ref uint licenseCount) {
-        AvailableLicenses licenses;
-        licenses = default(AvailableLicenses);
+        AvailableLicenses licenses = default(AvailableLicenses);
         rfid.api.RFIDResults result = RFID_GetAvailableLicenses(readerHandle, ref licenses);
         // Same behavior as GetMaxLicenseCount: the count is written whatever the result.
         licenseCount = licenses.numMaxLicense;
@@ -486,8 +445,7 @@ internal partial class RfidNativeMethods {
     }
     internal static rfid.api.RFIDResults GetLicenseList([System.Runtime.InteropServices.In] nint readerHandle, [System.Runtime.InteropServices.In] [System.Runtime.InteropServices.Out] rfid.api.LicenseInfo[] licenseList) {
         rfid.api.RFIDResults result = rfid.api.RFIDResults.RFID_API_SUCCESS;
-        AvailableLicenses licenses;
-        licenses = default(AvailableLicenses);
+        AvailableLicenses licenses = default(AvailableLicenses);
         result = RFID_GetAvailableLicenses(readerHandle, ref licenses);
         uint licenseCount = licenses.numMaxLicense;
         // Entries are read only when the native list pointer is set. This check does not depend on
@@ -532,8 +490,7 @@ internal partial class RfidNativeMethods {
         return RFID_DisconnectFromCloud(readerHandle);
     }
     internal static rfid.api.RFIDResults GetNetworkInfo([System.Runtime.InteropServices.In] nint readerHandle, [System.Runtime.InteropServices.In] [System.Runtime.InteropServices.Out] ref rfid.api.NetworkInfo networkInfo) {
-        NetworkConfig nativeNetwork;
-        nativeNetwork = default(NetworkConfig);
+        NetworkConfig nativeNetwork = default(NetworkConfig);
         // isCoreConfig and Interface are sent in as inputs to pick which settings the reader
         // returns, so networkInfo must be non-null.
         nativeNetwork.isCoreConfig = System.Convert.ToByte(networkInfo.isCoreConfig);
@@ -564,8 +521,7 @@ internal partial class RfidNativeMethods {
         return result;
     }
     internal static rfid.api.RFIDResults SetNetworkInfo([System.Runtime.InteropServices.In] nint readerHandle, [System.Runtime.InteropServices.In] rfid.api.NetworkInfo networkInfo) {
-        NetworkConfig nativeNetwork;
-        nativeNetwork = default(NetworkConfig);
+        NetworkConfig nativeNetwork = default(NetworkConfig);
         // Every managed field is copied into the native struct. The bools become 0/1 bytes through
         // Convert.ToByte.
         nativeNetwork.DNSServer = networkInfo.DNSServer;
@@ -588,8 +544,7 @@ internal partial class RfidNativeMethods {
         return RFID_SetNetworkInterfaceSettings(readerHandle, ref nativeNetwork);
     }
     internal static rfid.api.RFIDResults GetBluetoothInfo([System.Runtime.InteropServices.In] nint readerHandle, [System.Runtime.InteropServices.In] [System.Runtime.InteropServices.Out] ref rfid.api.BluetoothInfo bluetoothInfo) {
-        BluetoothSettings nativeBluetooth;
-        nativeBluetooth = default(BluetoothSettings);
+        BluetoothSettings nativeBluetooth = default(BluetoothSettings);
         nativeBluetooth.passKey = "test";
         rfid.api.RFIDResults result = RFID_GetBTConfig(readerHandle, ref nativeBluetooth);
         if (result == rfid.api.RFIDResults.RFID_API_SUCCESS) {
@@ -607,8 +562,7 @@ internal partial class RfidNativeMethods {
         return result;
     }
     internal static rfid.api.RFIDResults SetBluetoothInfo([System.Runtime.InteropServices.In] nint readerHandle, [System.Runtime.InteropServices.In] rfid.api.BluetoothInfo bluetoothInfo) {
-        BluetoothSettings nativeBluetooth;
-        nativeBluetooth = default(BluetoothSettings);
+        BluetoothSettings nativeBluetooth = default(BluetoothSettings);
         nativeBluetooth.endIP = bluetoothInfo.endIP;
         nativeBluetooth.isDiscoverable = System.Convert.ToByte(bluetoothInfo.isDiscoverable);
         nativeBluetooth.isPairable = System.Convert.ToByte(bluetoothInfo.isPairable);
@@ -618,8 +572,7 @@ internal partial class RfidNativeMethods {
         return RFID_SetBTConfig(readerHandle, ref nativeBluetooth);
     }
     internal static rfid.api.RFIDResults SetDHCPConfig([System.Runtime.InteropServices.In] nint readerHandle, [System.Runtime.InteropServices.In] [System.Runtime.InteropServices.Out] ref rfid.api.NetworkInfo networkInfo) {
-        NetworkConfig nativeNetwork;
-        nativeNetwork = default(NetworkConfig);
+        NetworkConfig nativeNetwork = default(NetworkConfig);
         // Only the interface, the DHCP flag and isCoreConfig are sent. All other network fields
         // stay zero or null.
         nativeNetwork.Interface = networkInfo.Interface;
@@ -631,8 +584,7 @@ internal partial class RfidNativeMethods {
         return RFID_FactoryReset(readerHandle);
     }
     internal static rfid.api.RFIDResults GetSerialPortConfig([System.Runtime.InteropServices.In] nint readerHandle, [System.Runtime.InteropServices.In] [System.Runtime.InteropServices.Out] ref rfid.api.SerialPortConfig serialConfig, bool readDefault) {
-        SerialPortConfigNative nativeSerial;
-        nativeSerial = default(SerialPortConfigNative);
+        SerialPortConfigNative nativeSerial = default(SerialPortConfigNative);
         // readDefault is forwarded unchanged to the native call.
         rfid.api.RFIDResults result = RFID_GetSerialConfig(readerHandle, ref nativeSerial, readDefault);
         if (result == rfid.api.RFIDResults.RFID_API_SUCCESS) {
@@ -653,8 +605,7 @@ internal partial class RfidNativeMethods {
         return result;
     }
     internal static rfid.api.RFIDResults SetSerialPortConfig([System.Runtime.InteropServices.In] nint readerHandle, [System.Runtime.InteropServices.In] [System.Runtime.InteropServices.Out] ref rfid.api.SerialPortConfig serialConfig) {
-        SerialPortConfigNative nativeSerial;
-        nativeSerial = default(SerialPortConfigNative);
+        SerialPortConfigNative nativeSerial = default(SerialPortConfigNative);
         nativeSerial.baudrate = serialConfig.Baudrate;
         nativeSerial.databits = serialConfig.Databits;
         // The managed bool becomes a 0/1 byte. The other fields are copied as they are.

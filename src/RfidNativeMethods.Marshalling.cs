@@ -322,12 +322,9 @@ internal partial class RfidNativeMethods
     /// </summary>
     internal static RFIDResults PerformInventory(IntPtr handle, PostFilter postFilter, AntennaInfo antennaInfo, TriggerInfo triggerInfo, IntPtr reserved)
     {
-        IntPtr postFilterPtr = default(IntPtr);
-        postFilterPtr = IntPtr.Zero;
-        IntPtr antennaInfoPtr = default(IntPtr);
-        antennaInfoPtr = IntPtr.Zero;
-        IntPtr triggerInfoPtr = default(IntPtr);
-        triggerInfoPtr = IntPtr.Zero;
+        IntPtr postFilterPtr = IntPtr.Zero;
+        IntPtr antennaInfoPtr = IntPtr.Zero;
+        IntPtr triggerInfoPtr = IntPtr.Zero;
         PostFilterNative filterCriteria = new PostFilterNative();
         AntennaList antennaListStruct = new AntennaList();
         TriggerInfoNative startConfigStruct = new TriggerInfoNative();
@@ -407,8 +404,7 @@ internal partial class RfidNativeMethods
     /// <param name="triggerInfo">Trigger info</param>
     internal static RFIDResults PerformRFSurvey(IntPtr handle, UInt16 antennaId, TriggerInfo triggerInfo, UInt32 startFrequency, UInt32 endFrequency, IntPtr reserved)
     {
-        IntPtr stopTriggerPtr = default(IntPtr);
-        stopTriggerPtr = IntPtr.Zero;
+        IntPtr stopTriggerPtr = IntPtr.Zero;
         MarshalStopTrigger(triggerInfo, new RfSurveyStopTriggerNative(), ref stopTriggerPtr);
         RFIDResults result = RFID_StartRFSurvey(handle, antennaId, stopTriggerPtr, startFrequency, endFrequency, reserved);
 
@@ -425,10 +421,8 @@ internal partial class RfidNativeMethods
     /// </summary>
     internal static RFIDResults PerformTagLocationing(IntPtr handle, string tagId, AntennaInfo antennaInfo)
     {
-        IntPtr antennaInfoPtr = default(IntPtr);
-        antennaInfoPtr = IntPtr.Zero;
-        IntPtr pTagId = default(IntPtr);
-        pTagId = IntPtr.Zero;
+        IntPtr antennaInfoPtr = IntPtr.Zero;
+        IntPtr pTagId = IntPtr.Zero;
         AntennaList antennaListStruct = new AntennaList();
         MarshalAntennaInfo(antennaInfo, ref antennaListStruct, ref antennaInfoPtr);
         Byte[] data = null;
@@ -474,10 +468,8 @@ internal partial class RfidNativeMethods
     /// <param name="triggerInfo">TriggerInfo object</param>
     internal static RFIDResults PerformNXPEASScan(IntPtr handle, AntennaInfo antennaInfo, TriggerInfo triggerInfo, IntPtr reserved)
     {
-        IntPtr antennaInfoPtr = default(IntPtr);
-        antennaInfoPtr = IntPtr.Zero;
-        IntPtr triggerInfoPtr = default(IntPtr);
-        triggerInfoPtr = IntPtr.Zero;
+        IntPtr antennaInfoPtr = IntPtr.Zero;
+        IntPtr triggerInfoPtr = IntPtr.Zero;
         AntennaList antennaListStruct = new AntennaList();
         TriggerInfoNative startConfigStruct = new TriggerInfoNative();
         MarshalAntennaInfo(antennaInfo, ref antennaListStruct, ref antennaInfoPtr);
@@ -632,8 +624,7 @@ internal partial class RfidNativeMethods
         debugMaskStruct.debugMaskByteCount = (UInt16)(data != null ? data.Length : 0);
         debugMaskStruct.byteOffset = byteOffset;
 
-        IntPtr pDebugMaskInfo = default(IntPtr);
-        pDebugMaskInfo = IntPtr.Zero;
+        IntPtr pDebugMaskInfo = IntPtr.Zero;
         pDebugMaskInfo = Marshal.AllocHGlobal(Marshal.SizeOf(debugMaskStruct));
         Marshal.StructureToPtr(debugMaskStruct, pDebugMaskInfo, false);
         RFIDResults result = RFID_SetEventNotificationParams(handle, eventType, pDebugMaskInfo);

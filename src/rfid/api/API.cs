@@ -1100,7 +1100,7 @@ namespace rfid.api
                 // The reader writes connection state and gain directly into the internal fields of
                 // the new object, which are read-only to callers.
                 RFIDResults result = rfidGetSetInterface.GetPhysicalAntennaProperties(readerHandle,
-                        (ushort)nAntennaPortIdx, ref objPhysicalProperties.isConnected, ref objPhysicalProperties.antennaGain);
+                        nAntennaPortIdx, ref objPhysicalProperties.isConnected, ref objPhysicalProperties.antennaGain);
                 if (RFIDResults.RFID_API_SUCCESS != result)
                 {
                     ResultChecker.ThrowFailure(readerHandle, "GetPhysicalProperties", result, true, rfidGetSetInterface);
@@ -1119,7 +1119,7 @@ namespace rfid.api
                 Config objConfig = new Config();
                 // The object starts with all indices at 0. It is returned even if the reader
                 // leaves it untouched, unless ThrowFailure throws.
-                RFIDResults result = rfidGetSetInterface.GetAntennaConfig(readerHandle, (ushort)nAntennaPortIdx, ref objConfig);
+                RFIDResults result = rfidGetSetInterface.GetAntennaConfig(readerHandle, nAntennaPortIdx, ref objConfig);
                 if (RFIDResults.RFID_API_SUCCESS != result)
                 {
                     ResultChecker.ThrowFailure(readerHandle, "GetConfig", result, true, rfidGetSetInterface);
@@ -1150,7 +1150,7 @@ namespace rfid.api
                     return;
                 }
                 // This overwrites any earlier configuration for this port only.
-                RFIDResults result = rfidGetSetInterface.SetAntennaConfig(readerHandle, (ushort)nAntennaPortIdx, antennaConfig);
+                RFIDResults result = rfidGetSetInterface.SetAntennaConfig(readerHandle, nAntennaPortIdx, antennaConfig);
                 if (RFIDResults.RFID_API_SUCCESS != result)
                 {
                     ResultChecker.ThrowFailure(readerHandle, "SetConfig", result, true, rfidGetSetInterface);
@@ -1176,7 +1176,7 @@ namespace rfid.api
                     return;
                 }
 
-                RFIDResults result = rfidGetSetInterface.SetAntennaRfConfig(readerHandle, (ushort)nAntennaPortIdx, antennaRfConfig);
+                RFIDResults result = rfidGetSetInterface.SetAntennaRfConfig(readerHandle, nAntennaPortIdx, antennaRfConfig);
                 if (RFIDResults.RFID_API_SUCCESS != result)
                 {
                     ResultChecker.ThrowFailure(readerHandle, "Set RF Config", result, true, rfidGetSetInterface);
@@ -1198,7 +1198,7 @@ namespace rfid.api
                 AntennaRfConfig antennaRfConfig = new AntennaRfConfig();
                 // The object is passed without ref, so the reader fills the instance that was just
                 // created. A new stop trigger comes with it.
-                RFIDResults result = rfidGetSetInterface.GetAntennaRfConfig(readerHandle, (ushort)nAntennaPortIdx, antennaRfConfig);
+                RFIDResults result = rfidGetSetInterface.GetAntennaRfConfig(readerHandle, nAntennaPortIdx, antennaRfConfig);
                 if (RFIDResults.RFID_API_SUCCESS != result)
                 {
                     ResultChecker.ThrowFailure(readerHandle, "Get RF Config", result, true, rfidGetSetInterface);
@@ -1220,7 +1220,7 @@ namespace rfid.api
 
                 // The object starts with a fresh SingulationAction, so callers always get a
                 // non-null Action.
-                RFIDResults result = rfidGetSetInterface.GetSingulationControl(readerHandle, (ushort)nAntennaPortIdx, ref antennaSingulationControl);
+                RFIDResults result = rfidGetSetInterface.GetSingulationControl(readerHandle, nAntennaPortIdx, ref antennaSingulationControl);
                 if (RFIDResults.RFID_API_SUCCESS != result)
                 {
                     ResultChecker.ThrowFailure(readerHandle, "GetSingulationControl", result, true, rfidGetSetInterface);
@@ -1246,7 +1246,7 @@ namespace rfid.api
                     return;
                 }
 
-                RFIDResults result = rfidGetSetInterface.SetSingulationControl(readerHandle, (ushort)nAntennaPortIdx, antennaSingulationControl);
+                RFIDResults result = rfidGetSetInterface.SetSingulationControl(readerHandle, nAntennaPortIdx, antennaSingulationControl);
                 if (RFIDResults.RFID_API_SUCCESS != result)
                 {
                     ResultChecker.ThrowFailure(readerHandle, "SetSingulationControl", result, true, rfidGetSetInterface);
@@ -1263,7 +1263,7 @@ namespace rfid.api
             public RFMode GetRFMode()
             {
                 RFMode antennaRFMode = new RFMode();
-                RFIDResults result = rfidGetSetInterface.GetRFMode(readerHandle, (ushort)nAntennaPortIdx, ref antennaRFMode);
+                RFIDResults result = rfidGetSetInterface.GetRFMode(readerHandle, nAntennaPortIdx, ref antennaRFMode);
                 if (RFIDResults.RFID_API_SUCCESS != result)
                 {
                     ResultChecker.ThrowFailure(readerHandle, "GetRFMode", result, true, rfidGetSetInterface);
@@ -1289,7 +1289,7 @@ namespace rfid.api
                     return;
                 }
 
-                RFIDResults result = rfidGetSetInterface.SetRFMode(readerHandle, (ushort)nAntennaPortIdx, antennaRFMode);
+                RFIDResults result = rfidGetSetInterface.SetRFMode(readerHandle, nAntennaPortIdx, antennaRFMode);
                 if (RFIDResults.RFID_API_SUCCESS != result)
                 {
                     // The result name is added to the operation text so the failure message shows

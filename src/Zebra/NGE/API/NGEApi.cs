@@ -925,8 +925,8 @@ namespace Zebra.NGE.API
                                                                     {
                                                                         break;
                                                                     }
-                                                                    System.Int32 ChannelInfoHighByte = (byte)packet.payload[index++];
-                                                                    System.Int32 ChannelInfoLowByte = (byte)packet.payload[index++];
+                                                                    System.Int32 ChannelInfoHighByte = packet.payload[index++];
+                                                                    System.Int32 ChannelInfoLowByte = packet.payload[index++];
                                                                     System.Int32 ChannelInfo = (ChannelInfoHighByte * 256) + ChannelInfoLowByte;
                                                                     currentTag.ChannelIndex = System.Convert.ToUInt16(ChannelInfo);
                                                                     break;
@@ -937,8 +937,8 @@ namespace Zebra.NGE.API
                                                                     {
                                                                         break;
                                                                     }
-                                                                    System.Int32 TagSeenCountHighByte = (byte)packet.payload[index++];
-                                                                    System.Int32 TagSeenCountLowByte = (byte)packet.payload[index++];
+                                                                    System.Int32 TagSeenCountHighByte = packet.payload[index++];
+                                                                    System.Int32 TagSeenCountLowByte = packet.payload[index++];
                                                                     System.Int32 TagSeencount = (TagSeenCountHighByte * 256) + TagSeenCountLowByte;
                                                                     // A reported seen count of 0 is stored as 1, so
                                                                     // every queued read counts at least one sighting.
@@ -951,8 +951,8 @@ namespace Zebra.NGE.API
                                                                     {
                                                                         break;
                                                                     }
-                                                                    System.Int32 PcBitsInfoHighByte = (byte)packet.payload[index++];
-                                                                    System.Int32 PcBitsInfoLowByte = (byte)packet.payload[index++];
+                                                                    System.Int32 PcBitsInfoHighByte = packet.payload[index++];
+                                                                    System.Int32 PcBitsInfoLowByte = packet.payload[index++];
                                                                     System.Int32 PcBitsInfo = (PcBitsInfoHighByte * 256) + PcBitsInfoLowByte;
                                                                     currentTag.PC = System.Convert.ToUInt16(PcBitsInfo);
                                                                     break;
@@ -963,8 +963,8 @@ namespace Zebra.NGE.API
                                                                     {
                                                                         break;
                                                                     }
-                                                                    System.Int32 W1InfoHighByte = (byte)packet.payload[index++];
-                                                                    System.Int32 W1InfoLowByte = (byte)packet.payload[index++];
+                                                                    System.Int32 W1InfoHighByte = packet.payload[index++];
+                                                                    System.Int32 W1InfoLowByte = packet.payload[index++];
                                                                     System.Int32 W1Info = (W1InfoHighByte * 256) + W1InfoLowByte;
                                                                     currentTag.XPCW1 = System.Convert.ToUInt16(W1Info);
                                                                     break;
@@ -980,8 +980,8 @@ namespace Zebra.NGE.API
                                                                     {
                                                                         break;
                                                                     }
-                                                                    System.Int32 CrcBitsInfoHighByte = (byte)packet.payload[index++];
-                                                                    System.Int32 CrcBitsInfoLowByte = (byte)packet.payload[index++];
+                                                                    System.Int32 CrcBitsInfoHighByte = packet.payload[index++];
+                                                                    System.Int32 CrcBitsInfoLowByte = packet.payload[index++];
                                                                     System.Int32 CrcBitsInfo = (CrcBitsInfoHighByte * 256) + CrcBitsInfoLowByte;
                                                                     currentTag.CRC = System.Convert.ToUInt16(CrcBitsInfo);
                                                                     break;
@@ -1006,7 +1006,7 @@ namespace Zebra.NGE.API
                                                                     // is reinterpreted as signed. For example, 0xFF 0xFE
                                                                     // gives -2.
                                                                     System.UInt16 phaseWord = (ushort)(packet.payload[index++] << 8);
-                                                                    phaseWord = (ushort)(phaseWord | (byte)packet.payload[index++]);
+                                                                    phaseWord = (ushort)(phaseWord | packet.payload[index++]);
                                                                     currentTag.PhaseInfo = (short)phaseWord;
                                                                     break;
                                                                 }
@@ -1021,7 +1021,7 @@ namespace Zebra.NGE.API
                                                                         break;
                                                                     }
                                                                     index++;
-                                                                    System.Int32 ParameterIDInfo = (byte)packet.payload[index++];
+                                                                    System.Int32 ParameterIDInfo = packet.payload[index++];
                                                                     if (ParameterIDInfo == 0x12)
                                                                     {
                                                                         if (!HasPayload(packet, index + 2))
@@ -1029,7 +1029,7 @@ namespace Zebra.NGE.API
                                                                             break;
                                                                         }
                                                                         index++;
-                                                                        currentTag.BrandValidValue = (byte)packet.payload[index++];
+                                                                        currentTag.BrandValidValue = packet.payload[index++];
                                                                     }
                                                                     break;
                                                                 }
@@ -1279,12 +1279,12 @@ namespace Zebra.NGE.API
                                                                                     // Other operations use byte 2.
                                                                                     if (packet.payload.Length > 3)
                                                                                     {
-                                                                                        RADIO_STATUS radioStatus = FinalAccessProcessStatus(1, (byte)packet.payload[1], (byte)packet.payload[3]);
+                                                                                        RADIO_STATUS radioStatus = FinalAccessProcessStatus(1, packet.payload[1], packet.payload[3]);
                                                                                         currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                                     }
                                                                                     else
                                                                                     {
-                                                                                        RADIO_STATUS radioStatus = FinalAccessProcessStatus(1, (byte)packet.payload[1], 0);
+                                                                                        RADIO_STATUS radioStatus = FinalAccessProcessStatus(1, packet.payload[1], 0);
                                                                                         currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                                     }
                                                                                 }
@@ -1323,12 +1323,12 @@ namespace Zebra.NGE.API
                                                                                 }
                                                                                 if (packet.payload.Length > 2)
                                                                                 {
-                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(11, (byte)packet.payload[1], (byte)packet.payload[2]);
+                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(11, packet.payload[1], packet.payload[2]);
                                                                                     currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                                 }
                                                                                 else
                                                                                 {
-                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(11, (byte)packet.payload[1], 0);
+                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(11, packet.payload[1], 0);
                                                                                     currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                                 }
                                                                                 logger.Info("Write Access FailureCount--------------------------------------" + currentTag.AccessOperationStatusValue.ToString("F"));
@@ -1375,12 +1375,12 @@ namespace Zebra.NGE.API
                                                                                 }
                                                                                 if (packet.payload.Length > 2)
                                                                                 {
-                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(3, (byte)packet.payload[1], (byte)packet.payload[2]);
+                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(3, packet.payload[1], packet.payload[2]);
                                                                                     currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                                 }
                                                                                 else
                                                                                 {
-                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(3, (byte)packet.payload[1], 0);
+                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(3, packet.payload[1], 0);
                                                                                     currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                                 }
                                                                                 currentTag.AccessOptErrorCode = packet.payload[1];
@@ -1418,12 +1418,12 @@ namespace Zebra.NGE.API
                                                                                 }
                                                                                 if (packet.payload.Length > 2)
                                                                                 {
-                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(4, (byte)packet.payload[1], (byte)packet.payload[2]);
+                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(4, packet.payload[1], packet.payload[2]);
                                                                                     currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                                 }
                                                                                 else
                                                                                 {
-                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(4, (byte)packet.payload[1], 0);
+                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(4, packet.payload[1], 0);
                                                                                     currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                                 }
                                                                                 currentTag.AccessOptErrorCode = packet.payload[1];
@@ -1464,12 +1464,12 @@ namespace Zebra.NGE.API
                                                                                 }
                                                                                 if (packet.payload.Length > 2)
                                                                                 {
-                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(5, (byte)packet.payload[1], (byte)packet.payload[2]);
+                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(5, packet.payload[1], packet.payload[2]);
                                                                                     currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                                 }
                                                                                 else
                                                                                 {
-                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(5, (byte)packet.payload[1], 0);
+                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(5, packet.payload[1], 0);
                                                                                     currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                                 }
                                                                                 currentTag.AccessOptErrorCode = packet.payload[1];
@@ -1509,12 +1509,12 @@ namespace Zebra.NGE.API
                                                                                 }
                                                                                 if (packet.payload.Length > 2)
                                                                                 {
-                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(7, (byte)packet.payload[1], (byte)packet.payload[2]);
+                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(7, packet.payload[1], packet.payload[2]);
                                                                                     currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                                 }
                                                                                 else
                                                                                 {
-                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(7, (byte)packet.payload[1], 0);
+                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(7, packet.payload[1], 0);
                                                                                     currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                                 }
                                                                                 logger.Info("BlockWrite Accessfailed--------------------------------------" + currentTag.AccessOperationStatusValue.ToString("f"));
@@ -1556,12 +1556,12 @@ namespace Zebra.NGE.API
                                                                                 }
                                                                                 if (packet.payload.Length > 2)
                                                                                 {
-                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(7, (byte)packet.payload[1], (byte)packet.payload[2]);
+                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(7, packet.payload[1], packet.payload[2]);
                                                                                     currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                                 }
                                                                                 else
                                                                                 {
-                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(7, (byte)packet.payload[1], 0);
+                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(7, packet.payload[1], 0);
                                                                                     currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                                 }
                                                                                 currentTag.AccessOptErrorCode = packet.payload[1];
@@ -1615,12 +1615,12 @@ namespace Zebra.NGE.API
                                                                                 }
                                                                                 if (packet.payload.Length > 2)
                                                                                 {
-                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(49, (byte)packet.payload[1], (byte)packet.payload[2]);
+                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(49, packet.payload[1], packet.payload[2]);
                                                                                     currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                                 }
                                                                                 else
                                                                                 {
-                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(49, (byte)packet.payload[1], 0);
+                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(49, packet.payload[1], 0);
                                                                                     currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                                 }
                                                                                 logger.Info("NXP_CHANGE_CONFIG_OP fall--------------------------------------" + currentTag.TagID);
@@ -1681,12 +1681,12 @@ namespace Zebra.NGE.API
                                                                                 }
                                                                                 if (packet.payload.Length > 2)
                                                                                 {
-                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(65, (byte)packet.payload[1], (byte)packet.payload[2]);
+                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(65, packet.payload[1], packet.payload[2]);
                                                                                     currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                                 }
                                                                                 else
                                                                                 {
-                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(65, (byte)packet.payload[1], 0);
+                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(65, packet.payload[1], 0);
                                                                                     currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                                 }
                                                                                 logger.Info("Imping fall--------------------------------------" + currentTag.TagID);
@@ -1741,14 +1741,14 @@ namespace Zebra.NGE.API
                                                                                 }
                                                                                 if (packet.payload.Length > 2)
                                                                                 {
-                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(50, (byte)packet.payload[1], (byte)packet.payload[2]);
+                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(50, packet.payload[1], packet.payload[2]);
                                                                                     currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                                     logger.Info("NXP_READ_PROTECT_OP fail--------------------------------------" + currentTag.AccessOperationStatusValue.ToString("f"));
 
                                                                                 }
                                                                                 else
                                                                                 {
-                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(50, (byte)packet.payload[1], 0);
+                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(50, packet.payload[1], 0);
                                                                                     currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                                     logger.Info("NXP_READ_PROTECT_OP fail--------------------------------------" + currentTag.AccessOperationStatusValue.ToString("f"));
 
@@ -1790,14 +1790,14 @@ namespace Zebra.NGE.API
                                                                                 }
                                                                                 if (packet.payload.Length > 2)
                                                                                 {
-                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(51, (byte)packet.payload[1], (byte)packet.payload[2]);
+                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(51, packet.payload[1], packet.payload[2]);
                                                                                     currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                                     logger.Info("NXP_RESET_READ_PROTECT_OP fail--------------------------------------" + currentTag.AccessOperationStatusValue.ToString("f"));
 
                                                                                 }
                                                                                 else
                                                                                 {
-                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(51, (byte)packet.payload[1], 0);
+                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(51, packet.payload[1], 0);
                                                                                     currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                                     logger.Info("NXP_RESET_READ_PROTECT_OP fail--------------------------------------" + currentTag.AccessOperationStatusValue.ToString("f"));
 
@@ -1839,14 +1839,14 @@ namespace Zebra.NGE.API
                                                                                 }
                                                                                 if (packet.payload.Length > 2)
                                                                                 {
-                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(51, (byte)packet.payload[1], (byte)packet.payload[2]);
+                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(51, packet.payload[1], packet.payload[2]);
                                                                                     currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                                     logger.Info("NXP_CHANGE_EAS_OP fail--------------------------------------" + currentTag.AccessOperationStatusValue.ToString("f"));
 
                                                                                 }
                                                                                 else
                                                                                 {
-                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(51, (byte)packet.payload[1], 0);
+                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(51, packet.payload[1], 0);
                                                                                     currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                                     logger.Info("NXP_CHANGE_EAS_OP fail--------------------------------------" + currentTag.AccessOperationStatusValue.ToString("f"));
 
@@ -1942,12 +1942,12 @@ namespace Zebra.NGE.API
                                                                             {
                                                                                 if (packet.payload.Length > 2)
                                                                                 {
-                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(1, (byte)packet.payload[1], (byte)packet.payload[2]);
+                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(1, packet.payload[1], packet.payload[2]);
                                                                                     currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                                 }
                                                                                 else
                                                                                 {
-                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(1, (byte)packet.payload[1], 0);
+                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(1, packet.payload[1], 0);
                                                                                     currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                                 }
                                                                                 currentTag.AccessOptErrorCode = packet.payload[1];
@@ -1971,12 +1971,12 @@ namespace Zebra.NGE.API
 
                                                                                 if (packet.payload.Length > 2)
                                                                                 {
-                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(11, (byte)packet.payload[1], (byte)packet.payload[2]);
+                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(11, packet.payload[1], packet.payload[2]);
                                                                                     currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                                 }
                                                                                 else
                                                                                 {
-                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(11, (byte)packet.payload[1], 0);
+                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(11, packet.payload[1], 0);
                                                                                     currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                                 }
                                                                                 currentTag.AccessOptErrorCode = packet.payload[1];
@@ -2011,12 +2011,12 @@ namespace Zebra.NGE.API
                                                                             {
                                                                                 if (packet.payload.Length > 2)
                                                                                 {
-                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(3, (byte)packet.payload[1], (byte)packet.payload[2]);
+                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(3, packet.payload[1], packet.payload[2]);
                                                                                     currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                                 }
                                                                                 else
                                                                                 {
-                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(3, (byte)packet.payload[1], 0);
+                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(3, packet.payload[1], 0);
                                                                                     currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                                 }
                                                                                 currentTag.AccessOptErrorCode = packet.payload[1];
@@ -2046,12 +2046,12 @@ namespace Zebra.NGE.API
                                                                             {
                                                                                 if (packet.payload.Length > 2)
                                                                                 {
-                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(4, (byte)packet.payload[1], (byte)packet.payload[2]);
+                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(4, packet.payload[1], packet.payload[2]);
                                                                                     currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                                 }
                                                                                 else
                                                                                 {
-                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(4, (byte)packet.payload[1], 0);
+                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(4, packet.payload[1], 0);
                                                                                     currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                                 }
                                                                                 currentTag.AccessOptErrorCode = packet.payload[1];
@@ -2079,12 +2079,12 @@ namespace Zebra.NGE.API
                                                                             logger.Info("ACCESS_OP fail------------------------------------------------------------------------" + currentTag.TagID);
                                                                             if (packet.payload.Length > 2)
                                                                             {
-                                                                                RADIO_STATUS radioStatus = FinalAccessProcessStatus(5, (byte)packet.payload[1], (byte)packet.payload[2]);
+                                                                                RADIO_STATUS radioStatus = FinalAccessProcessStatus(5, packet.payload[1], packet.payload[2]);
                                                                                 currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                             }
                                                                             else
                                                                             {
-                                                                                RADIO_STATUS radioStatus = FinalAccessProcessStatus(5, (byte)packet.payload[1], 0);
+                                                                                RADIO_STATUS radioStatus = FinalAccessProcessStatus(5, packet.payload[1], 0);
                                                                                 currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                             }
                                                                             currentTag.AccessOptErrorCode = packet.payload[1];
@@ -2112,12 +2112,12 @@ namespace Zebra.NGE.API
                                                                             {
                                                                                 if (packet.payload.Length > 2)
                                                                                 {
-                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(8, (byte)packet.payload[1], (byte)packet.payload[2]);
+                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(8, packet.payload[1], packet.payload[2]);
                                                                                     currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                                 }
                                                                                 else
                                                                                 {
-                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(8, (byte)packet.payload[1], 0);
+                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(8, packet.payload[1], 0);
                                                                                     currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                                 }
                                                                                 currentTag.MemoryBank = (MEMORY_BANK)AccessOptInfo[(lastSequenceId - 1)].blockEraseStruct.membank;
@@ -2151,12 +2151,12 @@ namespace Zebra.NGE.API
                                                                             {
                                                                                 if (packet.payload.Length > 2)
                                                                                 {
-                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(8, (byte)packet.payload[1], (byte)packet.payload[2]);
+                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(8, packet.payload[1], packet.payload[2]);
                                                                                     currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                                 }
                                                                                 else
                                                                                 {
-                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(8, (byte)packet.payload[1], 0);
+                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(8, packet.payload[1], 0);
                                                                                     currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                                 }
                                                                                 currentTag.MemoryBank = (MEMORY_BANK)AccessOptInfo[(lastSequenceId - 1)].blockWriteStruct.membank;
@@ -2189,12 +2189,12 @@ namespace Zebra.NGE.API
                                                                         {
                                                                             if (packet.payload.Length > 2)
                                                                             {
-                                                                                RADIO_STATUS radioStatus = FinalAccessProcessStatus(8, (byte)packet.payload[1], (byte)packet.payload[2]);
+                                                                                RADIO_STATUS radioStatus = FinalAccessProcessStatus(8, packet.payload[1], packet.payload[2]);
                                                                                 currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                             }
                                                                             else
                                                                             {
-                                                                                RADIO_STATUS radioStatus = FinalAccessProcessStatus(8, (byte)packet.payload[1], 0);
+                                                                                RADIO_STATUS radioStatus = FinalAccessProcessStatus(8, packet.payload[1], 0);
                                                                                 currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                             }
                                                                             if (isNewSequenceOp == true)
@@ -2227,12 +2227,12 @@ namespace Zebra.NGE.API
                                                                             {
                                                                                 if (packet.payload.Length > 2)
                                                                                 {
-                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(65, (byte)packet.payload[1], (byte)packet.payload[2]);
+                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(65, packet.payload[1], packet.payload[2]);
                                                                                     currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                                 }
                                                                                 else
                                                                                 {
-                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(65, (byte)packet.payload[1], 0);
+                                                                                    RADIO_STATUS radioStatus = FinalAccessProcessStatus(65, packet.payload[1], 0);
                                                                                     currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                                 }
                                                                                 if (isNewSequenceOp == true)
@@ -2288,12 +2288,12 @@ namespace Zebra.NGE.API
                                                                         {
                                                                             if (packet.payload.Length > 2)
                                                                             {
-                                                                                RADIO_STATUS radioStatus = FinalAccessProcessStatus(51, (byte)packet.payload[1], (byte)packet.payload[2]);
+                                                                                RADIO_STATUS radioStatus = FinalAccessProcessStatus(51, packet.payload[1], packet.payload[2]);
                                                                                 currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                             }
                                                                             else
                                                                             {
-                                                                                RADIO_STATUS radioStatus = FinalAccessProcessStatus(51, (byte)packet.payload[1], 0);
+                                                                                RADIO_STATUS radioStatus = FinalAccessProcessStatus(51, packet.payload[1], 0);
                                                                                 currentTag.AccessOperationStatusValue = ConvertInternalAccessProcessStatusToAccessProcessStatus(radioStatus);
                                                                             }
                                                                             currentTag.AccessOptErrorCode = packet.payload[1];
