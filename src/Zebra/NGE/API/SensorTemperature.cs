@@ -27,12 +27,13 @@ namespace Zebra.NGE.API
             {
                 Sensor sensor = new Sensor();
 
+                sensor.Measurement = (Int16)measurement;
+
                 // The Int32 sum is cast to UInt16, so a negative or large value of which wraps
                 // around instead of throwing.
                 UInt16 idx = (UInt16)(Parameters.BIN_PARAM_SENSOR_PATEMP + which);
 
-                // The measurement argument is not used, and this performs a read.
-                m_NGECommands.NGE_getParam(idx, sensor);
+                m_NGECommands.NGE_setParam(idx, sensor);
             }
             catch (InvalidUsageException ex)
             {
