@@ -299,7 +299,7 @@ static int burst(Reader *rd, SimTag *t, const AccessOp *op, TagReport *out, int 
     if (op->bank == BANK_EPC)
         tag_update_crc(t);
     if (out) {
-        ValueContainer *v = tagbuf_result(out);
+        AccessOperationResultNative *v = tagbuf_result(out);
         memset(v, 0, sizeof *v);
         if (erase)
             v->value.burstErase.numberOfBytesNotErased = (uint8_t)(skipped > 255 ? 255 : skipped);
@@ -343,7 +343,7 @@ int access_execute(Reader *rd, SimTag *t, const AccessOp *op, TagReport *out)
         if (sec < 0) { st = AS_TAG_PASSWORD; break; }
         if (sec == 0) { st = AS_NO_RESPONSE; break; }
         st = AS_SUCCESS;
-        ValueContainer *v = out ? tagbuf_result(out) : NULL;
+        AccessOperationResultNative *v = out ? tagbuf_result(out) : NULL;
         if (v)
             memset(v, 0, sizeof *v);
         if (op->op == OP_NXP_SET_EAS) {
@@ -399,7 +399,7 @@ int access_execute(Reader *rd, SimTag *t, const AccessOp *op, TagReport *out)
     case OP_FJ_READ_BLOCKLOCK:
         if (op->group != 0) { st = AS_MEMORY_OVERRUN; break; }
         if (out) {
-            ValueContainer *v = tagbuf_result(out);
+            AccessOperationResultNative *v = tagbuf_result(out);
             memset(v, 0, sizeof *v);
             v->value.readBlockLock.blockLockStatus = group_bits(t->block_lock);
             out->lpAccessOperationResult = v;
@@ -468,7 +468,7 @@ static void copy_data(AccessOp *op, const uint8_t *data, unsigned len)
 }
 
 /* copies one access sequence operation out of the caller's memory */
-RFID_STATUS access_op_from_custom(Reader *rd, AccessOp *op, const CustomOperation *c)
+RFID_STATUS access_op_from_custom(Reader *rd, AccessOp *op, const OpCodeParams *c)
 {
     memset(op, 0, sizeof *op);
     op->op = c->opCode;
@@ -500,7 +500,7 @@ RFID_STATUS access_op_from_custom(Reader *rd, AccessOp *op, const CustomOperatio
         break;
     }
     case OP_BLOCK_PERMALOCK: {
-        const ReadLockMaskAccess *m = p;
+        const BlockPermalockAccess *m = p;
         op->bank = m->memoryBank; op->flag = m->readLock; op->offset = m->byteOffset; op->count = m->byteCount;
         op->password = m->accessPassword;
         copy_data(op, m->pMask, m->maskLength);
@@ -512,7 +512,7 @@ RFID_STATUS access_op_from_custom(Reader *rd, AccessOp *op, const CustomOperatio
         break;
     }
     case OP_NXP_READ_PROTECT: case OP_NXP_RESET_READ_PROTECT:
-        op->password = ((const AccessPasswordParams *)p)->accessPassword;
+        op->password = ((const NxpReadProtectAccess *)p)->accessPassword;
         break;
     case OP_NXP_CHANGE_CONFIG: {
         const ChangeConfigAccess *cc = p;
@@ -520,18 +520,18 @@ RFID_STATUS access_op_from_custom(Reader *rd, AccessOp *op, const CustomOperatio
         break;
     }
     case OP_FJ_CHANGE_WORDLOCK: {
-        const BlockGroupPermalock *b = p;
+        const FujitsuChangeWordLockAccess *b = p;
         op->bank = b->memoryBankName; op->offset = b->byteOffset; op->action = b->payloadAction;
         op->mask = b->payloadMask; op->password2 = b->blockGroupPassword;
         break;
     }
     case OP_FJ_CHANGE_BLOCKLOCK: {
-        const BlockGroupPermalockWrite *b = p;
+        const FujitsuChangeBlockLockAccess *b = p;
         op->group = b->blockGroupOffset; op->action = b->payloadAction; op->mask = b->payloadMask;
         op->password2 = b->blockGroupPassword;
         break;
     }
-    case OP_FJ_READ_BLOCKLOCK: op->group = ((const BlockGroupPermalockRead *)p)->blockGroupOffset; break;
+    case OP_FJ_READ_BLOCKLOCK: op->group = ((const FujitsuReadBlockLockAccess *)p)->blockGroupOffset; break;
     case OP_FJ_CHANGE_PASSWORD: {
         const ChangePasswordAccess *c2 = p;
         op->group = c2->blockOrAreaGroupOffset; op->password = c2->newPassword; op->password2 = c2->currentPassword;
@@ -550,22 +550,22 @@ RFID_STATUS access_op_from_custom(Reader *rd, AccessOp *op, const CustomOperatio
         break;
     }
     case OP_FJ_AREA_READLOCK: case OP_FJ_AREA_WRITELOCK: {
-        const AreaGroupPermalock *a = p;
+        const FujitsuAreaReadLockAccess *a = p;
         op->group = a->areaGroupOffset; op->action = a->payloadAction; op->mask = a->payloadMask;
         op->password2 = a->areaGroupPassword;
         break;
     }
     case OP_FJ_AREA_WRITELOCK_WOPASSWORD: {
-        const AreaGroupPermalockRead *a = p;
+        const FujitsuAreaWriteLockWoPasswordAccess *a = p;
         op->group = a->areaGroupOffset; op->action = a->payloadAction;
         break;
     }
     case OP_QT_WRITE: {
-        const QtAccess *q = p;
+        const QtWriteAccess *q = p;
         op->password = q->accessPassword; op->flag = q->qtPersist; op->action = q->qtData.qtControlData;
         break;
     }
-    case OP_QT_READ: op->password = ((const BurstCountInfo *)p)->BurstCount; break;
+    case OP_QT_READ: op->password = ((const QtReadAccess *)p)->accessPassword; break;
     default:
         return fail(rd, RFID_API_PARAM_ERROR, "access operation %d is unknown", c->opCode);
     }
@@ -586,7 +586,7 @@ int accessible_on(Reader *rd, SimTag *t, const uint16_t *ant, int nant, int *ant
 
 /* runs one command: on the tag named by tagId, or (no tagId) on every tag the filter admits */
 static RFID_STATUS run_access(HANDLE_T h, const uint8_t *tagId, uint32_t idLen, AccessOp *op,
-                              const FilterMatchCriteria *filter, const AntennaList *antennas, TagReport *out)
+                              const PostFilterNative *filter, const AntennaList *antennas, TagReport *out)
 {
     ENTER(h);
     if (!rd->connected)
@@ -666,7 +666,7 @@ static RFID_STATUS run_access(HANDLE_T h, const uint8_t *tagId, uint32_t idLen, 
 #define COMMAND_ARGS HANDLE_T h, const uint8_t *tagId, uint32_t idLen
 #define RUN(op, filter, antennas, out) run_access(h, tagId, idLen, &(op), (filter), (antennas), (out))
 
-API RFID_STATUS RFID_Read(COMMAND_ARGS, const ReadAccess *p, const FilterMatchCriteria *filter,
+API RFID_STATUS RFID_Read(COMMAND_ARGS, const ReadAccess *p, const PostFilterNative *filter,
                           const AntennaList *antennas, TagReport *out, void *reserved)
 {
     (void)reserved;
@@ -676,7 +676,7 @@ API RFID_STATUS RFID_Read(COMMAND_ARGS, const ReadAccess *p, const FilterMatchCr
     return RUN(op, filter, antennas, out);
 }
 
-static RFID_STATUS write_like(COMMAND_ARGS, int code, const WriteAccess *p, const FilterMatchCriteria *filter,
+static RFID_STATUS write_like(COMMAND_ARGS, int code, const WriteAccess *p, const PostFilterNative *filter,
                               const AntennaList *antennas)
 {
     if (!p || (p->length && !p->pWriteData)) return RFID_API_PARAM_ERROR;
@@ -685,21 +685,21 @@ static RFID_STATUS write_like(COMMAND_ARGS, int code, const WriteAccess *p, cons
     return RUN(op, filter, antennas, NULL);
 }
 
-API RFID_STATUS RFID_Write(COMMAND_ARGS, const WriteAccess *p, const FilterMatchCriteria *filter,
+API RFID_STATUS RFID_Write(COMMAND_ARGS, const WriteAccess *p, const PostFilterNative *filter,
                            const AntennaList *antennas, void *reserved)
 {
     (void)reserved;
     return write_like(h, tagId, idLen, OP_WRITE, p, filter, antennas);
 }
 
-API RFID_STATUS RFID_BlockWrite(COMMAND_ARGS, const WriteAccess *p, const FilterMatchCriteria *filter,
+API RFID_STATUS RFID_BlockWrite(COMMAND_ARGS, const WriteAccess *p, const PostFilterNative *filter,
                                 const AntennaList *antennas, void *reserved)
 {
     (void)reserved;
     return write_like(h, tagId, idLen, OP_BLOCK_WRITE, p, filter, antennas);
 }
 
-API RFID_STATUS RFID_BlockErase(COMMAND_ARGS, const BlockReadAccess *p, const FilterMatchCriteria *filter,
+API RFID_STATUS RFID_BlockErase(COMMAND_ARGS, const BlockEraseAccess *p, const PostFilterNative *filter,
                                 const AntennaList *antennas, void *reserved)
 {
     (void)reserved;
@@ -709,7 +709,7 @@ API RFID_STATUS RFID_BlockErase(COMMAND_ARGS, const BlockReadAccess *p, const Fi
     return RUN(op, filter, antennas, NULL);
 }
 
-API RFID_STATUS RFID_Kill(COMMAND_ARGS, const KillAccess *p, const FilterMatchCriteria *filter,
+API RFID_STATUS RFID_Kill(COMMAND_ARGS, const KillAccess *p, const PostFilterNative *filter,
                           const AntennaList *antennas, void *reserved)
 {
     (void)reserved;
@@ -718,7 +718,7 @@ API RFID_STATUS RFID_Kill(COMMAND_ARGS, const KillAccess *p, const FilterMatchCr
     return RUN(op, filter, antennas, NULL);
 }
 
-API RFID_STATUS RFID_Lock(COMMAND_ARGS, const LockAccess *p, const FilterMatchCriteria *filter,
+API RFID_STATUS RFID_Lock(COMMAND_ARGS, const LockAccess *p, const PostFilterNative *filter,
                           const AntennaList *antennas, void *reserved)
 {
     (void)reserved;
@@ -728,7 +728,7 @@ API RFID_STATUS RFID_Lock(COMMAND_ARGS, const LockAccess *p, const FilterMatchCr
     return RUN(op, filter, antennas, NULL);
 }
 
-API RFID_STATUS RFID_Recommission(COMMAND_ARGS, const RecommissionOperation *p, const FilterMatchCriteria *filter,
+API RFID_STATUS RFID_Recommission(COMMAND_ARGS, const RecommissionOperation *p, const PostFilterNative *filter,
                                   const AntennaList *antennas, void *reserved)
 {
     (void)reserved;
@@ -737,7 +737,7 @@ API RFID_STATUS RFID_Recommission(COMMAND_ARGS, const RecommissionOperation *p, 
     return RUN(op, filter, antennas, NULL);
 }
 
-API RFID_STATUS RFID_BlockPermalock(COMMAND_ARGS, const ReadLockMaskAccess *p, const FilterMatchCriteria *filter,
+API RFID_STATUS RFID_BlockPermalock(COMMAND_ARGS, const BlockPermalockAccess *p, const PostFilterNative *filter,
                                     const AntennaList *antennas, TagReport *out, void *reserved)
 {
     (void)reserved;
@@ -817,7 +817,7 @@ API RFID_STATUS RFID_WriteAccessPassword(COMMAND_ARGS, const WriteDataAccess *p,
     return write_field(h, tagId, idLen, F_ACCESS, p, antennas);
 }
 
-API RFID_STATUS RFID_NXPSetEAS(COMMAND_ARGS, const EasStateAccess *p, const FilterMatchCriteria *filter,
+API RFID_STATUS RFID_NXPSetEAS(COMMAND_ARGS, const EasStateAccess *p, const PostFilterNative *filter,
                                const AntennaList *antennas, void *reserved)
 {
     (void)reserved;
@@ -826,7 +826,7 @@ API RFID_STATUS RFID_NXPSetEAS(COMMAND_ARGS, const EasStateAccess *p, const Filt
     return RUN(op, filter, antennas, NULL);
 }
 
-API RFID_STATUS RFID_NXPReadProtect(COMMAND_ARGS, const AccessPasswordParams *p, const FilterMatchCriteria *filter,
+API RFID_STATUS RFID_NXPReadProtect(COMMAND_ARGS, const NxpReadProtectAccess *p, const PostFilterNative *filter,
                                     const AntennaList *antennas, void *reserved)
 {
     (void)reserved;
@@ -836,7 +836,7 @@ API RFID_STATUS RFID_NXPReadProtect(COMMAND_ARGS, const AccessPasswordParams *p,
 }
 
 /* takes no tag ID: every read-protected tag in the field whose access password matches */
-API RFID_STATUS RFID_NXPResetReadProtect(HANDLE_T h, const AuthenticationParams *p, const AntennaList *antennas,
+API RFID_STATUS RFID_NXPResetReadProtect(HANDLE_T h, const NxpResetReadProtectAccess *p, const AntennaList *antennas,
                                          void *reserved)
 {
     (void)reserved;
@@ -868,7 +868,7 @@ API RFID_STATUS RFID_NXPResetReadProtect(HANDLE_T h, const AuthenticationParams 
     LEAVE(RFID_API_SUCCESS);
 }
 
-API RFID_STATUS RFID_NXPChangeConfig(COMMAND_ARGS, const ChangeConfigAccess *p, const FilterMatchCriteria *filter,
+API RFID_STATUS RFID_NXPChangeConfig(COMMAND_ARGS, const ChangeConfigAccess *p, const PostFilterNative *filter,
                                      const AntennaList *antennas, TagReport *out, void *reserved)
 {
     (void)reserved;
@@ -877,8 +877,8 @@ API RFID_STATUS RFID_NXPChangeConfig(COMMAND_ARGS, const ChangeConfigAccess *p, 
     return RUN(op, filter, antennas, out);
 }
 
-API RFID_STATUS RFID_FujitsuChangeWordLock(COMMAND_ARGS, const BlockGroupPermalock *p,
-                                           const FilterMatchCriteria *filter, const AntennaList *antennas,
+API RFID_STATUS RFID_FujitsuChangeWordLock(COMMAND_ARGS, const FujitsuChangeWordLockAccess *p,
+                                           const PostFilterNative *filter, const AntennaList *antennas,
                                            void *reserved)
 {
     (void)reserved;
@@ -888,8 +888,8 @@ API RFID_STATUS RFID_FujitsuChangeWordLock(COMMAND_ARGS, const BlockGroupPermalo
     return RUN(op, filter, antennas, NULL);
 }
 
-API RFID_STATUS RFID_FujitsuChangeBlockLock(COMMAND_ARGS, const BlockGroupPermalockWrite *p,
-                                            const FilterMatchCriteria *filter, const AntennaList *antennas,
+API RFID_STATUS RFID_FujitsuChangeBlockLock(COMMAND_ARGS, const FujitsuChangeBlockLockAccess *p,
+                                            const PostFilterNative *filter, const AntennaList *antennas,
                                             void *reserved)
 {
     (void)reserved;
@@ -899,8 +899,8 @@ API RFID_STATUS RFID_FujitsuChangeBlockLock(COMMAND_ARGS, const BlockGroupPermal
     return RUN(op, filter, antennas, NULL);
 }
 
-API RFID_STATUS RFID_FujitsuReadBlockLock(COMMAND_ARGS, const BlockGroupPermalockRead *p,
-                                          const FilterMatchCriteria *filter, const AntennaList *antennas,
+API RFID_STATUS RFID_FujitsuReadBlockLock(COMMAND_ARGS, const FujitsuReadBlockLockAccess *p,
+                                          const PostFilterNative *filter, const AntennaList *antennas,
                                           TagReport *out, void *reserved)
 {
     (void)reserved;
@@ -910,7 +910,7 @@ API RFID_STATUS RFID_FujitsuReadBlockLock(COMMAND_ARGS, const BlockGroupPermaloc
 }
 
 API RFID_STATUS RFID_FujitsuChangeBlockOrAreaGroupPassword(COMMAND_ARGS, const ChangePasswordAccess *p,
-                                                           const FilterMatchCriteria *filter,
+                                                           const PostFilterNative *filter,
                                                            const AntennaList *antennas, void *reserved)
 {
     (void)reserved;
@@ -920,7 +920,7 @@ API RFID_STATUS RFID_FujitsuChangeBlockOrAreaGroupPassword(COMMAND_ARGS, const C
     return RUN(op, filter, antennas, NULL);
 }
 
-API RFID_STATUS RFID_FujitsuBurstWrite(COMMAND_ARGS, const BurstWriteAccess *p, const FilterMatchCriteria *filter,
+API RFID_STATUS RFID_FujitsuBurstWrite(COMMAND_ARGS, const BurstWriteAccess *p, const PostFilterNative *filter,
                                        const AntennaList *antennas, TagReport *out, void *reserved)
 {
     (void)reserved;
@@ -930,7 +930,7 @@ API RFID_STATUS RFID_FujitsuBurstWrite(COMMAND_ARGS, const BurstWriteAccess *p, 
     return RUN(op, filter, antennas, out);
 }
 
-API RFID_STATUS RFID_FujitsuBurstErase(COMMAND_ARGS, const BurstEraseAccess *p, const FilterMatchCriteria *filter,
+API RFID_STATUS RFID_FujitsuBurstErase(COMMAND_ARGS, const BurstEraseAccess *p, const PostFilterNative *filter,
                                        const AntennaList *antennas, TagReport *out, void *reserved)
 {
     (void)reserved;
@@ -940,7 +940,7 @@ API RFID_STATUS RFID_FujitsuBurstErase(COMMAND_ARGS, const BurstEraseAccess *p, 
     return RUN(op, filter, antennas, out);
 }
 
-static RFID_STATUS area_lock(COMMAND_ARGS, int code, const AreaGroupPermalock *p, const FilterMatchCriteria *filter,
+static RFID_STATUS area_lock(COMMAND_ARGS, int code, const FujitsuAreaReadLockAccess *p, const PostFilterNative *filter,
                              const AntennaList *antennas)
 {
     if (!p) return RFID_API_PARAM_ERROR;
@@ -949,24 +949,24 @@ static RFID_STATUS area_lock(COMMAND_ARGS, int code, const AreaGroupPermalock *p
     return RUN(op, filter, antennas, NULL);
 }
 
-API RFID_STATUS RFID_FujitsuAreaReadLock(COMMAND_ARGS, const AreaGroupPermalock *p,
-                                         const FilterMatchCriteria *filter, const AntennaList *antennas,
+API RFID_STATUS RFID_FujitsuAreaReadLock(COMMAND_ARGS, const FujitsuAreaReadLockAccess *p,
+                                         const PostFilterNative *filter, const AntennaList *antennas,
                                          void *reserved)
 {
     (void)reserved;
     return area_lock(h, tagId, idLen, OP_FJ_AREA_READLOCK, p, filter, antennas);
 }
 
-API RFID_STATUS RFID_FujitsuAreaWriteLock(COMMAND_ARGS, const AreaGroupPermalockWrite *p,
-                                          const FilterMatchCriteria *filter, const AntennaList *antennas,
+API RFID_STATUS RFID_FujitsuAreaWriteLock(COMMAND_ARGS, const FujitsuAreaWriteLockAccess *p,
+                                          const PostFilterNative *filter, const AntennaList *antennas,
                                           void *reserved)
 {
     (void)reserved;
     return area_lock(h, tagId, idLen, OP_FJ_AREA_WRITELOCK, p, filter, antennas);
 }
 
-API RFID_STATUS RFID_FujitsuAreaWriteLockWOPassword(COMMAND_ARGS, const AreaGroupPermalockRead *p,
-                                                    const FilterMatchCriteria *filter,
+API RFID_STATUS RFID_FujitsuAreaWriteLockWOPassword(COMMAND_ARGS, const FujitsuAreaWriteLockWoPasswordAccess *p,
+                                                    const PostFilterNative *filter,
                                                     const AntennaList *antennas, void *reserved)
 {
     (void)reserved;
@@ -975,16 +975,16 @@ API RFID_STATUS RFID_FujitsuAreaWriteLockWOPassword(COMMAND_ARGS, const AreaGrou
     return RUN(op, filter, antennas, NULL);
 }
 
-API RFID_STATUS RFID_ImpinjQTRead(COMMAND_ARGS, const BurstCountInfo *p, const FilterMatchCriteria *filter,
+API RFID_STATUS RFID_ImpinjQTRead(COMMAND_ARGS, const QtReadAccess *p, const PostFilterNative *filter,
                                   const AntennaList *antennas, TagReport *out, void *reserved)
 {
     (void)reserved;
     if (!p) return RFID_API_PARAM_ERROR;
-    AccessOp op = { .op = OP_QT_READ, .password = p->BurstCount };
+    AccessOp op = { .op = OP_QT_READ, .password = p->accessPassword };
     return RUN(op, filter, antennas, out);
 }
 
-API RFID_STATUS RFID_ImpinjQTWrite(COMMAND_ARGS, const QtAccess *p, const FilterMatchCriteria *filter,
+API RFID_STATUS RFID_ImpinjQTWrite(COMMAND_ARGS, const QtWriteAccess *p, const PostFilterNative *filter,
                                    const AntennaList *antennas, void *reserved)
 {
     (void)reserved;
@@ -1006,7 +1006,7 @@ API RFID_STATUS RFID_InitializeAccessSequence(HANDLE_T h)
     LEAVE(RFID_API_SUCCESS);
 }
 
-API RFID_STATUS RFID_AddOperationToAccessSequence(HANDLE_T h, const CustomOperation *operation, uint32_t *index)
+API RFID_STATUS RFID_AddOperationToAccessSequence(HANDLE_T h, const OpCodeParams *operation, uint32_t *index)
 {
     if (!operation || !index)
         return RFID_API_PARAM_ERROR;

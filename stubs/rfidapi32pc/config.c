@@ -57,7 +57,7 @@ int32_t hop_frequency(int i) { pthread_once(&tables_once, tables_init); return c
 void caps_build(Reader *rd)
 {
     pthread_once(&tables_once, tables_init);
-    ReaderCapabilities2 *c = &rd->caps;
+    ReaderCapsNative *c = &rd->caps;
     memset(c, 0, sizeof *c);
     c->structInfo.memoryAllocated = c->structInfo.memoryUsed = sizeof *c;
     c->readerID.type = 0;               /* MAC address */
@@ -206,7 +206,7 @@ static RFID_STATUS check_singulation(Reader *rd, const Singulation *s)
     return RFID_API_SUCCESS;
 }
 
-static void rf_from_native(AntennaRf *rf, const AntennaConfig *c)
+static void rf_from_native(AntennaRf *rf, const AntennaRfConfigNative *c)
 {
     rf->tx_power = c->transmitPowerIndex;
     rf->rx_sens = c->receiveSensitivityIndex;
@@ -219,7 +219,7 @@ static void rf_from_native(AntennaRf *rf, const AntennaConfig *c)
     rf->stop_value = c->antennaStopTrigger.stopTriggerValue;
 }
 
-static void sing_from_native(Singulation *s, const StateAwareSingulation *n)
+static void sing_from_native(Singulation *s, const SingulationControlNative *n)
 {
     s->session = n->session;
     s->population = n->tagPopulation;
@@ -231,7 +231,7 @@ static void sing_from_native(Singulation *s, const StateAwareSingulation *n)
 
 /* ------------------------------------------------------------- capabilities ---- */
 
-API RFID_STATUS RFID_GetReaderCaps(HANDLE_T h, ReaderCapabilities2 *caps)
+API RFID_STATUS RFID_GetReaderCaps(HANDLE_T h, ReaderCapsNative *caps)
 {
     if (!caps)
         return RFID_API_PARAM_ERROR;
@@ -290,7 +290,7 @@ API RFID_STATUS RFID_SetAntennaConfig(HANDLE_T h, uint16_t antenna, uint16_t rxS
     LEAVE(set_rf(rd, antenna, rxSens, txPower, txFreq, -1, -1));
 }
 
-API RFID_STATUS RFID_SetAntennaRfConfig(HANDLE_T h, uint16_t antenna, const AntennaConfig *config)
+API RFID_STATUS RFID_SetAntennaRfConfig(HANDLE_T h, uint16_t antenna, const AntennaRfConfigNative *config)
 {
     if (!config)
         return RFID_API_PARAM_ERROR;
@@ -305,7 +305,7 @@ API RFID_STATUS RFID_SetAntennaRfConfig(HANDLE_T h, uint16_t antenna, const Ante
     LEAVE(rc);
 }
 
-API RFID_STATUS RFID_GetAntennaRfConfig(HANDLE_T h, uint16_t antenna, AntennaConfig *config)
+API RFID_STATUS RFID_GetAntennaRfConfig(HANDLE_T h, uint16_t antenna, AntennaRfConfigNative *config)
 {
     if (!config)
         return RFID_API_PARAM_ERROR;
@@ -359,7 +359,7 @@ API RFID_STATUS RFID_SetRFMode(HANDLE_T h, uint16_t antenna, uint32_t modeIndex,
     LEAVE(set_rf(rd, antenna, -1, -1, -1, modeIndex, tari));
 }
 
-API RFID_STATUS RFID_GetSingulationControl(HANDLE_T h, uint16_t antenna, StateAwareSingulation *s)
+API RFID_STATUS RFID_GetSingulationControl(HANDLE_T h, uint16_t antenna, SingulationControlNative *s)
 {
     if (!s)
         return RFID_API_PARAM_ERROR;
@@ -377,7 +377,7 @@ API RFID_STATUS RFID_GetSingulationControl(HANDLE_T h, uint16_t antenna, StateAw
     LEAVE(RFID_API_SUCCESS);
 }
 
-API RFID_STATUS RFID_SetSingulationControl(HANDLE_T h, uint16_t antenna, const StateAwareSingulation *s)
+API RFID_STATUS RFID_SetSingulationControl(HANDLE_T h, uint16_t antenna, const SingulationControlNative *s)
 {
     if (!s)
         return RFID_API_PARAM_ERROR;
@@ -490,7 +490,7 @@ API RFID_STATUS RFID_GetRadioPowerState(HANDLE_T h, int32_t *on)
     LEAVE(RFID_API_SUCCESS);
 }
 
-API RFID_STATUS RFID_GetTagStorageSettings(HANDLE_T h, AccessReportConfig *s)
+API RFID_STATUS RFID_GetTagStorageSettings(HANDLE_T h, TagStorageSettingsNative *s)
 {
     if (!s)
         return RFID_API_PARAM_ERROR;
@@ -500,7 +500,7 @@ API RFID_STATUS RFID_GetTagStorageSettings(HANDLE_T h, AccessReportConfig *s)
     LEAVE(RFID_API_SUCCESS);
 }
 
-API RFID_STATUS RFID_SetTagStorageSettings(HANDLE_T h, const AccessReportConfig *s)
+API RFID_STATUS RFID_SetTagStorageSettings(HANDLE_T h, const TagStorageSettingsNative *s)
 {
     if (!s)
         return RFID_API_PARAM_ERROR;
@@ -726,7 +726,7 @@ static RFID_STATUS zone_antenna(Reader *rd, Zone *z, const AntennaConfigStruct *
     return RFID_API_SUCCESS;
 }
 
-API RFID_STATUS RFID_AddZone(HANDLE_T h, uint16_t zoneId, const ZoneConfig2 *config, void *reserved)
+API RFID_STATUS RFID_AddZone(HANDLE_T h, uint16_t zoneId, const ZoneConfigNative *config, void *reserved)
 {
     (void)reserved;
     if (!config)

@@ -191,9 +191,9 @@ typedef struct {
     TagReport r;
     uint8_t id[MAX_TAG_ID];
     uint8_t data[MAX_BANK_DATA];
-    DistanceValueWrapper location;
-    ValueContainer result;
-    ZoneInfo2 zone;
+    LocationInfoNative location;
+    AccessOperationResultNative result;
+    TagZoneInfoNative zone;
 } TagBuf;
 
 typedef struct Owned { struct Owned *next; void *p; } Owned;
@@ -288,9 +288,9 @@ void tagbuf_reset(TagReport *r)
     b->r.tagEvent = TAG_EVENT_NONE;
 }
 
-DistanceValueWrapper *tagbuf_location(TagReport *r) { return &((TagBuf *)r)->location; }
-ValueContainer *tagbuf_result(TagReport *r) { return &((TagBuf *)r)->result; }
-ZoneInfo2 *tagbuf_zone(TagReport *r) { return &((TagBuf *)r)->zone; }
+LocationInfoNative *tagbuf_location(TagReport *r) { return &((TagBuf *)r)->location; }
+AccessOperationResultNative *tagbuf_result(TagReport *r) { return &((TagBuf *)r)->result; }
+TagZoneInfoNative *tagbuf_zone(TagReport *r) { return &((TagBuf *)r)->zone; }
 
 void tagbuf_free(void *p)
 {
@@ -405,7 +405,7 @@ void survey_push(Reader *rd, const FrequencyReport *f)
         free(n);
         return;
     }
-    MemoryUsageInfo info = copy->structInfo;
+    StructInfoNative info = copy->structInfo;
     *copy = *f;
     copy->structInfo = info;
     n->r = (TagReport *)copy;
@@ -451,7 +451,7 @@ static int resolves(const char *host)
 }
 
 API RFID_STATUS RFID_Connect(HANDLE_T *readerHandle, const char *hostName, uint32_t port, uint32_t timeoutMs,
-                             SecureConnectionParams *connectionInfo)
+                             ConnectionInfoNative *connectionInfo)
 {
     (void)timeoutMs;
     if (!readerHandle || !hostName)
@@ -514,7 +514,7 @@ static void start_watcher(Reader *rd)
 }
 
 /* the reader opened the connection and the host accepted it; the socket stays the host's */
-API RFID_STATUS RFID_AcceptConnection(HANDLE_T *readerHandle, uint64_t connection, SecureConnectionInfo2 *info,
+API RFID_STATUS RFID_AcceptConnection(HANDLE_T *readerHandle, uint64_t connection, ServerInfoNative *info,
                                       void *reserved)
 {
     (void)reserved;
@@ -718,7 +718,7 @@ API RFID_STATUS RFID_GetRFSurvey(HANDLE_T h, FrequencyReport *out)
     void *one = NULL;
     if (!pop_reports(&rd->survey_head, &rd->survey_tail, &rd->survey_count, &one, 1))
         LEAVE(RFID_NO_READ_TAGS);
-    MemoryUsageInfo info = out->structInfo;
+    StructInfoNative info = out->structInfo;
     *out = *(FrequencyReport *)one;
     if (tagbuf_owned(out))
         out->structInfo = info;

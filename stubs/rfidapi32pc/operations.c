@@ -57,7 +57,7 @@ int resolve_antennas(Reader *rd, const AntennaList *al, uint16_t *out, RFID_STAT
     return (int)al->length;
 }
 
-RFID_STATUS copy_trigger(Reader *rd, OpParams *p, const InventoryStartConfig *t)
+RFID_STATUS copy_trigger(Reader *rd, OpParams *p, const TriggerInfoNative *t)
 {
     p->has_trigger = t != NULL;
     if (!t)
@@ -143,7 +143,7 @@ static void apply_tag_fields(Reader *rd, TagReport *r)
     if (!(f & TF_PHYSICAL_PORT)) r->transmitPort = r->receivePort = 0;
     if (!(f & TF_PHASE_INFO)) r->phaseInfo = 0;
     if (r->lpZoneInformation) {
-        ZoneInfo2 *z = r->lpZoneInformation;
+        TagZoneInfoNative *z = r->lpZoneInformation;
         if (!(f & TF_ZONE_ID)) z->zoneID = 0;
         if (!(f & TF_ZONE_NAME)) z->zoneName[0] = 0;
         if (!(f & (TF_ZONE_ID | TF_ZONE_NAME))) r->lpZoneInformation = NULL;
@@ -196,7 +196,7 @@ static void observe(Run *run, SimTag *t, int antenna, int rssi, int channel, int
         if (!r)
             return;
         fill_report(rd, r, t, antenna, rssi, channel, now);
-        DistanceValueWrapper *loc = tagbuf_location(r);
+        LocationInfoNative *loc = tagbuf_location(r);
         int d = (rssi + 80) * 2;        /* -80 dBm and weaker: 0, -30 dBm and stronger: 100 */
         loc->value.relativeDistance = (uint16_t)(d < 0 ? 0 : d > 100 ? 100 : d);
         r->lpLocation = loc;
@@ -240,7 +240,7 @@ static void observe(Run *run, SimTag *t, int antenna, int rssi, int channel, int
     if (p->kind == KIND_BRAND_CHECK)
         r->brandValid = t->brand_id == p->brand_id;
     if (zone >= 0) {
-        ZoneInfo2 *z = tagbuf_zone(r);
+        TagZoneInfoNative *z = tagbuf_zone(r);
         z->zoneID = rd->zones[zone].id;
         snprintf(z->zoneName, sizeof z->zoneName, "%s", rd->zones[zone].name);
         r->lpZoneInformation = z;
@@ -448,7 +448,7 @@ static int64_t utc_to_mono(const SystemTime *st)
 static int wait_start(Run *run, int first)
 {
     Reader *rd = run->rd;
-    const InventoryStartConfig *t = &run->p->trig;
+    const TriggerInfoNative *t = &run->p->trig;
     int type = run->p->has_trigger ? t->startTrigger.type : START_IMMEDIATE;
     if (type == START_IMMEDIATE)
         return first && !rd->op_stop;
@@ -618,8 +618,8 @@ static RFID_STATUS stop_kinds(HANDLE_T h, unsigned kinds, RFID_STATUS idle)
 
 /* ------------------------------------------------------------ entry points ---- */
 
-static RFID_STATUS begin(HANDLE_T h, OpParams *p, const FilterMatchCriteria *post, const AntennaList *antennas,
-                         const InventoryStartConfig *trigger)
+static RFID_STATUS begin(HANDLE_T h, OpParams *p, const PostFilterNative *post, const AntennaList *antennas,
+                         const TriggerInfoNative *trigger)
 {
     ENTER(h);
     if (!rd->connected)
@@ -650,8 +650,8 @@ static RFID_STATUS begin(HANDLE_T h, OpParams *p, const FilterMatchCriteria *pos
     LEAVE(start_operation(rd, p));
 }
 
-API RFID_STATUS RFID_PerformInventory(HANDLE_T h, const FilterMatchCriteria *post, const AntennaList *antennas,
-                                      const InventoryStartConfig *trigger, void *reserved)
+API RFID_STATUS RFID_PerformInventory(HANDLE_T h, const PostFilterNative *post, const AntennaList *antennas,
+                                      const TriggerInfoNative *trigger, void *reserved)
 {
     (void)reserved;
     OpParams p = { .kind = KIND_INVENTORY };
@@ -659,8 +659,8 @@ API RFID_STATUS RFID_PerformInventory(HANDLE_T h, const FilterMatchCriteria *pos
 }
 
 /* arguments in the order the wrapper passes them: post-filter, antennas, triggers, zone sequence */
-API RFID_STATUS RFID_PerformZoneInventory(HANDLE_T h, const FilterMatchCriteria *post, const AntennaList *antennas,
-                                          const InventoryStartConfig *trigger, const NativeZoneSequence *zones,
+API RFID_STATUS RFID_PerformZoneInventory(HANDLE_T h, const PostFilterNative *post, const AntennaList *antennas,
+                                          const TriggerInfoNative *trigger, const NativeZoneSequence *zones,
                                           void *reserved)
 {
     (void)reserved;
@@ -684,8 +684,8 @@ API RFID_STATUS RFID_PerformZoneInventory(HANDLE_T h, const FilterMatchCriteria 
 }
 
 /* arguments in the order the wrapper passes them: post-filter, antennas, triggers, brand */
-API RFID_STATUS RFID_NXPBrandCheck(HANDLE_T h, const FilterMatchCriteria *post, const AntennaList *antennas,
-                                   const InventoryStartConfig *trigger, uint16_t brandId)
+API RFID_STATUS RFID_NXPBrandCheck(HANDLE_T h, const PostFilterNative *post, const AntennaList *antennas,
+                                   const TriggerInfoNative *trigger, uint16_t brandId)
 {
     OpParams p = { .kind = KIND_BRAND_CHECK, .brand_id = brandId };
     return begin(h, &p, post, antennas, trigger);
@@ -693,7 +693,7 @@ API RFID_STATUS RFID_NXPBrandCheck(HANDLE_T h, const FilterMatchCriteria *post, 
 
 API RFID_STATUS RFID_PerformTagLocationing(HANDLE_T h, const uint8_t *tagId, uint32_t idLen,
                                            const AntennaList *antennas,
-                                           const InventoryStartConfig *trigger, void *reserved)
+                                           const TriggerInfoNative *trigger, void *reserved)
 {
     (void)reserved;
     OpParams p = { .kind = KIND_LOCATE };
@@ -710,15 +710,15 @@ API RFID_STATUS RFID_PerformTagLocationing(HANDLE_T h, const uint8_t *tagId, uin
 }
 
 API RFID_STATUS RFID_PerformNXPEASScan(HANDLE_T h, const AntennaList *antennas,
-                                       const InventoryStartConfig *trigger, void *reserved)
+                                       const TriggerInfoNative *trigger, void *reserved)
 {
     (void)reserved;
     OpParams p = { .kind = KIND_EAS };
     return begin(h, &p, NULL, antennas, trigger);
 }
 
-API RFID_STATUS RFID_PerformAccessSequence(HANDLE_T h, const FilterMatchCriteria *filter, const AntennaList *antennas,
-                                           const InventoryStartConfig *trigger, void *reserved)
+API RFID_STATUS RFID_PerformAccessSequence(HANDLE_T h, const PostFilterNative *filter, const AntennaList *antennas,
+                                           const TriggerInfoNative *trigger, void *reserved)
 {
     (void)reserved;
     OpParams p = { .kind = KIND_ACCESS_SEQUENCE };
@@ -732,7 +732,7 @@ API RFID_STATUS RFID_StartRFSurvey(HANDLE_T h, uint16_t antenna, const StopTrigg
 {
     (void)reserved;
     OpParams p = { .kind = KIND_SURVEY, .survey_start = startKhz, .survey_end = endKhz };
-    InventoryStartConfig trig;
+    TriggerInfoNative trig;
     memset(&trig, 0, sizeof trig);
     if (stop)
         trig.stopTrigger = *stop;

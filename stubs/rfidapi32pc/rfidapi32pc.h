@@ -103,7 +103,7 @@ enum { ALARM_LOW, ALARM_HIGH, ALARM_CRITICAL };
 enum { BATTERY_STATUS_UNKNOWN = -1 };
 
 /* ---- marshalled structs ---- */
-typedef struct { uint32_t memoryAllocated, memoryUsed; } MemoryUsageInfo;
+typedef struct { uint32_t memoryAllocated, memoryUsed; } StructInfoNative;
 typedef struct { uint16_t Year, Month, DayOfWeek, Day, Hour, Minute, Second, Milliseconds; } SystemTime;
 typedef struct { uint64_t firstSeenTimeStamp, lastSeenTimeStamp; } TagSeenTimestamps;
 typedef struct { SystemTime firstSeenTimeStamp, lastSeenTimeStamp; } TimeStampPair;
@@ -111,7 +111,7 @@ typedef union { TagSeenTimestamps upTime; TimeStampPair utcTime; } SeenTimeUnion
 typedef union { uint64_t upTime; SystemTime utcTime; } SeenTimeUnionFirst;
 
 typedef struct {
-    MemoryUsageInfo structInfo;
+    StructInfoNative structInfo;
     uint8_t *pTagID;
     uint32_t tagIDLength, tagIDAllocated;
     uint16_t PC;
@@ -135,7 +135,7 @@ typedef struct {
 } TagReport;
 
 typedef struct {
-    MemoryUsageInfo structInfo;
+    StructInfoNative structInfo;
     SeenTimeUnionFirst seenTime;
     uint32_t frequency, bandWidth;
     int8_t averagePeakRSSI, peakRSSI;
@@ -143,16 +143,16 @@ typedef struct {
 } FrequencyReport;
 
 typedef struct { uint16_t blockLockStatus, rsvd1; void *reserved[15]; } BlockLockInfo;
-typedef struct { uint8_t numberOfBytesNotWritten, rsvd1; uint16_t rsvd2; void *reserved[15]; } BlockWriteStatus;
-typedef struct { uint8_t numberOfBytesNotErased, rsvd1; uint16_t rsvd2; void *reserved[15]; } BlockEraseStatus;
+typedef struct { uint8_t numberOfBytesNotWritten, rsvd1; uint16_t rsvd2; void *reserved[15]; } FujitsuBurstWriteResultNative;
+typedef struct { uint8_t numberOfBytesNotErased, rsvd1; uint16_t rsvd2; void *reserved[15]; } FujitsuBurstEraseResultNative;
 typedef struct { uint16_t qtControlData, reserved1; void *reserved2, *reserved3, *reserved4, *reserved5; } QtControlBlock;
 typedef struct { uint16_t ChangeConfigWord, rsvd1; void *reserved[15]; } ChangeConfigInfo;
-typedef union { BlockLockInfo readBlockLock; BlockWriteStatus burstWrite; BlockEraseStatus burstErase;
+typedef union { BlockLockInfo readBlockLock; FujitsuBurstWriteResultNative burstWrite; FujitsuBurstEraseResultNative burstErase;
                 QtControlBlock qtData; ChangeConfigInfo changeConfig; } ContainedValue;
-typedef struct { ContainedValue value; void *reserved[2]; } ValueContainer;
+typedef struct { ContainedValue value; void *reserved[2]; } AccessOperationResultNative;
 typedef struct { uint16_t relativeDistance, reserved1; void *reserved[15]; } RelativeDistanceData;
-typedef struct { RelativeDistanceData value; void *reserved[4]; } DistanceValueWrapper;
-typedef struct { uint16_t zoneID; char zoneName[260]; void *reserved[4]; } ZoneInfo2;
+typedef struct { RelativeDistanceData value; void *reserved[4]; } LocationInfoNative;
+typedef struct { uint16_t zoneID; char zoneName[260]; void *reserved[4]; } TagZoneInfoNative;
 
 typedef struct { uint16_t antennaID; int32_t antennaEvent; void *reserved[4]; } AntennaEvent;
 typedef struct { uint16_t port; uint8_t eventInfo; void *reserved[4]; } GpiEvent;
@@ -186,7 +186,7 @@ typedef struct { uint16_t numValues; uint16_t *pDutyCycleValueList; void *reserv
 typedef struct { char moduleName[260]; char moduleVersion[260]; } ReaderModuleVersionNative;
 typedef struct { uint16_t numVersions; ReaderModuleVersionNative *pVersionList; void *lpReserved[4]; } VersionList;
 typedef struct {
-    MemoryUsageInfo structInfo;
+    StructInfoNative structInfo;
     ReaderIdentifier readerID;
     char firmWareVersion[260];
     char modelName[260];
@@ -213,7 +213,7 @@ typedef struct {
     uint8_t reserved1[2];
     uint32_t reserved32[3];
     void *lpReserved[24];
-} ReaderCapabilities2;
+} ReaderCapsNative;
 
 typedef struct { int32_t stopTriggerType; uint16_t stopTriggerValue; } AntennaStopTriggerInfo;
 typedef struct {
@@ -222,19 +222,19 @@ typedef struct {
     uint16_t transmitPort, receivePort;
     AntennaStopTriggerInfo antennaStopTrigger;
     void *reserved[32];
-} AntennaConfig;
+} AntennaRfConfigNative;
 typedef struct { uint8_t perform; int32_t inventoryState; int32_t slFlag; } StateAwareSingulationAction;
 typedef struct {
     int32_t session; uint16_t tagPopulation, tagTransitTimeMilliseconds;
     StateAwareSingulationAction stateAwareSingulationAction; void *reserved[4];
-} StateAwareSingulation;
+} SingulationControlNative;
 typedef struct {
     uint32_t maxTagCount, maxMemoryBankByteCount, maxTagIDByteCount;
     uint16_t tagFields;
     uint8_t enableAccessReports, discardTagsOnInventoryStop, enablePreFilters;
     uint8_t reserved[3];
     void *lpReserved[2];
-} AccessReportConfig;
+} TagStorageSettingsNative;
 
 typedef struct { int32_t target, stateAwareAction; } StateAwareParams;
 typedef union { StateAwareParams stateAwareParams; int32_t stateUnawareAction; } FilterActionParams;
@@ -245,13 +245,13 @@ typedef struct {
 typedef struct {
     int32_t memoryBank; uint16_t bitOffset; uint8_t *pTagPattern; uint16_t tagPatternBitCount;
     uint8_t *pTagMask; uint16_t tagMaskBitCount; void *reserved[4];
-} TagSelectMask;
+} TagPatternNative;
 typedef struct { int8_t peakRSSILowerLimit, peakRSSIUpperLimit; int32_t matchRange; void *reserved[4]; } PeakRssiRange;
-/* FilterMatchCriteria (post filter) and TagFilterSpec (access filter) share this layout */
+/* PostFilterNative (post filter) and AccessFilterNative (access filter) share this layout */
 typedef struct {
-    MemoryUsageInfo structInfo; TagSelectMask *lpTagPatternA, *lpTagPatternB; int32_t matchPattern;
+    StructInfoNative structInfo; TagPatternNative *lpTagPatternA, *lpTagPatternB; int32_t matchPattern;
     PeakRssiRange *lpRSSIRangeFilter; void *reserved[15];
-} FilterMatchCriteria;
+} PostFilterNative;
 typedef struct { uint16_t *pAntennaList; uint32_t length; uint32_t *pAntennaOpList; void *reserved[3]; } AntennaList;
 
 typedef struct { uint16_t portNumber; uint8_t eventInfo; uint32_t timeoutMilliseconds; } GpioEventConfig;
@@ -274,11 +274,11 @@ typedef struct { uint32_t Period; } ReportPeriod;
 typedef struct {
     StartTriggerConfig startTrigger; StopTriggerConfig stopTrigger; uint32_t tagReportTrigger;
     TagEventReportConfig *lpTagEventReportInfo; ReportPeriod *lpReportTriggers; void *reserved[2];
-} InventoryStartConfig;
+} TriggerInfoNative;
 
-typedef struct { int32_t opCode; void *opParams; void *reserved[4]; } CustomOperation;
+typedef struct { int32_t opCode; void *opParams; void *reserved[4]; } OpCodeParams;
 typedef struct { int32_t memoryBank; uint16_t offset, length; uint32_t accessPassword; void *reserved[4]; } ReadAccess;
-typedef ReadAccess BlockReadAccess;
+typedef ReadAccess BlockEraseAccess;
 typedef struct { int32_t memoryBank; uint16_t offset; uint8_t *pWriteData; uint16_t length; uint32_t accessPassword; void *reserved[4]; } WriteAccess;
 typedef struct { uint8_t *pWriteData; uint16_t length; uint32_t accessPassword; void *reserved[4]; } WriteDataAccess;
 typedef struct { uint32_t killPassword; void *reserved[4]; } KillAccess;
@@ -287,31 +287,31 @@ typedef struct { uint32_t killPassword; int32_t opCode; void *reserved[4]; } Rec
 typedef struct {
     int32_t memoryBank; uint8_t readLock; uint16_t byteOffset, byteCount; uint32_t accessPassword;
     uint8_t *pMask; uint16_t maskLength; void *reserved[4];
-} ReadLockMaskAccess;
+} BlockPermalockAccess;
 typedef struct { uint32_t accessPassword; uint8_t EASState; void *reserved[4]; } EasStateAccess;
-typedef struct { uint32_t accessPassword; void *reserved[4]; } AccessPasswordParams;
-typedef AccessPasswordParams AuthenticationParams;
+typedef struct { uint32_t accessPassword; void *reserved[4]; } NxpReadProtectAccess;
+typedef NxpReadProtectAccess NxpResetReadProtectAccess;
 typedef struct { uint32_t accessPassword; uint16_t ChangeConfigWord; void *reserved[4]; } ChangeConfigAccess;
-typedef struct { int32_t memoryBankName; uint16_t byteOffset; uint8_t payloadAction, payloadMask; uint32_t blockGroupPassword; void *reserved[2]; } BlockGroupPermalock;
-typedef struct { uint8_t blockGroupOffset; uint16_t payloadAction, payloadMask; uint32_t blockGroupPassword; uint32_t reserved[2]; } BlockGroupPermalockWrite;
-typedef struct { uint8_t blockGroupOffset; uint32_t reserved[2]; } BlockGroupPermalockRead;
+typedef struct { int32_t memoryBankName; uint16_t byteOffset; uint8_t payloadAction, payloadMask; uint32_t blockGroupPassword; void *reserved[2]; } FujitsuChangeWordLockAccess;
+typedef struct { uint8_t blockGroupOffset; uint16_t payloadAction, payloadMask; uint32_t blockGroupPassword; uint32_t reserved[2]; } FujitsuChangeBlockLockAccess;
+typedef struct { uint8_t blockGroupOffset; uint32_t reserved[2]; } FujitsuReadBlockLockAccess;
 typedef struct { int32_t memoryBank; uint16_t byteOffset; uint8_t *pBurstWriteData; uint16_t burstWriteDataLength; uint32_t accessPassword; void *reserved[2]; } BurstWriteAccess;
 typedef struct { int32_t memoryBank; uint16_t byteOffset, burstEraseLength; uint32_t accessPassword; void *reserved[2]; } BurstEraseAccess;
 typedef struct { uint8_t blockOrAreaGroupOffset; uint32_t newPassword, currentPassword; void *reserved[2]; } ChangePasswordAccess;
-typedef struct { uint8_t areaGroupOffset; uint16_t payloadAction, payloadMask; uint32_t areaGroupPassword; void *reserved[2]; } AreaGroupPermalock;
-typedef AreaGroupPermalock AreaGroupPermalockWrite;
-typedef struct { uint8_t areaGroupOffset; uint16_t payloadAction; void *reserved[2]; } AreaGroupPermalockRead;
-typedef struct { uint32_t BurstCount; void *reserved[4]; } BurstCountInfo;
-typedef struct { uint32_t accessPassword; uint8_t qtPersist; QtControlBlock qtData; void *reserved[4]; } QtAccess;
+typedef struct { uint8_t areaGroupOffset; uint16_t payloadAction, payloadMask; uint32_t areaGroupPassword; void *reserved[2]; } FujitsuAreaReadLockAccess;
+typedef FujitsuAreaReadLockAccess FujitsuAreaWriteLockAccess;
+typedef struct { uint8_t areaGroupOffset; uint16_t payloadAction; void *reserved[2]; } FujitsuAreaWriteLockWoPasswordAccess;
+typedef struct { uint32_t accessPassword; void *reserved[4]; } QtReadAccess;
+typedef struct { uint32_t accessPassword; uint8_t qtPersist; QtControlBlock qtData; void *reserved[4]; } QtWriteAccess;
 
-typedef struct { uint16_t antennaID; AntennaConfig *lpAntennaRfConfig; StateAwareSingulation *lpSingulationControl; void *lpPreFilterList; } AntennaConfigStruct;
+typedef struct { uint16_t antennaID; AntennaRfConfigNative *lpAntennaRfConfig; SingulationControlNative *lpSingulationControl; void *lpPreFilterList; } AntennaConfigStruct;
 typedef struct { uint32_t preFilterCount; TagFilter *lpPreFilters; } PreFilterListStruct;
-typedef struct { char zoneName[260]; uint32_t antennaCount; AntennaConfigStruct *lpAntennaConfigurarations; AntennaConfigStruct *lpzoneGlobalAntennaConfig; void *reserved[4]; } ZoneConfig2;
+typedef struct { char zoneName[260]; uint32_t antennaCount; AntennaConfigStruct *lpAntennaConfigurarations; AntennaConfigStruct *lpzoneGlobalAntennaConfig; void *reserved[4]; } ZoneConfigNative;
 typedef struct { uint16_t zoneID; int32_t zoneOperation; uint32_t antennaListLength; uint16_t *pAntennalist; } ZoneInfoStruct;
 typedef struct { uint32_t zoneListCount; ZoneInfoStruct *pZoneList; } NativeZoneSequence;
 
-typedef struct { int32_t version; void *secureConnectionInfo; void *reserved[4]; } SecureConnectionParams;
-typedef struct { uint32_t timeout; int32_t version; void *secConnInfo; void *reserved[4]; } SecureConnectionInfo2;
+typedef struct { int32_t version; void *secureConnectionInfo; void *reserved[4]; } ConnectionInfoNative;
+typedef struct { uint32_t timeout; int32_t version; void *secConnInfo; void *reserved[4]; } ServerInfoNative;
 typedef struct { uint16_t byteOffset; uint8_t *pDebugMask; uint16_t debugMaskByteCount; void *reserved[4]; } DebugMaskInfo;
 
 /* ==================================================================================== */
@@ -357,7 +357,7 @@ typedef struct {
     int64_t inv_b_until[4];             /* inventoried flag of a session is B until this time */
 } SimTag;
 
-/* a copied filter pattern (TagSelectMask) */
+/* a copied filter pattern (TagPatternNative) */
 typedef struct { int present; int bank; unsigned bit_offset, bits, mask_bits; uint8_t pattern[64], mask[64]; } Pattern;
 typedef struct { int present; int match; Pattern a, b; int use_rssi; int8_t lo, hi; int range; } PostFilterCopy;
 typedef struct {
@@ -402,7 +402,7 @@ typedef struct {
     int nant; uint16_t ant[NUM_ANTENNAS];
     PostFilterCopy post;
     PostFilterCopy access_filter;
-    int has_trigger; InventoryStartConfig trig; SystemTime periodic_start; int has_periodic_start;
+    int has_trigger; TriggerInfoNative trig; SystemTime periodic_start; int has_periodic_start;
     int has_tag_events; TagEventReportConfig tag_events; uint32_t report_period;
     /* zone inventory */
     int nzones; uint16_t zone_ids[MAX_ZONES]; int zone_nant[MAX_ZONES]; uint16_t zone_ant[MAX_ZONES][NUM_ANTENNAS];
@@ -427,7 +427,7 @@ typedef struct Reader {
     int antenna_reported[NUM_ANTENNAS + 1];
     int gpi_enabled[NUM_GPI + 1]; int gpi_state[NUM_GPI + 1]; int gpo_state[NUM_GPO + 1];
     uint16_t duty_cycle; int radio_on; uint32_t trace_level;
-    AccessReportConfig storage;
+    TagStorageSettingsNative storage;
     uint8_t debug_mask[64]; unsigned debug_mask_len; uint16_t debug_offset;
     int saved; int saved_status;
     PreFilterCopy filters[MAX_FILTERS]; uint32_t next_filter_index;
@@ -454,7 +454,7 @@ typedef struct Reader {
     /* socket watcher of an accepted connection */
     int watcher_running; pthread_t watcher;
     /* capability tables */
-    ReaderCapabilities2 caps;
+    ReaderCapsNative caps;
 } Reader;
 
 /* events.c */
@@ -491,9 +491,9 @@ void tagbuf_free(void *p);
 void report_push(Reader *rd, TagReport *r);
 void debug_info(Reader *rd, const char *fmt, ...);
 void tagbuf_reset(TagReport *r);
-DistanceValueWrapper *tagbuf_location(TagReport *r);
-ValueContainer *tagbuf_result(TagReport *r);
-ZoneInfo2 *tagbuf_zone(TagReport *r);
+LocationInfoNative *tagbuf_location(TagReport *r);
+AccessOperationResultNative *tagbuf_result(TagReport *r);
+TagZoneInfoNative *tagbuf_zone(TagReport *r);
 void purge_tag_reports(Reader *rd);
 void survey_push(Reader *rd, const FrequencyReport *f);
 void report_stationary(Reader *rd);
@@ -514,8 +514,8 @@ void copy_prefilter(PreFilterCopy *dst, const TagFilter *src);
 void tags_create(Reader *rd);
 int tag_visible(Reader *rd, SimTag *t, int antenna, const AntennaRf *rf, int *rssi);
 int pattern_matches(SimTag *t, const Pattern *p);
-void copy_pattern(Pattern *dst, const TagSelectMask *src);
-void copy_post_filter(PostFilterCopy *dst, const FilterMatchCriteria *src);
+void copy_pattern(Pattern *dst, const TagPatternNative *src);
+void copy_post_filter(PostFilterCopy *dst, const PostFilterNative *src);
 int post_filter_passes(SimTag *t, const PostFilterCopy *f, int rssi);
 void apply_prefilters(Reader *rd, const PreFilterCopy *filters, int n, int antenna, int64_t now);
 int singulation_admits(SimTag *t, const Singulation *s, int64_t now);
@@ -531,7 +531,7 @@ void fill_report(Reader *rd, TagReport *r, SimTag *t, int antenna, int rssi, int
 /* access.c */
 int access_execute(Reader *rd, SimTag *t, const AccessOp *op, TagReport *out);
 RFID_STATUS status_to_result(int status);
-RFID_STATUS access_op_from_custom(Reader *rd, AccessOp *dst, const CustomOperation *src);
+RFID_STATUS access_op_from_custom(Reader *rd, AccessOp *dst, const OpCodeParams *src);
 RFID_STATUS busy_code(Reader *rd);
 int accessible_on(Reader *rd, SimTag *t, const uint16_t *ant, int nant, int *antenna, int *rssi);
 
@@ -540,7 +540,7 @@ RFID_STATUS start_operation(Reader *rd, OpParams *p);
 void stop_any_operation(Reader *rd);
 void wait_idle(Reader *rd);
 int resolve_antennas(Reader *rd, const AntennaList *al, uint16_t *out, RFID_STATUS *err);
-RFID_STATUS copy_trigger(Reader *rd, OpParams *p, const InventoryStartConfig *t);
+RFID_STATUS copy_trigger(Reader *rd, OpParams *p, const TriggerInfoNative *t);
 void gpi_changed(Reader *rd, int port, int level);
 
 #endif

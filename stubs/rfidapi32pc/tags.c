@@ -159,7 +159,7 @@ int pattern_matches(SimTag *t, const Pattern *p)
     return 1;
 }
 
-void copy_pattern(Pattern *dst, const TagSelectMask *src)
+void copy_pattern(Pattern *dst, const TagPatternNative *src)
 {
     memset(dst, 0, sizeof *dst);
     if (!src)
@@ -179,7 +179,7 @@ void copy_pattern(Pattern *dst, const TagSelectMask *src)
         memcpy(dst->mask, src->pTagMask, (dst->mask_bits + 7) / 8);
 }
 
-void copy_post_filter(PostFilterCopy *dst, const FilterMatchCriteria *src)
+void copy_post_filter(PostFilterCopy *dst, const PostFilterNative *src)
 {
     memset(dst, 0, sizeof *dst);
     if (!src)
