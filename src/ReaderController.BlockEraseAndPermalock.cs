@@ -902,7 +902,7 @@ internal partial class ReaderController
                     AccPasswordSet = true;
                 }
                 ulong specFlags = ConfigureChangeConfigParams(changeConfigParams, AccPasswordSet, accessCriteriaIndex);
-                if ((specFlags & (1UL << (AccPasswordSet ? 1 : 0))) == 0)
+                if (specFlags == 0)
                 {
                     /// Zebra.NGE.API Error. So exit
                     return RFIDResults.RFID_ACCESS_NXP_CHANGE_CONFIG_FAILED;
@@ -930,7 +930,7 @@ internal partial class ReaderController
                     AccPasswordSet = true;
                 }
                 ulong specFlags = ConfigureChangeConfigParams(changeConfigParams, AccPasswordSet, accessCriteriaIndex);
-                if ((specFlags & (1UL << (AccPasswordSet ? 1 : 0))) == 0)
+                if (specFlags == 0)
                 {
                     /// Zebra.NGE.API Error. So exit
                     return RFIDResults.RFID_ACCESS_NXP_CHANGE_CONFIG_FAILED;
@@ -1047,7 +1047,7 @@ internal partial class ReaderController
                 // Passing 0 sets an AccessStopCount of 0, unlike the waiting variant, which uses
                 // the default of 1.
                 ulong specFlags = ConfigureChangeConfigParams(changeConfigParams, AccPasswordSet, accessCriteriaIndex, 0);
-                if ((specFlags & (1UL << (AccPasswordSet ? 1 : 0))) == 0)
+                if (specFlags == 0)
                 {
                     /// Zebra.NGE.API Error. So exit
                     return RFIDResults.RFID_ACCESS_NXP_CHANGE_CONFIG_FAILED;
@@ -1074,7 +1074,7 @@ internal partial class ReaderController
                     AccPasswordSet = true;
                 }
                 ulong specFlags = ConfigureChangeConfigParams(changeConfigParams, AccPasswordSet, accessCriteriaIndex, 0);
-                if ((specFlags & (1UL << (AccPasswordSet ? 1 : 0))) == 0)
+                if (specFlags == 0)
                 {
                     /// Zebra.NGE.API Error. So exit
                     return RFIDResults.RFID_ACCESS_NXP_CHANGE_CONFIG_FAILED;
@@ -1118,10 +1118,9 @@ internal partial class ReaderController
     private ulong ConfigureChangeConfigParams(NXP.ChangeConfigParams changeConfigParams, bool AccPasswordSet, uint accessCriteriaIndex, ushort accessStopCount = 1)
     {
         // Builds the change-config access operation and returns a 64-bit mask of the spec slots in
-        // use. Bit 0 marks the password spec when one is set. The next bit marks this operation,
-        // but only once the reader accepted it, so on a reader exception the returned mask omits
-        // it. The mapped error result is discarded here; callers see the failure as that missing
-        // bit.
+        // use. Bit 0 marks the password spec when one is set. The next bit marks this operation
+        // once the reader accepted it. On a reader exception the mapped error result is discarded
+        // and 0 is returned, which callers treat as the failure.
         ngeApi.ExpectedSeqCount = 0;
         BitArray specFlags = new BitArray(64);
         int index = 1; /// Spec1 Index
@@ -1164,12 +1163,12 @@ internal partial class ReaderController
         catch (Zebra.NGE.API.OperationFailureException ofe)
         {
             MapConnectionStatus(ofe.Result);
-            return BitArrayToUInt64(specFlags);
+            return 0;
         }
         catch (Zebra.NGE.API.InvalidUsageException iue)
         {
             MapConnectionStatus(iue.Result);
-            return BitArrayToUInt64(specFlags);
+            return 0;
         }
 
         return BitArrayToUInt64(specFlags);
