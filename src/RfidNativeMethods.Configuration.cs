@@ -189,19 +189,12 @@ internal partial class RfidNativeMethods {
         // The antenna list buffer and the struct pointing at it are released together, and only
         // when an antenna info was given.
         if (antennaInfo != null) {
-            System.Runtime.InteropServices.Marshal.FreeHGlobal(antennaList.pAntennaList);
-            System.Runtime.InteropServices.Marshal.FreeHGlobal(antennaList.pAntennaOpList);
-            System.Runtime.InteropServices.Marshal.FreeHGlobal(antennaInfoPtr);
+            FreeAntennaInfo(antennaList, antennaInfoPtr);
         }
         // The trigger buffers include the report trigger, the tag event report info and the
         // periodic start time, all held inside startConfig.
         if (triggerInfo != null) {
-            System.Runtime.InteropServices.Marshal.FreeHGlobal(startConfig.lpTagEventReportInfo);
-            System.Runtime.InteropServices.Marshal.FreeHGlobal(startConfig.lpReportTriggers);
-            if (startConfig.startTrigger.type == rfid.api.START_TRIGGER_TYPE.START_TRIGGER_TYPE_PERIODIC) {
-                System.Runtime.InteropServices.Marshal.FreeHGlobal(startConfig.startTrigger.value.periodic.startTime);
-            }
-            System.Runtime.InteropServices.Marshal.FreeHGlobal(triggerInfoPtr);
+            FreeTriggerInfo(startConfig, triggerInfoPtr);
         }
         if (zoneSequence != null) {
             System.Runtime.InteropServices.Marshal.FreeHGlobal(nativeZoneSequence.pZoneList);
@@ -399,17 +392,10 @@ internal partial class RfidNativeMethods {
             System.Runtime.InteropServices.Marshal.FreeHGlobal(postFilterPtr);
         }
         if (antennaInfo != null) {
-            System.Runtime.InteropServices.Marshal.FreeHGlobal(antennaList.pAntennaList);
-            System.Runtime.InteropServices.Marshal.FreeHGlobal(antennaList.pAntennaOpList);
-            System.Runtime.InteropServices.Marshal.FreeHGlobal(antennaInfoPtr);
+            FreeAntennaInfo(antennaList, antennaInfoPtr);
         }
         if (triggerInfo != null) {
-            System.Runtime.InteropServices.Marshal.FreeHGlobal(startConfig.lpTagEventReportInfo);
-            System.Runtime.InteropServices.Marshal.FreeHGlobal(startConfig.lpReportTriggers);
-            if (startConfig.startTrigger.type == rfid.api.START_TRIGGER_TYPE.START_TRIGGER_TYPE_PERIODIC) {
-                System.Runtime.InteropServices.Marshal.FreeHGlobal(startConfig.startTrigger.value.periodic.startTime);
-            }
-            System.Runtime.InteropServices.Marshal.FreeHGlobal(triggerInfoPtr);
+            FreeTriggerInfo(startConfig, triggerInfoPtr);
         }
         return result;
     }

@@ -177,6 +177,31 @@ internal partial class RfidNativeMethods
         }
     }
 
+    /// <summary>
+    /// Releases what MarshalTriggerInfo allocated. The start time shares its union with the other
+    /// start triggers, so it is freed only for a periodic start. Zero pointers are ignored.
+    /// </summary>
+    internal static void FreeTriggerInfo(TriggerInfoNative nativeConfig, IntPtr nativePtr)
+    {
+        Marshal.FreeHGlobal(nativeConfig.lpTagEventReportInfo);
+        Marshal.FreeHGlobal(nativeConfig.lpReportTriggers);
+        if (nativeConfig.startTrigger.type == START_TRIGGER_TYPE.START_TRIGGER_TYPE_PERIODIC)
+        {
+            Marshal.FreeHGlobal(nativeConfig.startTrigger.value.periodic.startTime);
+        }
+        Marshal.FreeHGlobal(nativePtr);
+    }
+
+    /// <summary>
+    /// Releases what MarshalAntennaInfo allocated: both lists, then the block that points to them.
+    /// </summary>
+    internal static void FreeAntennaInfo(AntennaList nativeList, IntPtr nativePtr)
+    {
+        Marshal.FreeHGlobal(nativeList.pAntennaList);
+        Marshal.FreeHGlobal(nativeList.pAntennaOpList);
+        Marshal.FreeHGlobal(nativePtr);
+    }
+
     /*!
 	 * \brief     Transforms the AntennaConfig object into native representation ( AntennaConfigStruct ) so that it could be passed to .NET interop layer.
      * \param     config [in] Antenna config data
@@ -377,22 +402,14 @@ internal partial class RfidNativeMethods
 
         if (antennaInfo != null)
         {
-            Marshal.FreeHGlobal(antennaListStruct.pAntennaList);
-            Marshal.FreeHGlobal(antennaListStruct.pAntennaOpList);
-            Marshal.FreeHGlobal(antennaInfoPtr);
+            FreeAntennaInfo(antennaListStruct, antennaInfoPtr);
         }
 
         // Releases the blocks MarshalTriggerInfo allocated. Marshal.FreeHGlobal does nothing when
         // given IntPtr.Zero.
         if (triggerInfo != null)
         {
-            Marshal.FreeHGlobal(startConfigStruct.lpTagEventReportInfo);
-            Marshal.FreeHGlobal(startConfigStruct.lpReportTriggers);
-            if (startConfigStruct.startTrigger.type == START_TRIGGER_TYPE.START_TRIGGER_TYPE_PERIODIC)
-            {
-                Marshal.FreeHGlobal(startConfigStruct.startTrigger.value.periodic.startTime);
-            }
-            Marshal.FreeHGlobal(triggerInfoPtr);
+            FreeTriggerInfo(startConfigStruct, triggerInfoPtr);
         }
         return result;
     }
@@ -447,9 +464,7 @@ internal partial class RfidNativeMethods
 
         if (antennaInfo != null)
         {
-            Marshal.FreeHGlobal(antennaListStruct.pAntennaList);
-            Marshal.FreeHGlobal(antennaListStruct.pAntennaOpList);
-            Marshal.FreeHGlobal(antennaInfoPtr);
+            FreeAntennaInfo(antennaListStruct, antennaInfoPtr);
         }
         // Same test as the allocation above, so the pattern block is freed exactly when it was
         // created.
@@ -478,20 +493,12 @@ internal partial class RfidNativeMethods
 
         if (antennaInfo != null)
         {
-            Marshal.FreeHGlobal(antennaListStruct.pAntennaList);
-            Marshal.FreeHGlobal(antennaListStruct.pAntennaOpList);
-            Marshal.FreeHGlobal(antennaInfoPtr);
+            FreeAntennaInfo(antennaListStruct, antennaInfoPtr);
         }
 
         if (triggerInfo != null)
         {
-            Marshal.FreeHGlobal(startConfigStruct.lpTagEventReportInfo);
-            Marshal.FreeHGlobal(startConfigStruct.lpReportTriggers);
-            if (startConfigStruct.startTrigger.type == START_TRIGGER_TYPE.START_TRIGGER_TYPE_PERIODIC)
-            {
-                Marshal.FreeHGlobal(startConfigStruct.startTrigger.value.periodic.startTime);
-            }
-            Marshal.FreeHGlobal(triggerInfoPtr);
+            FreeTriggerInfo(startConfigStruct, triggerInfoPtr);
         }
         return result;
     }

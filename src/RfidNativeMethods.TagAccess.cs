@@ -382,24 +382,11 @@ internal partial class RfidNativeMethods
 		}
 		if (antennaInfo != null)
 		{
-			Marshal.FreeHGlobal(antennaInfoStruct.pAntennaList);
-			Marshal.FreeHGlobal(antennaInfoStruct.pAntennaOpList);
-			Marshal.FreeHGlobal(lpAntennaInfo);
+			FreeAntennaInfo(antennaInfoStruct, lpAntennaInfo);
 		}
 		if (triggerInfo != null)
 		{
-			// The tag event report block exists only when EnableTagEventReport is set, and the
-			// start time only for a periodic start trigger, whose union it shares.
-			if (triggerInfo.EnableTagEventReport)
-			{
-				Marshal.FreeHGlobal(triggerInfoStruct.lpTagEventReportInfo);
-			}
-			Marshal.FreeHGlobal(triggerInfoStruct.lpReportTriggers);
-			if (triggerInfoStruct.startTrigger.type == START_TRIGGER_TYPE.START_TRIGGER_TYPE_PERIODIC)
-			{
-				Marshal.FreeHGlobal(triggerInfoStruct.startTrigger.value.periodic.startTime);
-			}
-			Marshal.FreeHGlobal(lpTriggerInfo);
+			FreeTriggerInfo(triggerInfoStruct, lpTriggerInfo);
 		}
 		if (tagId != string.Empty)
 		{
@@ -460,9 +447,7 @@ internal partial class RfidNativeMethods
 		Marshal.FreeHGlobal(writeFieldParams.pWriteData);
 		if (antennaInfo != null)
 		{
-			Marshal.FreeHGlobal(antennaInfoStruct.pAntennaList);
-			Marshal.FreeHGlobal(antennaInfoStruct.pAntennaOpList);
-			Marshal.FreeHGlobal(lpAntennaInfo);
+			FreeAntennaInfo(antennaInfoStruct, lpAntennaInfo);
 		}
 		if (tagId != string.Empty)
 		{
