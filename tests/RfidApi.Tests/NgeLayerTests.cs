@@ -17,6 +17,9 @@ public class NgeLayerTests
     static readonly byte[] Stop = { 0xAA, 0xAB, 0x08, 0x08, 0x00, 0x00, 0xA8, 0xA2 };
     static readonly byte[] Get1 = { 0xAA, 0xAB, 0x08, 0x02, 0x00, 0x02, 0x00, 0x01, 0x39, 0x90 };
     static readonly byte[] Reply1 = { 0xAA, 0xAB, 0x08, 0x11, 0x00, 0x06, 0x00, 0x01, 0x02, 0x02, 0x08, 0x0C, 0xD3, 0xF6 };
+    static readonly byte[] Reply8 = { 0xAA, 0xAB, 0x08, 0x11, 0x00, 0x04, 0x00, 0x08, 0x12, 0x34, 0x93, 0x9F };
+    static readonly byte[] ReplyBoardType = { 0xAA, 0xAB, 0x08, 0x11, 0x00, 0x04, 0x04, 0x1C, 0x00, 0x06, 0xB5, 0xCD };
+    static readonly byte[] AckGetNvm = { 0xAA, 0xAB, 0x08, 0x01, 0x00, 0x03, 0x08, 0x04, 0x00, 0xD9, 0x7A };
 
     [Fact]
     public void GetParamGoesOutFramedAndTheReplyIsParsed_RefusedSetThrowsRadioStatus()
@@ -34,6 +37,15 @@ public class NgeLayerTests
             commands.NGE_getParam(17, info);
             Assert.Equal(Get17, sent.Result);
             Assert.Equal(4u, info.NumOfAntennas);
+
+            Task.Run(() => { link.ReadFrame(); link.Write(Reply8); link.Write(AckGet); });
+            var fpgaVersion = new ValueObject();
+            commands.NGE_getParam(8, fpgaVersion);
+            Assert.Equal(0x1234u, fpgaVersion.Uint32Value);
+            Task.Run(() => { link.ReadFrame(); link.Write(ReplyBoardType); link.Write(AckGetNvm); });
+            var boardType = new ValueObject();
+            commands.NGE_getNVMParam(CMDNVMParams.HAMXP_BOARD_TYPE, boardType);
+            Assert.Equal(6u, boardType.Uint32Value);
 
             Task.Run(() => { link.ReadFrame(); link.Write(AckSetRefused); });
             var ex = Assert.Throws<OperationFailureException>(() => commands.NGE_setParam(0x0885, new HopLogic { Hoplogic = 1 }));

@@ -812,7 +812,7 @@ namespace Zebra.NGE.API
           case 1025:
           case 1034:
           case 1035:
-            paramValue = packet.payload[byteIndex];
+            ((Value)paramValue).value = packet.payload[byteIndex];
             break;
           case (CMDNVMParams.REGULATOR_REGION_ENABLE):
             ((Value)paramValue).value = packet.payload[byteIndex];
@@ -844,7 +844,7 @@ namespace Zebra.NGE.API
             break;
           case (CMDNVMParams.DIL_CPLD_VERSION):
           case (CMDNVMParams.HAMXP_BOARD_TYPE):
-            paramValue = nUtil.readIn16BitValue(packet.payload, ref byteIndex);
+            ((ValueObject)paramValue).Uint32Value = nUtil.readIn16BitValue(packet.payload, ref byteIndex);
             break;
 
           case CMDNVMParams.REGULATOR_PARMS:
@@ -855,7 +855,7 @@ namespace Zebra.NGE.API
           case 1281:
           case 1282:
           case 1283:
-            paramValue = nUtil.readIn16BitValue(packet.payload, ref byteIndex);
+            ((ValueObject)paramValue).Uint32Value = nUtil.readIn16BitValue(packet.payload, ref byteIndex);
             break;
 
           case GPIOParams.GPIO_DIR:
@@ -948,8 +948,7 @@ namespace Zebra.NGE.API
                }
                break;
             case 3:
-               ulong longValue = (ulong)paramValue;
-               longValue = nUtil.readIn64BitValue(packet.payload, ref byteIndex);
+               ((ValueObject)paramValue).Uint64Value = nUtil.readIn64BitValue(packet.payload, ref byteIndex);
                break;
             case 5:
                PerRadioStop perRadioStop = (PerRadioStop)paramValue;
@@ -982,8 +981,7 @@ namespace Zebra.NGE.API
             case 4344:
             case 4347:
             case 57344:
-               byte byteValue = (byte)paramValue;
-               byteValue = packet.payload[byteIndex++];
+               ((ValueObject)paramValue).ByteValue = packet.payload[byteIndex++];
                break;
             case 6:
                ((RFVersion)paramValue).rfv = nUtil.readIn16BitValue(packet.payload, ref byteIndex);
@@ -992,8 +990,7 @@ namespace Zebra.NGE.API
                ((DigBoardV)paramValue).Dbv = nUtil.readIn16BitValue(packet.payload, ref byteIndex);
                break;
             case 8:
-               ushort wordParam = (ushort)paramValue;
-               paramValue = nUtil.readIn16BitValue(packet.payload, ref byteIndex);
+               ((ValueObject)paramValue).Uint32Value = nUtil.readIn16BitValue(packet.payload, ref byteIndex);
                break;
             case 4351:
                ReportFilterLastReport lastReport = (ReportFilterLastReport)paramValue;
@@ -1053,12 +1050,10 @@ namespace Zebra.NGE.API
                break;
             case 4339:
             case 4340:
-               ushort wordValue = (ushort)paramValue;
-               wordValue = nUtil.readIn16BitValue(packet.payload, ref byteIndex);
+               ((ValueObject)paramValue).Uint32Value = nUtil.readIn16BitValue(packet.payload, ref byteIndex);
                break;
             case 4345:
-               short shortValue = (short)paramValue;
-               shortValue = (short)nUtil.readIn16BitValue(packet.payload, ref byteIndex);
+               ((Value)paramValue).value = (short)nUtil.readIn16BitValue(packet.payload, ref byteIndex);
                break;
             case 8194:
                ((DutyCycle)paramValue).Percentage = packet.payload[byteIndex++];
