@@ -827,7 +827,7 @@ namespace Zebra.NGE.API
                                                                 // is built bit by bit as a "0b..." string instead of
                                                                 // hex. A packet this check judges too short is
                                                                 // dropped.
-                                                                if (idBitLength > 0 && (idBitLength + 5) / 8 >= packet.payload.Length)
+                                                                if (idBitLength > 0 && 6 + (idBitLength - 1) / 8 >= packet.payload.Length)
                                                                 {
                                                                     continue;
                                                                 }
@@ -838,7 +838,7 @@ namespace Zebra.NGE.API
                                                                     // bit 0 of each byte tests 0x80 and bit 7 tests
                                                                     // 0x01, then it wraps.
                                                                     System.Byte mask = (byte)(0x80 >> (iCnt % 8));
-                                                                    if ((packet.payload[(iCnt + 6) / 8] & mask) == 0)
+                                                                    if ((packet.payload[6 + iCnt / 8] & mask) == 0)
                                                                     {
                                                                         idBits = idBits + "0";
                                                                     }
