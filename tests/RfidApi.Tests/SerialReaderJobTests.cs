@@ -113,6 +113,11 @@ public class SerialReaderJobTests : IClassFixture<SerialReaderField>
         Assert.Matches(@"^\d+\.\d+\.\d+\.\d+, \.NET DLL: ", version);
         Assert.False(reader.IsConnected);
         Assert.Throws<InvalidUsageException>(() => reader.ReaderCapabilities);
+        var api = new Zebra.NGE.API.NGEApi(twoAntennas.Pty, 921600);
+        api.NGE_Connect();
+        api.NGE_Disconnect();
+        api.PurgeQueue();
+        Assert.Equal(Zebra.NGE.API.NGE_EVENT_TYPE.NO_EVENT_SET, api.GetNGEEvent());
     }
 
     [Fact]

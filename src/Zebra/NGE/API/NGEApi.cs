@@ -569,7 +569,7 @@ namespace Zebra.NGE.API
 
         /// <summary>
         /// A stop is sent before the port closes. ReleaseComponents stops the packet thread and
-        /// clears eventQueue, which InitializeComponents recreates on the next connect.
+        /// empties eventQueue, which stays in place so a late poll finds no event.
         /// </summary>
         public void NGE_Disconnect()
         {
@@ -2698,7 +2698,7 @@ namespace Zebra.NGE.API
         {
             isRunning = false;
             System.Threading.Thread.Sleep(200);
-            eventQueue = null;
+            eventQueue.Clear();
             binaryTx = null;
             if (binaryRx != null)
             {
@@ -2718,7 +2718,7 @@ namespace Zebra.NGE.API
             if (!tagQueue.IsEmpty)
             {
                 tagQueue.Clear();
-                binaryRx.ClearASyncQueue();
+                binaryRx?.ClearASyncQueue();
             }
             if (!eventQueue.IsEmpty)
             {
