@@ -86,8 +86,8 @@ internal partial class ReaderController
             {
                 result = RFIDResults.RFID_API_PARAM_ERROR;
             }
-            else if (antennaRfConfig.tari == 0 || antennaRfConfig.tari >= rfMode[(int)antennaRfConfig.rfModeTableIndex].maxTariValue ||
-                antennaRfConfig.tari <= rfMode[(int)antennaRfConfig.rfModeTableIndex].minTariValue) 
+            else if (antennaRfConfig.tari == 0 || (antennaRfConfig.tari <= rfMode[(int)antennaRfConfig.rfModeTableIndex].maxTariValue &&
+                antennaRfConfig.tari >= rfMode[(int)antennaRfConfig.rfModeTableIndex].minTariValue))
             {
                 result = RFIDResults.RFID_API_SUCCESS;
             }
