@@ -96,6 +96,12 @@ internal partial class ReaderController
                 result = RFIDResults.RFID_API_PARAM_OUT_OF_RANGE;
             }
         }
+        // The radio takes an antenna stop time as 16-bit milliseconds (SetAntennaOlio), so a stop
+        // of 66 seconds or more cannot be sent.
+        if (0 == result && antennaRfConfig.antennaStopTrigger.stopTriggerType == ANTENNA_STOP_TRIGGER_TYPE.ANTENNA_STOP_TRIGGER_TYPE_DURATION_SECS && antennaRfConfig.antennaStopTrigger.stopTriggerValue > ushort.MaxValue / 1000)
+        {
+            result = RFIDResults.RFID_API_PARAM_OUT_OF_RANGE;
+        }
         return result;
     }
     /// <summary>

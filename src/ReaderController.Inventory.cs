@@ -726,7 +726,7 @@ partial class ReaderController
         if (api_err == RFIDResults.RFID_API_SUCCESS)
         {
             // Seconds are converted to milliseconds, for example 5 seconds becomes 5000. The
-            // result stays a 16-bit value.
+            // result stays a 16-bit value; ValidateRadioConfig refuses 66 seconds or more.
             if (antennaStopTriggerType == ANTENNA_STOP_TRIGGER_TYPE.ANTENNA_STOP_TRIGGER_TYPE_DURATION_SECS)
             {
                 antennaStopTriggerType = ANTENNA_STOP_TRIGGER_TYPE.ANTENNA_STOP_TRIGGER_TYPE_DURATION_MILLISECS;

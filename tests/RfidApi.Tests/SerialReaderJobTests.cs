@@ -131,6 +131,9 @@ public class SerialReaderJobTests : IClassFixture<SerialReaderField>
         rf.RfModeTableIndex = 1;
         antenna.SetRfConfig(rf);
         Assert.Equal((7, 1u), (antenna.GetConfig().TransmitPowerIndex, antenna.GetRFMode().TableIndex));
+        rf.AntennaStopTriggerConfig.StopTriggerType = ANTENNA_STOP_TRIGGER_TYPE.ANTENNA_STOP_TRIGGER_TYPE_DURATION_SECS;
+        rf.AntennaStopTriggerConfig.AntennaStopConditionValue = 66;
+        Assert.Throws<InvalidUsageException>(() => antenna.SetRfConfig(rf));
         antenna.SetRFMode(new Antennas.RFMode(2, 0));
         Assert.Equal(2u, antenna.GetRfConfig().RfModeTableIndex);
         reader.Config.Antennas.SetRFMode(new Antennas.RFMode(1, 0));

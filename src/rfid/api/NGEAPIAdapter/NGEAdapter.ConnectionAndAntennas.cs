@@ -581,6 +581,12 @@ namespace rfid.api.NGEAPIAdapter
                     rfidStatus = RFIDResults.RFID_API_SUCCESS;
                 }
             }
+            // The engine takes an antenna stop time as 16-bit milliseconds, so a stop of 66
+            // seconds or more cannot be sent.
+            if (rfidStatus == RFIDResults.RFID_API_SUCCESS && antennaRFConfig.antennaStopTrigger.stopTriggerType == ANTENNA_STOP_TRIGGER_TYPE.ANTENNA_STOP_TRIGGER_TYPE_DURATION_SECS && antennaRFConfig.antennaStopTrigger.stopTriggerValue > ushort.MaxValue / 1000)
+            {
+                rfidStatus = RFIDResults.RFID_API_PARAM_OUT_OF_RANGE;
+            }
 
             return rfidStatus;
         }

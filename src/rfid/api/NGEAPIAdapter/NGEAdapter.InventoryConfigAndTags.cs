@@ -145,8 +145,8 @@ namespace rfid.api.NGEAPIAdapter
                 if (attemptType == ANTENNA_STOP_TRIGGER_TYPE.ANTENNA_STOP_TRIGGER_TYPE_DURATION_SECS)
                 {
                     attemptType = ANTENNA_STOP_TRIGGER_TYPE.ANTENNA_STOP_TRIGGER_TYPE_DURATION_MILLISECS;
-                    // The engine takes milliseconds. The product is cast to 16 bits, so values
-                    // above 65 seconds wrap: 66 s gives 66000, which is stored as 464.
+                    // The engine takes milliseconds. The product is cast to 16 bits, which holds
+                    // up to 65 seconds; validateAntennaRfConfig refuses more.
                     attemptValue = (UInt16)(attemptValue * 1000);
                 }
 
