@@ -1796,12 +1796,13 @@ internal class RfidReaderApi : RfidApi4Abstract
     }
 
     /// <summary>
-    /// This calls the same native function as ConnectToCloud, so both methods share one native
-    /// result.
+    /// Runs the native status query; the connected flag it fills has no place in this signature,
+    /// so only the query's result is returned.
     /// </summary>
     internal override RFIDResults IsConnectedToCloud([In] IntPtr readerManagementHandle)
     {
-        return RfidNativeMethods.ReleaseLicenses(readerManagementHandle);
+        bool isConnected = false;
+        return RfidNativeMethods.GetAutoLicenseRenewal(readerManagementHandle, ref isConnected);
     }
 
     internal override RFIDResults AcquireLicenseOffLine([In] IntPtr readerManagementHandle, [In] string licenseBinFileName, [In] Boolean installApp)

@@ -2169,7 +2169,8 @@ namespace rfid.api
 		}
 		internal override RFIDResults IsConnectedToCloud([In] IntPtr readerManagementHandle)
 		{
-			return RfidNativeMethods.ReleaseLicenses(readerManagementHandle);
+			bool isConnected = false;
+			return RfidNativeMethods.GetAutoLicenseRenewal(readerManagementHandle, ref isConnected);
 		}
 		internal override RFIDResults AcquireLicenseOffLine([In] IntPtr readerManagementHandle, [In] String licenseBinFileName, [In] bool installApp)
 		{
