@@ -26,6 +26,7 @@ public class ReaderControllerTests
         var canada = Assert.Single(standards);
         Assert.False(canada.IsHoppingConfigurable);
         Assert.Empty(canada.ChannelIndexList);
+        Assert.Equal(REG_REGION_DOMAIN.REG_REGION_US_FCC_Part_15_STD, RegionConfig.GetRegulatoryConfig(COMMUNICATION_STANDARDS.CommunicationsStandard_DOMINICAN_REPUBLIC).regulatoryDomain);
 
         Assert.Equal(RFIDResults.RFID_READER_REGION_NOT_CONFIGURED, controller.RFID_GetRegionStandardList("Atlantis", ref standards));
         Assert.Equal(RFIDResults.RFID_API_PARAM_ERROR, controller.RFID_SetActiveRegion("Germany", "no such standard"));
