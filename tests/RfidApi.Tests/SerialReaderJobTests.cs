@@ -235,6 +235,10 @@ public class SerialReaderJobTests : IClassFixture<SerialReaderField>
         Assert.Contains(filtered, t => t.AntennaID == 2 && t.TagID == SerialReaderField.A);
         Assert.Equal(0, reader.Actions.PreFilters.Length);
         Assert.Contains(Inventory(), t => t.AntennaID == 1 && t.TagID == SerialReaderField.A);
+        reader.Actions.PreFilters.Add(filter);
+        reader.Actions.PreFilters.Delete(null);
+        reader.Actions.PreFilters.DeleteAll();
+        Assert.Contains(Inventory(), t => t.AntennaID == 1 && t.TagID == SerialReaderField.A);
     }
 
     [Fact]

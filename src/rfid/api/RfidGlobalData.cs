@@ -541,8 +541,9 @@ namespace rfid.api
                     }
                     else
                     {
-                        // In all-antenna mode, any antenna without the index sets INVALID_INDEX
-                        // even if others removed it. If nothing at all was removed, NO_FILTER
+                        // In all-antenna mode, any antenna without a nonzero index sets
+                        // INVALID_INDEX even if others removed it; an antenna with no filters to
+                        // delete all of does not. If nothing at all was removed, NO_FILTER
                         // overrides that.
                         bool filtersDeleted = false;
                         for (int i = 0; i < Capabilities.numAntennaSupported; i++)
@@ -559,7 +560,7 @@ namespace rfid.api
                                 PreFilterSets[i].Remove(filterIndex);
                                 logger.Error("Deleted filterIndex " + filterIndex.ToString() + " for antenna" + (i + 1).ToString());
                             }
-                            else
+                            else if (filterIndex != 0)
                             {
                                 ret = RFIDResults.RFID_FILTER_INVALID_INDEX;
                                 logger.Error("Invalid Index: " + filterIndex.ToString());
