@@ -572,6 +572,7 @@ namespace rfid.api
         public UInt32 sizeRootCertBuff;
         public IntPtr rootCertBuff;
         public UInt64 connStatus;
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 4)]
         public IntPtr[] lpReserved;
     }
     internal struct SEC_LLRP_CONFIG
