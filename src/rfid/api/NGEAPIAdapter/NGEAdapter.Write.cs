@@ -434,19 +434,15 @@ namespace rfid.api.NGEAPIAdapter
                     // (32 << 3) = 256 wraps to 0.
                     data1[0] = (byte)(data1[0] << 3);
                     Array.Copy(writeAccessParams.WriteData, 0, data1, 2, writeAccessParams.WriteDataLength);
-                    // This changes the caller's params object. WriteDataLength and WriteData grow
-                    // by the two prefix bytes, and RFID_WriteSpecificFieldAccessParams passes that
-                    // object by ref, so the caller sees the longer buffer afterwards.
-                    writeAccessParams.WriteDataLength = writeAccessParams.WriteDataLength + 2;
-                    writeAccessParams.WriteData = data1;
-                    accessOperations.multiWordWriteStruct.wordCount = System.Convert.ToByte(writeAccessParams.WriteDataLength / 2);
+                    accessOperations.multiWordWriteStruct.wordCount = System.Convert.ToByte(data1.Length / 2);
                     i = 0;
-                    // This replaces the buffer sized before the switch, because the image is now
-                    // two bytes (one word) longer than WriteDataLength was.
-                    data = new ushort[writeAccessParams.WriteDataLength / 2];
-                    for (int index1 = 0; index1 < writeAccessParams.WriteDataLength; index1 = index1 + 2)
+                    // This replaces the buffer sized before the switch, because the image is two
+                    // bytes (one word) longer than WriteDataLength. The caller's params object is
+                    // left as it was, so a retry with it writes the same ID.
+                    data = new ushort[data1.Length / 2];
+                    for (int index1 = 0; index1 < data1.Length; index1 = index1 + 2)
                     {
-                        data[i++] = GetUshortFromTwoByteArray(writeAccessParams.WriteData, index1, BitConverter.IsLittleEndian);
+                        data[i++] = GetUshortFromTwoByteArray(data1, index1, BitConverter.IsLittleEndian);
 
                     }
                     break;
