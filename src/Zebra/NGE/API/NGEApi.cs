@@ -2677,10 +2677,6 @@ namespace Zebra.NGE.API
             {
                 olioTable = new System.Collections.Generic.SortedDictionary<ushort, Olio>();
             }
-            if (eventQueue == null)
-            {
-                eventQueue = new System.Collections.Concurrent.ConcurrentQueue<NGE_EVENT_TYPE>();
-            }
             binaryTx = new BinaryTX(port);
             binaryRx = new BinaryRX(port, true);
             this.TagStorageSettings = new TagStorageSettings();
