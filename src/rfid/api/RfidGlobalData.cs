@@ -542,9 +542,9 @@ namespace rfid.api
                     else
                     {
                         // In all-antenna mode, any antenna without a nonzero index sets
-                        // INVALID_INDEX even if others removed it; an antenna with no filters to
-                        // delete all of does not. If nothing at all was removed, NO_FILTER
-                        // overrides that.
+                        // INVALID_INDEX even if others removed it. With index 0 (delete all), an
+                        // antenna that has no filters is skipped. If nothing at all was removed,
+                        // NO_FILTER overrides both.
                         bool filtersDeleted = false;
                         for (int i = 0; i < Capabilities.numAntennaSupported; i++)
                         {
