@@ -364,17 +364,22 @@ public class SerialReaderJobTests : IClassFixture<SerialReaderField>
         readTid.ReadAccessParams = Read(MEMORY_BANK.MEMORY_BANK_TID, 0, 4);
         var readUser = new TagAccess.Sequence.Operation { AccessOperationCode = ACCESS_OPERATION_CODE.ACCESS_OPERATION_READ };
         readUser.ReadAccessParams = Read(MEMORY_BANK.MEMORY_BANK_USER, 0, 4);
+        var lockNothing = new TagAccess.Sequence.Operation { AccessOperationCode = ACCESS_OPERATION_CODE.ACCESS_OPERATION_LOCK };
         sequence.Add(readTid);
         sequence.Add(readUser);
+        sequence.Add(lockNothing);
         sequence.PerformSequence();
         Thread.Sleep(200);
         sequence.StopSequence();
-        var results = reader.Actions.GetReadTags(1000).Where(t => t.TagID == SerialReaderField.B).Select(t => (t.MemoryBank, t.MemoryBankData, t.OpStatus)).ToHashSet();
+        TagData[] tagB = reader.Actions.GetReadTags(1000).Where(t => t.TagID == SerialReaderField.B).ToArray();
+        var results = tagB.Select(t => (t.MemoryBank, t.MemoryBankData, t.OpStatus)).ToHashSet();
 
         Assert.Equal(new HashSet<(MEMORY_BANK, string, ACCESS_OPERATION_STATUS)> {
             (MEMORY_BANK.MEMORY_BANK_TID, "E2000000", ACCESS_OPERATION_STATUS.ACCESS_SUCCESS),
             (MEMORY_BANK.MEMORY_BANK_USER, "11112222", ACCESS_OPERATION_STATUS.ACCESS_SUCCESS) }, results);
+        Assert.Equal(new[] { ACCESS_OPERATION_CODE.ACCESS_OPERATION_READ, ACCESS_OPERATION_CODE.ACCESS_OPERATION_LOCK }, tagB.Select(t => t.OpCode).Distinct().Order());
         sequence.Delete(readTid);
+        sequence.Delete(lockNothing);
         Assert.Same(readUser, Assert.Single(Enumerable.Range(0, sequence.Length).Select(i => sequence[i])));
         sequence.DeleteAll();
         Assert.Equal(RFIDResults.RFID_ACCESS_SEQUENCE_EMPTY, Failure(() => sequence.PerformSequence()));

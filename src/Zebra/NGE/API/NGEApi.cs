@@ -2064,7 +2064,7 @@ namespace Zebra.NGE.API
                                                                                     isNewSequenceOp = false;
                                                                                     SuccessCount++;
                                                                                     logger.Info("LOCK_OP success--------------------------------------" + currentTag.TagID);
-                                                                                    currentTag.OpCodeValue = ACCESS_OPERATION_CODE.ACCESS_OPERATION_KILL;
+                                                                                    currentTag.OpCodeValue = ACCESS_OPERATION_CODE.ACCESS_OPERATION_LOCK;
                                                                                     TagData queuedTag = CopyTagData(currentTag);
                                                                                     tagQueue.Enqueue(queuedTag);
                                                                                     eventQueue.Enqueue(NGE_EVENT_TYPE.TAG_READ_EVENT);
