@@ -142,6 +142,52 @@ public class NgeLayerTests
         port.Disconnect();
     }
 
+    [Fact]
+    public void AccessResultBeforeAnyTagReportIsDropped_ThePacketThreadGoesOn()
+    {
+        using var radio = new Radio();
+        var api = new NGEApi("127.0.0.1", radio.Port, 1000);
+        Link link = null;
+        var accepted = new ManualResetEventSlim();
+        // The radio answers the connect: the version get with its reply, every other command with its ACK.
+        _ = Task.Run(() =>
+        {
+            link = radio.Accept();
+            accepted.Set();
+            while (true)
+            {
+                byte[] frame = link.ReadFrame();
+                link.Write(frame[2] == 0x08 && frame[3] == 0x02 && frame[7] == 0x01 ? Reply1.Concat(AckGet).ToArray() : Framed(0x0801, frame[2], frame[3], 0x00));
+            }
+        });
+        api.NGE_Connect();
+        accepted.Wait();
+        api.AccessOperationType = 11;
+
+        link.Write(Framed(0x0B0C, 0x01, 0x00));
+        link.Write(Framed(0x0B08, 0x01, 0x01));
+        NGE_EVENT_TYPE seen = NGE_EVENT_TYPE.NO_EVENT_SET;
+        for (int i = 0; i < 150 && seen != NGE_EVENT_TYPE.GPI_EVENT; i++, Thread.Sleep(20))
+            seen = api.GetNGEEvent();
+        Assert.Equal(NGE_EVENT_TYPE.GPI_EVENT, seen);
+        api.NGE_Disconnect();
+        link.Dispose();
+    }
+
+    /// <summary>A frame with its CRC-16/CCITT-FALSE.</summary>
+    static byte[] Framed(ushort type, params byte[] payload)
+    {
+        byte[] body = new byte[] { (byte)(type >> 8), (byte)type, (byte)(payload.Length >> 8), (byte)payload.Length }.Concat(payload).ToArray();
+        ushort crc = 0xFFFF;
+        foreach (byte b in body)
+        {
+            crc ^= (ushort)(b << 8);
+            for (int i = 0; i < 8; i++)
+                crc = (ushort)((crc & 0x8000) != 0 ? (crc << 1) ^ 0x1021 : crc << 1);
+        }
+        return new byte[] { 0xAA, 0xAB }.Concat(body).Concat(new[] { (byte)(crc >> 8), (byte)crc }).ToArray();
+    }
+
     /// <summary>The test's end of the wire: a listener on a free localhost port.</summary>
     sealed class Radio : IDisposable
     {

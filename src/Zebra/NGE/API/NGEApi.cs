@@ -1181,7 +1181,8 @@ namespace Zebra.NGE.API
                                                     else
                                                     {
                                                         // An access result belongs to the tag from the last
-                                                        // tag-report packet, held in currentTag. Payload
+                                                        // tag-report packet, held in currentTag; one that
+                                                        // comes before any tag report is dropped. Payload
                                                         // byte 0 is the sequence id (0 means none), byte 1
                                                         // is the result code (0 is success), and later bytes
                                                         // carry extra status or data.
@@ -1192,6 +1193,10 @@ namespace Zebra.NGE.API
                                                             // this count equals ExpectedSeqCount, so one tag
                                                             // with several operations gives one entry.
                                                             accessResponseCount = accessResponseCount + 1;
+                                                            if (currentTag == null)
+                                                            {
+                                                                continue;
+                                                            }
                                                             // With no AccessOptInfo list, the single operation
                                                             // kind comes from AccessOperationType. Otherwise the
                                                             // operation is looked up per sequence id.
