@@ -2289,6 +2289,10 @@ namespace Zebra.NGE.API
                                                                         }
                                                                     case 50:
                                                                     case 51:
+                                                                        if (isNewSequenceOp == false)
+                                                                        {
+                                                                            break;
+                                                                        }
                                                                         if (packet.payload[1] != 0)
                                                                         {
                                                                             if (packet.payload.Length > 2)
@@ -2308,10 +2312,9 @@ namespace Zebra.NGE.API
                                                                         {
                                                                             SuccessCount++;
                                                                         }
-                                                                        // Success and failure both queue the shared record
-                                                                        // itself, once per packet, including repeats of the
-                                                                        // same id.
-                                                                        tagQueue.Enqueue(currentTag);
+                                                                        // Success and failure both queue a copy, once per
+                                                                        // sequence id.
+                                                                        tagQueue.Enqueue(CopyTagData(currentTag));
                                                                         IsAccessOperationtagEnqueued = true;
                                                                         break;
 
