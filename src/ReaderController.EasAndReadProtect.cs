@@ -895,8 +895,8 @@ internal partial class ReaderController
                 return result;
             }
             passwordConfigured = true;
-            // Control bits are set by fixed position here rather than through a counter. Bit 1 is
-            // always set for the QT operation, even when no password operation occupies bit 0.
+            // Control bits are set by fixed position here rather than through a counter: bit 0 is
+            // the password operation, and the QT operation follows it.
             accessOpsBitMask[0] = true;
         }
         result = ConfigureQTReadAccessParams(qtReadAccessParams, passwordConfigured, AccessCriteriaIdx, 1);
@@ -904,7 +904,7 @@ internal partial class ReaderController
         {
             return result;
         }
-        accessOpsBitMask[1] = true;
+        accessOpsBitMask[passwordConfigured ? 1 : 0] = true;
         if (antennaInfo != null)
         {
             foreach (ushort antennaID in antennaInfo.AntennaID)

@@ -422,6 +422,16 @@ public class SerialReaderJobTests : IClassFixture<SerialReaderField>
     {
         string tag = SerialReaderField.Q;
         Access.Impinj.QTWriteWait(tag, new Impinj.QTWriteAccessParams { AccessPassword = 0x77778888, QTPersist = true, QTControlData = 0x4000 }, null);
+        // With no password, the background read runs its QT operation alone, on every tag, and
+        // not the QT write that the call above left in the next slot.
+        using var stopped = new ManualResetEventSlim();
+        Events.StatusNotifyHandler onStop = (sender, e) => { if (e.StatusEventData.StatusEventType == Events.STATUS_EVENT_TYPE.ACCESS_STOP_EVENT) stopped.Set(); };
+        reader.Events.StatusNotify += onStop;
+        Access.Impinj.QTReadEvent(new Impinj.QTReadAccessParams(), null, null);
+        Assert.True(stopped.Wait(3000));
+        reader.Events.StatusNotify -= onStop;
+        Assert.Equal(0, Access.Impinj.QTReadWait(SerialReaderField.B, new Impinj.QTReadAccessParams(), null).AccessOperationResult.ImpinjQTData.ControlData);
+
         TagData read = Access.Impinj.QTReadWait(tag, new Impinj.QTReadAccessParams { AccessPassword = 0x77778888 }, null);
 
         Assert.Equal((ACCESS_OPERATION_CODE.ACCESS_OPERATION_IMPINJ_QT_READ, (ushort)0x4000), (read.OpCode, read.AccessOperationResult.ImpinjQTData.ControlData));
