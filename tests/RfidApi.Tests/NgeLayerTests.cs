@@ -46,6 +46,10 @@ public class NgeLayerTests
             var boardType = new ValueObject();
             commands.NGE_getNVMParam(CMDNVMParams.HAMXP_BOARD_TYPE, boardType);
             Assert.Equal(6u, boardType.Uint32Value);
+            Task.Run(() => { link.ReadFrame(); link.Write(Framed(0x0811, 0x21, 0x10, 0x00, 0x05, 0xFF, 0xFD)); link.Write(AckGet); });
+            var accelerometer = new SensorAcc();
+            commands.NGE_getParam(8464, accelerometer);
+            Assert.Equal((5, -3), (accelerometer.roll_measurement, accelerometer.pitch_measurement));
 
             Task.Run(() => { link.ReadFrame(); link.Write(AckSetRefused); });
             var ex = Assert.Throws<OperationFailureException>(() => commands.NGE_setParam(0x0885, new HopLogic { Hoplogic = 1 }));

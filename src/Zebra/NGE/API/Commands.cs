@@ -1067,7 +1067,7 @@ namespace Zebra.NGE.API
             case 8464:
                SensorAcc sensorAcc = (SensorAcc)paramValue;
                sensorAcc.roll_measurement = (short)nUtil.readIn16BitValue(packet.payload, ref byteIndex);
-               sensorAcc.roll_measurement = (short)nUtil.readIn16BitValue(packet.payload, ref byteIndex);
+               sensorAcc.pitch_measurement = (short)nUtil.readIn16BitValue(packet.payload, ref byteIndex);
                break;
             case 8705:
                ((MuxTest)paramValue).passfail = packet.payload[byteIndex++];
