@@ -50,6 +50,10 @@ public class NgeLayerTests
             var accelerometer = new SensorAcc();
             commands.NGE_getParam(8464, accelerometer);
             Assert.Equal((5, -3), (accelerometer.roll_measurement, accelerometer.pitch_measurement));
+            Task.Run(() => { link.ReadFrame(); link.Write(Framed(0x0811, 0xE5, 0x00, 0x00, 0x01, 0x02, 0x03)); link.Write(AckGet); });
+            var tagsRead = new ValueObject();
+            commands.NGE_getParam(58624, tagsRead);
+            Assert.Equal(0x10203u, tagsRead.Uint32Value);
 
             Task.Run(() => { link.ReadFrame(); link.Write(AckSetRefused); });
             var ex = Assert.Throws<OperationFailureException>(() => commands.NGE_setParam(0x0885, new HopLogic { Hoplogic = 1 }));

@@ -1404,8 +1404,7 @@ namespace Zebra.NGE.API
                }
                else if (paramID == 58624)
                {
-                  uint dbValue = (uint)paramValue;
-                  dbValue = nUtil.readIn32BitValue(packet.payload, ref byteIndex);
+                  ((ValueObject)paramValue).Uint32Value = nUtil.readIn32BitValue(packet.payload, ref byteIndex);
                }
                else if (paramID >= 4352 && paramID < 4608)
                {
