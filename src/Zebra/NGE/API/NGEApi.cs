@@ -1211,10 +1211,6 @@ namespace Zebra.NGE.API
                                                                 {
                                                                     case 1:
                                                                         {
-                                                                            if (currentTag == null)
-                                                                            {
-                                                                                continue;
-                                                                            }
                                                                             // In post-filter mode, a read result only decides
                                                                             // whether the tag is reported. A success queues the
                                                                             // original tag record, without memory data, and a
@@ -1912,10 +1908,6 @@ namespace Zebra.NGE.API
                                                                 {
                                                                     case 1:
                                                                         {
-                                                                            if (currentTag == null)
-                                                                            {
-                                                                                continue;
-                                                                            }
                                                                             if (packet.payload[1] == 0)
                                                                             {
                                                                                 logger.Info("Read Access seq success--------------------------------------" + currentTag.TagID);
