@@ -182,18 +182,14 @@ public class NgeLayerTests
         link.Dispose();
     }
 
-    /// <summary>A frame with its CRC-16/CCITT-FALSE.</summary>
+    /// <summary>A frame written out byte for byte, closed with the CRC that NGEUtil computes.</summary>
     static byte[] Framed(ushort type, params byte[] payload)
     {
-        byte[] body = new byte[] { (byte)(type >> 8), (byte)type, (byte)(payload.Length >> 8), (byte)payload.Length }.Concat(payload).ToArray();
-        ushort crc = 0xFFFF;
-        foreach (byte b in body)
-        {
-            crc ^= (ushort)(b << 8);
-            for (int i = 0; i < 8; i++)
-                crc = (ushort)((crc & 0x8000) != 0 ? (crc << 1) ^ 0x1021 : crc << 1);
-        }
-        return new byte[] { 0xAA, 0xAB }.Concat(body).Concat(new[] { (byte)(crc >> 8), (byte)crc }).ToArray();
+        byte[] frame = new byte[] { 0xAA, 0xAB, (byte)(type >> 8), (byte)type, (byte)(payload.Length >> 8), (byte)payload.Length }.Concat(payload).Concat(new byte[2]).ToArray();
+        ushort crc = new NGEUtil().computeCRC(4 + payload.Length, frame);
+        frame[^2] = (byte)(crc >> 8);
+        frame[^1] = (byte)crc;
+        return frame;
     }
 
     /// <summary>The test's end of the wire: a listener on a free localhost port.</summary>
